@@ -1,0 +1,584 @@
+using Aspose.Email.Clients.Imap;
+using MRG.Controls.UI;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using CsvHelper;
+using CsvHelper.Configuration;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Management;
+using System.Reflection;
+using System.Security;
+using System.Windows.Forms;
+using SearchOption = System.IO.SearchOption;
+
+
+namespace SyreNor
+{
+    public partial class Form1 : Form
+    {
+        #region Menu Events
+        private void aboutToolStripMenuItem_Click(object e, EventArgs o)
+        {
+            Process.Start(pd.pd_about_url);
+        }
+
+        private void buyNowToolStripMenuItem_Click(object e, EventArgs o)
+        {
+            Process.Start(pd.pd_buyurl);
+        }
+        private void helpToolStripMenuItem_Click(object e, EventArgs o)
+        {
+            Process.Start(pd.pd_support_url);
+        }
+
+        private void registerToolStripMenuItem_Click_1(object e, EventArgs o)
+        {
+            Registration frm = new Registration();
+            frm.StartPosition = FormStartPosition.CenterParent;
+            frm.pd = this.pd;
+            frm.lc = this.lc;
+            frm.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
+            {
+
+                lc = (Lisense)frm.lc;
+
+            });
+            frm.ShowDialog();
+
+        }
+        #endregion
+
+        #region event functions
+        private void aboutToolStripMenuItem1_Click(object e, EventArgs o)
+        {
+            exitToolStripMenuItem_Click(null, null);
+        }
+
+        private void saveToolStripMenuItem_Click(object e, EventArgs o)
+        {
+            SaveData save = new SaveData();
+
+            save.StartPosition = FormStartPosition.CenterParent;
+
+            save.Owner = this;
+            save.tempPath = this.gdBPil2ZTc;
+            save.treeView = this.WMCOxvkwFl;
+            save.SoftwareAs = this.zdAPegSeIM;
+            save.FolderList = this.JTPP7wu7YM;
+            save.pd = this.pd;
+            save.FileType = this.fPvOHjWVOh;
+            save.olmfolderInfo = this.olmfolderInfo;
+            save.olmfileInfo = this.olmfileInfo;
+            save.zipfile = this.jgyPz0F5u0;
+            save.sourceFileListData = sourceFileListData;
+            save.DestinationStoreName = bDZP4h0XQS;
+
+            save.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
+            {
+            });
+            save.ShowDialog();
+        }
+
+        private void startConversionToolStripMenuItem1_Click(object e, EventArgs o)
+        {
+            saveToolStripMenuItem_Click(null, null);
+        }
+
+        private void buyNowToolStripMenuItem1_Click(object e, EventArgs o)
+        {
+            this.Close();
+        }
+        private void helpToolStripMenuItem1_Click(object e, EventArgs o)
+        {
+            Process.Start(pd.pd_about_url);
+        }
+        private void registrationToolStripMenuItem1_Click(object e, EventArgs o)
+        {
+            Process.Start(pd.pd_buyurl);
+        }
+
+        private void technicalSupportToolStripMenuItem_Click(object e, EventArgs o)
+        {
+            Process.Start(pd.pd_helpurl);
+        }
+        #endregion
+
+        #region "Connection functions"
+        #region "Connection functions"
+        private void connectToOffice365ToolStripMenuItem_Click_1()
+        {
+            LoginOffice365 login = new LoginOffice365();
+            login.Owner = this;
+            login.SERVER = "<LOGIN_SERVER>";
+            login.StartPosition = FormStartPosition.CenterScreen;
+
+            login.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
+            {
+            });
+            login.ShowDialog();
+
+        }
+        private void connectToOutlookFileToolStripMenuItem1_Click(object e, EventArgs o)
+        {
+            if (WMCOxvkwFl.Nodes.Count == 0)
+            {
+                return;
+            }
+
+            if (!connecting_thread)
+            {
+                connectToOffice365ToolStripMenuItem_Click_1();
+            }
+
+            if (connecting_thread == false)
+            {
+                return;
+            }
+
+            Office365 office365 = new Office365();
+
+            office365.StartPosition = FormStartPosition.CenterParent;
+
+            office365.Owner = this;
+            office365.tempPath = this.gdBPil2ZTc;
+            office365.treeView = this.WMCOxvkwFl;
+            office365.SoftwareAs = this.zdAPegSeIM;
+            office365.SourceOLMPath = this.yQUPnA0Uom;
+            office365.FolderList = this.JTPP7wu7YM;
+            office365.exservices = this.exchange_client;
+            office365.connecting_thread = this.connecting_thread;
+            office365.MailBoxList = this.OdqO1Fiong;
+            office365.username = this.defaultusername;
+            office365.usertype = this.usertype;
+            office365.pd = this.pd;
+            office365.Plan = this.lc.Plan;
+            office365.olmfolderInfo = this.olmfolderInfo;
+            office365.olmfileInfo = this.olmfileInfo;
+            office365.zipfile = this.jgyPz0F5u0;
+            office365.FileType = this.fPvOHjWVOh;
+            office365.source_imap_client = this.source_imap_client;
+            office365.sourceFileListData = sourceFileListData;
+            office365.DestinationStoreName = bDZP4h0XQS;
+
+            office365.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
+            {
+            });
+            office365.ShowDialog();
+        }
+        private void EXITToolStripMenuItem_Click(object e, EventArgs o)
+        {
+            WkCPFENyCk = true;
+        }
+
+        private void Form1_FormClosing(object e, FormClosingEventArgs o)
+        {
+            if (MessageBox.Show("Are you sure you want to exit?", pd.pd_title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+            {
+                o.Cancel = true;
+            }
+        }
+
+        private void aboutToolStripMenuItem1_Click_1(object e, EventArgs o)
+        {
+
+        }
+
+        private void gmailServerToolStripMenuItem_Click_1(object e, EventArgs o)
+        {
+            if (WMCOxvkwFl.Nodes.Count == 0)
+            {
+                return;
+            }
+
+            GMailMigration GMailMigration = new GMailMigration();
+
+            GMailMigration.StartPosition = FormStartPosition.CenterParent;
+
+            GMailMigration.Owner = this;
+            GMailMigration.tempPath = this.gdBPil2ZTc;
+            GMailMigration.treeView = this.WMCOxvkwFl;
+            GMailMigration.SoftwareAs = this.zdAPegSeIM;
+            GMailMigration.SourceOLMPath = this.yQUPnA0Uom;
+            GMailMigration.FolderList = this.JTPP7wu7YM;
+            GMailMigration.pd = this.pd;
+            GMailMigration.Plan = this.lc.Plan;
+            GMailMigration.olmfolderInfo = this.olmfolderInfo;
+            GMailMigration.olmfileInfo = this.olmfileInfo;
+            GMailMigration.zipfile = this.jgyPz0F5u0;
+            GMailMigration.FileType = this.fPvOHjWVOh;
+            GMailMigration.source_imap_client = this.source_imap_client;
+            GMailMigration.sourceFileListData = sourceFileListData;
+            GMailMigration.DestinationStoreName = bDZP4h0XQS;
+
+            GMailMigration.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
+            {
+            });
+            GMailMigration.ShowDialog();
+        }
+            
+        private void statusStrip1_ItemClicked(object e, ToolStripItemClickedEventArgs o)
+        {
+
+        }
+        #endregion
+
+        #region Email server connection in Source File
+        private void ConnectImapServer(string server)
+        {
+            IMAPLogin login = new IMAPLogin();
+            login.SERVER = server;
+
+            if (server == "<IMAP_SERVER_1>")
+            {
+                login.mTitle = "<IMAP_TITLE_1>";
+            }
+            else if (server == "<IMAP_SERVER_2>")
+            {
+                login.mTitle = "<IMAP_TITLE_2>";
+            }
+            else if (server == "<IMAP_SERVER_3>")
+            {
+                login.mTitle = "<IMAP_TITLE_3>";
+            }
+            else
+            {
+                login.mTitle = "<IMAP_TITLE_1>";
+            }
+
+            login.box_title = "<BOX_TITLE_PREFIX>" + server + "<BOX_TITLE_SUFFIX>";
+            login.StartPosition = FormStartPosition.CenterScreen;
+
+            login.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
+            {
+            });
+            login.ShowDialog();
+        }
+
+        public string GetLastPathSegment(string path)
+        {
+            return path.Split(new[] { "/", "\\" }, StringSplitOptions.RemoveEmptyEntries).LastOrDefault();
+        }
+
+        private void ListSubdirectories(sourceFileList source, ImapFolderInfoCollection folders, string path, TreeNode _folderNode)
+        {
+            int iconIndex = 0;
+
+            foreach (ImapFolderInfo folderInfo in folders)
+            {
+                string FullPath = folderInfo.Name;
+                string subFullPath = FullPath.Replace(source_imap_client.Delimiter, "/");
+
+                TreeNode folderNode = null;
+                //  Request the number of messages in the folder
+                long totalMessageCount = folderInfo.TotalMessageCount;
+
+                if (WMCOxvkwFl.InvokeRequired)
+                {
+                    WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                    {
+                        var folderName = GetLastPathSegment(FullPath);
+
+                        iconIndex = GetFolderIconIndex(FullPath, "message");
+
+                        folderNode = _folderNode.Nodes.Add(folderName, folderName, iconIndex, iconIndex);
+
+
+                        if (totalMessageCount != 0)
+                        {
+                            folderNode.Text = folderNode.Text + " (" + totalMessageCount.ToString() + ")";
+                        }
+
+
+
+
+                        this.tgBOFXFKEL.Text = "Reading Folder" + ":" + folderNode.Text;
+                    }));
+                }
+                else
+                {
+                    var folderName = GetLastPathSegment(FullPath);
+
+                    iconIndex = GetFolderIconIndex(FullPath, "message");
+
+                    folderNode = _folderNode.Nodes.Add(folderName, folderName, iconIndex, iconIndex);
+
+                    if (totalMessageCount != 0)
+                    {
+                        folderNode.Text = folderNode.Text + " (" + totalMessageCount.ToString() + ")";
+                    }
+
+
+
+                    this.tgBOFXFKEL.Text = "Reading Folder" + ":" + folderNode.Text;
+
+                    _folderNode.ExpandAll();
+                }
+
+                try
+                {
+                    clsFolderList item = new clsFolderList
+                    {
+                        folderInfo = folderInfo,
+                        TreeNode = folderNode,
+                        FullPath = folderNode.FullPath,
+                    };
+
+                    JTPP7wu7YM.Add(item);
+
+                    if (folderInfo.HasChildren)
+                    {
+                        var f = source.source_imap_client.ListFolders(folderInfo.Name);
+
+                        ListSubdirectories(source, f, subFullPath, folderNode);
+                    }
+                }
+                catch
+                {
+
+                }
+            }
+        }
+
+        private void worker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            int iconIndex = 0;
+            lo0PDGwm0N = false;
+            try
+            {
+                foreach (var source in sourceFileListData)
+                {
+                    TreeNode node = null;
+
+                    if (this.WMCOxvkwFl.InvokeRequired)
+                    {
+                        this.WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                        {
+                            this.tgBOFXFKEL.Text = "Connecting server..." + ":" + source.FilePath;
+                            node = this.WMCOxvkwFl.Nodes.Add(source.FilePath);
+                        }));
+                    }
+                    else
+                    {
+                        this.tgBOFXFKEL.Text = "Connecting server..." + ":" + source.FilePath;
+                        node = this.WMCOxvkwFl.Nodes.Add(source.FilePath);
+                    }
+
+                    var folders = source.source_imap_client.ListFolders();
+
+                    if (folders != null)
+                    {
+                        foreach (var imapFolder in folders)
+                        {
+                            try
+                            {
+                                var FullPath = imapFolder.Name;
+                                string subFullPath = FullPath.Replace(source_imap_client.Delimiter, "/");
+
+                                TreeNode _folderNode = null;
+
+                                try
+                                {
+                                    long totalMessageCount = imapFolder.TotalMessageCount;
+                                    if (WMCOxvkwFl.InvokeRequired)
+                                    {
+                                        WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                                        {
+
+                                            var folderName = GetLastPathSegment(FullPath);
+
+                                            iconIndex = GetFolderIconIndex(FullPath, "message");
+
+                                            _folderNode = node.Nodes.Add(folderName, folderName, iconIndex, iconIndex);
+
+                                            node.ExpandAll();
+
+                                            if (totalMessageCount != 0)
+                                            {
+                                                _folderNode.Text = _folderNode.Text + " (" + totalMessageCount.ToString() + ")";
+                                            }
+
+                                            this.tgBOFXFKEL.Text = "Reading Folder" + ":" + _folderNode.Text;
+
+                                        }));
+                                    }
+                                    else
+                                    {
+                                        var folderName = GetLastPathSegment(FullPath);
+
+                                        iconIndex = GetFolderIconIndex(FullPath, "message");
+
+                                        _folderNode = node.Nodes.Add(folderName, folderName, iconIndex, iconIndex);
+
+                                        node.ExpandAll();
+
+                                        if (totalMessageCount != 0)
+                                        {
+                                            _folderNode.Text = _folderNode.Text + " (" + totalMessageCount.ToString() + ")";
+                                        }
+
+                                        this.tgBOFXFKEL.Text = "Reading Folder" + ":" + _folderNode.Text;
+                                    }
+
+                                    try
+                                    {
+                                        clsFolderList item = new clsFolderList
+                                        {
+                                            folderInfo = imapFolder,
+                                            TreeNode = _folderNode,
+                                            FullPath = _folderNode.FullPath,
+                                        };
+                                        JTPP7wu7YM.Add(item);
+
+
+
+                                        if (imapFolder.HasChildren)
+                                        {
+                                            var f = source.source_imap_client.ListFolders(imapFolder.Name);
+
+                                            ListSubdirectories(source, f, subFullPath, _folderNode);
+                                        }
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                }
+                                catch
+                                {
+                                }
+                            }
+                            catch
+                            {
+
+                            }
+                        }
+
+                        source.FolderList = JTPP7wu7YM;
+                    }
+                }
+
+                if (WMCOxvkwFl.InvokeRequired)
+                {
+                    WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                    {
+                        try
+                        {
+                            WMCOxvkwFl.ExpandAll();
+
+
+                            WMCOxvkwFl.SelectedNode = WMCOxvkwFl.Nodes[0];
+                        }
+                        catch
+                        {
+
+                        }
+                    }));
+                }
+                else
+                {
+                    try
+                    {
+                        this.WMCOxvkwFl.ExpandAll();
+
+                        foreach (TreeNode rootNode in this.WMCOxvkwFl.Nodes)
+                        {
+                            rootNode.Checked = true;
+                        }
+
+                        this.WMCOxvkwFl.SelectedNode = this.WMCOxvkwFl.Nodes[0];
+                    }
+                    catch
+                    {
+
+                    }
+
+                }
+            }
+            catch { }
+
+            lo0PDGwm0N = true;
+        }
+        private bool FileIsAdded(string filepath)
+        {
+            bool isadded = false;
+            foreach (var x in sourceFileListData)
+            {
+                if (x.FilePath == filepath)
+                {
+                    isadded = true;
+                    break;
+                }
+            }
+            return isadded;
+        }
+        private void openFileToolStripMenuItem_Click(object e, EventArgs o)
+        {
+            fPvOHjWVOh = "OLM";
+            WMCOxvkwFl.Nodes.Clear();
+
+            sourceFileListData = new List<sourceFileList>();
+
+
+
+            ConnectImapServer("<IMAP_SERVER_3>");
+
+
+
+            if (source_connecting_thread == true && source_imap_client != null)
+            {
+                if (string.IsNullOrEmpty(gdBPil2ZTc))
+                {
+                    gdBPil2ZTc = Path.Combine(Path.GetTempPath(), "temp_file");
+
+                    Directory.CreateDirectory(gdBPil2ZTc);
+                }
+
+                if (source_imap_client != null)
+                {
+                    if (!FileIsAdded(source_defaultusername))
+                    {
+                        var data = new sourceFileList
+                        {
+                            FilePath = source_defaultusername,
+                            FileName = source_defaultusername,
+                            source_imap_client = source_imap_client
+                        };
+
+
+
+                        sourceFileListData.Add(data);
+                    }
+
+                    if (L03P6jBpO6 == false)
+                    {
+                        JTPP7wu7YM = new List<clsFolderList>();
+
+                        WMCOxvkwFl.Nodes.Clear();
+
+                        var worker = new BackgroundWorker();
+
+                        worker.DoWork += new DoWorkEventHandler(worker_DoWork);
+
+                        worker.RunWorkerAsync();
+                    }
+                }
+            }
+        }
+        #endregion
+        #endregion Event Functions
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && H42Ofaj7C4 != null)
+            {
+                H42Ofaj7C4.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using System.Xml.Linq;
+using System.IO;
+using SevenZip;
+
+namespace SyreNor.Module
+{
+    internal partial class OLMFile
+    {
+        public SyreNor.OLMMessageInfo GetMessageDetails(string outfolder)
+        {
+
+            SyreNor.OLMMessageInfo messageDetails = new SyreNor.OLMMessageInfo();
+            if (outfolder != null)
+            {
+                try
+                {
+                    string xmlContents = string.Empty;
+                    string path = this.GetWorkingDirectory() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566) + outfolder;
+
+                    if (File.Exists(path))
+                    {
+                        StreamReader sr = new StreamReader(path);
+                        xmlContents = sr.ReadToEnd();
+                        xmlContents = CleanXmlContents(xmlContents);
+                        sr.Close();
+                        File.WriteAllText(path, xmlContents);
+                        var doc = System.Xml.Linq.XDocument.Load(System.Xml.XmlReader.Create(path));
+                        messageDetails = ParseRootElement(doc.Root);
+                    }
+                }
+                catch (Exception ex)
+                {
+
+                }
+            }
+            return messageDetails;
+
+        }
+
+        public SyreNor.OLMMessageInfo GetMessageDetails(ArchiveFileInfo file)
+        {
+            SyreNor.OLMMessageInfo messageDetails = new SyreNor.OLMMessageInfo();
+            try
+            {
+                string xmlContents = string.Empty;
+                string pathi = this.GetWorkingDirectory() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566) + file.FileName;
+                StreamReader sr = new StreamReader(pathi);
+                xmlContents = sr.ReadToEnd();
+                xmlContents = CleanXmlContents(xmlContents);
+                sr.Close();
+                File.WriteAllText(pathi, xmlContents);
+                XmlReader reader = XmlReader.Create(pathi);
+                var doc = System.Xml.Linq.XDocument.Load(reader);
+                messageDetails = ParseRootElement(doc.Root);
+                reader.Close();
+            }
+            catch (Exception ex)
+            {
+
+            }
+            return messageDetails;
+
+        }
+
+        public SyreNor.OLMMessageInfo ParseRootElement(XElement rootElement)
+        {
+            SyreNor.OLMMessageInfo messageDetails = new SyreNor.OLMMessageInfo();
+            List<SyreNor.ContactInfoData> contctInfoList = new List<SyreNor.ContactInfoData>();
+            List<SyreNor.AppointmentInfoData> appointmentInfoList = new List<SyreNor.AppointmentInfoData>();
+            List<SyreNor.TaskInfoData> taskInfoData = new List<SyreNor.TaskInfoData>();
+            List<SyreNor.NoteInfoData> noteInfoData = new List<SyreNor.NoteInfoData>();
+
+            foreach (XElement e in rootElement.Elements())
+            {
+                string elementName = e.Name.ToString();
+                if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814))
+                {
+                    messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814);
+                    if (e.HasElements)
+                        messageDetails.MessageInfo = ParseMessageInfo(e);
+                }
+                else if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492))
+                {
+                    messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492);
+                    if (e.HasElements)
+                    {
+                        SyreNor.ContactInfoData contctInfo = new SyreNor.ContactInfoData();
+                        contctInfo = ParseContactInfo(e);
+                        contctInfoList.Add(contctInfo);
+                    }
+                }
+                else if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10530))
+                {
+                    messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10530);
+                    if (e.HasElements)
+                    {
+                        SyreNor.AppointmentInfoData appoinfo = new SyreNor.AppointmentInfoData();
+                        appoinfo = ParseAppointmentInfo(e);
+                        appointmentInfoList.Add(appoinfo);
+                    }
+                }
+                else if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594))
+                {
+                    messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594);
+                    if (e.HasElements)
+                    {
+                        SyreNor.TaskInfoData taskInfo = new SyreNor.TaskInfoData();
+                        taskInfo = ParseTaskInfo(e);
+                        taskInfoData.Add(taskInfo);
+                    }
+                }
+                else if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27160))
+                {
+                    messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27160);
+                    if (e.HasElements)
+                    {
+                        SyreNor.NoteInfoData noteinfo = new SyreNor.NoteInfoData();
+                        noteinfo = ParseNoteInfo(e);
+                        noteInfoData.Add(noteinfo);
+                    }
+                }
+                else
+                {
+                    Console.WriteLine(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(38492));
+                }
+            }
+            messageDetails.ContactInfo = contctInfoList;
+            messageDetails.appointmentList = appointmentInfoList;
+            messageDetails.taskList = taskInfoData;
+            messageDetails.noteList = noteInfoData;
+            return messageDetails;
+
+        }
+    }
+}

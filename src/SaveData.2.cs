@@ -1,0 +1,331 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics.CodeAnalysis;
+using System.IO;
+using System.IO.Compression;
+using System.Net.Mime;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.Versioning;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Aspose.Email;
+using Aspose.Email.Clients;
+using Aspose.Email.Clients.Exchange.WebService;
+using Aspose.Email.Exceptions.Clients;
+using Aspose.Email.Mapi;
+using Aspose.Email.Storage.Pst;
+using CsvHelper;
+using CsvHelper.Configuration;
+using Microsoft.Win32;
+using MRG.Controls.UI;
+using Newtonsoft.Json;
+using SyreNor;
+
+namespace SyreNor
+{
+	/// <summary>
+	/// Description of Save Process.
+	/// </summary>
+	public partial class SaveData : System.Windows.Forms.Form
+	{
+		public FolderInfo AddFolder(string folderPath, string FolderType)
+		{
+			while (folderPath.Contains("&AO8-"))
+			{
+				folderPath = folderPath.Replace("&AO8-", "");
+			}
+			string[] array = folderPath.Split(new string[2] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
+			if (FolderType == "Sent Items" || FolderType.ToLower().Contains("sent") || FolderType.ToLower().Contains("Gesendet"))
+			{
+				FolderType = "SentItems";
+			}
+			else if (FolderType == "Drafts" || FolderType == "brouillons" || FolderType.ToLower().Contains("brouillons") || FolderType.ToLower().Contains("Entw&APw-rfe"))
+			{
+				FolderType = "Drafts";
+			}
+			else if (FolderType == "Deleted Items" || FolderType == "éléments supprimés" || FolderType.ToLower().Contains("éléments supprimés"))
+			{
+				FolderType = "DeletedItems";
+			}
+			else if (FolderType == "Contacts" || FolderType == "Connecteur" || FolderType.ToLower().Contains("connecteur"))
+			{
+				FolderType = "Contact";
+			}
+			else if (FolderType == "Tasks" || FolderType == "tâches" || FolderType.ToLower().Contains("tâches"))
+			{
+				FolderType = "Task";
+			}
+			FolderInfo folderInfo = VRdBd4nFYc.RootFolder;
+			string[] array2 = array;
+			foreach (string text in array2)
+			{
+				if (VRdBd4nFYc == null)
+				{
+					continue;
+				}
+				try
+				{
+					bool flag = false;
+					IEnumerable<FolderInfo> enumerable = folderInfo.EnumerateFolders();
+					foreach (FolderInfo item in enumerable)
+					{
+						if (item.DisplayName == text)
+						{
+							flag = true;
+							folderInfo = item;
+						}
+					}
+					if (flag)
+					{
+						continue;
+					}
+					if (text == "Archive")
+					{
+						FolderType = "sent items";
+					}
+					else if (FolderType == "")
+					{
+						switch (text)
+						{
+						case "Inbox":
+							FolderType = "sent items";
+							break;
+						case "Journal":
+							FolderType = "Task";
+							break;
+						case "Sent Items":
+							FolderType = "SentItems";
+							break;
+						case "Junk E-Mail":
+							FolderType = "Drafts";
+							break;
+						case "Contacts":
+							FolderType = "Contact";
+							break;
+						case "Deleted Items":
+							FolderType = "DeletedItems";
+							break;
+						default:
+							FolderType = "sent items";
+							break;
+						}
+					}
+					folderInfo = folderInfo.AddSubFolder(text, FolderType);
+				}
+				catch
+				{
+				}
+			}
+			return folderInfo;
+		}
+
+		private static string GetContent(string f)
+		{
+			string text = "";
+			int num = 0;
+			StreamReader streamReader = new StreamReader(f, Encoding.UTF8, detectEncodingFromByteOrderMarks: true);
+			char c;
+			do
+			{
+				c = (char)streamReader.Read();
+				if (Convert.ToInt32(c) != 0)
+				{
+					text += c;
+				}
+				num++;
+			}
+			while (!streamReader.EndOfStream);
+			streamReader.Close();
+			streamReader.Dispose();
+			return text;
+		}
+
+		public static string ConvertHtmlToText(string source)
+		{
+			string text = source.Replace("<!--", "");
+			text = text.Replace("-->", "");
+			text = text.Replace("\r", "");
+			text = Regex.Replace(text, "(\\r)( )+", "");
+			text = Regex.Replace(text, "(<div)", "\r\n$1", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(\\s)+( )+", " ", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(<style)[^(</style>)]*</style>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<a\\s+href\\s*=\\s*(\"|')([a-zA-Z_0-9]+)(\"|')\\s*>", "[$1]", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<option[^>]*>(.*?)</option>", "$1", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(<script)[^(</script>)]*</script>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "&amp;", "&", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "&quot;", "\"", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<map[^>]*>(.*?)</map>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(<br[^>]*>)", "\r", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(<li[^>]*>)", "\r ", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(<dt[^>]*>)", "\r ", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "((<div[^>]*>)|(<div[^>]*>)|(<table[^>]*>))", "\r", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "((</div>)|(</div>)|(</table>))", "\r", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<applet[^>]*>(.*?)</applet>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<form[^>]*>(.*?)</form>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<noscript[^>]*>(.*?)</noscript>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<frame [^>]*/>", " ", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "&lt;", "<", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "&gt;", ">", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "&nbsp;", " ", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<embed[^>]*/>", "/", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<", "<", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, ">", ">", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(<hr[^>]*>)", "\r----------------------------------------------------------------------------\r", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "((<tr[^>]*>)|(<th[^>]*>))", "\r", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<noframes[^>]*>(.*?)</noframes>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<select[^>]*>(.*?)</select>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "((</tr>)|(</tr>))", "\r", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "((<td[^>]*>))", "\r", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<param[^>]*>", " ", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "<iframe[^>]*>(.*?)</iframe>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "((</td>))", " ", RegexOptions.IgnoreCase);
+			string pattern = "^(\\r)+";
+			string text2 = "\r";
+			for (int i = 0; i < text.Length; i++)
+			{
+				text = text.Replace(pattern, "");
+				text = text.Replace(text2, "\r\n");
+				pattern = pattern + "<!--";
+				text2 = text2 + "\r";
+			}
+			return text;
+		}
+
+		public string RemoveSpecialCharacters(string str)
+		{
+			return Regex.Replace(str, "(?:[^a-z0-9 ]|(?<=['\"])s)", "", RegexOptions.Compiled);
+		}
+
+		private string Base64Decode(string base64EncodedData)
+		{
+			byte[] bytes = Convert.FromBase64String(base64EncodedData);
+			return Encoding.UTF8.GetString(bytes);
+		}
+
+		private static string ExcelFetch(object SheetDataIndex)
+		{
+			if (SheetDataIndex != null)
+			{
+				SheetDataIndex.GetType();
+				return ((object[])SheetDataIndex)[0].ToString();
+			}
+			return "";
+		}
+
+		public TreeNode GetNodeFromPath(TreeNodeCollection nodes, string path)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				if (node.FullPath == path)
+				{
+					return node;
+				}
+				TreeNode treeNode = null;
+				if (node.Nodes.Count > 0)
+				{
+					treeNode = GetNodeFromPath(node.Nodes, path);
+				}
+				if (treeNode != null)
+				{
+					return treeNode;
+				}
+			}
+			return null;
+		}
+
+		private void source_path_btn_Click(object sender, EventArgs e)
+		{
+			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+			if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+			{
+				M1cBVTYfBs = folderBrowserDialog.SelectedPath;
+				string text = DateTime.Now.ToString();
+				text = text.Replace(":", "");
+				text = text.Replace(" ", "");
+				text = text.Replace("\\", "");
+				text = text.Replace("/", "_");
+				text = text.Replace(".", "_");
+				M1cBVTYfBs = M1cBVTYfBs + "\\FinalPSTs_" + text + "\\";
+				Directory.CreateDirectory(M1cBVTYfBs);
+				HAYs9KnJTA.Text = M1cBVTYfBs;
+			}
+		}
+
+		public string getPSTPath(string SelectedFolder)
+		{
+			if (RVDsjtqGrq.Checked)
+			{
+				uWHBFPf0pq = DestinationStoreName;
+				uWHBFPf0pq = uWHBFPf0pq.Replace(".msg", "");
+				uWHBFPf0pq = uWHBFPf0pq.Replace(".eml", "");
+				uWHBFPf0pq = uWHBFPf0pq + "_" + LmhBcQJOW0 + ".pst";
+				LmhBcQJOW0++;
+			}
+			else
+			{
+				uWHBFPf0pq = DestinationStoreName;
+			}
+			string text = M1cBVTYfBs + "\\" + uWHBFPf0pq + ".pst";
+			if (File.Exists(text))
+			{
+				string text2 = DateTime.Now.ToString();
+				text2 = text2.Replace(":", "");
+				text2 = text2.Replace("\\", "");
+				text2 = text2.Replace("/", "");
+				text2 = text2.Replace(" ", "");
+				text = M1cBVTYfBs + "\\" + uWHBFPf0pq + text2 + ".pst";
+			}
+			yuHB6GrkOL = text;
+			return text;
+		}
+
+		private void start_convert_btn_Click(object sender, EventArgs e)
+		{
+			if (MessageBox.Show("Are you sure you want to cancel the migration?", pd.pd_title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+			{
+				KchBg6ZjDF = 1;
+				try
+				{
+					if (UdjBpqKjH6 != null)
+					{
+						_ = UdjBpqKjH6.ThreadState;
+						if (UdjBpqKjH6.ThreadState.ToString() == ThreadState.Running.ToString() && UdjBpqKjH6 != null)
+						{
+							UdjBpqKjH6.Suspend();
+							hMOBjZvtHY = null;
+						}
+					}
+				}
+				catch
+				{
+				}
+				Close();
+			}
+		}
+
+		private void SaveData_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			try
+			{
+				if (UdjBpqKjH6 != null)
+				{
+					_ = UdjBpqKjH6.ThreadState;
+					if (UdjBpqKjH6.ThreadState.ToString() == ThreadState.Running.ToString() && UdjBpqKjH6 != null)
+					{
+						UdjBpqKjH6.Suspend();
+						hMOBjZvtHY = null;
+					}
+				}
+			}
+			catch
+			{
+			}
+		}
+	}
+}

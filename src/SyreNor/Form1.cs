@@ -1,0 +1,420 @@
+using Aspose.Email;
+using Microsoft.Identity.Client;
+using Newtonsoft.Json;
+using OutlookStyleControls;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Security;
+using System.Security.Principal;
+using System.Text;
+using System.Windows.Forms;
+
+namespace SyreNor
+{
+    public partial class Form1 : Form
+    {
+        public static bool IsOS64Bit()
+        {
+            if (IntPtr.Size == 8
+                || (IntPtr.Size == 4
+                    && Is32BitProcessOn64BitProcessor()))
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        static UIcdgyDnjUDP7rHndb GetIsWow64ProcessDelegate()
+        {
+            IntPtr handle = LoadLibrary("kernel32");
+
+            if (handle != IntPtr.Zero)
+            {
+                IntPtr fnPtr = GetProcAddress(handle, "IsWow64Process");
+
+                if (fnPtr != IntPtr.Zero)
+                {
+                    return (UIcdgyDnjUDP7rHndb)Marshal.GetDelegateForFunctionPointer(fnPtr, typeof(UIcdgyDnjUDP7rHndb));
+                }
+            }
+
+            return null;
+        }
+
+
+        private static bool Is32BitProcessOn64BitProcessor()
+        {
+            UIcdgyDnjUDP7rHndb fnDelegate = GetIsWow64ProcessDelegate();
+
+            if (fnDelegate == null)
+            {
+                return false;
+            }
+
+            bool isWow64;
+            bool retVal = fnDelegate.Invoke(Process.GetCurrentProcess().Handle, out isWow64);
+
+            if (retVal == false)
+            {
+                return false;
+            }
+
+            return isWow64;
+        }
+        public void RecursiveDelete(System.IO.DirectoryInfo baseDir)
+        {
+            baseDir.Attributes = System.IO.FileAttributes.Normal;
+            foreach (var file in baseDir.GetFiles())
+                file.Delete();
+
+            foreach (var childDir in baseDir.GetDirectories())
+                RecursiveDelete(childDir);
+
+            baseDir.Delete(true);
+        }
+
+        private int GetFolderImageIndex(string FolderName, string receivedpath)
+        {
+            int imageInt = 0;
+            if (FolderName == "INBOX" || FolderName == "Inbox")
+            {
+                imageInt = 3;
+            }
+            else if (FolderName == "Notes" || FolderName == "Notes")
+            {
+                imageInt = 0;
+            }
+            else if (FolderName == "Sent Items")
+            {
+                imageInt = 7;
+            }
+            else if (FolderName == "Spam")
+            {
+                imageInt = 5;
+            }
+            else if (FolderName == "Draft")
+            {
+                imageInt = 4;
+            }
+            else if (FolderName == "Deleted Items" || FolderName.Contains("Deleted Items"))
+            {
+                imageInt = 9;
+            }
+            else if (FolderName == "Contacts" || FolderName == "Personne-ressource" || receivedpath.Contains("IPF.Contact") || receivedpath.Contains("Personne-ressource"))
+            {
+                imageInt = 2;
+            }
+            else if (FolderName == "Calendar" || receivedpath.Contains("IPF.Appointment") || receivedpath.Contains("Calendrier"))
+            {
+                imageInt = 1;
+            }
+            else if (FolderName == "Tasks" || receivedpath.Contains("IPF.Task") || receivedpath.Contains("Tâches"))
+            {
+                imageInt = 8;
+            }
+            else if (FolderName == "Journal" || receivedpath.Contains("IPF.Journal") || receivedpath.Contains("Journal"))
+            {
+                imageInt = 6;
+            }
+            else
+            {
+                imageInt = 0;
+            }
+            return imageInt;
+        }
+        private string GetFolderContainerClass(string FolderName)
+        {
+            string imageInt = "IPF.Note";
+            if (FolderName == "INBOX" || FolderName == "Inbox")
+            {
+                imageInt = "IPF.Note";
+            }
+            else if (FolderName == "Notes" || FolderName == "Notes")
+            {
+                imageInt = "IPF.Note";
+            }
+            else if (FolderName == "Outbox")
+            {
+                imageInt = "IPF.Note";
+            }
+            else if (FolderName == "Sent Items")
+            {
+                imageInt = "IPF.Note";
+            }
+            else if (FolderName == "Spam")
+            {
+                imageInt = "IPF.Note";
+            }
+            else if (FolderName == "Deleted Items")
+            {
+                imageInt = "IPF.Note";
+            }
+            else if (FolderName == "Draft")
+            {
+                imageInt = "IPF.Note";
+            }
+            else if (FolderName == "Contacts" || FolderName == "Personne-ressource" || FolderName.Contains("IPF.Contact") || FolderName.Contains("Personne-ressource"))
+            {
+                imageInt = "IPF.Contact";
+            }
+            else if (FolderName == "Calendar" || FolderName.Contains("IPF.Appointment") || FolderName.Contains("Calendrier"))
+            {
+                imageInt = "IPF.Appointment";
+            }
+            else if (FolderName == "Tasks" || FolderName.Contains("IPF.Task") || FolderName.Contains("Tâches"))
+            {
+                imageInt = "IPF.Task";
+            }
+            else if (FolderName == "Journal" || FolderName.Contains("IPF.Journal") || FolderName.Contains("Journal"))
+            {
+                imageInt = "IPF.Journal";
+            }
+            else
+            {
+                imageInt = "IPF.Note";
+            }
+            return imageInt;
+        }
+        private void ApplyEmailLicense()
+        {
+            try
+            {
+                try
+                {
+                    string msg = "InvalidLicense";
+                    FileInfo fin = new System.IO.FileInfo(System.Windows.Forms.Application.StartupPath + @"\Configurations.xml");
+                    string dt = fin.LastWriteTimeUtc.Year.ToString() + fin.LastWriteTimeUtc.Month.ToString() + fin.LastWriteTimeUtc.Day.ToString() + fin.LastWriteTimeUtc.Hour.ToString() + fin.LastWriteTimeUtc.Minute.ToString() + fin.LastWriteTimeUtc.Second.ToString();
+                    dt = dt.Replace("12", "").Replace("17", "").Replace("20", "");
+                    Aspose.Email.License licenseM = new Aspose.Email.License();
+                    msg = DGtfl7x93K(msg);
+                    string UL = UJhfoGJh8G(msg);
+                    System.IO.Stream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(UL));
+                    stream.Seek(0, System.IO.SeekOrigin.Begin);
+                    licenseM.SetLicense(stream);
+                    stream.Close();
+                }
+                catch { }
+            }
+            catch (Exception ex)
+            {
+
+            }
+        }
+
+        private void btnBrowse_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                BrowseLoadDialog browseLoadDialog = new BrowseLoadDialog();
+                browseLoadDialog.StartPosition = FormStartPosition.CenterScreen;
+                browseLoadDialog.sourceFileListData = sourceFileListData;
+                browseLoadDialog.isFolderSelectionOption = k1tO8vpW27;
+                browseLoadDialog.FormClosed += new FormClosedEventHandler(BrowseLoadDialog_FormClosed);
+                browseLoadDialog.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void folderTreeView_AfterCheck(object sender, TreeViewEventArgs e)
+        {
+            WMCOxvkwFl.Invoke(new MethodInvoker(ywXPvaBf3G));
+            if (e.Node.Checked)
+            {
+                EChf9naF8D(e.Node, true);
+            }
+            else
+            {
+                EChf9naF8D(e.Node, false);
+            }
+            WMCOxvkwFl.Invoke(new MethodInvoker(rwTPojA3Q2));
+        }
+
+        private void PopulateFolderTree(string category)
+        {
+            if (WMCOxvkwFl.Nodes.Count == 0)
+            {
+                return;
+            }
+            WMCOxvkwFl.Nodes.Clear();
+            char separator = '\\';
+
+            bool showAll = category == "mail";
+            string typeFilter = null;
+            if (category == "contact")
+            {
+                typeFilter = "contact";
+            }
+            else if (category == "msg")
+            {
+                typeFilter = "appointment";
+            }
+            else if (category == "tasks")
+            {
+                typeFilter = "task";
+            }
+            else if (category == "note")
+            {
+                typeFilter = "note";
+            }
+            else if (category == "journal")
+            {
+                typeFilter = "journal";
+            }
+
+            foreach (sourceFileList fileList in sourceFileListData)
+            {
+                JTPP7wu7YM = fileList.FolderList;
+                TreeNode rootNode = WMCOxvkwFl.Nodes.Add(fileList.FilePath, fileList.FilePath, 0, 0);
+                foreach (clsFolderList folder in JTPP7wu7YM)
+                {
+                    if (!showAll && typeFilter == null)
+                    {
+                        continue;
+                    }
+                    string folderPath = folder.FullPath;
+                    if (folderPath == null)
+                    {
+                        continue;
+                    }
+                    if (!showAll && !folder.type.ToLower().Contains(typeFilter))
+                    {
+                        continue;
+                    }
+                    AddFolderPath(rootNode, folderPath.Replace(fileList.FilePath, ""), folder.type, separator);
+                }
+            }
+            WMCOxvkwFl.ExpandAll();
+        }
+
+        private void AddFolderPath(TreeNode rootNode, string relativePath, string folderType, char separator)
+        {
+            string nodeKey = "";
+            TreeNode currentNode = null;
+            foreach (string part in relativePath.Split(new char[] { separator }))
+            {
+                if (part != "")
+                {
+                    nodeKey = string.Concat(nodeKey, part, separator.ToString());
+                    int imageIndex = GetFolderImageIndex(part, folderType);
+                    TreeNode[] foundNodes = rootNode.Nodes.Find(nodeKey, true);
+                    if (foundNodes.Length == 0)
+                    {
+                        if (currentNode == null)
+                        {
+                            currentNode = rootNode.Nodes.Add(nodeKey, part, imageIndex, imageIndex);
+                        }
+                        else
+                        {
+                            currentNode = currentNode.Nodes.Add(nodeKey, part, imageIndex, imageIndex);
+                        }
+                    }
+                    else
+                    {
+                        currentNode = foundNodes[0];
+                    }
+                    currentNode.Expand();
+                }
+            }
+        }
+
+        private void outlookBar_ButtonClicked(object sender, OutlookBar.ButtonClickEventArgs e)
+        {
+            switch (f8BOAEl0Iu.Buttons.IndexOf(e.SelectedButton))
+            {
+                case 0:
+                    PopulateFolderTree("mail");
+                    w5WOtwPNZS.Text = "Mail";
+                    return;
+                case 1:
+                    PopulateFolderTree("contact");
+                    w5WOtwPNZS.Text = "Contacts";
+                    return;
+                case 2:
+                    PopulateFolderTree("msg");
+                    w5WOtwPNZS.Text = "Calendar";
+                    return;
+                case 3:
+                    PopulateFolderTree("note");
+                    w5WOtwPNZS.Text = "Notes";
+                    return;
+                case 4:
+                    PopulateFolderTree("tasks");
+                    w5WOtwPNZS.Text = "Tasks";
+                    return;
+                case 5:
+                    PopulateFolderTree("journal");
+                    w5WOtwPNZS.Text = "Journal";
+                    return;
+                default:
+                    PopulateFolderTree("mail");
+                    w5WOtwPNZS.Text = "Mail Folders";
+                    return;
+            }
+        }
+
+        private List<xFileInfo> GetFolderFiles(string FolderPath)
+        {
+            List<xFileInfo> olmFileList = new List<xFileInfo>();
+            foreach (var fileinfo in imZO2bDHag.olmfileInfo)
+            {
+                xFileInfo olmFileInfo = new xFileInfo();
+                if (imZO2bDHag.isFolderSelectionOption && FolderPath == fileinfo.FolderPath)
+                {
+                    if (fileinfo.FullFilePath.ToLower().Contains("fichier de sauvegarde") && v22OyxJJKM)
+                    {
+                        if (fileinfo.FullFilePath.ToLower().Contains("msg"))
+                        {
+                            olmFileInfo.FilePath = fileinfo.FullFilePath;
+                            olmFileList.Add(olmFileInfo);
+                        }
+                        else if (fileinfo.FullFilePath.ToLower().Contains("eml"))
+                        {
+                            olmFileInfo.FilePath = fileinfo.FullFilePath;
+                            olmFileList.Add(olmFileInfo);
+                        }
+                    }
+                    else
+                    {
+                        olmFileInfo.FilePath = fileinfo.FullFilePath;
+                        olmFileList.Add(olmFileInfo);
+                    }
+
+                }
+                if (!imZO2bDHag.isFolderSelectionOption && FolderPath == fileinfo.FolderPath)
+                {
+                    if (fileinfo.entry.FileName.ToLower().Contains("fichier de sauvegarde") && v22OyxJJKM)
+                    {
+                        if (fileinfo.entry.FileName.ToLower().Contains("msg"))
+                        {
+                            olmFileInfo.entry = fileinfo.entry;
+                            olmFileList.Add(olmFileInfo);
+                        }
+                        else if (fileinfo.entry.FileName.ToLower().Contains("eml"))
+                        {
+                            olmFileInfo.entry = fileinfo.entry;
+                            olmFileList.Add(olmFileInfo);
+                        }
+                    }
+                    else
+                    {
+                        olmFileInfo.entry = fileinfo.entry;
+                        olmFileList.Add(olmFileInfo);
+                    }
+
+                }
+
+            }
+            return olmFileList;
+        }
+    }
+}

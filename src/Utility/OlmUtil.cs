@@ -1,0 +1,552 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using static SyreNor.MainForm;
+using System.Runtime.CompilerServices;
+using System.Xml.Linq;
+using Microsoft.Exchange.WebServices.Data;
+using static SyreNor.ExchangeDeliveryOptions;
+using Aspose.Email;
+using System.Windows.Forms;
+using CsvHelper.Configuration;
+
+namespace SyreNor.Utility
+{
+    class OlmUtil
+    {
+        public AppointmentInfoData ParseAppointmentInfo(XElement e)
+        {
+            AppointmentInfoData oRet = new AppointmentInfoData();
+
+            foreach (var ee in e.Elements())
+            {
+                string sELemName = ee.Name.ToString();
+
+                switch (sELemName)
+                {
+                    case "a:invitationsHaveBeenSent":
+                        {
+                            oRet.InvitationsHaveBeenSent = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.InvitationsHaveBeenSent)) { oRet.InvitationsHaveBeenSent = null; }
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventAllowNewTimeProposal":
+                        {
+                            // Allow new proposed time
+
+                            oRet.OPFCalendarEventAllowNewTimeProposal = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventAllowNewTimeProposal)) { oRet.OPFCalendarEventAllowNewTimeProposal = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyDismissTime":
+                        {
+                            // Dismiss date/time
+
+                            oRet.OPFCalendarEventCopyDismissTime = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyDismissTime)) { oRet.OPFCalendarEventCopyDismissTime = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyEndTime":
+                        {
+                            // End time
+
+                            oRet.OPFCalendarEventCopyEndTime = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyEndTime)) { oRet.OPFCalendarEventCopyEndTime = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyEndTimeZone":
+                        {
+                            // End time-zone
+
+                            oRet.OPFCalendarEventCopyEndTimeZone = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyEndTimeZone)) { oRet.OPFCalendarEventCopyEndTimeZone = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyFreeBusyStatus":
+                        {
+                            // Show time as
+
+                            oRet.OPFCalendarEventCopyFreeBusyStatus = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyFreeBusyStatus)) { oRet.OPFCalendarEventCopyFreeBusyStatus = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyModDate":
+                        {
+                            // Modified date/time
+
+                            oRet.OPFCalendarEventCopyModDate = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyModDate)) { oRet.OPFCalendarEventCopyModDate = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyReminderDelta":
+                        {
+                            // Reminder delta
+
+                            oRet.OPFCalendarEventCopyReminderDelta = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyReminderDelta)) { oRet.OPFCalendarEventCopyReminderDelta = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyStartTime":
+                        {
+                            // Start time
+
+                            oRet.OPFCalendarEventCopyStartTime = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyStartTime)) { oRet.OPFCalendarEventCopyStartTime = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyReminderTime":
+                        {
+                            // Reminder time
+
+                            oRet.OPFCalendarEventCopyReminderTime = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyReminderTime)) { oRet.OPFCalendarEventCopyReminderTime = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopySummary":
+                        {
+                            // Subject
+
+                            oRet.OPFCalendarEventCopySummary = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopySummary)) { oRet.OPFCalendarEventCopySummary = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyTravelTime":
+                        {
+                            oRet.OPFCalendarEventCopyTravelTime = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyTravelTime)) { oRet.OPFCalendarEventCopyTravelTime = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyUUID":
+                        {
+                            oRet.OPFCalendarEventCopyUUID = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyUUID)) { oRet.OPFCalendarEventCopyUUID = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventGetAcceptStatus":
+                        {
+                            // On your calendar
+
+                            oRet.OPFCalendarEventGetAcceptStatus = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetAcceptStatus)) { oRet.OPFCalendarEventGetAcceptStatus = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventGetEndTimeZoneSetToDefault":
+                        {
+                            oRet.OPFCalendarEventGetEndTimeZoneSetToDefault = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetEndTimeZoneSetToDefault)) { oRet.OPFCalendarEventGetEndTimeZoneSetToDefault = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventGetHasReminder":
+                        {
+                            oRet.OPFCalendarEventGetHasReminder = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetHasReminder)) { oRet.OPFCalendarEventGetHasReminder = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventGetIsAllDayEvent":
+                        {
+                            oRet.OPFCalendarEventGetIsAllDayEvent = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetIsAllDayEvent)) { oRet.OPFCalendarEventGetIsAllDayEvent = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventGetIsPrivate":
+                        {
+                            // Private
+
+                            oRet.OPFCalendarEventGetIsPrivate = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetIsPrivate)) { oRet.OPFCalendarEventGetIsPrivate = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventGetStartTimeZoneICSData":
+                        {
+                            oRet.OPFCalendarEventGetStartTimeZoneICSData = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetStartTimeZoneICSData)) { oRet.OPFCalendarEventGetStartTimeZoneICSData = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventGetStartTimeZoneSetToDefault":
+                        {
+                            oRet.OPFCalendarEventGetStartTimeZoneSetToDefault = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetStartTimeZoneSetToDefault)) { oRet.OPFCalendarEventGetStartTimeZoneSetToDefault = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventIsRecurring":
+                        {
+                            // Recurring
+
+                            oRet.OPFCalendarEventIsRecurring = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventIsRecurring)) { oRet.OPFCalendarEventIsRecurring = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventSetIsOwner":
+                        {
+                            // On your calendar
+
+                            oRet.OPFCalendarEventSetIsOwner = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventSetIsOwner)) { oRet.OPFCalendarEventSetIsOwner = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyLocation":
+                        {
+                            // Location
+
+                            oRet.OPFCalendarEventCopyLocation = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyLocation)) { oRet.OPFCalendarEventCopyLocation = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyStartTimeZone":
+                        {
+                            oRet.OPFCalendarEventCopyStartTimeZone = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyStartTimeZone)) { oRet.OPFCalendarEventCopyStartTimeZone = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyOriginalReminderTime":
+                        {
+                            oRet.OPFCalendarEventCopyOriginalReminderTime = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyOriginalReminderTime)) { oRet.OPFCalendarEventCopyOriginalReminderTime = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFCalendarEventCopyRecurrence":
+                        {
+                            // Recurrence compressed
+
+                            oRet.OPFCalendarEventCopyRecurrence = ee.Value;
+
+                            if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyRecurrence)) { oRet.OPFCalendarEventCopyRecurrence = null; }
+
+                            break;
+                        }
+                }
+            }
+
+            return oRet;
+        }
+
+        public TaskInfoData ParseTaskInfo(XElement e)
+        {
+            TaskInfoData oRet = new TaskInfoData();
+
+            foreach (var ee in e.Elements())
+            {
+                string sELemName = ee.Name.ToString();
+
+                switch (sELemName)
+                {
+                    case "a:OPFTaskCopyReminderTime":
+                        {
+                            // Reminder date/time
+
+                            oRet.OPFTaskCopyReminderTime = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFTaskCopyReminderTime)) { oRet.OPFTaskCopyReminderTime = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFTaskCopyCompletedDateTime":
+                        {
+                            // Date completed
+
+                            oRet.OPFTaskCopyCompletedDateTime = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFTaskCopyCompletedDateTime)) { oRet.OPFTaskCopyCompletedDateTime = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFTaskCopyModDate":
+                        {
+                            // Modified date/time
+
+                            oRet.OPFTaskCopyModDate = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFTaskCopyModDate)) { oRet.OPFTaskCopyModDate = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFTaskCopyName":
+                        {
+                            // Subject
+
+                            oRet.OPFTaskCopyName = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFTaskCopyName)) { oRet.OPFTaskCopyName = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFTaskCopyNote":
+                        {
+                            // Body (html)
+
+                            oRet.OPFTaskCopyNote = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFTaskCopyNote)) { oRet.OPFTaskCopyNote = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFTaskCopyNotePlain":
+                        {
+                            // Body (plain)
+
+                            oRet.OPFTaskCopyNotePlain = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFTaskCopyNotePlain)) { oRet.OPFTaskCopyNotePlain = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFTaskGetPriority":
+                        {
+                            // Priority
+
+                            oRet.OPFTaskGetPriority = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFTaskGetPriority)) { oRet.OPFTaskGetPriority = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFTaskCopyDueDateTime":
+                        {
+                            // Due date/time
+
+                            oRet.OPFTaskCopyDueDateTime = ee.Value;
+
+                            if (string.IsNullOrEmpty(oRet.OPFTaskCopyDueDateTime)) { oRet.OPFTaskCopyDueDateTime = null; }
+
+                            break;
+                        }
+                }
+            }
+
+            return oRet;
+        }
+
+        public NoteInfoData ParseNoteInfo(XElement e)
+        {
+            NoteInfoData oRet = new NoteInfoData();
+
+            foreach (var ee in e.Elements())
+            {
+                string sELemName = ee.Name.ToString();
+
+                switch (sELemName)
+                {
+                    case "a:OPFNoteCopyCreationDate":
+                        {
+                            // Creation date
+
+                            oRet.OPFNoteCopyCreationDate = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFNoteCopyCreationDate)) { oRet.OPFNoteCopyCreationDate = null; }
+
+                            break;
+                        }
+                    case "a:OPFNoteCopyModDate":
+                        {
+                            // Modified date
+
+                            oRet.OPFNoteCopyModDate = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFNoteCopyModDate)) { oRet.OPFNoteCopyModDate = null; }
+
+                            break;
+                        }
+
+                    case "a:OPFNoteCopyText":
+                        {
+                            // Text
+
+                            oRet.OPFNoteCopyText = ee.Value;
+                            if (string.IsNullOrEmpty(oRet.OPFNoteCopyText)) { oRet.OPFNoteCopyText = null; }
+                            break;
+                        }
+
+                    case "a:OPFNoteCopyTitle":
+                        {
+                            // Subject
+
+                            oRet.OPFNoteCopyTitle = ee.Value;
+
+                            if (string.IsNullOrEmpty(oRet.OPFNoteCopyTitle)) { oRet.OPFNoteCopyTitle = null; }
+                            break;
+                        }
+                }
+            }
+
+            return oRet;
+        }
+
+        public string SanitizeText(string e)
+        {
+            e = e.Replace("<", "\x20\x07");
+            e = e.Replace("</", "\x20\x23\x01");
+            e = e.Replace(">", "\x23\x01");
+            e = e.Replace("&gt;", "\x26\x03");
+
+            e = e.Replace('\x00', ' ');
+            e = e.Replace('\x01', ' ');
+            e = e.Replace('\x02', ' ');
+            e = e.Replace('\x03', ' ');
+            e = e.Replace('\x04', ' ');
+            e = e.Replace('\x05', ' ');
+            e = e.Replace('\x06', ' ');
+            e = e.Replace('\x07', ' ');
+            e = e.Replace('\x08', ' ');
+            e = e.Replace('\x09', ' ');
+            e = e.Replace('\x10', ' ');
+
+            e = e.Replace("&#x20;", "");
+
+            return e;
+        }
+
+        public string RestoreText(string e)
+        {
+            if (!string.IsNullOrEmpty(e))
+            {
+                e = e.Replace("\x20\x07", "<");
+                e = e.Replace("\x23\x01", ">");
+                e = e.Replace("\x26\x03", "&gt;");
+                e = e.Replace("\x20\x23\x01", "</");
+                e = e.Replace("\x26\x04\x20\x27\x04", "&#x2d0;");
+                e = e.Replace("\x26\x04\x20\x2d\x0c", "&#x39c;");
+                e = e.Replace("\x26\x04\x20\x2e\x0f\x20\x27\x04", "</");
+            }
+            else
+            {
+                e = "";
+            }
+            return e;
+        }
+
+        public Aspose.Email.MailAddressCollection ToMailAddressCollection(List<OLMEmailAddress> e)
+        {
+            Aspose.Email.MailAddressCollection mailAddressCollection = new Aspose.Email.MailAddressCollection();
+
+            if (e != null)
+            {
+                foreach (OLMEmailAddress eee in e)
+                {
+                    try
+                    {
+                        string n = "";
+                        string a = "";
+
+                        if (!(string.IsNullOrEmpty(eee.Name)))
+                        {
+                            n = eee.Name; // v2.0.0.66 No longer passing url encoded name to next layer due to Aspose handling URL encoded variant as its own
+                        }
+                        if (!string.IsNullOrEmpty(eee.Address))
+                        {
+                            a = eee.Address;
+                        }
+                        Aspose.Email.MailAddress m = new Aspose.Email.MailAddress(a, n);
+                        mailAddressCollection.Add(m);
+                    }
+                    catch { }
+                }
+            }
+
+            return mailAddressCollection;
+        }
+
+        public string ToAddressListString(List<OLMEmailAddress> e)
+        {
+            List<string> l = new List<string>();
+            string sRet = "";
+
+            if (e != null)
+            {
+                foreach (OLMEmailAddress eee in e)
+                {
+                    string name = "";
+
+                    if (!string.IsNullOrEmpty(eee.Name))
+                    {
+                        name += eee.Name;
+                    }
+                    else if (!string.IsNullOrEmpty(eee.Address))
+                    {
+                        name += eee.Address;
+                    }
+
+                    if (!string.IsNullOrEmpty(eee.Address))
+                    {
+                        name = name + " <" + eee.Address + ">";
+                    }
+
+                    l.Add(name);
+                }
+
+                sRet = string.Join("; ", l.ToArray());
+            }
+
+            return sRet;
+        }
+
+
+        public string GetMetaValue(List<MetaRootNode> e, string o)
+        {
+            string sRet = "";
+
+            foreach (MetaRootNode v2dot0dot0dot53 in e)
+            {
+                if (v2dot0dot0dot53.key == o)
+                {
+                    sRet = v2dot0dot0dot53.value;
+                    break;
+                }
+            }
+
+            return sRet;
+        }
+
+        public string GetLocalTimeZoneId(string e)
+        {
+            return TimeZoneInfo.Local.Id;
+        }
+
+    }
+}

@@ -1,0 +1,601 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
+using Aspose.Email.Mapi;
+using SevenZip;
+using SyreNor;
+
+
+namespace w9jcwIv3arLutb0jbf
+{
+    partial class LKe3HtjlH3hUUbCwS5
+    {
+        public MapiMessage LoadItemAsMapiMessage(string path)
+        {
+            string itemType = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492);
+            string endValue, startValue, plainBody;
+            string htmlBody = "";
+            string location, busyStatus, company, birthday, givenName, homeCity, homeCountry, homePostalCode, homeState, homeStreet, homePage, jobTitle, surname, mobilePhone, contactHtml, otherCity, otherCountry, otherPostalCode, otherState, otherStreet, workCity, workCountry, workPostalCode, workState, workStreet;
+            string displayName = "";
+            string subject, email, middleName;
+
+            DateTime deliveryTime = DateTime.Now;
+
+            MapiMessage message = new MapiMessage();
+            if (path != null)
+            {
+                try
+                {
+                    string filePath = path;
+                    if (File.Exists(filePath))
+                    {
+                        try
+                        {
+                            if (Path.GetExtension(path.ToLower()) == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11542) || Path.GetExtension(path.ToLower()) == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36922))
+                            {
+
+                                message = MapiMessage.FromMailMessage(Aspose.Email.MailMessage.Load(filePath));
+                            }
+                            else
+                            {
+                                MetaParentNode rootNode = RkpGeiIM3P(filePath);
+                                MapiCalendar calendar = new MapiCalendar();
+                                MapiTask task = new MapiTask();
+                                MapiContact contact = new MapiContact();
+                                CultureInfo culture = CultureInfo.InvariantCulture;
+                                if (rootNode != null)
+                                {
+                                    string timeZoneId = Y8BGsdFGlp(rootNode.Metadata, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36936));
+
+                                    try
+                                    {
+                                        timeZoneId = MchGfc6HnH(timeZoneId);
+                                        Console.WriteLine(TimeZoneInfo.FindSystemTimeZoneById(timeZoneId).DisplayName);
+                                    }
+                                    catch (Exception)
+                                    {
+                                    }
+                                    foreach (MetaRootNode node in rootNode.Metadata)
+                                    {
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36956))
+                                        {
+                                            string itemKind = node.value;
+                                            if (itemKind == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36968))
+                                            {
+                                                itemType = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492);
+                                            }
+                                            else if (itemKind == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25718))
+                                            {
+                                                itemType = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10510);
+                                            }
+                                            else
+                                            {
+                                                itemType = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594);
+                                            }
+                                        }
+
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36974))
+                                        {
+                                            startValue = node.value;
+                                            startValue = startValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(21778), "");
+                                            startValue = startValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), "");
+                                            startValue = startValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11560), "");
+                                            startValue = startValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
+                                            if (startValue.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
+                                            {
+                                                string datePart = startValue.Split(new char[] { 'T' })[0];
+
+                                                try
+                                                {
+
+                                                    datePart = NormalizeDate(datePart);
+                                                }
+                                                catch
+                                                {
+                                                }
+
+                                                string timePart = startValue.Split(new char[] { 'T' })[1];
+                                                if (timePart.Length >= 6)
+                                                {
+                                                    timePart = timePart.Substring(0, 6);
+                                                    timePart = FormatTime(timePart);
+                                                }
+                                                startValue = datePart + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492) + timePart;
+                                            }
+                                            try
+                                            {
+                                                if (IsNumeric(startValue))
+                                                {
+                                                    if (startValue.Length > 8)
+                                                    {
+                                                        calendar.StartDate = DateTime.ParseExact(startValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture).ToLocalTime();
+
+                                                        task.StartDate = DateTime.ParseExact(startValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture).ToLocalTime();
+                                                    }
+                                                    else
+                                                    {
+                                                        calendar.StartDate = DateTime.ParseExact(startValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture).ToLocalTime();
+
+                                                        task.StartDate = DateTime.ParseExact(startValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture).ToLocalTime();
+                                                    }
+                                                }
+                                            }
+                                            catch
+                                            {
+                                            }
+                                        }
+
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37048))
+                                        {
+                                            endValue = node.value;
+                                            endValue = endValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(21778), "");
+                                            endValue = endValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), "");
+                                            endValue = endValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11560), "");
+                                            endValue = endValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
+                                            if (endValue.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
+                                            {
+                                                string endDatePart = endValue.Split(new char[] { 'T' })[0];
+
+                                                try
+                                                {
+
+                                                    endDatePart = NormalizeDate(endDatePart);
+                                                }
+                                                catch
+                                                {
+                                                }
+
+                                                string endTimePart = endValue.Split(new char[] { 'T' })[1];
+                                                if (endTimePart.Length >= 6)
+                                                {
+                                                    endTimePart = endTimePart.Substring(0, 6);
+                                                    endTimePart = FormatTime(endTimePart);
+                                                }
+                                                endValue = endDatePart + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492) + endTimePart;
+                                            }
+                                            try
+                                            {
+                                                if (IsNumeric(endValue))
+                                                {
+                                                    if (endValue.Length > 8)
+                                                    {
+                                                        calendar.EndDate = DateTime.ParseExact(endValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture).ToLocalTime();
+
+                                                        task.DueDate = DateTime.ParseExact(endValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture).ToLocalTime();
+                                                    }
+                                                    else
+                                                    {
+                                                        calendar.EndDate = DateTime.ParseExact(endValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture).ToLocalTime();
+
+                                                        task.DueDate = DateTime.ParseExact(endValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture).ToLocalTime();
+                                                    }
+                                                }
+                                            }
+                                            catch
+                                            {
+                                            }
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37066))
+                                        {
+                                            if (node.value.Length == 1)
+                                            {
+                                                node.value = "";
+                                            }
+                                            plainBody = node.value;
+
+                                            calendar.SetBodyContent(plainBody, Aspose.Email.Mapi.BodyContentType.PlainText);
+                                            task.SetBodyContent(plainBody, Aspose.Email.Mapi.BodyContentType.PlainText);
+                                            contact.SetBodyContent(plainBody, Aspose.Email.Mapi.BodyContentType.PlainText);
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37078))
+                                        {
+                                            if (node.value.Length == 1)
+                                            {
+                                                node.value = "";
+                                            }
+                                            htmlBody = node.value;
+
+                                            calendar.SetBodyContent(htmlBody, Aspose.Email.Mapi.BodyContentType.Html);
+                                            task.SetBodyContent(htmlBody, Aspose.Email.Mapi.BodyContentType.Html);
+                                            contact.SetBodyContent(htmlBody, Aspose.Email.Mapi.BodyContentType.Html);
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10556))
+                                        {
+                                            plainBody = node.value;
+
+                                            calendar.SetBodyContent(plainBody, Aspose.Email.Mapi.BodyContentType.PlainText);
+                                            task.SetBodyContent(plainBody, Aspose.Email.Mapi.BodyContentType.PlainText);
+                                            contact.SetBodyContent(plainBody, Aspose.Email.Mapi.BodyContentType.PlainText);
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37092))
+                                        {
+                                            htmlBody = node.value;
+
+                                            calendar.SetBodyContent(htmlBody, Aspose.Email.Mapi.BodyContentType.Html);
+                                            task.SetBodyContent(htmlBody, Aspose.Email.Mapi.BodyContentType.Html);
+                                            contact.SetBodyContent(htmlBody, Aspose.Email.Mapi.BodyContentType.Html);
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37126))
+                                        {
+                                            location = node.value;
+
+                                            calendar.Location = location;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37146))
+                                        {
+                                            busyStatus = node.value;
+
+                                            try
+                                            {
+                                                if (busyStatus == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37162))
+                                                {
+                                                    calendar.BusyStatus = MapiCalendarBusyStatus.Busy;
+                                                }
+                                                else if (busyStatus == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37174))
+                                                {
+                                                    calendar.BusyStatus = MapiCalendarBusyStatus.Free;
+                                                }
+                                                else if (busyStatus == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37186))
+                                                {
+                                                    calendar.BusyStatus = MapiCalendarBusyStatus.OutOfOffice;
+                                                }
+                                                else if (busyStatus == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37212))
+                                                {
+                                                    calendar.BusyStatus = MapiCalendarBusyStatus.Tentative;
+                                                }
+                                                else
+                                                {
+                                                    calendar.BusyStatus = MapiCalendarBusyStatus.Free;
+                                                }
+                                            }
+                                            catch
+                                            {
+                                            }
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37234))
+                                        {
+                                            company = node.value;
+                                            contact.ProfessionalInfo.CompanyName = company;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37252))
+                                        {
+                                            birthday = node.value;
+                                            birthday = birthday.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(21778), "");
+                                            birthday = birthday.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), "");
+                                            birthday = birthday.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11560), "");
+                                            birthday = birthday.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
+                                            if (birthday.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
+                                            {
+                                                birthday = birthday.Split(new char[] { 'T' })[0];
+                                            }
+                                            try
+                                            {
+                                                if (birthday.Length > 8)
+                                                {
+                                                    birthday = birthday.Substring(0, 8);
+                                                }
+                                                if (!string.IsNullOrEmpty(birthday))
+                                                {
+                                                    contact.Events.Birthday = DateTime.ParseExact(birthday, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                                                }
+                                            }
+                                            catch
+                                            {
+                                            }
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37272))
+                                        {
+                                            middleName = node.value;
+                                            contact.NameInfo.MiddleName = middleName;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37296))
+                                        {
+                                            givenName = node.value;
+                                            contact.NameInfo.GivenName = givenName;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37318))
+                                        {
+                                            homeCity = node.value;
+                                            contact.PhysicalAddresses.HomeAddress.City = homeCity;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37338))
+                                        {
+                                            homeCountry = node.value;
+                                            contact.PhysicalAddresses.HomeAddress.Country = homeCountry;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37364))
+                                        {
+                                            homePostalCode = node.value;
+                                            contact.PhysicalAddresses.HomeAddress.PostalCode = homePostalCode;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37396))
+                                        {
+                                            homeState = node.value;
+                                            contact.PhysicalAddresses.HomeAddress.StateOrProvince = homeState;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37418))
+                                        {
+                                            homeStreet = node.value;
+                                            contact.PhysicalAddresses.HomeAddress.Street = homeStreet;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37442))
+                                        {
+                                            homePage = node.value;
+                                            homePage = Regex.Replace(homePage, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            contact.PersonalInfo.PersonalHomePage = homePage;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37474))
+                                        {
+                                            jobTitle = node.value;
+                                            jobTitle = Regex.Replace(jobTitle, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            contact.ProfessionalInfo.Title = jobTitle;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37494))
+                                        {
+                                            surname = node.value;
+                                            contact.NameInfo.Surname = surname;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37514))
+                                        {
+                                            mobilePhone = node.value;
+                                            contact.Telephones.MobileTelephoneNumber = mobilePhone;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37092))
+                                        {
+                                            contactHtml = node.value;
+                                            if (!string.IsNullOrEmpty(contactHtml))
+                                            {
+                                                contact.SetBodyContent(contactHtml, Aspose.Email.Mapi.BodyContentType.Html);
+                                            }
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37540))
+                                        {
+                                            otherCity = node.value;
+                                            otherCity = Regex.Replace(otherCity, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            contact.PhysicalAddresses.OtherAddress.City = otherCity;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37562))
+                                        {
+                                            otherCountry = node.value;
+                                            otherCountry = Regex.Replace(otherCountry, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            contact.PhysicalAddresses.OtherAddress.Country = otherCountry;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37590))
+                                        {
+                                            otherPostalCode = node.value;
+                                            contact.PhysicalAddresses.OtherAddress.PostalCode = otherPostalCode;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37624))
+                                        {
+                                            otherState = node.value;
+                                            otherState = Regex.Replace(otherState, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            contact.PhysicalAddresses.OtherAddress.StateOrProvince = otherState;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37648))
+                                        {
+                                            otherStreet = node.value;
+                                            contact.PhysicalAddresses.OtherAddress.Street = otherStreet;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37674))
+                                        {
+                                            workCity = node.value;
+                                            workCity = Regex.Replace(workCity, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            contact.PhysicalAddresses.WorkAddress.City = workCity;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37694))
+                                        {
+                                            workCountry = node.value;
+                                            workCountry = Regex.Replace(workCountry, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            contact.PhysicalAddresses.WorkAddress.Country = workCountry;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37720))
+                                        {
+                                            workPostalCode = node.value;
+                                            contact.PhysicalAddresses.WorkAddress.PostalCode = workPostalCode;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37752))
+                                        {
+                                            workState = node.value;
+                                            workState = Regex.Replace(workState, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            contact.PhysicalAddresses.WorkAddress.StateOrProvince = workState;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37774))
+                                        {
+                                            workStreet = node.value;
+                                            contact.PhysicalAddresses.WorkAddress.Street = workStreet;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37798))
+                                        {
+                                            displayName = node.value;
+
+                                            contact.NameInfo.DisplayName = displayName;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814))
+                                        {
+                                            email = node.value;
+                                            contact.ElectronicAddresses.Email1 = email;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37852))
+                                        {
+                                            subject = node.value;
+
+                                            contact.Subject = subject;
+                                            calendar.Subject = subject;
+                                            task.Subject = subject;
+                                        }
+                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37870))
+                                        {
+                                            string timestamp = node.value;
+                                            deliveryTime = UnixTimeToDateTime(long.Parse(timestamp));
+                                        }
+                                    }
+                                    if (itemType == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492))
+                                    {
+                                        string contactFile = tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37882);
+
+                                        contact.Save(contactFile, ContactSaveFormat.Msg);
+                                        message = MapiMessage.FromFile(contactFile);
+                                        message.SenderName = displayName;
+                                        message.DeliveryTime = deliveryTime;
+                                        File.Delete(contactFile);
+                                    }
+                                    else if (itemType == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10510))
+                                    {
+                                        string calendarFile = tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37882);
+
+                                        try
+                                        {
+                                            calendar.Recipients.Add(displayName, displayName, MapiRecipientType.MAPI_TO);
+                                            calendar.Attendees.AppointmentRecipients.Add(displayName, displayName, MapiRecipientType.MAPI_TO);
+                                        }
+                                        catch
+                                        {
+                                        }
+
+                                        calendar.Save(calendarFile, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
+                                        message = MapiMessage.FromFile(calendarFile);
+                                        message.SenderName = displayName;
+                                        message.DeliveryTime = deliveryTime;
+                                        File.Delete(calendarFile);
+                                    }
+                                    else
+                                    {
+                                        string taskFile = tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37882);
+
+                                        task.Save(taskFile, TaskSaveFormat.Msg);
+                                        message = MapiMessage.FromFile(taskFile);
+                                        message.SenderName = displayName;
+                                        message.DeliveryTime = deliveryTime;
+                                        File.Delete(taskFile);
+                                    }
+                                }
+                            }
+                        }
+                        catch
+                        {
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+            return message;
+        }
+        public DateTime UnixTimeToDateTime(long seconds)
+        {
+            System.DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            return dateTime.AddSeconds((double)seconds);
+        }
+        public string NormalizeDate(string value)
+        {
+            DateTime dateTime;
+            dateTime = default(DateTime);
+
+            try
+            {
+                System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+
+                dateTime = DateTime.ParseExact(value, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+            }
+            catch
+            {
+            }
+            return dateTime.ToString(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028));
+        }
+        public string FormatTime(string value)
+        {
+            string result = "";
+            try
+            {
+                string minutes = "";
+                if (value.Length >= 4)
+                {
+                    string hours = value.Substring(0, 2);
+                    minutes = value.Substring(2, 2);
+                    result = hours + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7006) + minutes;
+                }
+            }
+            catch
+            {
+            }
+            return result;
+        }
+        public void DeleteDirectory(DirectoryInfo directory)
+        {
+            directory.Attributes = FileAttributes.Normal;
+            foreach (FileInfo fileInfo in directory.GetFiles())
+            {
+                fileInfo.Delete();
+            }
+            foreach (DirectoryInfo subDirectory in directory.GetDirectories())
+            {
+                DeleteDirectory(subDirectory);
+            }
+            directory.Delete(true);
+        }
+        public void ExtractSelectedEntries(List<xFileInfo> files)
+        {
+            string targetFolder = tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
+            Directory.CreateDirectory(targetFolder);
+            List<int> indexes = new List<int>();
+            foreach (xFileInfo xFileInfo in files)
+            {
+                if (xFileInfo.entry.FileName != null)
+                {
+                    indexes.Add(xFileInfo.entry.Index);
+                }
+            }
+            try
+            {
+                if (indexes.Count > 0)
+                {
+                    int[] access = indexes.ToArray();
+                    JfTG7LKrHU().ExtractFiles(targetFolder, access);
+                }
+            }
+            catch
+            {
+            }
+        }
+        public void ExtractArchiveFiles(List<ArchiveFileInfo> files)
+        {
+            string targetFolder = tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
+            Directory.CreateDirectory(targetFolder);
+            List<int> indexes = new List<int>();
+            foreach (ArchiveFileInfo archiveFileInfo in files)
+            {
+                if (archiveFileInfo.FileName != null)
+                {
+                    indexes.Add(archiveFileInfo.Index);
+                }
+            }
+            try
+            {
+                if (indexes.Count > 0)
+                {
+                    int[] access = indexes.ToArray();
+                    JfTG7LKrHU().ExtractFiles(targetFolder, access);
+                }
+            }
+            catch
+            {
+            }
+        }
+        public string GenerateUniqueId()
+        {
+            byte[] bytes = Guid.NewGuid().ToByteArray();
+            uint hash = BitConverter.ToUInt32(bytes, 0) ^ BitConverter.ToUInt32(bytes, 4) ^ BitConverter.ToUInt32(bytes, 8) ^ BitConverter.ToUInt32(bytes, 12);
+            return hash.ToString(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11554));
+        }
+
+        public static bool IsNumeric(string value)
+        {
+            value = value.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
+            value = value.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7006), "");
+            return float.TryParse(value, out float number);
+        }
+    }
+}
