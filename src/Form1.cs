@@ -56,7 +56,7 @@ namespace SyreNor
         #region event functions
         private void aboutToolStripMenuItem1_Click(object e, EventArgs o)
         {
-            exitToolStripMenuItem_Click(null, null);
+            buyNowToolStripMenuItem1_Click(null, null);
         }
 
         private void saveToolStripMenuItem_Click(object e, EventArgs o)
@@ -114,11 +114,16 @@ namespace SyreNor
         {
             LoginOffice365 login = new LoginOffice365();
             login.Owner = this;
-            login.SERVER = "<LOGIN_SERVER>";
+            login.SERVER = System.Configuration.ConfigurationManager.AppSettings["LoginServer"];
             login.StartPosition = FormStartPosition.CenterScreen;
 
             login.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
             {
+                connecting_thread = login.connecting_thread;
+                exchange_client = login.exchange_client;
+                OdqO1Fiong = login.MailBoxList;
+                defaultusername = login.defaultusername;
+                usertype = login.usertype;
             });
             login.ShowDialog();
 
@@ -233,28 +238,31 @@ namespace SyreNor
             IMAPLogin login = new IMAPLogin();
             login.SERVER = server;
 
-            if (server == "<IMAP_SERVER_1>")
+            if (server == System.Configuration.ConfigurationManager.AppSettings["ImapServer1"])
             {
-                login.mTitle = "<IMAP_TITLE_1>";
+                login.mTitle = System.Configuration.ConfigurationManager.AppSettings["ImapTitle1"];
             }
-            else if (server == "<IMAP_SERVER_2>")
+            else if (server == System.Configuration.ConfigurationManager.AppSettings["ImapServer2"])
             {
-                login.mTitle = "<IMAP_TITLE_2>";
+                login.mTitle = System.Configuration.ConfigurationManager.AppSettings["ImapTitle2"];
             }
-            else if (server == "<IMAP_SERVER_3>")
+            else if (server == System.Configuration.ConfigurationManager.AppSettings["ImapServer3"])
             {
-                login.mTitle = "<IMAP_TITLE_3>";
+                login.mTitle = System.Configuration.ConfigurationManager.AppSettings["ImapTitle3"];
             }
             else
             {
-                login.mTitle = "<IMAP_TITLE_1>";
+                login.mTitle = System.Configuration.ConfigurationManager.AppSettings["ImapTitle1"];
             }
 
-            login.box_title = "<BOX_TITLE_PREFIX>" + server + "<BOX_TITLE_SUFFIX>";
+            login.box_title = System.Configuration.ConfigurationManager.AppSettings["BoxTitlePrefix"] + server + System.Configuration.ConfigurationManager.AppSettings["BoxTitleSuffix"];
             login.StartPosition = FormStartPosition.CenterScreen;
 
             login.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
             {
+                source_imap_client = login.source_imap_client;
+                source_connecting_thread = login.source_connecting_thread;
+                source_defaultusername = login.source_defaultusername;
             });
             login.ShowDialog();
         }
@@ -283,7 +291,7 @@ namespace SyreNor
                     {
                         var folderName = GetLastPathSegment(FullPath);
 
-                        iconIndex = GetFolderIconIndex(FullPath, "message");
+                        iconIndex = GetFolderImageIndex(FullPath, "message");
 
                         folderNode = _folderNode.Nodes.Add(folderName, folderName, iconIndex, iconIndex);
 
@@ -303,7 +311,7 @@ namespace SyreNor
                 {
                     var folderName = GetLastPathSegment(FullPath);
 
-                    iconIndex = GetFolderIconIndex(FullPath, "message");
+                    iconIndex = GetFolderImageIndex(FullPath, "message");
 
                     folderNode = _folderNode.Nodes.Add(folderName, folderName, iconIndex, iconIndex);
 
@@ -391,7 +399,7 @@ namespace SyreNor
 
                                             var folderName = GetLastPathSegment(FullPath);
 
-                                            iconIndex = GetFolderIconIndex(FullPath, "message");
+                                            iconIndex = GetFolderImageIndex(FullPath, "message");
 
                                             _folderNode = node.Nodes.Add(folderName, folderName, iconIndex, iconIndex);
 
@@ -410,7 +418,7 @@ namespace SyreNor
                                     {
                                         var folderName = GetLastPathSegment(FullPath);
 
-                                        iconIndex = GetFolderIconIndex(FullPath, "message");
+                                        iconIndex = GetFolderImageIndex(FullPath, "message");
 
                                         _folderNode = node.Nodes.Add(folderName, folderName, iconIndex, iconIndex);
 
@@ -518,14 +526,14 @@ namespace SyreNor
         }
         private void openFileToolStripMenuItem_Click(object e, EventArgs o)
         {
-            fPvOHjWVOh = "OLM";
+            fPvOHjWVOh = "IMAP";
             WMCOxvkwFl.Nodes.Clear();
 
             sourceFileListData = new List<sourceFileList>();
 
 
 
-            ConnectImapServer("<IMAP_SERVER_3>");
+            ConnectImapServer(System.Configuration.ConfigurationManager.AppSettings["ImapServer3"]);
 
 
 

@@ -63,7 +63,7 @@ namespace SyreNor
         
         Boolean cancelProcess;
 
-        private xContollerLibrary xCollections;
+        private w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 xCollections;
 
         public String FileType { get; set; }
 
@@ -841,16 +841,16 @@ namespace SyreNor
             {
                 if (xCollections == null)
                 {
-                    xCollections = new xContollerLibrary();
+                    xCollections = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
                 }
                 foreach (var item in sourceFileListData)
                 {                  
 
                     if (FileType == "message")
                     {
-                        xCollections.setOLM(item.olmfolderInfo);
-                        xCollections.setFileName(item.zipfile);
-                        xCollections.setMetaData(IgnoreMetafile);
+                        xCollections.GnHGpyrwqQ(item.olmfolderInfo);
+                        xCollections.xFOGXsIeEm(item.zipfile);
+                        xCollections.tjBG50bC4c(IgnoreMetafile);
                         sourceFileListData_Item = item;
 
                         if (sourceFileListData_Item.isFolderSelectionOption == false)
@@ -940,9 +940,9 @@ namespace SyreNor
                                             tempFolder = folder.FolderPath;
                                             List<xFileInfo> itemList = new List<xFileInfo>();
                                             itemList = getFolderListItems(tempFolder);
-                                            xCollections.setTempPath(tempPath);
+                                            xCollections.YgIGtvWTdc(tempPath);
 
-                                            if (!xCollections.checkTempPath())
+                                            if (!xCollections.hqZGbIfWLX())
                                             {
                                                 string tempfolder = tempPath + @"\ec2c8aa8-7cc1-4f0e-9b6c-7415172a8839";
                                                 if (Directory.Exists(tempfolder) == true)
@@ -950,14 +950,14 @@ namespace SyreNor
                                                     try
                                                     {
                                                         DirectoryInfo di = new DirectoryInfo(tempfolder);
-                                                        xCollections.delete_directory_if_exists(di);
+                                                        xCollections.DeleteDirectory(di);
                                                     }
                                                     catch
                                                     {
                                                     }
 
                                                 }
-                                                xCollections.setOLMFilesInfo(itemList);
+                                                xCollections.ExtractSelectedEntries(itemList);
                                             }
 
                                             int sumCount = 0;
@@ -1014,12 +1014,12 @@ namespace SyreNor
 
                                                 if (sourceFileListData_Item.isFolderSelectionOption == true)
                                                 {
-                                                    mapiMessage = xCollections.CreateMapiMessageFromFilePath(olmfile.FilePath, out tempfile);
+                                                    mapiMessage = xCollections.LoadItemAsMapiMessage(olmfile.FilePath);
                                                     tempfile = olmfile.FilePath;
                                                 }
                                                 else
                                                 {
-                                                    mapiMessage = xCollections.CreateMapiMessageFromFileInfo(entry, entry.FileName, out tempfile);
+                                                    mapiMessage = xCollections.EtFG9Uph1s(entry, entry.FileName, out tempfile);
                                                 }
                                                 if (mapiMessage != null)
                                                 {

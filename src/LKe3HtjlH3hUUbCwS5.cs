@@ -56,16 +56,16 @@ namespace w9jcwIv3arLutb0jbf
             {
                 try
                 {
-                    string tempPath = PathUtil() + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
+                    string tempPath = tJnGM0Z455() + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
                     System.IO.Directory.CreateDirectory(tempPath);
-                    string path = tempPath + GenerateRandomString() + System.IO.Path.GetExtension(fileName);
+                    string path = tempPath + GenerateUniqueId() + System.IO.Path.GetExtension(fileName);
                     localPath = path;
                     if (!System.IO.File.Exists(path))
                     {
                         try
                         {
                             FileStream destStreamFolder = new FileStream(path, FileMode.Create);
-                            extractor.ExtractFile(file.FileName, destStreamFolder);
+                            JfTG7LKrHU().ExtractFile(file.FileName, destStreamFolder);
                             destStreamFolder.Close();
                         }
                         catch
@@ -78,17 +78,17 @@ namespace w9jcwIv3arLutb0jbf
                         {
                             if (System.IO.Path.GetExtension(fileName.ToLower()) == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37918))
                             {
-                                
+                                mapiMessageContent = ReadOlmItem(path);
                             } else if (System.IO.Path.GetExtension(fileName.ToLower()) == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11542) | System.IO.Path.GetExtension(fileName.ToLower()) == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36922)) //.eml/.mbox
                             {
                                 mapiMessageContent = MapiMessage.FromMailMessage(Aspose.Email.MailMessage.Load(path));
                             } 
                             else
                             {
-                                MetaParentNode metaParentNodes = MetaObjGet(path);
-                                Calendar = new MapiCalendar();
-                                Task = new MapiTask();
-                                ContactMapi = new MapiContact();
+                                MetaParentNode metaParentNodes = ParseMetadataFile(path);
+                                _calendar = new MapiCalendar();
+                                _task = new MapiTask();
+                                _contact = new MapiContact();
                                 CultureInfo culture = CultureInfo.InvariantCulture;
                                 if (metaParentNodes != null)
                                 {
@@ -118,7 +118,7 @@ namespace w9jcwIv3arLutb0jbf
                                             if (birthday.Contains(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
                                             {
                                                 string birthDate = birthday.Split('T')[0];
-                                                try { birthDate = reformatDate(birthDate); } catch { }
+                                                try { birthDate = NormalizeDate(birthDate); } catch { }
                                                 string birthTime = birthday.Split('T')[1];
                                                 if (birthTime.Length >= 6)
                                                 {
@@ -129,17 +129,17 @@ namespace w9jcwIv3arLutb0jbf
                                             }
                                             try
                                             {
-                                                if (isDateTime(birthday))
+                                                if (IsNumeric(birthday))
                                                 {
                                                     if (birthday.Length > 8)
                                                     {
-                                                        Calendar.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
-                                                        Task.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
+                                                        _calendar.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
+                                                        _task.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
                                                     }
                                                     else
                                                     {
-                                                        Calendar.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
-                                                        Task.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                                                        _calendar.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                                                        _task.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
 
                                                     }                                                    
                                                 }
@@ -159,7 +159,7 @@ namespace w9jcwIv3arLutb0jbf
                                             if (operation.Contains(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
                                             {
                                                 string birthDate = operation.Split('T')[0];
-                                                try { birthDate = reformatDate(birthDate); } catch { }
+                                                try { birthDate = NormalizeDate(birthDate); } catch { }
                                                 string birthTime = operation.Split('T')[1];
                                                 if (birthTime.Length >= 6)
                                                 {
@@ -170,17 +170,17 @@ namespace w9jcwIv3arLutb0jbf
                                             }
                                             try
                                             {
-                                                if (isDateTime(operation))
+                                                if (IsNumeric(operation))
                                                 {
                                                     if (operation.Length > 8)
                                                     {
-                                                        Calendar.EndDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
-                                                        Task.DueDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
+                                                        _calendar.EndDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
+                                                        _task.DueDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
                                                     }
                                                     else
                                                     {
-                                                        Calendar.EndDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
-                                                        Task.DueDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                                                        _calendar.EndDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                                                        _task.DueDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
                                                     }
                                                 }
                                             }
@@ -199,9 +199,9 @@ namespace w9jcwIv3arLutb0jbf
                                                 M_data.value = "";
                                             }
                                             body = M_data.value;
-                                            Calendar.SetBodyContent(body, BodyContentType.PlainText);
-                                            Task.SetBodyContent(body, BodyContentType.PlainText);
-                                            ContactMapi.SetBodyContent(body, BodyContentType.PlainText);
+                                            _calendar.SetBodyContent(body, BodyContentType.PlainText);
+                                            _task.SetBodyContent(body, BodyContentType.PlainText);
+                                            _contact.SetBodyContent(body, BodyContentType.PlainText);
                                         }
                                         //body_Html
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37078))
@@ -211,23 +211,23 @@ namespace w9jcwIv3arLutb0jbf
                                                 M_data.value = "";
                                             }
                                             bodyHtml = M_data.value;
-                                            Calendar.SetBodyContent(bodyHtml, BodyContentType.Html);
-                                            Task.SetBodyContent(bodyHtml, BodyContentType.Html);
-                                            ContactMapi.SetBodyContent(bodyHtml, BodyContentType.Html);
+                                            _calendar.SetBodyContent(bodyHtml, BodyContentType.Html);
+                                            _task.SetBodyContent(bodyHtml, BodyContentType.Html);
+                                            _contact.SetBodyContent(bodyHtml, BodyContentType.Html);
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10556))   // Body
                                         {
                                             body = M_data.value;
-                                            Calendar.SetBodyContent(body, BodyContentType.PlainText);
-                                            Task.SetBodyContent(body, BodyContentType.PlainText);
-                                            ContactMapi.SetBodyContent(body, BodyContentType.PlainText);
+                                            _calendar.SetBodyContent(body, BodyContentType.PlainText);
+                                            _task.SetBodyContent(body, BodyContentType.PlainText);
+                                            _contact.SetBodyContent(body, BodyContentType.PlainText);
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37092))   // HTML_Body
                                         {
                                             bodyHtml = M_data.value;
-                                            Calendar.SetBodyContent(bodyHtml, BodyContentType.Html);
-                                            Task.SetBodyContent(bodyHtml, BodyContentType.Html);
-                                            ContactMapi.SetBodyContent(bodyHtml, BodyContentType.Html);
+                                            _calendar.SetBodyContent(bodyHtml, BodyContentType.Html);
+                                            _task.SetBodyContent(bodyHtml, BodyContentType.Html);
+                                            _contact.SetBodyContent(bodyHtml, BodyContentType.Html);
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37114))
                                         {
@@ -236,7 +236,7 @@ namespace w9jcwIv3arLutb0jbf
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37126))    // location
                                         {
                                             senderEmailAddress = M_data.value;
-                                            Calendar.Location = senderEmailAddress;
+                                            _calendar.Location = senderEmailAddress;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37146))   // busyStatus
                                         {
@@ -245,23 +245,23 @@ namespace w9jcwIv3arLutb0jbf
                                             {
                                                 if (busyStatus == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37162)) //Busy
                                                 {
-                                                    Calendar.BusyStatus = MapiCalendarBusyStatus.Busy;
+                                                    _calendar.BusyStatus = MapiCalendarBusyStatus.Busy;
                                                 }
                                                 else if (busyStatus == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37174)) //Free
                                                 {
-                                                    Calendar.BusyStatus = MapiCalendarBusyStatus.Free;
+                                                    _calendar.BusyStatus = MapiCalendarBusyStatus.Free;
                                                 }
                                                 else if (busyStatus == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37186)) //Oof
                                                 {
-                                                    Calendar.BusyStatus = MapiCalendarBusyStatus.OutOfOffice;
+                                                    _calendar.BusyStatus = MapiCalendarBusyStatus.OutOfOffice;
                                                 }
                                                 else if (busyStatus == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37212)) //Tentative
                                                 {
-                                                    Calendar.BusyStatus = MapiCalendarBusyStatus.Tentative;
+                                                    _calendar.BusyStatus = MapiCalendarBusyStatus.Tentative;
                                                 }
                                                 else
                                                 {
-                                                    Calendar.BusyStatus = MapiCalendarBusyStatus.Free;
+                                                    _calendar.BusyStatus = MapiCalendarBusyStatus.Free;
                                                 }
                                             }
                                             catch
@@ -271,7 +271,7 @@ namespace w9jcwIv3arLutb0jbf
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37234))   // company
                                         {
                                             compan = M_data.value;
-                                            ContactMapi.ProfessionalInfo.CompanyName = compan;
+                                            _contact.ProfessionalInfo.CompanyName = compan;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37252))    // contact.birthday
                                         {
@@ -289,7 +289,7 @@ namespace w9jcwIv3arLutb0jbf
                                                 if (private_Personalorshared.Length > 8) private_Personalorshared = private_Personalorshared.Substring(0, 8);
                                                 if (!string.IsNullOrEmpty(private_Personalorshared))
                                                 {
-                                                    ContactMapi.Events.Birthday = DateTime.ParseExact(private_Personalorshared, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                                                    _contact.Events.Birthday = DateTime.ParseExact(private_Personalorshared, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
                                                 }
                                             }
                                             catch
@@ -301,125 +301,125 @@ namespace w9jcwIv3arLutb0jbf
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37272))   // contact.middleName
                                         {
                                             middleName = M_data.value;
-                                            ContactMapi.NameInfo.MiddleName = middleName;
+                                            _contact.NameInfo.MiddleName = middleName;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37296))   // contact.firstName
                                         {
                                             firstName = M_data.value;
-                                            ContactMapi.NameInfo.GivenName = firstName;
+                                            _contact.NameInfo.GivenName = firstName;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37318))     // contact.homeAddress.city
                                         {
                                             homeCity = M_data.value;
-                                            ContactMapi.PhysicalAddresses.HomeAddress.City = homeCity;
+                                            _contact.PhysicalAddresses.HomeAddress.City = homeCity;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37338))     // contact.homeAddress.country
                                         {
                                             homeCountry = M_data.value;
-                                            ContactMapi.PhysicalAddresses.HomeAddress.Country = homeCountry;
+                                            _contact.PhysicalAddresses.HomeAddress.Country = homeCountry;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37364))     // contact.homeAddress.postalCode
                                         {
                                             homepost = M_data.value;
-                                            ContactMapi.PhysicalAddresses.HomeAddress.PostalCode = homepost;
+                                            _contact.PhysicalAddresses.HomeAddress.PostalCode = homepost;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37396))     // contact.homeAddress.state
                                         {
                                             homeState = M_data.value;
-                                            ContactMapi.PhysicalAddresses.HomeAddress.StateOrProvince = homeState;
+                                            _contact.PhysicalAddresses.HomeAddress.StateOrProvince = homeState;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37418))     // contact.homeAddress.street
                                         {
                                             homeStreet = M_data.value;
-                                            ContactMapi.PhysicalAddresses.HomeAddress.Street = homeStreet;
+                                            _contact.PhysicalAddresses.HomeAddress.Street = homeStreet;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37442))    // contact.linkedIn
                                         {
                                             linkedIn = M_data.value;
                                             linkedIn = Regex.Replace(linkedIn, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
-                                            ContactMapi.PersonalInfo.PersonalHomePage = linkedIn;
+                                            _contact.PersonalInfo.PersonalHomePage = linkedIn;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37474))    // contact.occupation
                                         {                                           
                                             operationunit = M_data.value;
                                             operationunit = Regex.Replace(operationunit, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
-                                            ContactMapi.ProfessionalInfo.Title = operationunit;
+                                            _contact.ProfessionalInfo.Title = operationunit;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37494))   // contact.lastName
                                         {
                                             subject = M_data.value;
-                                            ContactMapi.NameInfo.Surname = subject;
+                                            _contact.NameInfo.Surname = subject;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37514))   // Contact.mobilePhone
                                         {
                                             totalAttendees = M_data.value;
-                                            ContactMapi.Telephones.MobileTelephoneNumber = totalAttendees;
+                                            _contact.Telephones.MobileTelephoneNumber = totalAttendees;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37540))    // contact.otherAddress.city
                                         {
                                             otherCity = M_data.value;
                                             otherCity = Regex.Replace(otherCity, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
-                                            ContactMapi.PhysicalAddresses.OtherAddress.City = otherCity;
+                                            _contact.PhysicalAddresses.OtherAddress.City = otherCity;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37562))    // contact.otherAddress.country
                                         {
                                             otherCountry = M_data.value;
                                             otherCountry = Regex.Replace(otherCountry, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
-                                            ContactMapi.PhysicalAddresses.OtherAddress.Country = otherCountry;
+                                            _contact.PhysicalAddresses.OtherAddress.Country = otherCountry;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37590))    // contact.otherAddress.postalCode
                                         {
                                             otherPost = M_data.value;
-                                            ContactMapi.PhysicalAddresses.OtherAddress.PostalCode = otherPost;
+                                            _contact.PhysicalAddresses.OtherAddress.PostalCode = otherPost;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37624))    // contact.otherAddress.state
                                         {
                                             otherState = M_data.value;
                                             otherState = Regex.Replace(otherState, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
-                                            ContactMapi.PhysicalAddresses.OtherAddress.StateOrProvince = otherState;
+                                            _contact.PhysicalAddresses.OtherAddress.StateOrProvince = otherState;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37648))   // contact.otherAddress.street
                                         {
                                             otherStreet = M_data.value;
-                                            ContactMapi.PhysicalAddresses.OtherAddress.Street = otherStreet;
+                                            _contact.PhysicalAddresses.OtherAddress.Street = otherStreet;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37674))   // contact.workAddress.city
                                         {
                                             workCity = M_data.value;
                                             workCity = Regex.Replace(workCity, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
-                                            ContactMapi.PhysicalAddresses.WorkAddress.City = workCity;
+                                            _contact.PhysicalAddresses.WorkAddress.City = workCity;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37694))   // contact.workAddress.country
                                         {
                                             workCountry = M_data.value;
                                             workCountry = Regex.Replace(workCountry, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
-                                            ContactMapi.PhysicalAddresses.WorkAddress.Country = workCountry;
+                                            _contact.PhysicalAddresses.WorkAddress.Country = workCountry;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37720))   // contact.workAddress.postalCode
                                         {
                                             workPostalCode = M_data.value;
-                                            ContactMapi.PhysicalAddresses.WorkAddress.PostalCode = workPostalCode;
+                                            _contact.PhysicalAddresses.WorkAddress.PostalCode = workPostalCode;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37752))   // contact.workAddress.state
                                         {
                                             workState = M_data.value;
                                             workState = Regex.Replace(workState, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
-                                            ContactMapi.PhysicalAddresses.WorkAddress.StateOrProvince = workState;
+                                            _contact.PhysicalAddresses.WorkAddress.StateOrProvince = workState;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37774))    // contact.workAddress.street
                                         {
                                             workStreet = M_data.value;
-                                            ContactMapi.PhysicalAddresses.WorkAddress.Street = workStreet;
+                                            _contact.PhysicalAddresses.WorkAddress.Street = workStreet;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37798))
                                         {
                                             senderName = M_data.value;
-                                            ContactMapi.NameInfo.DisplayName = senderName;
+                                            _contact.NameInfo.DisplayName = senderName;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814))   // contact.emailAddresses.email1
                                         {
                                             email1address = M_data.value;
-                                            ContactMapi.ElectronicAddresses.Email1 = email1address;
+                                            _contact.ElectronicAddresses.Email1 = email1address;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37828))   // contact.yomiCompanyName
                                         {
@@ -428,20 +428,20 @@ namespace w9jcwIv3arLutb0jbf
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37852))    // subject
                                         {
                                             subject = M_data.value;
-                                            ContactMapi.Subject = subject;
-                                            Calendar.Subject = subject;
-                                            Task.Subject = subject;
+                                            _contact.Subject = subject;
+                                            _calendar.Subject = subject;
+                                            _task.Subject = subject;
                                         }
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37870))   // date_sent
                                         {
                                             string longDate = M_data.value;
-                                            deliveryTime = ConvertLongToDate(Int64.Parse(longDate));
+                                            deliveryTime = UnixTimeToDateTime(Int64.Parse(longDate));
                                         }
                                     }
                                     if (typeFile == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492))   // Message
                                     {
-                                        string pathContact = GeneratePstPath(PathUtil(), CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
-                                        ContactMapi.Save(pathContact, ContactSaveFormat.Msg);
+                                        string pathContact = GeneratePstPath(tJnGM0Z455(), CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
+                                        _contact.Save(pathContact, ContactSaveFormat.Msg);
                                         mapiMessageContent = MapiMessage.FromFile(pathContact);
                                         mapiMessageContent.SenderName = senderName;
                                         mapiMessageContent.SenderEmailAddress = senderName;
@@ -450,19 +450,19 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     else if (typeFile == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10510))     // Appointment
                                     {
-                                        string pathCalendar = GeneratePstPath(PathUtil(), CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
+                                        string pathCalendar = GeneratePstPath(tJnGM0Z455(), CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
                                         try
                                         {
-                                            Calendar.Recipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
-                                            if (Calendar.Attendees != null && Calendar.Attendees.AppointmentRecipients != null)
+                                            _calendar.Recipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
+                                            if (_calendar.Attendees != null && _calendar.Attendees.AppointmentRecipients != null)
                                             {
-                                                Calendar.Attendees.AppointmentRecipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
+                                                _calendar.Attendees.AppointmentRecipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
                                             }
                                         }
                                         catch
                                         {
                                         }
-                                        Calendar.Save(pathCalendar, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
+                                        _calendar.Save(pathCalendar, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
                                         mapiMessageContent = MapiMessage.FromFile(pathCalendar);
                                         mapiMessageContent.SenderName = senderName;
                                         mapiMessageContent.SenderEmailAddress = senderName;
@@ -471,8 +471,8 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     else
                                     {
-                                        string pathTask = GeneratePstPath(PathUtil(), CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
-                                        Task.Save(pathTask, TaskSaveFormat.Msg);
+                                        string pathTask = GeneratePstPath(tJnGM0Z455(), CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
+                                        _task.Save(pathTask, TaskSaveFormat.Msg);
                                         mapiMessageContent = MapiMessage.FromFile(pathTask);
                                         mapiMessageContent.SenderName = senderName;
                                         mapiMessageContent.SenderEmailAddress = senderName;
@@ -490,6 +490,11 @@ namespace w9jcwIv3arLutb0jbf
                 }
             }
             return mapiMessageContent;
+        }
+
+        private string GeneratePstPath(string folder, string name)
+        {
+            return Path.Combine(folder, GenerateUniqueId() + name);
         }
 
         private bool flatten(JToken node, Dictionary<string, string> arr, string path)

@@ -61,11 +61,11 @@ namespace SyreNor
 			{
 				FolderType = "Task";
 			}
-			FolderInfo folderInfo = VRdBd4nFYc.RootFolder;
+			FolderInfo folderInfo = pst.RootFolder;
 			string[] array2 = array;
 			foreach (string text in array2)
 			{
-				if (VRdBd4nFYc == null)
+				if (pst == null)
 				{
 					continue;
 				}
@@ -244,34 +244,34 @@ namespace SyreNor
 			FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
 			if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
 			{
-				M1cBVTYfBs = folderBrowserDialog.SelectedPath;
+				_destinationPath = folderBrowserDialog.SelectedPath;
 				string text = DateTime.Now.ToString();
 				text = text.Replace(":", "");
 				text = text.Replace(" ", "");
 				text = text.Replace("\\", "");
 				text = text.Replace("/", "_");
 				text = text.Replace(".", "_");
-				M1cBVTYfBs = M1cBVTYfBs + "\\FinalPSTs_" + text + "\\";
-				Directory.CreateDirectory(M1cBVTYfBs);
-				HAYs9KnJTA.Text = M1cBVTYfBs;
+				_destinationPath = _destinationPath + "\\FinalPSTs_" + text + "\\";
+				Directory.CreateDirectory(_destinationPath);
+				txtDestination.Text = _destinationPath;
 			}
 		}
 
 		public string getPSTPath(string SelectedFolder)
 		{
-			if (RVDsjtqGrq.Checked)
+			if (checkBox2.Checked)
 			{
 				uWHBFPf0pq = DestinationStoreName;
 				uWHBFPf0pq = uWHBFPf0pq.Replace(".msg", "");
 				uWHBFPf0pq = uWHBFPf0pq.Replace(".eml", "");
-				uWHBFPf0pq = uWHBFPf0pq + "_" + LmhBcQJOW0 + ".pst";
-				LmhBcQJOW0++;
+				uWHBFPf0pq = uWHBFPf0pq + "_" + __store_count + ".pst";
+				__store_count++;
 			}
 			else
 			{
 				uWHBFPf0pq = DestinationStoreName;
 			}
-			string text = M1cBVTYfBs + "\\" + uWHBFPf0pq + ".pst";
+			string text = _destinationPath + "\\" + uWHBFPf0pq + ".pst";
 			if (File.Exists(text))
 			{
 				string text2 = DateTime.Now.ToString();
@@ -279,7 +279,7 @@ namespace SyreNor
 				text2 = text2.Replace("\\", "");
 				text2 = text2.Replace("/", "");
 				text2 = text2.Replace(" ", "");
-				text = M1cBVTYfBs + "\\" + uWHBFPf0pq + text2 + ".pst";
+				text = _destinationPath + "\\" + uWHBFPf0pq + text2 + ".pst";
 			}
 			yuHB6GrkOL = text;
 			return text;
@@ -289,16 +289,16 @@ namespace SyreNor
 		{
 			if (MessageBox.Show("Are you sure you want to cancel the migration?", pd.pd_title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
-				KchBg6ZjDF = 1;
+				_counter = 1;
 				try
 				{
-					if (UdjBpqKjH6 != null)
+					if (ActiveThread_star != null)
 					{
-						_ = UdjBpqKjH6.ThreadState;
-						if (UdjBpqKjH6.ThreadState.ToString() == ThreadState.Running.ToString() && UdjBpqKjH6 != null)
+						_ = ActiveThread_star.ThreadState;
+						if (ActiveThread_star.ThreadState.ToString() == ThreadState.Running.ToString() && ActiveThread_star != null)
 						{
-							UdjBpqKjH6.Suspend();
-							hMOBjZvtHY = null;
+							ActiveThread_star.Suspend();
+							ActiveThread_PROC = null;
 						}
 					}
 				}
@@ -313,13 +313,13 @@ namespace SyreNor
 		{
 			try
 			{
-				if (UdjBpqKjH6 != null)
+				if (ActiveThread_star != null)
 				{
-					_ = UdjBpqKjH6.ThreadState;
-					if (UdjBpqKjH6.ThreadState.ToString() == ThreadState.Running.ToString() && UdjBpqKjH6 != null)
+					_ = ActiveThread_star.ThreadState;
+					if (ActiveThread_star.ThreadState.ToString() == ThreadState.Running.ToString() && ActiveThread_star != null)
 					{
-						UdjBpqKjH6.Suspend();
-						hMOBjZvtHY = null;
+						ActiveThread_star.Suspend();
+						ActiveThread_PROC = null;
 					}
 				}
 			}

@@ -25,19 +25,19 @@ namespace SyreNor
             {
                 foreach (sourceFileList Item in sourceFileListData)
                 {
-                    string mboxNewFilePath = GetLocationUnique(M1cBVTYfBs, StringConstants.failedEmailFolderName);
+                    string mboxNewFilePath = CrateFolderHirarchyFromPath(_destinationPath, StringConstants.failedEmailFolderName);
                     MboxStorageWriter sw = null;
-                    if (D7cscN3IKK.Checked)
+                    if (checkBox1.Checked)
                     {
                         sw = new MboxrdStorageWriter(mboxNewFilePath, false);
                     }
                     if (FileType == StringConstants.MailBoxOLM)
                     {
-                        duGsoc24Qd.dFolderList = Item.olmfolderInfo;
-                        duGsoc24Qd.sevenZip = Item.zipfile;
-                        duGsoc24Qd.IgnoreMetafile = IgnoreMetafile;
-                        Gmhsk8OBJJ = Item;
-                        if (!Gmhsk8OBJJ.isFolderSelectionOption)
+                        _helper2.GnHGpyrwqQ(Item.olmfolderInfo);
+                        _helper2.xFOGXsIeEm(Item.zipfile);
+                        _helper2.tjBG50bC4c(IgnoreMetafile);
+                        __store_data = Item;
+                        if (!__store_data.isFolderSelectionOption)
                         {
                             String fn = Path.GetFileName(Item.FilePath);
                             fn = fn.Replace(".up", "");
@@ -48,13 +48,13 @@ namespace SyreNor
                         {
                             DestinationStoreName = StringConstants.strMigratedMailFolder;
                         }
-                        if (Gmhsk8OBJJ != null)
+                        if (__store_data != null)
                         {
-                            foreach (OLMFolderInfo folder in Gmhsk8OBJJ.olmfolderInfo)
+                            foreach (OLMFolderInfo folder in __store_data.olmfolderInfo)
                             {
                                 try
                                 {
-                                    bool isFolderChecked = IsTreeNodeChecked(folder.TreeNode.FullPath);
+                                    bool isFolderChecked = FilterFolder(folder.TreeNode.FullPath);
                                     folder.TreeNode.Checked = isFolderChecked;
                                 }
                                 catch
@@ -66,19 +66,19 @@ namespace SyreNor
                                     {
                                         string sfolderName = "";
                                         sfolderName = folder.FolderTreePath;
-                                        if (!Gmhsk8OBJJ.isFolderSelectionOption)
+                                        if (!__store_data.isFolderSelectionOption)
                                         {
-                                            sfolderName = sfolderName.Replace(Gmhsk8OBJJ.FilePath, "");
+                                            sfolderName = sfolderName.Replace(__store_data.FilePath, "");
                                         }
                                         else
                                         {
-                                            if (sfolderName == Gmhsk8OBJJ.FilePath)
+                                            if (sfolderName == __store_data.FilePath)
                                             {
                                                 sfolderName = StringConstants.strRoot;
                                             }
                                             else
                                             {
-                                                sfolderName = sfolderName.Replace(Gmhsk8OBJJ.FilePath, "");
+                                                sfolderName = sfolderName.Replace(__store_data.FilePath, "");
                                             }
                                         }
                                         if (sfolderName.Contains(":"))
@@ -88,27 +88,27 @@ namespace SyreNor
                                         }
                                         try
                                         {
-                                            if (dTwsbGScfq.InvokeRequired)
+                                            if (progressBar1.InvokeRequired)
                                             {
-                                                dTwsbGScfq.Invoke(new MethodInvoker(delegate
+                                                progressBar1.Invoke(new MethodInvoker(delegate
                                                 {
-                                                    this.mVcsahiwxY.Text = StringConstants.strMigratingFolder + sfolderName;
-                                                    this.dTwsbGScfq.Value = 0;
-                                                    this.mVcsahiwxY.Refresh();
+                                                    this.label1.Text = StringConstants.strMigratingFolder + sfolderName;
+                                                    this.progressBar1.Value = 0;
+                                                    this.label1.Refresh();
                                                 }));
                                             }
                                             else
                                             {
-                                                this.mVcsahiwxY.Text = StringConstants.strMigratingFolder + sfolderName;
-                                                this.dTwsbGScfq.Value = 0;
-                                                this.mVcsahiwxY.Refresh();
+                                                this.label1.Text = StringConstants.strMigratingFolder + sfolderName;
+                                                this.progressBar1.Value = 0;
+                                                this.label1.Refresh();
                                             }
                                             sA7BnidvLm = folder.FolderPath;
                                             List<xFileInfo> fileList = new List<xFileInfo>();
-                                            fileList = GetFileList(sA7BnidvLm);
+                                            fileList = _FindAllFilesInSelectedFolder(sA7BnidvLm);
 
-                                            duGsoc24Qd.tempExtractPath = tempPath;
-                                            if (!duGsoc24Qd.HasExportFolderCreated())
+                                            _helper2.YgIGtvWTdc(tempPath);
+                                            if (!_helper2.hqZGbIfWLX())
                                             {
                                                 string tempEmlFolder = tempPath + @"MBOXEmailFolder_" + @"\";
                                                 if (Directory.Exists(tempEmlFolder))
@@ -116,38 +116,38 @@ namespace SyreNor
                                                     try
                                                     {
                                                         DirectoryInfo baseDir1 = new DirectoryInfo(tempEmlFolder);
-                                                        duGsoc24Qd.RecursiveDelete(baseDir1);
+                                                        _helper2.DeleteDirectory(baseDir1);
                                                     }
                                                     catch
                                                     {
                                                     }
                                                 }
-                                                duGsoc24Qd.ExtractAllFile(fileList);
+                                                _helper2.ExtractSelectedEntries(fileList);
                                             }
 
                                             int itemCount = 0;
                                             int fileCount = fileList.Count;
 
-                                            if (dTwsbGScfq.InvokeRequired)
+                                            if (progressBar1.InvokeRequired)
                                             {
-                                                dTwsbGScfq.Invoke(new MethodInvoker(delegate
+                                                progressBar1.Invoke(new MethodInvoker(delegate
                                                 {
-                                                    this.dTwsbGScfq.Maximum = fileCount + 2;
-                                                    this.dTwsbGScfq.Value = 1;
+                                                    this.progressBar1.Maximum = fileCount + 2;
+                                                    this.progressBar1.Value = 1;
                                                 }));
                                             }
                                             else
                                             {
-                                                this.dTwsbGScfq.Maximum = fileCount + 2;
+                                                this.progressBar1.Maximum = fileCount + 2;
                                             }
-                                            string dtdn = GetLocationUnique(M1cBVTYfBs, sfolderName);
+                                            string dtdn = CrateFolderHirarchyFromPath(_destinationPath, sfolderName);
 
-                                            if (!D7cscN3IKK.Checked)
+                                            if (!checkBox1.Checked)
                                             {
                                                 Directory.CreateDirectory(dtdn);
                                                 DirectoryInfo di = new DirectoryInfo(dtdn);
                                                 string folderNameText = di.Name;
-                                                mboxNewFilePath = GetLocationUnique(dtdn, folderNameText + ".mbox");
+                                                mboxNewFilePath = CrateFolderHirarchyFromPath(dtdn, folderNameText + ".mbox");
                                                 sw = new MboxrdStorageWriter(mboxNewFilePath, false);
                                             }
                                             foreach (xFileInfo flist in fileList)
@@ -156,14 +156,14 @@ namespace SyreNor
 
                                                 string exportEMLFile = "";
                                                 MapiMessage dmsg = null;
-                                                if (Gmhsk8OBJJ.isFolderSelectionOption)
+                                                if (__store_data.isFolderSelectionOption)
                                                 {
-                                                    dmsg = duGsoc24Qd.GetMessage(flist.FilePath, out exportEMLFile);
+                                                    dmsg = _helper2.LoadItemAsMapiMessage(flist.FilePath);
                                                     exportEMLFile = flist.FilePath;
                                                 }
                                                 else
                                                 {
-                                                    dmsg = duGsoc24Qd.GetMessage(astr, astr.FileName, out exportEMLFile);
+                                                    dmsg = _helper2.EtFG9Uph1s(astr, astr.FileName, out exportEMLFile);
                                                 }
                                                 if (dmsg != null)
                                                 {
@@ -176,9 +176,9 @@ namespace SyreNor
                                                     }
 
                                                     bool isSkipMsgFound = false;
-                                                    if (RlhfkB8FGu.Checked)
+                                                    if (checkBox3.Checked)
                                                     {
-                                                        if (IsInRange(dmsg.DeliveryTime, gnnf2w9wdH.Value, IW1fyysYMA.Value))
+                                                        if (ShowHiddenTargetFolderDateByDateRange(dmsg.DeliveryTime, dateTimePicker1.Value, dateTimePicker2.Value))
                                                         {
                                                             isSkipMsgFound = false;
                                                         }
@@ -197,17 +197,17 @@ namespace SyreNor
                                                         File.Delete(emlFilePath);
                                                     }
                                                     itemCount++;
-                                                    if (VFFsRkmdHR.InvokeRequired)
+                                                    if (label2.InvokeRequired)
                                                     {
-                                                        VFFsRkmdHR.Invoke(new MethodInvoker(delegate
+                                                        label2.Invoke(new MethodInvoker(delegate
                                                         {
-                                                            this.VFFsRkmdHR.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + fileCount.ToString() + "  " + dmsg.Subject.ToString();
+                                                            this.label2.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + fileCount.ToString() + "  " + dmsg.Subject.ToString();
                                                         }));
                                                     }
                                                     else
                                                     {
                                                         if (dmsg.Subject != null)
-                                                            this.VFFsRkmdHR.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + fileCount.ToString() + "  " + dmsg.Subject.ToString();
+                                                            this.label2.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + fileCount.ToString() + "  " + dmsg.Subject.ToString();
                                                     }
 
                                                     dmsg = null;
@@ -222,7 +222,7 @@ namespace SyreNor
                                     {
                                     }
                                 }
-                                if (!D7cscN3IKK.Checked)
+                                if (!checkBox1.Checked)
                                 {
                                     if (sw != null)
                                     {
@@ -254,13 +254,13 @@ namespace SyreNor
                         FolderList = Item.FolderList;
                         foreach (clsFolderList xtmFolderIdNmList in FolderList)
                         {
-                            if (pPdsvcW9mq)
+                            if (dataExportCancelled)
                             {
                                 break;
                             }
                             else
                             {
-                                bool isFolderChecked = IsImapTreeNodeChecked(xtmFolderIdNmList.TreeNode.FullPath);
+                                bool isFolderChecked = FilterFolder(xtmFolderIdNmList.TreeNode.FullPath);
                                 if (isFolderChecked)
                                 {
                                     try
@@ -276,25 +276,25 @@ namespace SyreNor
                                         {
                                             try
                                             {
-                                                if (VFFsRkmdHR.InvokeRequired)
+                                                if (label2.InvokeRequired)
                                                 {
-                                                    VFFsRkmdHR.Invoke(new MethodInvoker(delegate
+                                                    label2.Invoke(new MethodInvoker(delegate
                                                     {
-                                                        this.dTwsbGScfq.Maximum = countCurrFolderMsg + 1;
+                                                        this.progressBar1.Maximum = countCurrFolderMsg + 1;
                                                         if (_Folder.Name != null)
                                                         {
-                                                            this.mVcsahiwxY.Text = xtmFolderIdNmList.TreeNode.FullPath;
-                                                            this.VFFsRkmdHR.Text = StringConstants.strMigratingMessage + _Folder.Name;
+                                                            this.label1.Text = xtmFolderIdNmList.TreeNode.FullPath;
+                                                            this.label2.Text = StringConstants.strMigratingMessage + _Folder.Name;
                                                         }
                                                     }));
                                                 }
                                                 else
                                                 {
-                                                    this.dTwsbGScfq.Maximum = countCurrFolderMsg + 1;
+                                                    this.progressBar1.Maximum = countCurrFolderMsg + 1;
                                                     if (_Folder.Name != null)
                                                     {
-                                                        this.mVcsahiwxY.Text = xtmFolderIdNmList.TreeNode.FullPath;
-                                                        this.VFFsRkmdHR.Text = StringConstants.strMigratingMessage + _Folder.Name;
+                                                        this.label1.Text = xtmFolderIdNmList.TreeNode.FullPath;
+                                                        this.label2.Text = StringConstants.strMigratingMessage + _Folder.Name;
                                                     }
                                                 }
                                                 if (countCurrFolderMsg > 0)
@@ -302,13 +302,13 @@ namespace SyreNor
                                                     int itemCount = 0;
                                                     int xcnt = 0;
                                                     string convertedfolderName = folderName;
-                                                    string dtdn = GetLocationUnique(M1cBVTYfBs, convertedfolderName);
-                                                    if (!D7cscN3IKK.Checked)
+                                                    string dtdn = CrateFolderHirarchyFromPath(_destinationPath, convertedfolderName);
+                                                    if (!checkBox1.Checked)
                                                     {
                                                         Directory.CreateDirectory(dtdn);
                                                         DirectoryInfo di = new DirectoryInfo(dtdn);
                                                         string folderNameText = di.Name;
-                                                        mboxNewFilePath = GetLocationUnique(dtdn, folderNameText + ".mbox");
+                                                        mboxNewFilePath = CrateFolderHirarchyFromPath(dtdn, folderNameText + ".mbox");
                                                         sw = new MboxrdStorageWriter(mboxNewFilePath, false);
                                                     }
                                                     while (true)
@@ -322,7 +322,7 @@ namespace SyreNor
                                                                 {
                                                                     itemCount++;
                                                                     xcnt++;
-                                                                    if (pPdsvcW9mq || (SoftwareAs != StringConstants.isFullVersion && itemCount > 30))
+                                                                    if (dataExportCancelled || (SoftwareAs != StringConstants.isFullVersion && itemCount > 30))
                                                                     {
                                                                         break;
                                                                     }
@@ -344,17 +344,17 @@ namespace SyreNor
                                                                             sw.WriteMessage(MailMessage.Load(emlPathIMAP));
                                                                             File.Delete(emlPathIMAP);
                                                                         }
-                                                                        if (VFFsRkmdHR.InvokeRequired)
+                                                                        if (label2.InvokeRequired)
                                                                         {
-                                                                            VFFsRkmdHR.Invoke(new MethodInvoker(delegate
+                                                                            label2.Invoke(new MethodInvoker(delegate
                                                                             {
-                                                                                this.VFFsRkmdHR.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + countCurrFolderMsg.ToString() + "  " + dmsg.Subject.ToString();
+                                                                                this.label2.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + countCurrFolderMsg.ToString() + "  " + dmsg.Subject.ToString();
                                                                             }));
                                                                         }
                                                                         else
                                                                         {
                                                                             if (dmsg.Subject != null)
-                                                                                this.VFFsRkmdHR.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + countCurrFolderMsg.ToString() + "  " + dmsg.Subject.ToString();
+                                                                                this.label2.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + countCurrFolderMsg.ToString() + "  " + dmsg.Subject.ToString();
                                                                         }
                                                                     }
                                                                     catch
@@ -389,7 +389,7 @@ namespace SyreNor
                                     {
                                     }
                                 }
-                                if (!D7cscN3IKK.Checked)
+                                if (!checkBox1.Checked)
                                 {
                                     if (sw != null)
                                     {
@@ -411,7 +411,7 @@ namespace SyreNor
                             }
                         }
                     }
-                    if (D7cscN3IKK.Checked)
+                    if (checkBox1.Checked)
                     {
                         sw.Dispose();
                     }
@@ -429,94 +429,94 @@ namespace SyreNor
             {
                 try
                 {
-                    if (bNkshl5ffT.InvokeRequired)
+                    if (BrowseButton.InvokeRequired)
                     {
-                        bNkshl5ffT.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+                        BrowseButton.Invoke(new System.Windows.Forms.MethodInvoker(delegate
                         {
-                            this.bNkshl5ffT.Enabled = false;
-                            this.rtXsLUmwBv.Enabled = false;
-                            this.jNysdMcNbr.Enabled = false;
-                            this.EPJsY58t94.Enabled = false;
-                            this.ohqfZ1aRIo.Enabled = false;
+                            this.BrowseButton.Enabled = false;
+                            this.button1.Enabled = false;
+                            this.groupBox3.Enabled = false;
+                            this.treeView2.Enabled = false;
+                            this.fastObjectListView1.Enabled = false;
 
-                            iKKs8YV7Ae = Convert.ToInt32(EhysxWM92r.Text);
-                            Tv1s6Bklug.Visible = true;
-                            eUHsgVGwHy.Active = true;
+                            iKKs8YV7Ae = Convert.ToInt32(comboBox1.Text);
+                            panel1.Visible = true;
+                            loadingCircle1.Active = true;
                         }));
                     }
                     else
                     {
-                        this.bNkshl5ffT.Enabled = false;
-                        this.rtXsLUmwBv.Enabled = false;
-                        this.jNysdMcNbr.Enabled = false;
-                        this.EPJsY58t94.Enabled = false;
-                        this.ohqfZ1aRIo.Enabled = false;
+                        this.BrowseButton.Enabled = false;
+                        this.button1.Enabled = false;
+                        this.groupBox3.Enabled = false;
+                        this.treeView2.Enabled = false;
+                        this.fastObjectListView1.Enabled = false;
 
-                        iKKs8YV7Ae = Convert.ToInt32(EhysxWM92r.Text);
-                        Tv1s6Bklug.Visible = true;
-                        eUHsgVGwHy.Active = true;
-                    }
-
-                    if (duGsoc24Qd == null)
-                    {
-                        duGsoc24Qd = new Converters.OlmConverter();
+                        iKKs8YV7Ae = Convert.ToInt32(comboBox1.Text);
+                        panel1.Visible = true;
+                        loadingCircle1.Active = true;
                     }
 
-                    if (Q9XBXEy9Ix == StringConstants.fileProtocolOLM)
+                    if (_helper2 == null)
                     {
-                        ConvertToPST();
+                        _helper2 = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
                     }
-                    else if (Q9XBXEy9Ix == StringConstants.formatMSG)
+
+                    if (_initialText == StringConstants.fileProtocolOLM)
                     {
-                        ConvertToMSG();
+                        NtNBKfiaAd();
                     }
-                    else if (Q9XBXEy9Ix == StringConstants.formatEML)
+                    else if (_initialText == StringConstants.formatMSG)
                     {
-                        ConvertToEML();
+                        SaveAllMessage();
                     }
-                    else if (Q9XBXEy9Ix == StringConstants.formatMBOX)
+                    else if (_initialText == StringConstants.formatEML)
+                    {
+                        SaveAllMessage();
+                    }
+                    else if (_initialText == StringConstants.formatMBOX)
                     {
                         MBOXToMBOX();
                     }
-                    else if (Q9XBXEy9Ix == StringConstants.formatHTML || Q9XBXEy9Ix == StringConstants.formatMHTML || Q9XBXEy9Ix == StringConstants.formatPDF || Q9XBXEy9Ix == StringConstants.formatDOC || Q9XBXEy9Ix == StringConstants.formatDOCX || Q9XBXEy9Ix == StringConstants.formatRTF || Q9XBXEy9Ix == StringConstants.formatTXT || Q9XBXEy9Ix == StringConstants.formatXPS || Q9XBXEy9Ix == StringConstants.formatTIFF || Q9XBXEy9Ix == StringConstants.formatPNG || Q9XBXEy9Ix == StringConstants.formatJPG)
+                    else if (_initialText == StringConstants.formatHTML || _initialText == StringConstants.formatMHTML || _initialText == StringConstants.formatPDF || _initialText == StringConstants.formatDOC || _initialText == StringConstants.formatDOCX || _initialText == StringConstants.formatRTF || _initialText == StringConstants.formatTXT || _initialText == StringConstants.formatXPS || _initialText == StringConstants.formatTIFF || _initialText == StringConstants.formatPNG || _initialText == StringConstants.formatJPG)
                     {
-                        ConvertToDocument();
+                        SaveAllMessage();
                     }
 
-                    if (bNkshl5ffT.InvokeRequired)
+                    if (BrowseButton.InvokeRequired)
                     {
-                        bNkshl5ffT.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+                        BrowseButton.Invoke(new System.Windows.Forms.MethodInvoker(delegate
                         {
-                            this.bNkshl5ffT.Enabled = true;
-                            EPJsY58t94.Enabled = true;
-                            this.rtXsLUmwBv.Enabled = true;
-                            this.jNysdMcNbr.Enabled = true;
-                            this.ohqfZ1aRIo.Enabled = true;
+                            this.BrowseButton.Enabled = true;
+                            treeView2.Enabled = true;
+                            this.button1.Enabled = true;
+                            this.groupBox3.Enabled = true;
+                            this.fastObjectListView1.Enabled = true;
 
-                            this.dTwsbGScfq.Value = 0;
-                            this.mVcsahiwxY.Text = "";
-                            Tv1s6Bklug.Visible = false;
-                            eUHsgVGwHy.Active = false;
-                            this.VFFsRkmdHR.Text = StringConstants.strMigrationFinished;
+                            this.progressBar1.Value = 0;
+                            this.label1.Text = "";
+                            panel1.Visible = false;
+                            loadingCircle1.Active = false;
+                            this.label2.Text = StringConstants.strMigrationFinished;
                             MessageBox.Show(StringConstants.strMigrationFinished, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                            Process.Start(M1cBVTYfBs);
+                            Process.Start(_destinationPath);
                         }));
                     }
                     else
                     {
-                        this.bNkshl5ffT.Enabled = true;
-                        this.EPJsY58t94.Enabled = true;
-                        this.rtXsLUmwBv.Enabled = true;
-                        this.jNysdMcNbr.Enabled = true;
-                        this.ohqfZ1aRIo.Enabled = true;
+                        this.BrowseButton.Enabled = true;
+                        this.treeView2.Enabled = true;
+                        this.button1.Enabled = true;
+                        this.groupBox3.Enabled = true;
+                        this.fastObjectListView1.Enabled = true;
 
-                        this.dTwsbGScfq.Value = 0;
-                        this.mVcsahiwxY.Text = "";
-                        Tv1s6Bklug.Visible = false;
-                        eUHsgVGwHy.Active = false;
-                        this.VFFsRkmdHR.Text = StringConstants.strMigrationFinished;
+                        this.progressBar1.Value = 0;
+                        this.label1.Text = "";
+                        panel1.Visible = false;
+                        loadingCircle1.Active = false;
+                        this.label2.Text = StringConstants.strMigrationFinished;
                         MessageBox.Show(StringConstants.strMigrationFinished, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                        Process.Start(M1cBVTYfBs);
+                        Process.Start(_destinationPath);
                     }
 
                 }
@@ -593,10 +593,10 @@ namespace SyreNor
             try
             {
                 string[] folders = pth.Split(System.IO.Path.DirectorySeparatorChar);
-                FolderInfo pf = VRdBd4nFYc.RootFolder;
+                FolderInfo pf = pst.RootFolder;
                 foreach (string folder in folders)
                 {
-                    if (VRdBd4nFYc != null)
+                    if (pst != null)
                     {
                         try
                         {
@@ -620,18 +620,18 @@ namespace SyreNor
                         }
                     }
                 }
-                VB4BELIFu2 = pf;
+                _folderInfo = pf;
             }
             catch
             {
 
             }
-            return VB4BELIFu2;
+            return _folderInfo;
         }
 
         public void CreatePST(string Path, string PSTStoreName)
         {
-            if (RVDsjtqGrq.Checked)
+            if (checkBox2.Checked)
             {
                 PSTStoreName = uWHBFPf0pq;
             }
@@ -642,25 +642,25 @@ namespace SyreNor
 
             if (!System.IO.File.Exists(Path))
             {
-                VRdBd4nFYc = PersonalStorage.Create(Path, FileFormatVersion.Unicode);
+                pst = PersonalStorage.Create(Path, FileFormatVersion.Unicode);
             }
             else
             {
-                VRdBd4nFYc = PersonalStorage.FromFile(Path, true);
+                pst = PersonalStorage.FromFile(Path, true);
             }
 
             if (PSTStoreName != "")
             {
-                VRdBd4nFYc.Store.ChangeDisplayName(PSTStoreName);
+                pst.Store.ChangeDisplayName(PSTStoreName);
                 try
                 {
-                    VRdBd4nFYc.CreatePredefinedFolder(StringConstants.contactFolderName, StandardIpmFolder.Tasks);
-                    VRdBd4nFYc.CreatePredefinedFolder(StringConstants.calendarFolderName, StandardIpmFolder.Inbox);
-                    VRdBd4nFYc.CreatePredefinedFolder(StringConstants.taskFolderName, StandardIpmFolder.Outbox);
-                    VRdBd4nFYc.CreatePredefinedFolder(StringConstants.strRoot, StandardIpmFolder.Appointments);
-                    VRdBd4nFYc.CreatePredefinedFolder(StringConstants.strArchiveFolder, StandardIpmFolder.Journal);
-                    VRdBd4nFYc.CreatePredefinedFolder(StringConstants.strInboxFolder, StandardIpmFolder.Notes);
-                    VRdBd4nFYc.CreatePredefinedFolder(StringConstants.strSentItemFolder, StandardIpmFolder.DeletedItems);
+                    pst.CreatePredefinedFolder(StringConstants.contactFolderName, StandardIpmFolder.Tasks);
+                    pst.CreatePredefinedFolder(StringConstants.calendarFolderName, StandardIpmFolder.Inbox);
+                    pst.CreatePredefinedFolder(StringConstants.taskFolderName, StandardIpmFolder.Outbox);
+                    pst.CreatePredefinedFolder(StringConstants.strRoot, StandardIpmFolder.Appointments);
+                    pst.CreatePredefinedFolder(StringConstants.strArchiveFolder, StandardIpmFolder.Journal);
+                    pst.CreatePredefinedFolder(StringConstants.strInboxFolder, StandardIpmFolder.Notes);
+                    pst.CreatePredefinedFolder(StringConstants.strSentItemFolder, StandardIpmFolder.DeletedItems);
                 }
                 catch
                 {
@@ -673,9 +673,9 @@ namespace SyreNor
         {
             try
             {
-                if (VRdBd4nFYc != null)
+                if (pst != null)
                 {
-                    VRdBd4nFYc.Dispose();
+                    pst.Dispose();
                 }
             }
             catch

@@ -37,12 +37,12 @@ namespace SyreNor
                     }
                     if (FileType == (CommonMethods.GetValueFromKey(11606)))
                     {
-                        archiveReader.SetFolderInfo(source.olmfolderInfo);
-                        archiveReader.SetZipFile(source.zipfile);
-                        archiveReader.SetIgnoreMetafile(IgnoreMetafile);
+                        _helper2.GnHGpyrwqQ(source.olmfolderInfo);
+                        _helper2.xFOGXsIeEm(source.zipfile);
+                        _helper2.tjBG50bC4c(IgnoreMetafile);
 
-                        myPSTFileInfo = source;
-                        if (!(myPSTFileInfo.isFolderSelectionOption))
+                        __store_data = source;
+                        if (!(__store_data.isFolderSelectionOption))
                         {
                             string sourcefile = Path.GetFileName(source.FilePath);
                             sourcefile = sourcefile.Replace((CommonMethods.GetValueFromKey(236)), "");
@@ -55,13 +55,13 @@ namespace SyreNor
                             DestinationStoreName = CommonMethods.GetValueFromKey(11656);
                         }
 
-                        if (myPSTFileInfo != null)
+                        if (__store_data != null)
                         {
-                            foreach (OLMFolderInfo info in myPSTFileInfo.olmfolderInfo)
+                            foreach (OLMFolderInfo info in __store_data.olmfolderInfo)
                             {
                                 try
                                 {
-                                    bool isfoldertype = CheckFolder(info.TreeNode.FullPath);
+                                    bool isfoldertype = FilterFolder(info.TreeNode.FullPath);
                                     info.TreeNode.Checked = isfoldertype;
                                 }
                                 catch
@@ -77,20 +77,20 @@ namespace SyreNor
 
                                         finalPath = info.FolderTreePath;
 
-                                        if (!(myPSTFileInfo.isFolderSelectionOption))
+                                        if (!(__store_data.isFolderSelectionOption))
                                         {
-                                           finalPath= finalPath.Replace(myPSTFileInfo.FilePath, "");
+                                           finalPath= finalPath.Replace(__store_data.FilePath, "");
 
                                         }
                                         else
                                         {
-                                            if (finalPath == myPSTFileInfo.FilePath)
+                                            if (finalPath == __store_data.FilePath)
                                             {
                                                 finalPath = CommonMethods.GetValueFromKey(9840);
                                             }
                                             else
                                             {
-                                                finalPath = finalPath.Replace(myPSTFileInfo.FilePath, "");
+                                                finalPath = finalPath.Replace(__store_data.FilePath, "");
 
                                             }
 
@@ -102,29 +102,29 @@ namespace SyreNor
                                         }
                                         try
                                         {
-                                            if (prgUpdate.InvokeRequired)
+                                            if (progressBar1.InvokeRequired)
                                             {
-                                                prgUpdate.Invoke(new MethodInvoker(delegate
+                                                progressBar1.Invoke(new MethodInvoker(delegate
                                                 {
-                                                    lblFileStatusMessage.Text = (CommonMethods.GetValueFromKey(11688)) + finalPath;
-                                                    prgUpdate.Value = 0;
-                                                    lblFileStatusMessage.Refresh();
+                                                    label1.Text = (CommonMethods.GetValueFromKey(11688)) + finalPath;
+                                                    progressBar1.Value = 0;
+                                                    label1.Refresh();
                                                 }));
                                             }
                                             else
                                             {
-                                                lblFileStatusMessage.Text = (CommonMethods.GetValueFromKey(11688)) + finalPath;
-                                                prgUpdate.Value = 0;
-                                                lblFileStatusMessage.Refresh();
+                                                label1.Text = (CommonMethods.GetValueFromKey(11688)) + finalPath;
+                                                progressBar1.Value = 0;
+                                                label1.Refresh();
                                             }
-                                            FolderPath = info.FolderPath;
+                                            sA7BnidvLm = info.FolderPath;
                                             List<xFileInfo> files = new List<xFileInfo>();
 
-                                            files = getFiles(@info.FolderPath);
+                                            files = _FindAllFilesInSelectedFolder(@info.FolderPath);
 
 
-                                            archiveReader.SetTempPath(tempPath);
-                                            if (!(archiveReader.IsExtracted()))
+                                            _helper2.YgIGtvWTdc(tempPath);
+                                            if (!(_helper2.hqZGbIfWLX()))
                                             {
                                                 string d = tempPath + (CommonMethods.GetValueFromKey(11740));
                                                 if (System.IO.Directory.Exists(d))
@@ -132,34 +132,34 @@ namespace SyreNor
                                                     try
                                                     {
                                                         DirectoryInfo directory = new DirectoryInfo(d);
-                                                        archiveReader.ClearDirectory(directory);
+                                                        _helper2.DeleteDirectory(directory);
                                                     }
                                                     catch
                                                     {
 
                                                     }
                                                 }
-                                                archiveReader.ExtractFiles(files);
+                                                _helper2.ExtractSelectedEntries(files);
 
                                             }
                                             int currentRecord = 0;
                                             int totalRecords = files.Count;
-                                            if (prgUpdate.InvokeRequired)
+                                            if (progressBar1.InvokeRequired)
                                             {
-                                                prgUpdate.Invoke(new MethodInvoker(delegate
+                                                progressBar1.Invoke(new MethodInvoker(delegate
                                                 {
-                                                    prgUpdate.Maximum = totalRecords + 2;
+                                                    progressBar1.Maximum = totalRecords + 2;
                                                 }));
 
                                             }
                                             else
                                             {
-                                                prgUpdate.Maximum = totalRecords + 2;
+                                                progressBar1.Maximum = totalRecords + 2;
 
                                             }
 
                                             {
-                                                outPutFolderPath = FilePath(destinationPath, CleanInvalidPath(finalPath));
+                                                outPutFolderPath = CrateFolderHirarchyFromPath(_destinationPath, CleanInvalidPath(finalPath));
 
                                                 System.IO.Directory.CreateDirectory(outPutFolderPath);
 
@@ -170,17 +170,17 @@ namespace SyreNor
                                                     SevenZip.ArchiveFileInfo entry = fi.entry;
                                                     string filePath = "";
                                                     MapiMessage msg = null;
-                                                    if (myPSTFileInfo.isFolderSelectionOption)
+                                                    if (__store_data.isFolderSelectionOption)
                                                     {
 
-                                                        msg = archiveReader.ReadMessageFromFile(fi.FilePath, out filePath);
+                                                        msg = _helper2.LoadItemAsMapiMessage(fi.FilePath);
 
                                                         filePath = fi.FilePath;
 
                                                     }
                                                     else
                                                     {
-                                                        msg = archiveReader.ReadMessageFromEntry(entry, entry.FileName, out filePath);
+                                                        msg = _helper2.EtFG9Uph1s(entry, entry.FileName, out filePath);
                                                     }
 
 
@@ -198,9 +198,9 @@ namespace SyreNor
 
                                                         }
                                                         bool isSkip = false;
-                                                        if (chkDateOption.Checked)
+                                                        if (checkBox3.Checked)
                                                         {
-                                                            if (CheckDateRange(msg.DeliveryTime, dtpfromdate.Value, dtptodate.Value))
+                                                            if (ShowHiddenTargetFolderDateByDateRange(msg.DeliveryTime, dateTimePicker1.Value, dateTimePicker2.Value))
                                                             {
                                                                 isSkip = false;
                                                             }
@@ -221,15 +221,15 @@ namespace SyreNor
                                                                     MapiContact contact = (MapiContact)msg.ToMapiMessageItem();
                                                                     if ((contact != null))
                                                                     {
-                                                                        if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
+                                                                        if (_initialText == (CommonMethods.GetValueFromKey(41976)))
                                                                         {
-                                                                            finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
+                                                                            finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
                                                                             contact.Save(finalFilePath, ContactSaveFormat.MsgUnicode);
 
                                                                         }
-                                                                        else if (saveAsType == (CommonMethods.GetValueFromKey(41998)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
+                                                                        else if (_initialText == (CommonMethods.GetValueFromKey(41998)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
                                                                         {
-                                                                            finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42018)));
+                                                                            finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42018)));
                                                                             contact.Save(finalFilePath, ContactSaveFormat.VCard);
 
                                                                         }
@@ -246,15 +246,15 @@ namespace SyreNor
                                                                     {
 
 
-                                                                        if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
+                                                                        if (_initialText == (CommonMethods.GetValueFromKey(41976)))
                                                                         {
-                                                                            finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
+                                                                            finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
                                                                             appointment.Save(finalFilePath, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
 
                                                                         }
-                                                                        else if (saveAsType == (CommonMethods.GetValueFromKey(42030)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
+                                                                        else if (_initialText == (CommonMethods.GetValueFromKey(42030)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
                                                                         {
-                                                                            finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42040)));
+                                                                            finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42040)));
                                                                             appointment.Save(finalFilePath, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
 
                                                                         }
@@ -267,46 +267,46 @@ namespace SyreNor
                                                                     MapiTask task = (MapiTask)msg.ToMapiMessageItem();
                                                                     if ((task != null))
                                                                     {
-                                                                        finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
+                                                                        finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
                                                                         task.Save(finalFilePath, TaskSaveFormat.Msg);
                                                                     }
 
                                                                 }
-                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
+                                                                else if (_initialText == (CommonMethods.GetValueFromKey(41976)))
                                                                 {
-                                                                    finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
+                                                                    finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
 
                                                                     msg.Save(finalFilePath);
                                                                 }
-                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42052)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
+                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42052)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
                                                                 {
-                                                                    finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(11542)));
+                                                                    finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(11542)));
 
                                                                     msg.Save(finalFilePath, Aspose.Email.SaveOptions.DefaultEml);
                                                                 }
-                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42062)))
+                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42062)))
                                                                 {
-                                                                    finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42074)));
+                                                                    finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42074)));
 
                                                                     msg.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
                                                                 }
-                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7328)))
+                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7328)))
                                                                 {
-                                                                    finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(38550)));
+                                                                    finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(38550)));
 
                                                                     msg.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
                                                                 }
-                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42088)))
+                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42088)))
                                                                 {
-                                                                    finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42102)));
+                                                                    finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42102)));
 
                                                                     msg.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.MHtmlFormat));
                                                                 }
-                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42118)))
+                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42118)))
                                                                 {
                                                                     try
                                                                     {
-                                                                        finalFilePath = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42128)));
+                                                                        finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42128)));
 
                                                                         p.CreatePDFFromHTMLFile(msg, finalFilePath);
 
@@ -316,7 +316,7 @@ namespace SyreNor
 
                                                                     }
                                                                 }
-                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7340)))
+                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7340)))
                                                                 {
                                                                     try
                                                                     {
@@ -325,12 +325,12 @@ namespace SyreNor
                                                                             try
                                                                             {
                                                                                 string tmpFile = System.IO.Path.Combine(tempPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
-                                                                                string oldPST = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42140)));
+                                                                                string oldPST = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42140)));
 
                                                                                 msg.Save(tmpFile);
                                                                                 if (System.IO.File.Exists(tmpFile))
                                                                                 {
-                                                                                    ph.convertToPST(tmpFile, saveAsType, oldPST);
+                                                                                    ph.convertToPST(tmpFile, _initialText, oldPST);
 
                                                                                 }
                                                                             }
@@ -348,7 +348,7 @@ namespace SyreNor
 
                                                                     }
                                                                 }
-                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7370)))
+                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7370)))
                                                                 {
                                                                     try
                                                                     {
@@ -357,11 +357,11 @@ namespace SyreNor
                                                                             try
                                                                             {
                                                                                 string tmpFile = System.IO.Path.Combine(tempPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
-                                                                                string newPST = FilePath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42152)));
+                                                                                string newPST = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42152)));
                                                                                 msg.Save(tmpFile);
                                                                                 if (System.IO.File.Exists(tmpFile))
                                                                                 {
-                                                                                    ph.convertToPST(tmpFile, saveAsType, newPST);
+                                                                                    ph.convertToPST(tmpFile, _initialText, newPST);
 
                                                                                 }
                                                                             }
@@ -390,20 +390,20 @@ namespace SyreNor
 
                                                         currentRecord++;
 
-                                                        if (lblStatus.InvokeRequired)
+                                                        if (label2.InvokeRequired)
                                                         {
-                                                            lblStatus.Invoke(new MethodInvoker(delegate
+                                                            label2.Invoke(new MethodInvoker(delegate
                                                             {
                                                                 if (msg.Subject != null)
                                                                 {
-                                                                    lblStatus.Text = (CommonMethods.GetValueFromKey(11786)) + currentRecord.ToString() + (CommonMethods.GetValueFromKey(11560)) + totalRecords.ToString() + (CommonMethods.GetValueFromKey(11820)) + msg.Subject.ToString();
+                                                                    label2.Text = (CommonMethods.GetValueFromKey(11786)) + currentRecord.ToString() + (CommonMethods.GetValueFromKey(11560)) + totalRecords.ToString() + (CommonMethods.GetValueFromKey(11820)) + msg.Subject.ToString();
                                                                 }
                                                             }));
 
                                                         }
                                                         else if (msg.Subject != null)
                                                         {
-                                                            lblStatus.Text = (CommonMethods.GetValueFromKey(11786)) + currentRecord.ToString() + (CommonMethods.GetValueFromKey(11560)) + totalRecords.ToString() + (CommonMethods.GetValueFromKey(11820)) + msg.Subject.ToString();
+                                                            label2.Text = (CommonMethods.GetValueFromKey(11786)) + currentRecord.ToString() + (CommonMethods.GetValueFromKey(11560)) + totalRecords.ToString() + (CommonMethods.GetValueFromKey(11820)) + msg.Subject.ToString();
 
 
                                                         }
@@ -457,7 +457,7 @@ namespace SyreNor
                             {
                                 break;
                             }
-                            if (CheckImapFolder(clsFolderList.TreeNode.FullPath))
+                            if (FilterFolder(clsFolderList.TreeNode.FullPath))
                             {
                                 try
                                 {
@@ -474,16 +474,16 @@ namespace SyreNor
                                         try
                                         {   //update folder and total messages count
 
-                                    if (this.lblStatus.InvokeRequired)
+                                    if (this.label2.InvokeRequired)
                                             {
-                                                lblStatus.Invoke(new MethodInvoker(delegate
+                                                label2.Invoke(new MethodInvoker(delegate
 
                                             {
-                                                        prgUpdate.Maximum = totalMessages + 1;
+                                                        progressBar1.Maximum = totalMessages + 1;
                                                         if (folderInfo.Name != null)
                                                         {
-                                                            lblFileStatusMessage.Text = clsFolderList.TreeNode.FullPath;
-                                                            lblStatus.Text = (CommonMethods.GetValueFromKey(11846)) + folderInfo.Name;
+                                                            label1.Text = clsFolderList.TreeNode.FullPath;
+                                                            label2.Text = (CommonMethods.GetValueFromKey(11846)) + folderInfo.Name;
                                                         }
                                                     }));
 
@@ -491,11 +491,11 @@ namespace SyreNor
                                             else
                                             {
 
-                                                prgUpdate.Maximum = totalMessages + 1;
+                                                progressBar1.Maximum = totalMessages + 1;
                                                 if (folderInfo.Name != null)
                                                 {
-                                                    lblFileStatusMessage.Text = clsFolderList.TreeNode.FullPath;
-                                                    lblStatus.Text = (CommonMethods.GetValueFromKey(11846)) + folderInfo.Name;
+                                                    label1.Text = clsFolderList.TreeNode.FullPath;
+                                                    label2.Text = (CommonMethods.GetValueFromKey(11846)) + folderInfo.Name;
                                                 }
 
                                             }
@@ -505,7 +505,7 @@ namespace SyreNor
                                                 int savedCount = 0;
                                                 int noOfMsgSaved = 0;
 
-                                                folderName = FilePath(destinationPath, folderName);
+                                                folderName = CrateFolderHirarchyFromPath(_destinationPath, folderName);
                                                 if (false == System.IO.Directory.Exists(folderName))
                                                 {
                                                     System.IO.Directory.CreateDirectory(folderName);
@@ -556,15 +556,15 @@ namespace SyreNor
                                                                                     MapiContact contact = (MapiContact)mapiMessage.ToMapiMessageItem();
                                                                                     if ((contact != null))
                                                                                     {
-                                                                                        if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
+                                                                                        if (_initialText == (CommonMethods.GetValueFromKey(41976)))
                                                                                         {
-                                                                                            finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
+                                                                                            finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
                                                                                             contact.Save(finalFilePath, ContactSaveFormat.MsgUnicode);
 
                                                                                         }
-                                                                                        else if (saveAsType == (CommonMethods.GetValueFromKey(41998)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
+                                                                                        else if (_initialText == (CommonMethods.GetValueFromKey(41998)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
                                                                                         {
-                                                                                            finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42018)));
+                                                                                            finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42018)));
                                                                                             contact.Save(finalFilePath, ContactSaveFormat.VCard);
 
                                                                                         }
@@ -581,15 +581,15 @@ namespace SyreNor
                                                                                     {
 
 
-                                                                                        if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
+                                                                                        if (_initialText == (CommonMethods.GetValueFromKey(41976)))
                                                                                         {
-                                                                                            finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
+                                                                                            finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
                                                                                             appointment.Save(finalFilePath, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
 
                                                                                         }
-                                                                                        else if (saveAsType == (CommonMethods.GetValueFromKey(42030)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
+                                                                                        else if (_initialText == (CommonMethods.GetValueFromKey(42030)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
                                                                                         {
-                                                                                            finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42040)));
+                                                                                            finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42040)));
                                                                                             appointment.Save(finalFilePath, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
 
                                                                                         }
@@ -602,46 +602,46 @@ namespace SyreNor
                                                                                     MapiTask task = (MapiTask)mapiMessage.ToMapiMessageItem();
                                                                                     if ((task != null))
                                                                                     {
-                                                                                        finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
+                                                                                        finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
                                                                                         task.Save(finalFilePath, TaskSaveFormat.Msg);
                                                                                     }
 
                                                                                 }
-                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
+                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(41976)))
                                                                                 {
-                                                                                    finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
+                                                                                    finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
 
                                                                                     mapiMessage.Save(finalFilePath);
                                                                                 }
-                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42052)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
+                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42052)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
                                                                                 {
-                                                                                    finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(11542)));
+                                                                                    finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(11542)));
 
                                                                                     mapiMessage.Save(finalFilePath, Aspose.Email.SaveOptions.DefaultEml);
                                                                                 }
-                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42062)))
+                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42062)))
                                                                                 {
-                                                                                    finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42074)));
+                                                                                    finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42074)));
 
                                                                                     mapiMessage.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
                                                                                 }
-                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7328)))
+                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7328)))
                                                                                 {
-                                                                                    finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(38550)));
+                                                                                    finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(38550)));
 
                                                                                     mapiMessage.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
                                                                                 }
-                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42088)))
+                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42088)))
                                                                                 {
-                                                                                    finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42102)));
+                                                                                    finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42102)));
 
                                                                                     mapiMessage.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.MHtmlFormat));
                                                                                 }
-                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42118)))
+                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42118)))
                                                                                 {
                                                                                     try
                                                                                     {
-                                                                                        finalFilePath = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42128)));
+                                                                                        finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42128)));
 
                                                                                         p.CreatePDFFromHTMLFile(mapiMessage, finalFilePath);
 
@@ -651,7 +651,7 @@ namespace SyreNor
 
                                                                                     }
                                                                                 }
-                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7340)))
+                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7340)))
                                                                                 {
                                                                                     try
                                                                                     {
@@ -660,12 +660,12 @@ namespace SyreNor
                                                                                             try
                                                                                             {
                                                                                                 string tmpFile = System.IO.Path.Combine(tempPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
-                                                                                                string oldPST = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42140)));
+                                                                                                string oldPST = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42140)));
 
                                                                                                 mapiMessage.Save(tmpFile);
                                                                                                 if (System.IO.File.Exists(tmpFile))
                                                                                                 {
-                                                                                                    ph.convertToPST(tmpFile, saveAsType, oldPST);
+                                                                                                    ph.convertToPST(tmpFile, _initialText, oldPST);
 
                                                                                                 }
                                                                                             }
@@ -683,7 +683,7 @@ namespace SyreNor
 
                                                                                     }
                                                                                 }
-                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7370)))
+                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7370)))
                                                                                 {
                                                                                     try
                                                                                     {
@@ -692,11 +692,11 @@ namespace SyreNor
                                                                                             try
                                                                                             {
                                                                                                 string tmpFile = System.IO.Path.Combine(tempPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
-                                                                                                string newPST = FilePath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42152)));
+                                                                                                string newPST = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42152)));
                                                                                                 mapiMessage.Save(tmpFile);
                                                                                                 if (System.IO.File.Exists(tmpFile))
                                                                                                 {
-                                                                                                    ph.convertToPST(tmpFile, saveAsType, newPST);
+                                                                                                    ph.convertToPST(tmpFile, _initialText, newPST);
 
                                                                                                 }
                                                                                             }
@@ -723,19 +723,19 @@ namespace SyreNor
 
                                                                         if ((mapiMessage != null))
                                                                         {
-                                                                            if (lblStatus.InvokeRequired)
+                                                                            if (label2.InvokeRequired)
                                                                             {
-                                                                                lblStatus.Invoke(new MethodInvoker(delegate
+                                                                                label2.Invoke(new MethodInvoker(delegate
                                                                                {
                                                                                    if (((MapiMessageItemBase)mapiMessage).Subject != null)
                                                                                    {
-                                                                                       lblStatus.Text = (CommonMethods.GetValueFromKey(11786)) + savedCount.ToString() + (CommonMethods.GetValueFromKey(11560)) + totalMessages.ToString() + (CommonMethods.GetValueFromKey(11820)) + ((MapiMessageItemBase)mapiMessage).Subject.ToString();
+                                                                                       label2.Text = (CommonMethods.GetValueFromKey(11786)) + savedCount.ToString() + (CommonMethods.GetValueFromKey(11560)) + totalMessages.ToString() + (CommonMethods.GetValueFromKey(11820)) + ((MapiMessageItemBase)mapiMessage).Subject.ToString();
                                                                                    }
                                                                                }));
                                                                             }
                                                                             else if (((MapiMessageItemBase)mapiMessage).Subject != null)
                                                                             {
-                                                                                lblStatus.Text = (CommonMethods.GetValueFromKey(11786)) + savedCount.ToString() + (CommonMethods.GetValueFromKey(11560)) + totalMessages.ToString() + (CommonMethods.GetValueFromKey(11820)) + ((MapiMessageItemBase)mapiMessage).Subject.ToString();
+                                                                                label2.Text = (CommonMethods.GetValueFromKey(11786)) + savedCount.ToString() + (CommonMethods.GetValueFromKey(11560)) + totalMessages.ToString() + (CommonMethods.GetValueFromKey(11820)) + ((MapiMessageItemBase)mapiMessage).Subject.ToString();
 
 
                                                                             }

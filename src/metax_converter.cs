@@ -239,8 +239,8 @@ namespace SyreNor
                 OLMFile(source);
                 ReadOLMFile(source, RootNode);
                 ExtractFolderInfo(RootNode, source);
-                qgbPQRJi2T.SetArchive(jgyPz0F5u0);
-                qgbPQRJi2T.SetIncludeNestedSubFolder(v22OyxJJKM);
+                qgbPQRJi2T.xFOGXsIeEm(jgyPz0F5u0 = source.zipfile);
+                qgbPQRJi2T.tjBG50bC4c(v22OyxJJKM);
 
             }
             else
@@ -867,7 +867,7 @@ namespace SyreNor
                             lastNode.Checked = true;
                             clsFolderList newList = new clsFolderList();
                             newList.FullPath = lastNode.FullPath;
-                            newList.type = GetImageIndexForType(subPath);
+                            newList.type = GetFolderContainerClass(subPath);
                             newList.TreeNode = lastNode;
                             JTPP7wu7YM.Add(newList);
                         }

@@ -57,7 +57,7 @@ namespace SyreNor
                 }
 
                 iZjPI8IVWi = new List<xFileInfo>();
-                iZjPI8IVWi = PuBf72Ace7(yXkPw9gLH6);
+                iZjPI8IVWi = GetFolderFiles(yXkPw9gLH6);
 
                 if (WMCOxvkwFl.InvokeRequired)
                 {
@@ -94,7 +94,7 @@ namespace SyreNor
                 qgbPQRJi2T.YgIGtvWTdc(gdBPil2ZTc);
                 if (!imZO2bDHag.isFolderSelectionOption)
                 {
-                    qgbPQRJi2T.qCbGmW7OXb(iZjPI8IVWi);
+                    qgbPQRJi2T.ExtractSelectedEntries(iZjPI8IVWi);
                 }
 
                 foreach (xFileInfo xfile in iZjPI8IVWi)
@@ -126,7 +126,7 @@ namespace SyreNor
                         {
                             messageheader.cPath = xfile.FilePath;
                             messageheader.emlfilepath = xfile.FilePath;
-                            msg = qgbPQRJi2T.F5UGCBj8uJ(xfile.FilePath, out emlfilepath);
+                            msg = qgbPQRJi2T.LoadItemAsMapiMessage(xfile.FilePath);
                         }
                     }
 
@@ -171,7 +171,7 @@ namespace SyreNor
                     }
                 }
             }
-            else if (fPvOHjWVOh == "PST")
+            else if (fPvOHjWVOh == "IMAP")
             {
                 GetMessageListFromSelectedFolder(C6IPp1i8ix);
             }
@@ -690,7 +690,7 @@ namespace SyreNor
                 clsMessageHeader messageHeader = (clsMessageHeader)selectedObject;
                 WR2fcspcAT(messageHeader);
             }
-            else if (fPvOHjWVOh == "PST")
+            else if (fPvOHjWVOh == "IMAP")
             {
                 clsMessageHeader messageHeader = (clsMessageHeader)selectedObject;
                 dgmfx6elHl(messageHeader);

@@ -9,6 +9,26 @@ namespace SyreNor.Module
 {
     internal partial class OLMFile
     {
+        private readonly w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 converter;
+        private readonly SyreNor.Utility.OlmUtil util = new SyreNor.Utility.OlmUtil();
+
+        public OLMFile(w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 converter)
+        {
+            this.converter = converter;
+        }
+
+        // The folder the converter extracts the archive's entries to.
+        private string GetWorkingDirectory()
+        {
+            return (converter.tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740)).TrimEnd(Path.DirectorySeparatorChar);
+        }
+
+        // Drops the characters that XML 1.0 does not allow, which OLM items may hold.
+        private static string CleanXmlContents(string xml)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(xml, "[\\x00-\\x08\\x0B\\x0C\\x0E-\\x1F]", "");
+        }
+
         public SyreNor.OLMMessageInfo GetMessageDetails(string outfolder)
         {
 
@@ -80,7 +100,7 @@ namespace SyreNor.Module
                 {
                     messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814);
                     if (e.HasElements)
-                        messageDetails.MessageInfo = ParseMessageInfo(e);
+                        messageDetails.MessageInfo = converter.GetEmailInfo(e);
                 }
                 else if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492))
                 {
@@ -88,7 +108,7 @@ namespace SyreNor.Module
                     if (e.HasElements)
                     {
                         SyreNor.ContactInfoData contctInfo = new SyreNor.ContactInfoData();
-                        contctInfo = ParseContactInfo(e);
+                        contctInfo = converter.GetContactInfoData(e);
                         contctInfoList.Add(contctInfo);
                     }
                 }
@@ -98,7 +118,7 @@ namespace SyreNor.Module
                     if (e.HasElements)
                     {
                         SyreNor.AppointmentInfoData appoinfo = new SyreNor.AppointmentInfoData();
-                        appoinfo = ParseAppointmentInfo(e);
+                        appoinfo = util.ParseAppointmentInfo(e);
                         appointmentInfoList.Add(appoinfo);
                     }
                 }
@@ -108,7 +128,7 @@ namespace SyreNor.Module
                     if (e.HasElements)
                     {
                         SyreNor.TaskInfoData taskInfo = new SyreNor.TaskInfoData();
-                        taskInfo = ParseTaskInfo(e);
+                        taskInfo = util.ParseTaskInfo(e);
                         taskInfoData.Add(taskInfo);
                     }
                 }
@@ -118,7 +138,7 @@ namespace SyreNor.Module
                     if (e.HasElements)
                     {
                         SyreNor.NoteInfoData noteinfo = new SyreNor.NoteInfoData();
-                        noteinfo = ParseNoteInfo(e);
+                        noteinfo = util.ParseNoteInfo(e);
                         noteInfoData.Add(noteinfo);
                     }
                 }

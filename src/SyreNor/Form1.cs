@@ -31,7 +31,7 @@ namespace SyreNor
             }
         }
 
-        static UIcdgyDnjUDP7rHndb GetIsWow64ProcessDelegate()
+        static IsWow64ProcessDelegate GetIsWow64ProcessDelegate()
         {
             IntPtr handle = LoadLibrary("kernel32");
 
@@ -41,7 +41,7 @@ namespace SyreNor
 
                 if (fnPtr != IntPtr.Zero)
                 {
-                    return (UIcdgyDnjUDP7rHndb)Marshal.GetDelegateForFunctionPointer(fnPtr, typeof(UIcdgyDnjUDP7rHndb));
+                    return (IsWow64ProcessDelegate)Marshal.GetDelegateForFunctionPointer(fnPtr, typeof(IsWow64ProcessDelegate));
                 }
             }
 
@@ -51,7 +51,7 @@ namespace SyreNor
 
         private static bool Is32BitProcessOn64BitProcessor()
         {
-            UIcdgyDnjUDP7rHndb fnDelegate = GetIsWow64ProcessDelegate();
+            IsWow64ProcessDelegate fnDelegate = GetIsWow64ProcessDelegate();
 
             if (fnDelegate == null)
             {
@@ -193,8 +193,8 @@ namespace SyreNor
                     string dt = fin.LastWriteTimeUtc.Year.ToString() + fin.LastWriteTimeUtc.Month.ToString() + fin.LastWriteTimeUtc.Day.ToString() + fin.LastWriteTimeUtc.Hour.ToString() + fin.LastWriteTimeUtc.Minute.ToString() + fin.LastWriteTimeUtc.Second.ToString();
                     dt = dt.Replace("12", "").Replace("17", "").Replace("20", "");
                     Aspose.Email.License licenseM = new Aspose.Email.License();
-                    msg = DGtfl7x93K(msg);
-                    string UL = UJhfoGJh8G(msg);
+                    msg = DecryptFile(msg);
+                    string UL = UnCompressStringFunFile(msg);
                     System.IO.Stream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(UL));
                     stream.Seek(0, System.IO.SeekOrigin.Begin);
                     licenseM.SetLicense(stream);
@@ -227,16 +227,16 @@ namespace SyreNor
 
         private void folderTreeView_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            WMCOxvkwFl.Invoke(new MethodInvoker(ywXPvaBf3G));
+            WMCOxvkwFl.Invoke(new MethodInvoker(BeginTargetTreeUpdate));
             if (e.Node.Checked)
             {
-                EChf9naF8D(e.Node, true);
+                CHECK_PATH(e.Node, true);
             }
             else
             {
-                EChf9naF8D(e.Node, false);
+                CHECK_PATH(e.Node, false);
             }
-            WMCOxvkwFl.Invoke(new MethodInvoker(rwTPojA3Q2));
+            WMCOxvkwFl.Invoke(new MethodInvoker(EndTargetTreeUpdate));
         }
 
         private void PopulateFolderTree(string category)

@@ -118,7 +118,7 @@ namespace SyreNor
         private string re_checknode;
         private string sourceFolder;
         private string sourceMailBox;
-        private OLMConverter OLM;
+        private w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 OLM;
         private Aspose.Email.Storage.Pst.PersonalStorage pstStore;
         private Folder targetFolder;
 
@@ -2180,7 +2180,7 @@ namespace SyreNor
 
                 if (OLM == null)
                 {
-                    OLM = new OLMConverter();
+                    OLM = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
                 }
 
                 StartingMigrator();
@@ -2235,9 +2235,9 @@ namespace SyreNor
                     }
                     if (FileType == SoftwareConstants.Blaze_Apps_Others_String_Olm)
                     {
-                        OLM.FolderList_var = Primarynode.olmfolderInfo;
-                        OLM.zip_file = Primarynode.zipfile;
-                        OLM.Metafile_IgnoreOption = IgnoreMetafile;
+                        OLM.GnHGpyrwqQ(Primarynode.olmfolderInfo);
+                        OLM.xFOGXsIeEm(Primarynode.zipfile);
+                        OLM.tjBG50bC4c(IgnoreMetafile);
 
                         currentRunningPrimaryNode = Primarynode;
 
@@ -2317,9 +2317,9 @@ namespace SyreNor
                                             List<xFileInfo> zipItems = new List<xFileInfo>();
 
                                             zipItems = GetzipItems(currentrunning_folder);
-                                            OLM.extractAttachments(tempPath);
+                                            OLM.YgIGtvWTdc(tempPath);
 
-                                            if (!OLM.takeBackup())
+                                            if (!OLM.hqZGbIfWLX())
                                             {
                                                 string zipfolder = tempPath + "\\zipOutput";
 
@@ -2328,12 +2328,12 @@ namespace SyreNor
                                                     try
                                                     {
                                                         DirectoryInfo di = new DirectoryInfo(zipfolder);
-                                                        OLM.DeleteAllFilesFromFolder(di);
+                                                        OLM.DeleteDirectory(di);
                                                     }
                                                     catch { }
                                                 }
 
-                                                OLM.copyAllItemstoZip(zipItems);
+                                                OLM.ExtractSelectedEntries(zipItems);
                                             }
                                             int MigrateIndex = 0;
                                             int MigrateTotal = zipItems.Count;
@@ -2357,12 +2357,12 @@ namespace SyreNor
 
                                                 if (currentRunningPrimaryNode.isFolderSelectionOption)
                                                 {
-                                                    MesssageItem = OLM.ParseMessage(z.FilePath, out SubPath);
+                                                    MesssageItem = OLM.LoadItemAsMapiMessage(z.FilePath);
                                                     SubPath = z.FilePath;
                                                 }
                                                 else
                                                 {
-                                                    MesssageItem = OLM.getMessageContent(message, message.FileName, out SubPath);
+                                                    MesssageItem = OLM.EtFG9Uph1s(message, message.FileName, out SubPath);
                                                 }
 
                                                 if (MesssageItem != null)

@@ -9,42 +9,42 @@ namespace SyreNor
         private void FoldertreeView_BeforeSelect(object sender, TreeViewCancelEventArgs e)
         {
             // Stop redrawing:     
-            FoldertreeView.BeginUpdate();
+            treeView2.BeginUpdate();
         }
 
         private void FoldertreeView_AfterSelect(object sender, TreeViewEventArgs e)
         {
             // Restart redrawing:     
-            FoldertreeView.EndUpdate();
+            treeView2.EndUpdate();
 
         }
         void unlockform()
         {
-            StartBtn.Enabled = false;
-            FoldertreeView.Enabled = false;
-            optionsButton.Enabled = false;
-            DownloadOptions.Enabled = false;
+            BrowseButton.Enabled = false;
+            treeView2.Enabled = false;
+            button1.Enabled = false;
+            groupBox3.Enabled = false;
             fastObjectListView1.Enabled= false;
-            Timeout = Convert.ToInt32(DelayIntervalComboBox.Text);
+            iKKs8YV7Ae = Convert.ToInt32(comboBox1.Text);
             panel1.Visible = true;
-            LoadingCircleControl1.Active = true;
+            loadingCircle1.Active = true;
         }
         void lockForm()
         {
-            StartBtn.Enabled = true;
-            FoldertreeView.Enabled = true;
-            optionsButton.Enabled = true;
-            DownloadOptions.Enabled = true;
+            BrowseButton.Enabled = true;
+            treeView2.Enabled = true;
+            button1.Enabled = true;
+            groupBox3.Enabled = true;
             fastObjectListView1.Enabled = true;
 
             progressBar1.Value = 0;
-            ProgressStatus.Text = "";
+            label1.Text = "";
             panel1.Visible = false;
-            LoadingCircleControl1.Active = false;
-            CompletLabel.Text = "Sending Completed";
+            loadingCircle1.Active = false;
+            label2.Text = "Sending Completed";
 
             MessageBox.Show("Data Sending Completed..!",pd.pd_title,MessageBoxButtons.OK,MessageBoxIcon.Information);
-            Process.Start(OutputFile);
+            Process.Start(_destinationPath);
 
         }
 

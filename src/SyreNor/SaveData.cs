@@ -23,11 +23,11 @@ namespace SyreNor
                 {
                     if (FileType == "OLM")
                     {
-                        duGsoc24Qd.set_folderlist(mList.olmfolderInfo);
-                        duGsoc24Qd.Setzipfile(mList.zipfile);
-                        duGsoc24Qd.IgnoreMetafile(IgnoreMetafile);
-                        Gmhsk8OBJJ = mList;
-                        if (!Gmhsk8OBJJ.isFolderSelectionOption)
+                        _helper2.GnHGpyrwqQ(mList.olmfolderInfo);
+                        _helper2.xFOGXsIeEm(mList.zipfile);
+                        _helper2.tjBG50bC4c(IgnoreMetafile);
+                        __store_data = mList;
+                        if (!__store_data.isFolderSelectionOption)
                         {
                             string IName = Path.GetFileName(mList.FilePath);
                             IName = IName.Replace(".olk14MsgSource", "");
@@ -44,14 +44,14 @@ namespace SyreNor
                         bool result = objLib.initSession("");
                         if (result)
                         {
-                            objLib.destonationPath = M1cBVTYfBs;
-                            if (Gmhsk8OBJJ != null && objLib.BasicFirstTimeInit(DestinationStoreName))
+                            objLib.destonationPath = _destinationPath;
+                            if (__store_data != null && objLib.BasicFirstTimeInit(DestinationStoreName))
                             {
-                                foreach (OLMFolderInfo single in Gmhsk8OBJJ.olmfolderInfo)
+                                foreach (OLMFolderInfo single in __store_data.olmfolderInfo)
                                 {
                                     try
                                     {
-                                        bool flag = CheckedOLMTreeNode(single.TreeNode.FullPath);
+                                        bool flag = FilterFolder(single.TreeNode.FullPath);
                                         single.TreeNode.Checked = flag;
                                     }
                                     catch
@@ -64,19 +64,19 @@ namespace SyreNor
                                             string mapifolderpath;
                                             mapifolderpath = "";
                                             mapifolderpath = single.FolderTreePath;
-                                            if (!Gmhsk8OBJJ.isFolderSelectionOption)
+                                            if (!__store_data.isFolderSelectionOption)
                                             {
-                                                mapifolderpath = mapifolderpath.Replace(Gmhsk8OBJJ.FilePath, "");
+                                                mapifolderpath = mapifolderpath.Replace(__store_data.FilePath, "");
                                             }
                                             else
                                             {
-                                                if (mapifolderpath == Gmhsk8OBJJ.FilePath)
+                                                if (mapifolderpath == __store_data.FilePath)
                                                 {
                                                     mapifolderpath = "\\InBox";
                                                 }
                                                 else
                                                 {
-                                                    mapifolderpath = mapifolderpath.Replace(Gmhsk8OBJJ.FilePath, "");
+                                                    mapifolderpath = mapifolderpath.Replace(__store_data.FilePath, "");
                                                 }
                                             }
 
@@ -89,13 +89,13 @@ namespace SyreNor
                                             {
                                                 try
                                                 {
-                                                    if (this.dTwsbGScfq.InvokeRequired)
+                                                    if (this.progressBar1.InvokeRequired)
                                                     {
-                                                        this.dTwsbGScfq.Invoke(new MethodInvoker(delegate
+                                                        this.progressBar1.Invoke(new MethodInvoker(delegate
                                                         {
-                                                            this.mVcsahiwxY.Text = "Migrating... " + mapifolderpath; ;
-                                                            dTwsbGScfq.Value = 0;
-                                                            mVcsahiwxY.Refresh();
+                                                            this.label1.Text = "Migrating... " + mapifolderpath; ;
+                                                            progressBar1.Value = 0;
+                                                            label1.Refresh();
                                                         }), new object[]
                                                         {
                                                         });
@@ -103,15 +103,15 @@ namespace SyreNor
 
                                                     else
                                                     {
-                                                        this.mVcsahiwxY.Text = "Migrating... " + mapifolderpath; ;
-                                                        dTwsbGScfq.Value = 0;
-                                                        mVcsahiwxY.Refresh();
+                                                        this.label1.Text = "Migrating... " + mapifolderpath; ;
+                                                        progressBar1.Value = 0;
+                                                        label1.Refresh();
                                                     }
                                                     sA7BnidvLm = single.FolderPath;
                                                     List<xFileInfo> list = new List<xFileInfo>();
-                                                    list = GetAllEmlInOneFolder(sA7BnidvLm);
-                                                    duGsoc24Qd.OLMParentFolderPath(tempPath);
-                                                    if (!duGsoc24Qd.getzipfilestatus())
+                                                    list = _FindAllFilesInSelectedFolder(sA7BnidvLm);
+                                                    _helper2.YgIGtvWTdc(tempPath);
+                                                    if (!_helper2.hqZGbIfWLX())
                                                     {
                                                         string text2 = tempPath + "\\ExtractedOlmFolder";
 
@@ -120,29 +120,29 @@ namespace SyreNor
                                                             try
                                                             {
                                                                 var di = new System.IO.DirectoryInfo(text2);
-                                                                duGsoc24Qd.DeleteFile(di);
+                                                                _helper2.DeleteDirectory(di);
                                                             }
                                                             catch
                                                             {
 
                                                             }
                                                         }
-                                                        duGsoc24Qd.ExtractOnlyShowEmailZipfile(list);
+                                                        _helper2.ExtractSelectedEntries(list);
                                                     }
                                                     int totalItems = 0;
                                                     int currentItem = 0;
                                                     totalItems = list.Count;
-                                                    if (this.dTwsbGScfq.InvokeRequired)
+                                                    if (this.progressBar1.InvokeRequired)
                                                     {
-                                                        this.dTwsbGScfq.Invoke(new MethodInvoker(
-                                                            delegate { this.dTwsbGScfq.Maximum = totalItems + 2; }),
+                                                        this.progressBar1.Invoke(new MethodInvoker(
+                                                            delegate { this.progressBar1.Maximum = totalItems + 2; }),
                                                             new object[]
                                                             {
                                                     });
                                                     }
                                                     else
                                                     {
-                                                        this.dTwsbGScfq.Maximum = totalItems + 2;
+                                                        this.progressBar1.Maximum = totalItems + 2;
 
                                                     }
 
@@ -153,15 +153,15 @@ namespace SyreNor
 
 
                                                         MapiMessage msg2 = null;
-                                                        if (Gmhsk8OBJJ.isFolderSelectionOption)
+                                                        if (__store_data.isFolderSelectionOption)
                                                         {
-                                                            msg2 = duGsoc24Qd.LoadmsgFromEML(xfileinfo.FilePath, out FilePath);
+                                                            msg2 = _helper2.LoadItemAsMapiMessage(xfileinfo.FilePath);
                                                             FilePath = xfileinfo.FilePath;
                                                         }
 
                                                         else
                                                         {
-                                                            msg2 = duGsoc24Qd.GetOLMFile(entry, entry.FileName, out FilePath);
+                                                            msg2 = _helper2.EtFG9Uph1s(entry, entry.FileName, out FilePath);
                                                         }
 
 
@@ -174,9 +174,9 @@ namespace SyreNor
                                                             else
                                                             {
                                                                 bool skipitem = false;
-                                                                if (RlhfkB8FGu.Checked)
+                                                                if (checkBox3.Checked)
                                                                 {
-                                                                    if (IsDateWithinRange(msg2.DeliveryTime, gnnf2w9wdH.Value, IW1fyysYMA.Value))
+                                                                    if (ShowHiddenTargetFolderDateByDateRange(msg2.DeliveryTime, dateTimePicker1.Value, dateTimePicker2.Value))
                                                                     {
                                                                         skipitem = false;
                                                                     }
@@ -212,13 +212,13 @@ namespace SyreNor
                                                                 }
                                                                 currentItem++;
 
-                                                                if (this.VFFsRkmdHR.InvokeRequired)
+                                                                if (this.label2.InvokeRequired)
                                                                 {
-                                                                    this.VFFsRkmdHR.Invoke(new MethodInvoker(delegate
+                                                                    this.label2.Invoke(new MethodInvoker(delegate
                                                                     {
                                                                         if (msg2.Subject != null)
                                                                         {
-                                                                            this.VFFsRkmdHR.Text = "Processing " + currentItem.ToString() + "/" +
+                                                                            this.label2.Text = "Processing " + currentItem.ToString() + "/" +
                                                                                     totalItems.ToString() + " " +
                                                                                     msg2.Subject.ToString();
                                                                         }
@@ -230,7 +230,7 @@ namespace SyreNor
                                                                 {
                                                                     if (msg2.Subject != null)
                                                                     {
-                                                                        this.VFFsRkmdHR.Text = "Processing " + currentItem.ToString() + "/" +
+                                                                        this.label2.Text = "Processing " + currentItem.ToString() + "/" +
                                                                                 totalItems.ToString() + " " +
                                                                                 msg2.Subject.ToString();
                                                                     }
@@ -269,18 +269,18 @@ namespace SyreNor
                         bool result = objLib.initSession("");
                         if (result)
                         {
-                            objLib.destonationPath = M1cBVTYfBs;
+                            objLib.destonationPath = _destinationPath;
                             if (objLib.BasicFirstTimeInit(DestinationStoreName))
                             {
                                 foreach (clsFolderList clsFolderList in FolderList)
                                 {
-                                    if (pPdsvcW9mq)
+                                    if (dataExportCancelled)
                                     {
                                         break;
                                     }
                                     else
                                     {
-                                        bool isParentChecked = CheckedTreeParent(clsFolderList.TreeNode.FullPath);
+                                        bool isParentChecked = FilterFolder(clsFolderList.TreeNode.FullPath);
                                         if (isParentChecked)
                                         {
                                             try
@@ -295,16 +295,16 @@ namespace SyreNor
                                                 {
                                                     try
                                                     {
-                                                        if (this.VFFsRkmdHR.InvokeRequired)
+                                                        if (this.label2.InvokeRequired)
                                                         {
-                                                            this.VFFsRkmdHR.Invoke(new MethodInvoker(delegate
+                                                            this.label2.Invoke(new MethodInvoker(delegate
                                                             {
-                                                                this.dTwsbGScfq.Maximum = totalItems + 1;
+                                                                this.progressBar1.Maximum = totalItems + 1;
                                                                 if (single.Name != null)
                                                                 {
-                                                                    this.mVcsahiwxY.Text =
+                                                                    this.label1.Text =
                                                                         clsFolderList.TreeNode.FullPath;
-                                                                    this.VFFsRkmdHR.Text = "Processing... " +
+                                                                    this.label2.Text = "Processing... " +
                                                                                                single.Name;
                                                                 }
                                                             }), new object[]
@@ -313,12 +313,12 @@ namespace SyreNor
                                                         }
                                                         else
                                                         {
-                                                            this.dTwsbGScfq.Maximum = totalItems + 1;
+                                                            this.progressBar1.Maximum = totalItems + 1;
                                                             if (single.Name != null)
                                                             {
-                                                                this.mVcsahiwxY.Text =
+                                                                this.label1.Text =
                                                                     clsFolderList.TreeNode.FullPath;
-                                                                this.VFFsRkmdHR.Text = "Processing... " +
+                                                                this.label2.Text = "Processing... " +
                                                                                            single.Name;
                                                             }
                                                         }
@@ -336,7 +336,7 @@ namespace SyreNor
                                                                         foreach (ImapMessageInfo id in idlist)
                                                                         {
                                                                             counter++;
-                                                                            if (pPdsvcW9mq)
+                                                                            if (dataExportCancelled)
                                                                             {
                                                                                 break;
                                                                             }
@@ -369,10 +369,10 @@ namespace SyreNor
                                                                                         if (msg != null)
                                                                                         {
                                                                                             objLib._set_mail(msg);
-                                                                                            if (this.VFFsRkmdHR
+                                                                                            if (this.label2
                                                                                                 .InvokeRequired)
                                                                                             {
-                                                                                                this.VFFsRkmdHR
+                                                                                                this.label2
                                                                                                     .Invoke(
                                                                                                         new MethodInvoker(
                                                                                                             delegate
@@ -381,7 +381,7 @@ namespace SyreNor
                                                                                                                     null)
                                                                                                                 {
                                                                                                                     this
-                                                                                                                        .VFFsRkmdHR
+                                                                                                                        .label2
                                                                                                                         .Text =
                                                                                                                         "Processing " +
                                                                                                                         counter
@@ -403,7 +403,7 @@ namespace SyreNor
                                                                                                 if (msg.Subject !=
                                                                                                     null)
                                                                                                 {
-                                                                                                    this.VFFsRkmdHR
+                                                                                                    this.label2
                                                                                                             .Text =
                                                                                                         "Processing " +
                                                                                                         counter

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static SyreNor.MainForm;
 using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 using Microsoft.Exchange.WebServices.Data;
-using static SyreNor.ExchangeDeliveryOptions;
 using Aspose.Email;
 using System.Windows.Forms;
 using CsvHelper.Configuration;
@@ -24,14 +22,14 @@ namespace SyreNor.Utility
 
                 switch (sELemName)
                 {
-                    case "a:invitationsHaveBeenSent":
+                    case "OPFCalendarEventInvitationsHaveBeenSent":
                         {
                             oRet.InvitationsHaveBeenSent = ee.Value;
                             if (string.IsNullOrEmpty(oRet.InvitationsHaveBeenSent)) { oRet.InvitationsHaveBeenSent = null; }
                             break;
                         }
 
-                    case "a:OPFCalendarEventAllowNewTimeProposal":
+                    case "OPFCalendarEventAllowNewTimeProposal":
                         {
                             // Allow new proposed time
 
@@ -41,7 +39,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyDismissTime":
+                    case "OPFCalendarEventCopyDismissTime":
                         {
                             // Dismiss date/time
 
@@ -51,7 +49,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyEndTime":
+                    case "OPFCalendarEventCopyEndTime":
                         {
                             // End time
 
@@ -61,7 +59,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyEndTimeZone":
+                    case "OPFCalendarEventCopyEndTimeZone":
                         {
                             // End time-zone
 
@@ -71,7 +69,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyFreeBusyStatus":
+                    case "OPFCalendarEventCopyFreeBusyStatus":
                         {
                             // Show time as
 
@@ -81,7 +79,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyModDate":
+                    case "OPFCalendarEventCopyModDate":
                         {
                             // Modified date/time
 
@@ -91,7 +89,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyReminderDelta":
+                    case "OPFCalendarEventCopyReminderDelta":
                         {
                             // Reminder delta
 
@@ -101,7 +99,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyStartTime":
+                    case "OPFCalendarEventCopyStartTime":
                         {
                             // Start time
 
@@ -111,7 +109,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyReminderTime":
+                    case "OPFCalendarEventCopyReminderTime":
                         {
                             // Reminder time
 
@@ -121,7 +119,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopySummary":
+                    case "OPFCalendarEventCopySummary":
                         {
                             // Subject
 
@@ -131,7 +129,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyTravelTime":
+                    case "OPFCalendarEventCopyTravelTime":
                         {
                             oRet.OPFCalendarEventCopyTravelTime = ee.Value;
                             if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyTravelTime)) { oRet.OPFCalendarEventCopyTravelTime = null; }
@@ -139,7 +137,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyUUID":
+                    case "OPFCalendarEventCopyUUID":
                         {
                             oRet.OPFCalendarEventCopyUUID = ee.Value;
                             if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyUUID)) { oRet.OPFCalendarEventCopyUUID = null; }
@@ -147,7 +145,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventGetAcceptStatus":
+                    case "OPFCalendarEventGetAcceptStatus":
                         {
                             // On your calendar
 
@@ -157,7 +155,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventGetEndTimeZoneSetToDefault":
+                    case "OPFCalendarEventGetEndTimeZoneSetToDefault":
                         {
                             oRet.OPFCalendarEventGetEndTimeZoneSetToDefault = ee.Value;
                             if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetEndTimeZoneSetToDefault)) { oRet.OPFCalendarEventGetEndTimeZoneSetToDefault = null; }
@@ -165,7 +163,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventGetHasReminder":
+                    case "OPFCalendarEventGetHasReminder":
                         {
                             oRet.OPFCalendarEventGetHasReminder = ee.Value;
                             if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetHasReminder)) { oRet.OPFCalendarEventGetHasReminder = null; }
@@ -173,7 +171,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventGetIsAllDayEvent":
+                    case "OPFCalendarEventGetIsAllDayEvent":
                         {
                             oRet.OPFCalendarEventGetIsAllDayEvent = ee.Value;
                             if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetIsAllDayEvent)) { oRet.OPFCalendarEventGetIsAllDayEvent = null; }
@@ -181,7 +179,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventGetIsPrivate":
+                    case "OPFCalendarEventGetIsPrivate":
                         {
                             // Private
 
@@ -191,7 +189,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventGetStartTimeZoneICSData":
+                    case "OPFCalendarEventGetStartTimeZoneICSData":
                         {
                             oRet.OPFCalendarEventGetStartTimeZoneICSData = ee.Value;
                             if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetStartTimeZoneICSData)) { oRet.OPFCalendarEventGetStartTimeZoneICSData = null; }
@@ -199,7 +197,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventGetStartTimeZoneSetToDefault":
+                    case "OPFCalendarEventGetStartTimeZoneSetToDefault":
                         {
                             oRet.OPFCalendarEventGetStartTimeZoneSetToDefault = ee.Value;
                             if (string.IsNullOrEmpty(oRet.OPFCalendarEventGetStartTimeZoneSetToDefault)) { oRet.OPFCalendarEventGetStartTimeZoneSetToDefault = null; }
@@ -207,7 +205,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventIsRecurring":
+                    case "OPFCalendarEventIsRecurring":
                         {
                             // Recurring
 
@@ -217,7 +215,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventSetIsOwner":
+                    case "OPFCalendarEventSetIsOwner":
                         {
                             // On your calendar
 
@@ -227,7 +225,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyLocation":
+                    case "OPFCalendarEventCopyLocation":
                         {
                             // Location
 
@@ -237,7 +235,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyStartTimeZone":
+                    case "OPFCalendarEventCopyStartTimeZone":
                         {
                             oRet.OPFCalendarEventCopyStartTimeZone = ee.Value;
                             if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyStartTimeZone)) { oRet.OPFCalendarEventCopyStartTimeZone = null; }
@@ -245,7 +243,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyOriginalReminderTime":
+                    case "OPFCalendarEventCopyOriginalReminderTime":
                         {
                             oRet.OPFCalendarEventCopyOriginalReminderTime = ee.Value;
                             if (string.IsNullOrEmpty(oRet.OPFCalendarEventCopyOriginalReminderTime)) { oRet.OPFCalendarEventCopyOriginalReminderTime = null; }
@@ -253,7 +251,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFCalendarEventCopyRecurrence":
+                    case "OPFCalendarEventCopyRecurrence":
                         {
                             // Recurrence compressed
 
@@ -279,7 +277,7 @@ namespace SyreNor.Utility
 
                 switch (sELemName)
                 {
-                    case "a:OPFTaskCopyReminderTime":
+                    case "OPFTaskCopyReminderTime":
                         {
                             // Reminder date/time
 
@@ -289,7 +287,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFTaskCopyCompletedDateTime":
+                    case "OPFTaskCopyCompletedDateTime":
                         {
                             // Date completed
 
@@ -299,7 +297,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFTaskCopyModDate":
+                    case "OPFTaskCopyModDate":
                         {
                             // Modified date/time
 
@@ -309,7 +307,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFTaskCopyName":
+                    case "OPFTaskCopyName":
                         {
                             // Subject
 
@@ -319,7 +317,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFTaskCopyNote":
+                    case "OPFTaskCopyNote":
                         {
                             // Body (html)
 
@@ -329,7 +327,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFTaskCopyNotePlain":
+                    case "OPFTaskCopyNotePlain":
                         {
                             // Body (plain)
 
@@ -339,7 +337,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFTaskGetPriority":
+                    case "OPFTaskGetPriority":
                         {
                             // Priority
 
@@ -349,7 +347,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFTaskCopyDueDateTime":
+                    case "OPFTaskCopyDueDateTime":
                         {
                             // Due date/time
 
@@ -375,7 +373,7 @@ namespace SyreNor.Utility
 
                 switch (sELemName)
                 {
-                    case "a:OPFNoteCopyCreationDate":
+                    case "OPFNoteCopyCreationDate":
                         {
                             // Creation date
 
@@ -384,7 +382,7 @@ namespace SyreNor.Utility
 
                             break;
                         }
-                    case "a:OPFNoteCopyModDate":
+                    case "OPFNoteCopyModDate":
                         {
                             // Modified date
 
@@ -394,7 +392,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFNoteCopyText":
+                    case "OPFNoteCopyText":
                         {
                             // Text
 
@@ -403,7 +401,7 @@ namespace SyreNor.Utility
                             break;
                         }
 
-                    case "a:OPFNoteCopyTitle":
+                    case "OPFNoteCopyTitle":
                         {
                             // Subject
 

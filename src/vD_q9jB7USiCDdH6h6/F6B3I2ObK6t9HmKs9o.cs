@@ -27,42 +27,42 @@ namespace w9jcwIv3arLutb0jbf
                 {
                     if (elem.HasElements)
                     {
-                        d.OPFContactCopyDefaultEmailAddress = ELNGyJtfYv(elem);
+                        d.OPFContactCopyDefaultEmailAddress = GetEmailAddresses(elem);
                     }
                 }
                 else if (propName == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(30106))
                 {
                     if (elem.HasElements)
                     {
-                        d.OPFContactCopyDefaultIMAddress = ELNGyJtfYv(elem);
+                        d.OPFContactCopyDefaultIMAddress = GetEmailAddresses(elem);
                     }
                 }
                 else if (propName == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(30170))
                 {
                     if (elem.HasElements)
                     {
-                        d.OPFContactCopyEmailAddressList = ELNGyJtfYv(elem);
+                        d.OPFContactCopyEmailAddressList = GetEmailAddresses(elem);
                     }
                 }
                 else if (propName == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(30234))
                 {
                     if (elem.HasElements)
                     {
-                        d.OPFContactCopyEmailAddressList1 = ELNGyJtfYv(elem);
+                        d.OPFContactCopyEmailAddressList1 = GetEmailAddresses(elem);
                     }
                 }
                 else if (propName == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(30300))
                 {
                     if (elem.HasElements)
                     {
-                        d.OPFContactCopyEmailAddressList2 = ELNGyJtfYv(elem);
+                        d.OPFContactCopyEmailAddressList2 = GetEmailAddresses(elem);
                     }
                 }
                 else if (propName == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(30366))
                 {
                     if (elem.HasElements)
                     {
-                        d.OPFContactCopyIMAddressList = ELNGyJtfYv(elem);
+                        d.OPFContactCopyIMAddressList = GetEmailAddresses(elem);
                     }
                 }
                 else if (propName == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(30424))

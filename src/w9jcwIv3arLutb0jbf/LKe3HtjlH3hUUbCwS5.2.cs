@@ -40,7 +40,7 @@ namespace w9jcwIv3arLutb0jbf
       if (!string.IsNullOrEmpty(inputValue))
       {
         inputValue = inputValue.Replace("Zt", "tZ");
-        RbuuBIsOCF.LongTimePattern = C5Xuutslll;
+        s_dateFormat.LongTimePattern = s_text;
         dt = DateTime.Parse(inputValue);
       }
       else { dt = DateTime.Now; }
@@ -51,7 +51,7 @@ namespace w9jcwIv3arLutb0jbf
       List<Attachments> objListConatct = new List<Attachments>();
       foreach (var attachList in SubNodess.Elements())
       {
-        if (attachList.Name.ToString() == "OPFAttachmentList")
+        if (attachList.Name.ToString() == "messageAttachment")
         {
           List<NodeAttibute> Lst_Attributes = GetNodeAttributes(attachList);
           Attachments objConatct = new Attachments();
@@ -80,25 +80,25 @@ namespace w9jcwIv3arLutb0jbf
         string NodeName = EmailAddress.Name.ToString();
         switch (NodeName)
         {
-          case "WlТьшнз":
+          case "emailAddress":
             List<NodeAttibute> Lst_Attributes = GetNodeAttributes(EmailAddress);
             OLMEmailAddress objItems = new OLMEmailAddress();
             foreach (NodeAttibute item in Lst_Attributes)
             {
-              if (item.Name == "Type") { objItems.type = item.Value; }
-              else if (item.Name == "Address") { objItems.Address = item.Value; }
-              else if (item.Name == "Nr1") { objItems.Name = item.Value; }
+              if (item.Name == "OPFContactEmailAddressType") { objItems.type = item.Value; }
+              else if (item.Name == "OPFContactEmailAddressAddress") { objItems.Address = item.Value; }
+              else if (item.Name == "OPFContactEmailAddressName") { objItems.Name = item.Value; }
             }
             Lst_EmailAddress.Add(objItems);
             break;
-          case "Sender2":
+          case "contactEmailAddress":
             List<NodeAttibute> Lst_Senders = GetNodeAttributes(EmailAddress);
             OLMEmailAddress objSenders = new OLMEmailAddress();
             foreach (NodeAttibute item in Lst_Senders)
             {
-              if (item.Name == "Type") { objSenders.type = item.Value; }
-              else if (item.Name == "Address") { objSenders.Address = item.Value; }
-              else if (item.Name == "Nr1") { objSenders.Name = item.Value; }
+              if (item.Name == "OPFContactEmailAddressType") { objSenders.type = item.Value; }
+              else if (item.Name == "OPFContactEmailAddressAddress") { objSenders.Address = item.Value; }
+              else if (item.Name == "OPFContactEmailAddressName") { objSenders.Name = item.Value; }
             }
             Lst_EmailAddress.Add(objSenders);
             break;
@@ -114,7 +114,7 @@ namespace w9jcwIv3arLutb0jbf
         string NodeName = NodeList.Name.ToString();
         switch (NodeName)
         {
-          case "szillјkovhZw":
+          case "OPFMessageCopyAttachmentList":
             if (NodeList.HasElements)
             { ObjData.EmailAttachments = GetAttachments(NodeList); }
             break;
@@ -187,10 +187,10 @@ namespace w9jcwIv3arLutb0jbf
           case "OPFMessageCopyReplyTo":
             ObjData.ReplyTo = NodeList.Value;
             break;
-          case "OPFMessageCopyHasHTML":
+          case "OPFMessageGetHasHTML":
             ObjData.HasHTML = NodeList.Value;
             break;
-          case "OPFMessageCopyHasRichText":
+          case "OPFMessageGetHasRichText":
             ObjData.HasRichText = NodeList.Value;
             break;
           case "OPFMessageCopyIsRead":

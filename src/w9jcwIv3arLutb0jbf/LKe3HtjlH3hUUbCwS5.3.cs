@@ -38,20 +38,24 @@ namespace w9jcwIv3arLutb0jbf
 
                                 message = MapiMessage.FromMailMessage(Aspose.Email.MailMessage.Load(filePath));
                             }
+                            else if (Path.GetExtension(path.ToLower()) == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37918))
+                            {
+                                message = ReadOlmItem(filePath);
+                            }
                             else
                             {
-                                MetaParentNode rootNode = RkpGeiIM3P(filePath);
+                                MetaParentNode rootNode = ParseMetadataFile(filePath);
                                 MapiCalendar calendar = new MapiCalendar();
                                 MapiTask task = new MapiTask();
                                 MapiContact contact = new MapiContact();
                                 CultureInfo culture = CultureInfo.InvariantCulture;
                                 if (rootNode != null)
                                 {
-                                    string timeZoneId = Y8BGsdFGlp(rootNode.Metadata, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36936));
+                                    string timeZoneId = _util.GetMetaValue(rootNode.Metadata, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36936));
 
                                     try
                                     {
-                                        timeZoneId = MchGfc6HnH(timeZoneId);
+                                        timeZoneId = _util.GetLocalTimeZoneId(timeZoneId);
                                         Console.WriteLine(TimeZoneInfo.FindSystemTimeZoneById(timeZoneId).DisplayName);
                                     }
                                     catch (Exception)

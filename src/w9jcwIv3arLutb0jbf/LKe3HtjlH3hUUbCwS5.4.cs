@@ -18,7 +18,7 @@ namespace w9jcwIv3arLutb0jbf
                 var jsonObject = JObject.Load(new JsonTextReader(r));
 
                 Dictionary<string, string> values = new Dictionary<string, string>();
-                Recurse(jsonObject, values, "");
+                flatten(jsonObject, values, "");
 
                 Data = new SyreNor.MetaParentNode();
                 List<SyreNor.MetaRootNode> LstNode = new List<SyreNor.MetaRootNode>();
@@ -93,7 +93,7 @@ namespace w9jcwIv3arLutb0jbf
                                         str1 = str1.Replace("}\"", "}");
                                         str1 = str1.Replace("{\"date\"", "{date\"");
                                         str1 = str1.Replace("},{", "},,{");
-                                        str1 = GetTextBetweenTwoStart(str1, "\"content\"", ",,");
+                                        str1 = ParseFileContentBetween(str1, "\"content\"", ",,");
                                         if (!string.IsNullOrEmpty(str1))
                                         {
                                             str1 = str1.Replace("\"\"", "\"");
@@ -120,7 +120,7 @@ namespace w9jcwIv3arLutb0jbf
                                         str1 = str1.Replace("}\"", "}");
                                         str1 = str1.Replace("{\"emailId\"", "{emailId\"");
                                         str1 = str1.Replace("},{", "},,{");
-                                        str1 = GetTextBetweenTwoStart(str1, "emailId\"", ",,");
+                                        str1 = ParseFileContentBetween(str1, "emailId\"", ",,");
                                         if (!string.IsNullOrEmpty(str1))
                                         {
                                             str1 = str1.Replace("\"\"", "\"");
@@ -348,7 +348,7 @@ namespace w9jcwIv3arLutb0jbf
                                         str1 = str1.Replace("\"\"", "\"");
                                         str1 = str1.Replace("\"to\"", "\"ato\"");
                                         str1 = str1.Replace("},{", "},,{");
-                                        str1 = GetTextBetweenTwoStart(str1, "from", ",,");
+                                        str1 = ParseFileContentBetween(str1, "from", ",,");
                                         if (!string.IsNullOrEmpty(str1))
                                         {
                                             str1 = str1.Replace("\"\"", "\"");
@@ -372,7 +372,7 @@ namespace w9jcwIv3arLutb0jbf
                                         String str1 = b;
                                         str1 = str1.Replace("\"\"", "\"");
                                         str1 = str1.Replace(",}\"", ",}");
-                                        str1 = GetTextBetweenTwoStart(str1, "ato", ",,");
+                                        str1 = ParseFileContentBetween(str1, "ato", ",,");
                                         if (!string.IsNullOrEmpty(str1))
                                         {
                                             str1 = str1.Replace("\"\"", "\"");

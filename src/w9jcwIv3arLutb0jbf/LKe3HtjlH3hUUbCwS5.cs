@@ -13,13 +13,15 @@ using Newtonsoft.Json;
 using System.Xml.XPath;
 using System.Globalization;
 using Vy4IGYgbIh13MSwhwl;
+using LumiSoft.Net.Mime;
 
 namespace w9jcwIv3arLutb0jbf
 {
     internal partial class LKe3HtjlH3hUUbCwS5
     {
         private static string s_text = "";
-        private static DateTimeFormatInfo s_dateFormat = null;
+        private static DateTimeFormatInfo s_dateFormat = (DateTimeFormatInfo)CultureInfo.InvariantCulture.DateTimeFormat.Clone();
+        private readonly SyreNor.Utility.OlmUtil _util = new SyreNor.Utility.OlmUtil();
 
         public void e4dGRoAoi2(bool value)
         {
@@ -150,11 +152,11 @@ namespace w9jcwIv3arLutb0jbf
                 {
                     if (!string.IsNullOrEmpty(note.OPFNoteCopyTitle))
                     {
-                        mapiNote.Subject = cyQGGnmbCC(note.OPFNoteCopyTitle);
+                        mapiNote.Subject = _util.RestoreText(note.OPFNoteCopyTitle);
                     }
                     if (!string.IsNullOrEmpty(note.OPFNoteCopyText))
                     {
-                        mapiNote.Body = cyQGGnmbCC(note.OPFNoteCopyText);
+                        mapiNote.Body = _util.RestoreText(note.OPFNoteCopyText);
                     }
                 }
                 catch { }
@@ -171,24 +173,24 @@ namespace w9jcwIv3arLutb0jbf
                 {
                     if (!string.IsNullOrEmpty(task.OPFTaskCopyReminderTime))
                     {
-                        mapiTask.ReminderTime = nOUGkgg87U(task.OPFTaskCopyReminderTime);
-                        mapiTask.StartDate = nOUGkgg87U(task.OPFTaskCopyReminderTime);
+                        mapiTask.ReminderTime = ParseDateValue(task.OPFTaskCopyReminderTime);
+                        mapiTask.StartDate = ParseDateValue(task.OPFTaskCopyReminderTime);
                     }
                     if (!string.IsNullOrEmpty(task.OPFTaskCopyName))
                     {
-                        mapiTask.Subject = cyQGGnmbCC(task.OPFTaskCopyName);
+                        mapiTask.Subject = _util.RestoreText(task.OPFTaskCopyName);
                     }
                     if (!string.IsNullOrEmpty(task.OPFTaskCopyNote))
                     {
-                        mapiTask.Body = cyQGGnmbCC(task.OPFTaskCopyNote);
+                        mapiTask.Body = _util.RestoreText(task.OPFTaskCopyNote);
                     }
                     if (!string.IsNullOrEmpty(task.OPFTaskCopyNotePlain))
                     {
-                        mapiTask.Body = cyQGGnmbCC(task.OPFTaskCopyNotePlain);
+                        mapiTask.Body = _util.RestoreText(task.OPFTaskCopyNotePlain);
                     }
                     if (!string.IsNullOrEmpty(task.OPFTaskCopyDueDateTime))
                     {
-                        mapiTask.DueDate = nOUGkgg87U(task.OPFTaskCopyDueDateTime);
+                        mapiTask.DueDate = ParseDateValue(task.OPFTaskCopyDueDateTime);
                     }
                 }
                 catch { }
@@ -205,27 +207,27 @@ namespace w9jcwIv3arLutb0jbf
                 {
                     if (!string.IsNullOrEmpty(appointment.OPFCalendarEventCopyEndTime))
                     {
-                        mapiCalendar.EndDate = nOUGkgg87U(appointment.OPFCalendarEventCopyEndTime);
+                        mapiCalendar.EndDate = ParseDateValue(appointment.OPFCalendarEventCopyEndTime);
                     }
                     if (!string.IsNullOrEmpty(appointment.OPFCalendarEventCopyReminderDelta))
                     {
-                        mapiCalendar.ReminderDelta = int.Parse(cyQGGnmbCC(appointment.OPFCalendarEventCopyReminderDelta));
+                        mapiCalendar.ReminderDelta = int.Parse(_util.RestoreText(appointment.OPFCalendarEventCopyReminderDelta));
                     }
                     if (!string.IsNullOrEmpty(appointment.OPFCalendarEventCopyStartTime))
                     {
-                        mapiCalendar.StartDate = nOUGkgg87U(appointment.OPFCalendarEventCopyStartTime);
+                        mapiCalendar.StartDate = ParseDateValue(appointment.OPFCalendarEventCopyStartTime);
                     }
                     if (!string.IsNullOrEmpty(appointment.OPFCalendarEventCopyReminderTime))
                     {
-                        mapiCalendar.ReminderFileParameter = cyQGGnmbCC(appointment.OPFCalendarEventCopyReminderTime);
+                        mapiCalendar.ReminderFileParameter = _util.RestoreText(appointment.OPFCalendarEventCopyReminderTime);
                     }
                     if (!string.IsNullOrEmpty(appointment.OPFCalendarEventCopySummary))
                     {
-                        mapiCalendar.Subject = cyQGGnmbCC(appointment.OPFCalendarEventCopySummary);
+                        mapiCalendar.Subject = _util.RestoreText(appointment.OPFCalendarEventCopySummary);
                     }
                     if (!string.IsNullOrEmpty(appointment.OPFCalendarEventGetHasReminder))
                     {
-                        if (cyQGGnmbCC(appointment.OPFCalendarEventGetHasReminder) == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7108))
+                        if (_util.RestoreText(appointment.OPFCalendarEventGetHasReminder) == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7108))
                         {
                             mapiCalendar.ReminderSet = true;
                         }
@@ -236,7 +238,7 @@ namespace w9jcwIv3arLutb0jbf
                     }
                     if (!string.IsNullOrEmpty(appointment.OPFCalendarEventCopyLocation))
                     {
-                        mapiCalendar.Location = cyQGGnmbCC(appointment.OPFCalendarEventCopyLocation);
+                        mapiCalendar.Location = _util.RestoreText(appointment.OPFCalendarEventCopyLocation);
                     }
                 }
                 catch { }
@@ -249,11 +251,11 @@ namespace w9jcwIv3arLutb0jbf
             MapiContact mapiContact = new MapiContact();
             if (contact != null)
             {
-                if (contact.OPFContactCopyDefaultEmailAddress != null && !string.IsNullOrEmpty(CqNGBdXuku(contact.OPFContactCopyDefaultEmailAddress)))
+                if (contact.OPFContactCopyDefaultEmailAddress != null && !string.IsNullOrEmpty(_util.ToAddressListString(contact.OPFContactCopyDefaultEmailAddress)))
                 {
                     try
                     {
-                        Aspose.Email.MailAddressCollection defaultAddresses = bugGurdxbI(contact.OPFContactCopyDefaultEmailAddress);
+                        Aspose.Email.MailAddressCollection defaultAddresses = _util.ToMailAddressCollection(contact.OPFContactCopyDefaultEmailAddress);
                         if (defaultAddresses != null && defaultAddresses.Count > 0)
                         {
                             mapiContact.ElectronicAddresses.Email1.DisplayName = defaultAddresses[0].DisplayName;
@@ -262,11 +264,11 @@ namespace w9jcwIv3arLutb0jbf
                     }
                     catch { }
                 }
-                if (contact.OPFContactCopyDefaultIMAddress != null && !string.IsNullOrEmpty(CqNGBdXuku(contact.OPFContactCopyDefaultIMAddress)))
+                if (contact.OPFContactCopyDefaultIMAddress != null && !string.IsNullOrEmpty(_util.ToAddressListString(contact.OPFContactCopyDefaultIMAddress)))
                 {
                     try
                     {
-                        Aspose.Email.MailAddressCollection imAddresses = bugGurdxbI(contact.OPFContactCopyDefaultIMAddress);
+                        Aspose.Email.MailAddressCollection imAddresses = _util.ToMailAddressCollection(contact.OPFContactCopyDefaultIMAddress);
                         if (imAddresses != null && imAddresses.Count > 0)
                         {
                             mapiContact.ElectronicAddresses.DefaultEmailAddress.DisplayName = imAddresses[0].DisplayName;
@@ -275,11 +277,11 @@ namespace w9jcwIv3arLutb0jbf
                     }
                     catch { }
                 }
-                if (contact.OPFContactCopyEmailAddressList1 != null && !string.IsNullOrEmpty(CqNGBdXuku(contact.OPFContactCopyEmailAddressList1)))
+                if (contact.OPFContactCopyEmailAddressList1 != null && !string.IsNullOrEmpty(_util.ToAddressListString(contact.OPFContactCopyEmailAddressList1)))
                 {
                     try
                     {
-                        Aspose.Email.MailAddressCollection secondAddresses = bugGurdxbI(contact.OPFContactCopyEmailAddressList1);
+                        Aspose.Email.MailAddressCollection secondAddresses = _util.ToMailAddressCollection(contact.OPFContactCopyEmailAddressList1);
                         if (secondAddresses != null && secondAddresses.Count > 0)
                         {
                             mapiContact.ElectronicAddresses.Email2.DisplayName = secondAddresses[0].DisplayName;
@@ -288,11 +290,11 @@ namespace w9jcwIv3arLutb0jbf
                     }
                     catch { }
                 }
-                if (contact.OPFContactCopyEmailAddressList2 != null && !string.IsNullOrEmpty(CqNGBdXuku(contact.OPFContactCopyEmailAddressList2)))
+                if (contact.OPFContactCopyEmailAddressList2 != null && !string.IsNullOrEmpty(_util.ToAddressListString(contact.OPFContactCopyEmailAddressList2)))
                 {
                     try
                     {
-                        Aspose.Email.MailAddressCollection thirdAddresses = bugGurdxbI(contact.OPFContactCopyEmailAddressList2);
+                        Aspose.Email.MailAddressCollection thirdAddresses = _util.ToMailAddressCollection(contact.OPFContactCopyEmailAddressList2);
                         if (thirdAddresses != null && thirdAddresses.Count > 0)
                         {
                             mapiContact.ElectronicAddresses.Email3.DisplayName = thirdAddresses[0].DisplayName;
@@ -303,15 +305,15 @@ namespace w9jcwIv3arLutb0jbf
                 }
                 if (!string.IsNullOrEmpty(contact.OPFContactCopyAnniversary))
                 {
-                    mapiContact.Events.WeddingAnniversary = nOUGkgg87U(contact.OPFContactCopyAnniversary);
+                    mapiContact.Events.WeddingAnniversary = ParseDateValue(contact.OPFContactCopyAnniversary);
                 }
                 if (!string.IsNullOrEmpty(contact.OPFContactCopyAssistantPhone))
                 {
-                    mapiContact.Telephones.AssistantTelephoneNumber = cyQGGnmbCC(contact.OPFContactCopyAssistantPhone);
+                    mapiContact.Telephones.AssistantTelephoneNumber = _util.RestoreText(contact.OPFContactCopyAssistantPhone);
                 }
                 if (!string.IsNullOrEmpty(contact.OPFContactCopyBusinessFax))
                 {
-                    mapiContact.ElectronicAddresses.BusinessFax.FaxNumber = cyQGGnmbCC(contact.OPFContactCopyBusinessFax);
+                    mapiContact.ElectronicAddresses.BusinessFax.FaxNumber = _util.RestoreText(contact.OPFContactCopyBusinessFax);
                 }
                 if (!string.IsNullOrEmpty(contact.OPFContactCopyBusinessHomePage))
                 {
@@ -323,7 +325,7 @@ namespace w9jcwIv3arLutb0jbf
                 }
                 if (!string.IsNullOrEmpty(contact.OPFContactCopyBirthday))
                 {
-                    mapiContact.Events.Birthday = nOUGkgg87U(contact.OPFContactCopyBirthday);
+                    mapiContact.Events.Birthday = ParseDateValue(contact.OPFContactCopyBirthday);
                 }
                 if (!string.IsNullOrEmpty(contact.OPFContactCopyBusinessCity))
                 {
@@ -599,7 +601,7 @@ namespace w9jcwIv3arLutb0jbf
                             }
                             else if (attribute.Name.ToLower().ToString() == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27962))
                             {
-                                fileName = cyQGGnmbCC(attribute.Value.ToString());
+                                fileName = _util.RestoreText(attribute.Value.ToString());
                             }
                         }
                         string attachmentBase = tJnGM0Z455() + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566);
@@ -617,21 +619,98 @@ namespace w9jcwIv3arLutb0jbf
             }
             if (message.MessageInfo.HasHTML == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7108))
             {
-                mailMessage.HtmlBody = cyQGGnmbCC(message.MessageInfo.HTMLBody);
+                mailMessage.HtmlBody = _util.RestoreText(message.MessageInfo.HTMLBody);
             }
             else if (message.MessageInfo.HasRichText == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7108))
             {
-                mailMessage.Body = cyQGGnmbCC(message.MessageInfo.TextBody);
+                mailMessage.Body = _util.RestoreText(message.MessageInfo.TextBody);
             }
             else
             {
-                mailMessage.Body = cyQGGnmbCC(message.MessageInfo.TextBody);
+                mailMessage.Body = _util.RestoreText(message.MessageInfo.TextBody);
             }
             MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage);
             mapiMessage.MessageClass = CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11508);
             mapiMessage.DeliveryTime = mailMessage.Date;
             mapiMessage.ClientSubmitTime = mailMessage.Date;
             return mapiMessage;
+        }
+
+        // Reads an OLM XML item (e-mail, contact, appointment, task or note) into a MapiMessage. The item
+        // and the attachments it names are read under the working folder the archive is extracted to.
+        public MapiMessage ReadOlmItem(string path)
+        {
+            string workFolder = tJnGM0Z455() + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
+            Directory.CreateDirectory(workFolder);
+            string itemPath = path;
+            if (!string.Equals(Path.GetFullPath(Path.GetDirectoryName(path)), Path.GetFullPath(workFolder).TrimEnd(Path.DirectorySeparatorChar)))
+            {
+                itemPath = workFolder + GenerateUniqueId() + Path.GetExtension(path);
+                File.Copy(path, itemPath, true);
+            }
+            OLMMessageInfo item = new SyreNor.Module.OLMFile(this).GetMessageDetails(Path.GetFileName(itemPath));
+            string msgPath = GeneratePstPath(workFolder, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
+            MapiMessage result;
+            if (item.messagetype == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814) && item.MessageInfo != null)
+            {
+                foreach (Attachments attachment in item.MessageInfo.EmailAttachments ?? new List<Attachments>())
+                {
+                    NodeAttibute url = attachment.Attachment.Find(a => a.Name.ToLower() == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27962));
+                    if (url != null)
+                    {
+                        CopyAttachment(path, url.Value, itemPath == path);
+                    }
+                }
+                return RtTWzYlLgD(item);
+            }
+            else if (item.messagetype == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492) && item.ContactInfo.Count > 0)
+            {
+                MapiContact contact = hkdW6mK5mH(item.ContactInfo[0]);
+                contact.Subject = contact.NameInfo.DisplayName;
+                contact.Save(msgPath, ContactSaveFormat.Msg);
+            }
+            else if (item.messagetype == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10530) && item.appointmentList.Count > 0)
+            {
+                PifWn8qk4B(item.appointmentList[0]).Save(msgPath, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
+            }
+            else if (item.messagetype == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594) && item.taskList.Count > 0)
+            {
+                TjpWFW3FlA(item.taskList[0]).Save(msgPath, TaskSaveFormat.Msg);
+            }
+            else if (item.messagetype == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27160) && item.noteList.Count > 0)
+            {
+                MapiNote note = TeBWc0u6RG(item.noteList[0]);
+                return new MapiMessage { Subject = note.Subject, Body = note.Body, MessageClass = note.MessageClass };
+            }
+            else
+            {
+                return new MapiMessage();
+            }
+            result = MapiMessage.FromFile(msgPath);
+            File.Delete(msgPath);
+            return result;
+        }
+
+        // Puts the attachment file that an OLM item names under the working folder: from the archive, or
+        // for a folder of extracted items, from the folder above the item that holds it.
+        private void CopyAttachment(string itemPath, string url, bool fromArchive)
+        {
+            string target = Path.Combine(tJnGM0Z455(), url);
+            if (fromArchive)
+            {
+                JfTG7LKrHU().ExtractFiles(tJnGM0Z455(), url);
+                return;
+            }
+            for (DirectoryInfo folder = new FileInfo(itemPath).Directory; folder != null; folder = folder.Parent)
+            {
+                string candidate = Path.Combine(folder.FullName, url);
+                if (File.Exists(candidate))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(target));
+                    File.Copy(candidate, target, true);
+                    return;
+                }
+            }
         }
     }
 }

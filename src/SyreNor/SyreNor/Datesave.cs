@@ -1,5 +1,6 @@
 using Microsoft.Win32;
 using SevenZip;
+using LumiSoft.Net.Mime;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -461,7 +462,7 @@ namespace SyreNor
         {
             treeView2.Invoke(new
 
-            MethodInvoker(TreeView2_BeginUpdate));
+            MethodInvoker(treeView2.BeginUpdate));
             //Get the selected parent node.
             if (o.Node.Checked)
             {
@@ -471,7 +472,7 @@ namespace SyreNor
             {
                 _ButtonUnSubscribeChildNodes(o.Node, false);
             }
-            treeView2.Invoke(new MethodInvoker(TreeView2_EndUpdate));
+            treeView2.Invoke(new MethodInvoker(treeView2.EndUpdate));
 
         }
 

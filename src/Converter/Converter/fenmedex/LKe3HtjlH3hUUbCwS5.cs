@@ -14,6 +14,13 @@ namespace SyreNor.Conversion
 {
     internal partial class ItemFileConverter
     {
+        private readonly w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 core = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
+
+        private string GetTempFileBase()
+        {
+            return Path.Combine(Path.GetTempPath(), core.GenerateUniqueId());
+        }
+
         public MapiMessage ConvertToMapiMessage(string e, out string o)
         {
             string itemClass = "IPM.Contact";
@@ -70,10 +77,10 @@ namespace SyreNor.Conversion
                                 }
                                 else
                                 {
-                                    MetaParentNode metadata = LoadMetadata(filePath);
-                                    SetCalendar(new MapiCalendar());
-                                    SetTask(new MapiTask());
-                                    SetContact(new MapiContact());
+                                    MetaParentNode metadata = core.ParseMetadataFile(filePath);
+                                    core.bq7GcqWnMK(new MapiCalendar());
+                                    core.GFcG6drHck(new MapiTask());
+                                    core.gf2uqqEj8i(new MapiContact());
                                     System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.InvariantCulture;
                                     if (metadata != null)
                                     {
@@ -107,7 +114,7 @@ namespace SyreNor.Conversion
                                                     string datePart = startValue.Split(new char[] { 'T' })[0];
                                                     try
                                                     {
-                                                        datePart = FormatDatePart(datePart);
+                                                        datePart = core.NormalizeDate(datePart);
                                                     }
                                                     catch
                                                     {
@@ -117,23 +124,23 @@ namespace SyreNor.Conversion
                                                     if (timePart.Length >= 6)
                                                     {
                                                         timePart = timePart.Substring(0, 6);
-                                                        timePart = FormatTimePart(timePart);
+                                                        timePart = core.FormatTime(timePart);
                                                     }
                                                     startValue = datePart + "DTSTART;TZID=" + timePart;
                                                 }
                                                 try
                                                 {
-                                                    if (IsValidDate(startValue))
+                                                    if (w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5.IsNumeric(startValue))
                                                     {
                                                         if (startValue.Length > 8)
                                                         {
-                                                            GetCalendar().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd-HHmmss", culture);
-                                                            GetTask().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd-HHmmss", culture);
+                                                            core.WAdGxg5qOL().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd-HHmmss", culture);
+                                                            core.MZMGn6u1Xu().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd-HHmmss", culture);
                                                         }
                                                         else
                                                         {
-                                                            GetCalendar().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd", culture);
-                                                            GetTask().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd", culture);
+                                                            core.WAdGxg5qOL().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd", culture);
+                                                            core.MZMGn6u1Xu().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd", culture);
                                                         }
                                                     }
                                                 }
@@ -155,7 +162,7 @@ namespace SyreNor.Conversion
                                                     string datePart = endValue.Split(new char[] { 'T' })[0];
                                                     try
                                                     {
-                                                        datePart = FormatDatePart(datePart);
+                                                        datePart = core.NormalizeDate(datePart);
                                                     }
                                                     catch
                                                     {
@@ -165,23 +172,23 @@ namespace SyreNor.Conversion
                                                     if (timePart.Length >= 6)
                                                     {
                                                         timePart = timePart.Substring(0, 6);
-                                                        timePart = FormatTimePart(timePart);
+                                                        timePart = core.FormatTime(timePart);
                                                     }
                                                     endValue = datePart + "DTSTART;TZID=" + timePart;
                                                 }
                                                 try
                                                 {
-                                                    if (IsValidDate(endValue))
+                                                    if (w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5.IsNumeric(endValue))
                                                     {
                                                         if (endValue.Length > 8)
                                                         {
-                                                            GetCalendar().EndDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd-HHmmss", culture);
-                                                            GetTask().DueDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd-HHmmss", culture);
+                                                            core.WAdGxg5qOL().EndDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd-HHmmss", culture);
+                                                            core.MZMGn6u1Xu().DueDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd-HHmmss", culture);
                                                         }
                                                         else
                                                         {
-                                                            GetCalendar().EndDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd", culture);
-                                                            GetTask().DueDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd", culture);
+                                                            core.WAdGxg5qOL().EndDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd", culture);
+                                                            core.MZMGn6u1Xu().DueDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd", culture);
                                                         }
                                                     }
                                                 }
@@ -198,9 +205,9 @@ namespace SyreNor.Conversion
                                                     node.value = "";
                                                 }
                                                 textBody = node.value;
-                                                GetCalendar().SetBodyContent(textBody, BodyContentType.PlainText);
-                                                GetTask().SetBodyContent(textBody, BodyContentType.PlainText);
-                                                GetContact().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.WAdGxg5qOL().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.MZMGn6u1Xu().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.K28GzpL6yr().SetBodyContent(textBody, BodyContentType.PlainText);
                                             }
 
                                             if (node.key == "Ics:HTMLDescription")
@@ -210,30 +217,30 @@ namespace SyreNor.Conversion
                                                     node.value = "";
                                                 }
                                                 htmlBody = node.value;
-                                                GetCalendar().SetBodyContent(htmlBody, BodyContentType.Html);
-                                                GetTask().SetBodyContent(htmlBody, BodyContentType.Html);
-                                                GetContact().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.WAdGxg5qOL().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.MZMGn6u1Xu().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.K28GzpL6yr().SetBodyContent(htmlBody, BodyContentType.Html);
                                             }
 
                                             if (node.key == "Body")
                                             {
                                                 textBody = node.value;
-                                                GetCalendar().SetBodyContent(textBody, BodyContentType.PlainText);
-                                                GetTask().SetBodyContent(textBody, BodyContentType.PlainText);
-                                                GetContact().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.WAdGxg5qOL().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.MZMGn6u1Xu().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.K28GzpL6yr().SetBodyContent(textBody, BodyContentType.PlainText);
                                             }
 
                                             if (node.key == "HTMLBody")
                                             {
                                                 htmlBody = node.value;
-                                                GetCalendar().SetBodyContent(htmlBody, BodyContentType.Html);
-                                                GetTask().SetBodyContent(htmlBody, BodyContentType.Html);
-                                                GetContact().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.WAdGxg5qOL().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.MZMGn6u1Xu().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.K28GzpL6yr().SetBodyContent(htmlBody, BodyContentType.Html);
                                             }
                                             if (node.key == "Ics:Location")
                                             {
                                                 location = node.value;
-                                                GetCalendar().Location = location;
+                                                core.WAdGxg5qOL().Location = location;
                                             }
                                             if (node.key == "Ics:BusyStatus")
                                             {
@@ -242,23 +249,23 @@ namespace SyreNor.Conversion
                                                 {
                                                     if (busyStatus == "busy")
                                                     {
-                                                        GetCalendar().BusyStatus = MapiCalendarBusyStatus.Busy;
+                                                        core.WAdGxg5qOL().BusyStatus = MapiCalendarBusyStatus.Busy;
                                                     }
                                                     else if (busyStatus == "free")
                                                     {
-                                                        GetCalendar().BusyStatus = MapiCalendarBusyStatus.Free;
+                                                        core.WAdGxg5qOL().BusyStatus = MapiCalendarBusyStatus.Free;
                                                     }
                                                     else if (busyStatus == "oof")
                                                     {
-                                                        GetCalendar().BusyStatus = MapiCalendarBusyStatus.OutOfOffice;
+                                                        core.WAdGxg5qOL().BusyStatus = MapiCalendarBusyStatus.OutOfOffice;
                                                     }
                                                     else if (busyStatus == "unknown")
                                                     {
-                                                        GetCalendar().BusyStatus = MapiCalendarBusyStatus.Tentative;
+                                                        core.WAdGxg5qOL().BusyStatus = MapiCalendarBusyStatus.Tentative;
                                                     }
                                                     else
                                                     {
-                                                        GetCalendar().BusyStatus = MapiCalendarBusyStatus.Free;
+                                                        core.WAdGxg5qOL().BusyStatus = MapiCalendarBusyStatus.Free;
                                                     }
                                                 }
                                                 catch
@@ -270,7 +277,7 @@ namespace SyreNor.Conversion
                                             if (node.key == "Contact:Company")
                                             {
                                                 company = node.value;
-                                                GetContact().ProfessionalInfo.CompanyName = company;
+                                                core.K28GzpL6yr().ProfessionalInfo.CompanyName = company;
                                             }
 
                                             if (node.key == "Contact:Birthday")
@@ -292,7 +299,7 @@ namespace SyreNor.Conversion
                                                     }
                                                     if (!string.IsNullOrEmpty(birthday))
                                                     {
-                                                        GetContact().Events.Birthday = System.DateTime.ParseExact(birthday, "yyyy-MM-dd", culture);
+                                                        core.K28GzpL6yr().Events.Birthday = System.DateTime.ParseExact(birthday, "yyyy-MM-dd", culture);
                                                     }
                                                 }
                                                 catch
@@ -303,69 +310,69 @@ namespace SyreNor.Conversion
                                             if (node.key == "Contact:UIDescription")
                                             {
                                                 middleName = node.value;
-                                                GetContact().NameInfo.MiddleName = middleName;
+                                                core.K28GzpL6yr().NameInfo.MiddleName = middleName;
                                             }
 
                                             if (node.key == "Contact:FileAs")
                                             {
                                                 givenName = node.value;
-                                                GetContact().NameInfo.GivenName = givenName;
+                                                core.K28GzpL6yr().NameInfo.GivenName = givenName;
                                             }
 
                                             if (node.key == "Contact:OtherCity")
                                             {
                                                 homeCity = node.value;
-                                                GetContact().PhysicalAddresses.HomeAddress.City = homeCity;
+                                                core.K28GzpL6yr().PhysicalAddresses.HomeAddress.City = homeCity;
                                             }
 
                                             if (node.key == "Contact:OtherCity")
                                             {
                                                 homeCountry = node.value;
-                                                GetContact().PhysicalAddresses.HomeAddress.Country = homeCountry;
+                                                core.K28GzpL6yr().PhysicalAddresses.HomeAddress.Country = homeCountry;
                                             }
 
                                             if (node.key == "Contact:OtherCountry")
                                             {
                                                 homePostalCode = node.value;
-                                                GetContact().PhysicalAddresses.HomeAddress.PostalCode = homePostalCode;
+                                                core.K28GzpL6yr().PhysicalAddresses.HomeAddress.PostalCode = homePostalCode;
                                             }
 
                                             if (node.key == "Contact:OtherPostalCode")
                                             {
                                                 homeState = node.value;
-                                                GetContact().PhysicalAddresses.HomeAddress.StateOrProvince = homeState;
+                                                core.K28GzpL6yr().PhysicalAddresses.HomeAddress.StateOrProvince = homeState;
                                             }
 
                                             if (node.key == "Contact:OtherPostalCode")
                                             {
                                                 homeStreet = node.value;
-                                                GetContact().PhysicalAddresses.HomeAddress.Street = homeStreet;
+                                                core.K28GzpL6yr().PhysicalAddresses.HomeAddress.Street = homeStreet;
                                             }
 
                                             if (node.key == "Contact:WebPage")
                                             {
                                                 homePage = node.value;
                                                 homePage = Regex.Replace(homePage, @"\s+", "");
-                                                GetContact().PersonalInfo.PersonalHomePage = homePage;
+                                                core.K28GzpL6yr().PersonalInfo.PersonalHomePage = homePage;
                                             }
 
                                             if (node.key == "Contact:JobTitle")
                                             {
                                                 jobTitle = node.value;
                                                 jobTitle = Regex.Replace(jobTitle, @"\s+", "");
-                                                GetContact().ProfessionalInfo.Title = jobTitle;
+                                                core.K28GzpL6yr().ProfessionalInfo.Title = jobTitle;
                                             }
 
                                             if (node.key == "Contact:LastName")
                                             {
                                                 surname = node.value;
-                                                GetContact().NameInfo.Surname = surname;
+                                                core.K28GzpL6yr().NameInfo.Surname = surname;
                                             }
 
                                             if (node.key == "Contact:MobilePhoneNumber")
                                             {
                                                 mobilePhone = node.value;
-                                                GetContact().Telephones.MobileTelephoneNumber = mobilePhone;
+                                                core.K28GzpL6yr().Telephones.MobileTelephoneNumber = mobilePhone;
                                             }
 
                                             if (node.key == "HTMLBody")
@@ -373,7 +380,7 @@ namespace SyreNor.Conversion
                                                 contactBody = node.value;
                                                 if (!string.IsNullOrEmpty(contactBody))
                                                 {
-                                                    GetContact().SetBodyContent(contactBody, BodyContentType.Html);
+                                                    core.K28GzpL6yr().SetBodyContent(contactBody, BodyContentType.Html);
                                                 }
                                             }
 
@@ -382,7 +389,7 @@ namespace SyreNor.Conversion
                                                 contactBody = node.value;
                                                 if (!string.IsNullOrEmpty(contactBody))
                                                 {
-                                                    GetContact().SetBodyContent(contactBody, BodyContentType.PlainText);
+                                                    core.K28GzpL6yr().SetBodyContent(contactBody, BodyContentType.PlainText);
                                                 }
                                             }
 
@@ -390,33 +397,33 @@ namespace SyreNor.Conversion
                                             {
                                                 otherCity = node.value;
                                                 otherCity = Regex.Replace(otherCity, @"\s+", "");
-                                                GetContact().PhysicalAddresses.OtherAddress.City = otherCity;
+                                                core.K28GzpL6yr().PhysicalAddresses.OtherAddress.City = otherCity;
                                             }
 
                                             if (node.key == "Contact:OtherCity")
                                             {
                                                 otherCountry = node.value;
                                                 otherCountry = Regex.Replace(otherCountry, @"\s+", "");
-                                                GetContact().PhysicalAddresses.OtherAddress.Country = otherCountry;
+                                                core.K28GzpL6yr().PhysicalAddresses.OtherAddress.Country = otherCountry;
                                             }
 
                                             if (node.key == "Contact:OtherPostalCode")
                                             {
                                                 otherPostalCode = node.value;
-                                                GetContact().PhysicalAddresses.OtherAddress.PostalCode = otherPostalCode;
+                                                core.K28GzpL6yr().PhysicalAddresses.OtherAddress.PostalCode = otherPostalCode;
                                             }
 
                                             if (node.key == "Contact:OtherPostalCode")
                                             {
                                                 otherState = node.value;
                                                 otherState = Regex.Replace(otherState, @"\s+", "");
-                                                GetContact().PhysicalAddresses.OtherAddress.StateOrProvince = otherState;
+                                                core.K28GzpL6yr().PhysicalAddresses.OtherAddress.StateOrProvince = otherState;
                                             }
 
                                             if (node.key == "Contact:OtherPostalCode")
                                             {
                                                 otherStreet = node.value;
-                                                GetContact().PhysicalAddresses.OtherAddress.Street = otherStreet;
+                                                core.K28GzpL6yr().PhysicalAddresses.OtherAddress.Street = otherStreet;
                                             }
 
 
@@ -424,64 +431,64 @@ namespace SyreNor.Conversion
                                             {
                                                 workCity = node.value;
                                                 workCity = Regex.Replace(workCity, @"\s+", "");
-                                                GetContact().PhysicalAddresses.WorkAddress.City = workCity;
+                                                core.K28GzpL6yr().PhysicalAddresses.WorkAddress.City = workCity;
                                             }
 
                                             if (node.key == "Contact:PrimaryCountry")
                                             {
                                                 workCountry = node.value;
                                                 workCountry = Regex.Replace(workCountry, @"\s+", "");
-                                                GetContact().PhysicalAddresses.WorkAddress.Country = workCountry;
+                                                core.K28GzpL6yr().PhysicalAddresses.WorkAddress.Country = workCountry;
                                             }
 
                                             if (node.key == "Contact:PrimaryPostalCode")
                                             {
                                                 workPostalCode = node.value;
-                                                GetContact().PhysicalAddresses.WorkAddress.PostalCode = workPostalCode;
+                                                core.K28GzpL6yr().PhysicalAddresses.WorkAddress.PostalCode = workPostalCode;
                                             }
 
                                             if (node.key == "Contact:PrimaryState")
                                             {
                                                 workState = node.value;
                                                 workState = Regex.Replace(workState, @"\s+", "");
-                                                GetContact().PhysicalAddresses.WorkAddress.StateOrProvince = workState;
+                                                core.K28GzpL6yr().PhysicalAddresses.WorkAddress.StateOrProvince = workState;
                                             }
 
                                             if (node.key == "Contact:PrimaryStreet")
                                             {
                                                 workStreet = node.value;
-                                                GetContact().PhysicalAddresses.WorkAddress.Street = workStreet;
+                                                core.K28GzpL6yr().PhysicalAddresses.WorkAddress.Street = workStreet;
                                             }
 
                                             if (node.key == "Contact:DisplayName")
                                             {
                                                 senderName = node.value;
-                                                GetContact().NameInfo.DisplayName = senderName;
+                                                core.K28GzpL6yr().NameInfo.DisplayName = senderName;
                                             }
 
                                             if (node.key == "Contact:Email1Address")
                                             {
                                                 email = node.value;
-                                                GetContact().ElectronicAddresses.Email1 = email;
+                                                core.K28GzpL6yr().ElectronicAddresses.Email1 = email;
                                             }
 
                                             if (node.key == "Subject")
                                             {
                                                 subject = node.value;
-                                                GetContact().Subject = subject;
-                                                GetCalendar().Subject = subject;
-                                                GetTask().Subject = subject;
+                                                core.K28GzpL6yr().Subject = subject;
+                                                core.WAdGxg5qOL().Subject = subject;
+                                                core.MZMGn6u1Xu().Subject = subject;
                                             }
                                             if (node.key == "DeliveryDate")
                                             {
                                                 string deliveryValue = node.value;
-                                                deliveryTime = ConvertToDateTime(long.Parse(deliveryValue));
+                                                deliveryTime = core.UnixTimeToDateTime(long.Parse(deliveryValue));
                                             }
                                         }
                                         if (itemClass == "IPM.Contact")
                                         {
                                             string tempFile = GetTempFileBase() + ".msg";
-                                            GetContact().Save(tempFile, ContactSaveFormat.Msg);
+                                            core.K28GzpL6yr().Save(tempFile, ContactSaveFormat.Msg);
                                             result = MapiMessage.FromFile(tempFile);
                                             result.SenderName = senderName;
                                             result.SenderEmailAddress = senderName;
@@ -493,14 +500,14 @@ namespace SyreNor.Conversion
                                             string tempFile = GetTempFileBase() + ".msg";
                                             try
                                             {
-                                                GetCalendar().Recipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
-                                                GetCalendar().Attendees.AppointmentRecipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
+                                                core.WAdGxg5qOL().Recipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
+                                                core.WAdGxg5qOL().Attendees.AppointmentRecipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
                                             }
                                             catch
                                             {
 
                                             }
-                                            GetCalendar().Save(tempFile, AppointmentSaveFormat.Msg);
+                                            core.WAdGxg5qOL().Save(tempFile, AppointmentSaveFormat.Msg);
                                             result = MapiMessage.FromFile(tempFile);
                                             result.SenderName = senderName;
                                             result.SenderEmailAddress = senderName;
@@ -511,7 +518,7 @@ namespace SyreNor.Conversion
                                         else
                                         {
                                             string tempFile = GetTempFileBase() + ".msg";
-                                            GetTask().Save(tempFile, TaskSaveFormat.Msg);
+                                            core.MZMGn6u1Xu().Save(tempFile, TaskSaveFormat.Msg);
                                             result = MapiMessage.FromFile(tempFile);
                                             result.SenderName = senderName;
                                             result.SenderEmailAddress = senderName;

@@ -18,7 +18,7 @@ namespace SyreNor
                 foreach (sourceFileList olm in sourceFileListData)
                 {
                     //# Check if PST Split Size option has been enabled
-                    if (RVDsjtqGrq.Checked)
+                    if (checkBox2.Checked)
                     {
                         Io6BzyfCTd = iKKs8YV7Ae;
                         Io6BzyfCTd = Io6BzyfCTd * 1024 * 1024 * 1024 * 1024;
@@ -27,16 +27,16 @@ namespace SyreNor
                     if (FileType == Miscellaneous.ConvertUnicodeToASCII("v04dd7029"))
                     {
                         //# Set OLM file properties
-                        duGsoc24Qd.GnHGpyrwqQ(olm.olmfolderInfo);
-                        duGsoc24Qd.xFOGXsIeEm(olm.zipfile);
-                        duGsoc24Qd.tjBG50bC4c(IgnoreMetafile);
+                        _helper2.GnHGpyrwqQ(olm.olmfolderInfo);
+                        _helper2.xFOGXsIeEm(olm.zipfile);
+                        _helper2.tjBG50bC4c(IgnoreMetafile);
 
-                        Gmhsk8OBJJ = olm;
+                        __store_data = olm;
 
                         //# Check if the source is Folderpath option (e.g., \\Outlook Data\Inbox) 
                         //isFolderSelectionOption: 
                         //true: It determines whether the source file is folder selection rather than file selection
-                        if (!Gmhsk8OBJJ.isFolderSelectionOption)
+                        if (!__store_data.isFolderSelectionOption)
                         {
                             DestinationStoreName = Path.GetFileName(olm.FilePath);
                             DestinationStoreName = DestinationStoreName.Replace(ConfigurationManager.ApplicationName, "");
@@ -49,16 +49,16 @@ namespace SyreNor
                         }
 
 
-                        CreatePST(getPSTPath(M1cBVTYfBs), DestinationStoreName);
+                        CreatePST(getPSTPath(_destinationPath), DestinationStoreName);
 
                         //# Iterate each selected folder
-                        if (Gmhsk8OBJJ != null)
+                        if (__store_data != null)
                         {
-                            foreach (var ff in Gmhsk8OBJJ.olmfolderInfo)
+                            foreach (var ff in __store_data.olmfolderInfo)
                             {
                                 try
                                 {
-                                    bool childChecked = JZ5B1AYbtc(ff.TreeNode.FullPath);
+                                    bool childChecked = FilterFolder(ff.TreeNode.FullPath);
                                     ff.TreeNode.Checked = childChecked;
                                 }
                                 catch { }
@@ -71,19 +71,19 @@ namespace SyreNor
                                         string FolderPath = "";
                                         FolderPath = ff.FolderTreePath;
 
-                                        if (!Gmhsk8OBJJ.isFolderSelectionOption)
+                                        if (!__store_data.isFolderSelectionOption)
                                         {
-                                            FolderPath = FolderPath.Replace(Gmhsk8OBJJ.FilePath, "");
+                                            FolderPath = FolderPath.Replace(__store_data.FilePath, "");
                                         }
                                         else
                                         {
-                                            if (FolderPath == Gmhsk8OBJJ.FilePath)
+                                            if (FolderPath == __store_data.FilePath)
                                             {
                                                 FolderPath = "All Folders";
                                             }
                                             else
                                             {
-                                                FolderPath = FolderPath.Replace(Gmhsk8OBJJ.FilePath, "");
+                                                FolderPath = FolderPath.Replace(__store_data.FilePath, "");
                                             }
                                         }
 
@@ -94,26 +94,26 @@ namespace SyreNor
                                         }
 
                                         //# Convert OLM folder name to PST folder format. Adding folder and subfolder in PST
-                                        VB4BELIFu2 = AddFolder(FolderPath, "");
+                                        _folderInfo = AddFolder(FolderPath, "");
 
                                         try
                                         {
-                                            if (dTwsbGScfq.InvokeRequired)
+                                            if (progressBar1.InvokeRequired)
                                             {
-                                                dTwsbGScfq.Invoke((MethodInvoker)delegate
+                                                progressBar1.Invoke((MethodInvoker)delegate
                                                 {
                                                     // Running on the UI thread
-                                                    mVcsahiwxY.Text = "Folder Path: " + FolderPath;
-                                                    dTwsbGScfq.Value = 0;
-                                                    mVcsahiwxY.Refresh();
+                                                    label1.Text = "Folder Path: " + FolderPath;
+                                                    progressBar1.Value = 0;
+                                                    label1.Refresh();
                                                 });
                                             }
                                             else
                                             {
                                                 // Running on the UI thread
-                                                mVcsahiwxY.Text = "Folder Path: " + FolderPath;
-                                                dTwsbGScfq.Value = 0;
-                                                mVcsahiwxY.Refresh();
+                                                label1.Text = "Folder Path: " + FolderPath;
+                                                progressBar1.Value = 0;
+                                                label1.Refresh();
                                             }
 
                                             sA7BnidvLm = ff.FolderPath;
@@ -121,11 +121,11 @@ namespace SyreNor
 
                                             //# Get email/message with attachments from OLM file
                                             List<xFileInfo> olmFilePathInfo = new List<xFileInfo>();
-                                            olmFilePathInfo = WPTBHAyNyT(sA7BnidvLm);// we using folderpath from our creating tree structure
+                                            olmFilePathInfo = _FindAllFilesInSelectedFolder(sA7BnidvLm);// we using folderpath from our creating tree structure
 
-                                            duGsoc24Qd.YgIGtvWTdc(tempPath);
+                                            _helper2.YgIGtvWTdc(tempPath);
 
-                                            if (!duGsoc24Qd.hqZGbIfWLX())
+                                            if (!_helper2.hqZGbIfWLX())
                                             {
                                                 string tmpPath = tempPath + @"\FLP_Data\Data\TempAtt";
                                                 //# Delete existing files from temp folder
@@ -134,32 +134,32 @@ namespace SyreNor
                                                     try
                                                     {
                                                         var directory = new DirectoryInfo(tmpPath);
-                                                        duGsoc24Qd.npGGJPR16b(directory);
+                                                        _helper2.DeleteDirectory(directory);
                                                     }
                                                     catch { }
                                                 }
 
                                                 //# Insert path info of email/messages with attachments 
                                                 //# in workspace to orginize/categories each email in folder
-                                                duGsoc24Qd.qCbGmW7OXb(olmFilePathInfo);
+                                                _helper2.ExtractSelectedEntries(olmFilePathInfo);
                                             }
 
                                             //# Start message grabbing and adding to PST folder
                                             int processedCount = 0;
                                             int totalCount = olmFilePathInfo.Count;
 
-                                            if (dTwsbGScfq.InvokeRequired)
+                                            if (progressBar1.InvokeRequired)
                                             {
-                                                dTwsbGScfq.Invoke((MethodInvoker)delegate
+                                                progressBar1.Invoke((MethodInvoker)delegate
                                                 {
                                                     // Running on the UI thread
-                                                    dTwsbGScfq.Maximum = totalCount + 2;
+                                                    progressBar1.Maximum = totalCount + 2;
                                                 });
                                             }
                                             else
                                             {
                                                 // Running on the UI thread
-                                                dTwsbGScfq.Maximum = totalCount + 2;
+                                                progressBar1.Maximum = totalCount + 2;
                                             }
 
                                             //# Iteraste each email/message with attachment
@@ -169,20 +169,20 @@ namespace SyreNor
                                                 var path = item.entry;
                                                 string ss = "";
                                                 message = null;
-                                                if (Gmhsk8OBJJ.isFolderSelectionOption)
+                                                if (__store_data.isFolderSelectionOption)
                                                 {
-                                                    message = duGsoc24Qd.F5UGCBj8uJ(item.FilePath, out ss);
+                                                    message = _helper2.LoadItemAsMapiMessage(item.FilePath);
                                                     ss = item.FilePath;
                                                 }
                                                 else
                                                 {
-                                                    message = duGsoc24Qd.EtFG9Uph1s(path, path.FileName, out ss);
+                                                    message = _helper2.EtFG9Uph1s(path, path.FileName, out ss);
                                                 }
 
                                                 if (message != null)
                                                 {
                                                     //# Check if PST Split Size option has been enabled
-                                                    if (RVDsjtqGrq.Checked)
+                                                    if (checkBox2.Checked)
                                                     {
                                                         metadaata++;
 
@@ -199,10 +199,10 @@ namespace SyreNor
                                                                     if (ppstsz.Length >= splitSizeBytes)
                                                                     {
                                                                         //Default PST Creation
-                                                                        CreatePST(getPSTPath(bQfBxXKWvW), DestinationStoreName);
+                                                                        CreatePST(getPSTPath(_destinationPath), DestinationStoreName);
                                                                         AddFolder(FolderPath, "");
 
-                                                                        VB4BELIFu2 = bv3BPRtRyJ(FolderPath.ToString());
+                                                                        _folderInfo = GetDirectoryInfo(FolderPath.ToString());
                                                                     }
                                                                 }
                                                                 metadaata = 0;
@@ -219,11 +219,11 @@ namespace SyreNor
 
 
                                                     //# Check if Message Date Filter Option is enabled
-                                                    if (RlhfkB8FGu.Checked)
+                                                    if (checkBox3.Checked)
                                                     {
-                                                        if (qFRuzFjJnN(message.DeliveryTime,
-                                                                                                gnnf2w9wdH.Value,
-                                                                                                IW1fyysYMA.Value))
+                                                        if (ShowHiddenTargetFolderDateByDateRange(message.DeliveryTime,
+                                                                                                dateTimePicker1.Value,
+                                                                                                dateTimePicker2.Value))
                                                         {
                                                             dontAddMail = false;
                                                         }
@@ -237,26 +237,26 @@ namespace SyreNor
                                                     if (!dontAddMail)
                                                     {
                                                         //# Add message (message with attachments) to PST 
-                                                        VB4BELIFu2.AddMessage(message);
+                                                        _folderInfo.AddMessage(message);
                                                     }
 
 
                                                     //# Display process progress
                                                     processedCount++;
-                                                    if (VFFsRkmdHR.InvokeRequired)
+                                                    if (label2.InvokeRequired)
                                                     {
-                                                        VFFsRkmdHR.Invoke((MethodInvoker)delegate
+                                                        label2.Invoke((MethodInvoker)delegate
                                                         {
                                                             // Running on the UI thread
                                                             if (message.Subject != null)
-                                                                VFFsRkmdHR.Text = "Mails Processed: " + processedCount.ToString() + " of " + totalCount.ToString() + " : " + message.Subject.ToString();
+                                                                label2.Text = "Mails Processed: " + processedCount.ToString() + " of " + totalCount.ToString() + " : " + message.Subject.ToString();
                                                         });
                                                     }
                                                     else
                                                     {
                                                         // Running on the UI thread
                                                         if (message.Subject != null)
-                                                            VFFsRkmdHR.Text = "Mails Processed: " + processedCount.ToString() + " of " + totalCount.ToString() + " : " + message.Subject.ToString();
+                                                            label2.Text = "Mails Processed: " + processedCount.ToString() + " of " + totalCount.ToString() + " : " + message.Subject.ToString();
                                                     }
                                                     message = null;
                                                 }
@@ -283,15 +283,15 @@ namespace SyreNor
 
                         FolderList = olm.FolderList;
 
-                        CreatePST(getPSTPath(M1cBVTYfBs), DestinationStoreName);
+                        CreatePST(getPSTPath(_destinationPath), DestinationStoreName);
                         foreach (clsFolderList folder in FolderList)
                         {
                             //# Check if IMAP Migration was stopped
-                            if (pPdsvcW9mq)
+                            if (dataExportCancelled)
                                 break;
 
                             //# Check if folder was selected
-                            if (vSfBqEb1SI(folder.TreeNode.FullPath))
+                            if (FilterFolder(folder.TreeNode.FullPath))
                             {
                                 try
                                 {
@@ -310,31 +310,31 @@ namespace SyreNor
                                     AddFolder(imapFolder.Name.ToString(), imapFolder.FolderType.ToString());
                                     if (totalMail > 0)
                                     {
-                                        bv3BPRtRyJ(imapFolder.Name.ToString());
+                                        GetDirectoryInfo(imapFolder.Name.ToString());
 
                                         try
                                         {
-                                            if (VFFsRkmdHR.InvokeRequired)
+                                            if (label2.InvokeRequired)
                                             {
-                                                VFFsRkmdHR.Invoke((MethodInvoker)delegate
+                                                label2.Invoke((MethodInvoker)delegate
                                                 {
                                                     // Running on the UI thread
-                                                    dTwsbGScfq.Maximum = totalMail + 1;
+                                                    progressBar1.Maximum = totalMail + 1;
                                                     if (imapFolder.Name != null)
                                                     {
-                                                        this.mVcsahiwxY.Text = folder.TreeNode.FullPath;
-                                                        VFFsRkmdHR.Text = "Folder: " + imapFolder.Name;
+                                                        this.label1.Text = folder.TreeNode.FullPath;
+                                                        label2.Text = "Folder: " + imapFolder.Name;
                                                     }
                                                 });
                                             }
                                             else
                                             {
                                                 // Running on the UI thread
-                                                dTwsbGScfq.Maximum = totalMail + 1;
+                                                progressBar1.Maximum = totalMail + 1;
                                                 if (imapFolder.Name != null)
                                                 {
-                                                    this.mVcsahiwxY.Text = folder.TreeNode.FullPath;
-                                                    VFFsRkmdHR.Text = "Folder: " + imapFolder.Name;
+                                                    this.label1.Text = folder.TreeNode.FullPath;
+                                                    label2.Text = "Folder: " + imapFolder.Name;
                                                 }
                                             }
 
@@ -354,7 +354,7 @@ namespace SyreNor
                                                             {
                                                                 processedCount++;
 
-                                                                if (RVDsjtqGrq.Checked)
+                                                                if (checkBox2.Checked)
                                                                 {
                                                                     metadaata++;
                                                                     if (iKKs8YV7Ae != 0)
@@ -370,10 +370,10 @@ namespace SyreNor
                                                                                 if (ppstsz.Length >= splitSizeBytes)
                                                                                 {
                                                                                     //Default PST Creation
-                                                                                    CreatePST(getPSTPath(bQfBxXKWvW), DestinationStoreName);
+                                                                                    CreatePST(getPSTPath(_destinationPath), DestinationStoreName);
                                                                                     AddFolder(imapFolder.Name, "");
 
-                                                                                    VB4BELIFu2 = bv3BPRtRyJ(imapFolder.Name.ToString());
+                                                                                    _folderInfo = GetDirectoryInfo(imapFolder.Name.ToString());
 
                                                                                 }
                                                                             }
@@ -382,7 +382,7 @@ namespace SyreNor
                                                                     }
                                                                 }
 
-                                                                if (pPdsvcW9mq)
+                                                                if (dataExportCancelled)
                                                                     break;
                                                                 if (SoftwareAs != "prolific")
                                                                 {
@@ -407,22 +407,22 @@ namespace SyreNor
                                                                     if (mapiMessage != null)
                                                                     {
                                                                         //# Add message into folder to PST
-                                                                        VB4BELIFu2.AddMessage(mapiMessage);
+                                                                        _folderInfo.AddMessage(mapiMessage);
 
-                                                                        if (VFFsRkmdHR.InvokeRequired)
+                                                                        if (label2.InvokeRequired)
                                                                         {
-                                                                            VFFsRkmdHR.Invoke((MethodInvoker)delegate
+                                                                            label2.Invoke((MethodInvoker)delegate
                                                                             {
                                                                                 // Running on the UI thread
                                                                                 if (mapiMessage.Subject != null)
-                                                                                    VFFsRkmdHR.Text = "Mails Processed: " + processedCount.ToString() + " of " + totalMail.ToString() + " : " + mapiMessage.Subject.ToString();
+                                                                                    label2.Text = "Mails Processed: " + processedCount.ToString() + " of " + totalMail.ToString() + " : " + mapiMessage.Subject.ToString();
                                                                             });
                                                                         }
                                                                         else
                                                                         {
                                                                             // Running on the UI thread
                                                                             if (mapiMessage.Subject != null)
-                                                                                VFFsRkmdHR.Text = "Mails Processed: " + processedCount.ToString() + " of " + totalMail.ToString() + " : " + mapiMessage.Subject.ToString();
+                                                                                label2.Text = "Mails Processed: " + processedCount.ToString() + " of " + totalMail.ToString() + " : " + mapiMessage.Subject.ToString();
                                                                         }
                                                                     }
                                                                 }

@@ -13,93 +13,93 @@ namespace SyreNor
     partial class SaveData
     {        
         private void SaveData_Load(object obj, System.EventArgs sender) {
-            this.Q9XBXEy9Ix                 = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480);
-            this.D7cscN3IKK.Enabled         = false;
-            int timeZoneIndex               = this.EhysxWM92r.FindString(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7108));
-            this.EhysxWM92r.SelectedIndex   = timeZoneIndex;
+            this._initialText                 = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480);
+            this.checkBox1.Enabled         = false;
+            int timeZoneIndex               = this.comboBox1.FindString(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7108));
+            this.comboBox1.SelectedIndex   = timeZoneIndex;
 
             ExportDataOption e          = new ExportDataOption();
 
             e.exportcheck               = true;
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42532);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42542);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42588);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42598);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42662);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42674);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42730);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42740);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42794);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42806);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42854);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42866);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42912);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42922);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42968);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42978);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43034);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43044);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43074);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43084);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43134);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43144);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43192);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43202);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
             e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43248);
             e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43258);
-            this.AJVsJevpqu.Add(e);
+            this._exportOptions.Add(e);
 
             try
             {
-                this.ohqfZ1aRIo.AddObjects(this.AJVsJevpqu);
-                this.ohqfZ1aRIo.SelectedIndex = 0;
+                this.fastObjectListView1.AddObjects(this._exportOptions);
+                this.fastObjectListView1.SelectedIndex = 0;
 
-                this.Q9XBXEy9Ix                     = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480);
+                this._initialText                     = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480);
 
                 this.FolderTreeNodeSelect(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9854));
 
-                if (EPJsY58t94.Nodes != null && EPJsY58t94.Nodes.Count > 0) {
+                if (treeView2.Nodes != null && treeView2.Nodes.Count > 0) {
 
-                    this.EPJsY58t94.ExpandAll();
-                    this.EPJsY58t94.SelectedNode    = this.EPJsY58t94.Nodes[0];
-                    this.EPJsY58t94.SelectedNode.Checked = true;
+                    this.treeView2.ExpandAll();
+                    this.treeView2.SelectedNode    = this.treeView2.Nodes[0];
+                    this.treeView2.SelectedNode.Checked = true;
                 }
             }
             catch { }
@@ -166,13 +166,13 @@ namespace SyreNor
         private void FolderTreeNodeSelect(string pretype)
         {
             /*When the Source File(Backup File) selected, make default FolderTreeView(TreeView2)*/
-            this.EPJsY58t94.Nodes.Clear();
+            this.treeView2.Nodes.Clear();
             char separator    = '\\';
 
             foreach (sourceFileList sourceFiles in this.sourceFileListData) {
                 this.FolderList = sourceFiles.FolderList;
                 //모든 폴더 구조 만들기
-                TreeNode sourceRootFolder = this.EPJsY58t94.Nodes.Add(sourceFiles.FilePath, sourceFiles.FilePath, 10, 10);
+                TreeNode sourceRootFolder = this.treeView2.Nodes.Add(sourceFiles.FilePath, sourceFiles.FilePath, 10, 10);
                 foreach (clsFolderList layer1 in this.FolderList) {
                     if (pretype == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9854)){
                         string keyPath = "";
@@ -196,7 +196,7 @@ namespace SyreNor
                                         } else {
                                             node = node.Nodes.Add(keyPath, restName, imgType, imgType);
                                         }
-                                        this.G7xsfEBApm.Add(node);
+                                        this.NodesList.Add(node);
                                     } else {
                                         node = subFolderList[0];
                                     }
@@ -225,7 +225,7 @@ namespace SyreNor
                                         } else {
                                             node = node.Nodes.Add(keyPath, restName, imgType, imgType);
                                         }
-                                        this.G7xsfEBApm.Add(node);
+                                        this.NodesList.Add(node);
                                     } else {
                                         node = subFolderList[0];
                                     }
@@ -254,7 +254,7 @@ namespace SyreNor
                                         } else {
                                             node = node.Nodes.Add(keyPath, restName, imgType, imgType);
                                         }
-                                        this.G7xsfEBApm.Add(node);
+                                        this.NodesList.Add(node);
                                     } else {
                                         node = subFolderList[0];
                                     }
@@ -283,7 +283,7 @@ namespace SyreNor
                                         } else {
                                             node = node.Nodes.Add(keyPath, restName, imgType, imgType);
                                         }
-                                        this.G7xsfEBApm.Add(node);
+                                        this.NodesList.Add(node);
                                     } else {
                                         node = subFolderList[0];
                                     }
@@ -312,7 +312,7 @@ namespace SyreNor
                                         } else {
                                             node = node.Nodes.Add(keyPath, restName, imgType, imgType);
                                         }
-                                        this.G7xsfEBApm.Add(node);
+                                        this.NodesList.Add(node);
                                     } else {
                                         node = subFolderList[0];
                                     }
@@ -341,7 +341,7 @@ namespace SyreNor
                                         } else {
                                             node = node.Nodes.Add(keyPath, restName, imgType, imgType);
                                         }
-                                        this.G7xsfEBApm.Add(node);
+                                        this.NodesList.Add(node);
                                     } else {
                                         node = subFolderList[0];
                                     }
@@ -352,53 +352,53 @@ namespace SyreNor
                     }
                 }
             }
-            this.EPJsY58t94.ExpandAll();
+            this.treeView2.ExpandAll();
         }
 
         private void CloseButton_Click(object obj, System.EventArgs sender) {
             Close();
         }
         private void CustomOption_CheckedChanged(object obj, System.EventArgs sender) {
-            this.Q9XBXEy9Ix             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42262);
-            this.jNysdMcNbr.Enabled     = false;
+            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42262);
+            this.groupBox3.Enabled     = false;
 
-            if (this.QwusNsjESB.Checked)
+            if (this.radioButton9.Checked)
             {
-                this.D7cscN3IKK.Enabled = true;
+                this.checkBox1.Enabled = true;
             }
             else {
-                this.D7cscN3IKK.Enabled = false;
+                this.checkBox1.Enabled = false;
             }
         }
         private void ExportOptionList_SelectedIndexChanged(object obj, System.EventArgs sender)
         {
-            Paravit.OLVListItem selectedItem    = this.ohqfZ1aRIo.SelectedItem;
+            Paravit.OLVListItem selectedItem    = this.fastObjectListView1.SelectedItem;
             if (selectedItem != null) {
                 selectedItem.Checked            = true;
-                ArrayList items                 = ObjectListView.EnumerableToArray(this.ohqfZ1aRIo.Objects, true);
+                ArrayList items                 = ObjectListView.EnumerableToArray(this.fastObjectListView1.Objects, true);
                 items.Remove(selectedItem.RowObject);
-                this.ohqfZ1aRIo.UncheckObjects(items);
+                this.fastObjectListView1.UncheckObjects(items);
             }
 
 
-            object selectResult = this.ohqfZ1aRIo.SelectedObject;
+            object selectResult = this.fastObjectListView1.SelectedObject;
             if (selectResult == null) {
                 return;
             }
             ExportDataOption eDataOption    = (ExportDataOption)selectResult;
-            this.Q9XBXEy9Ix                 = eDataOption.ExportOption.ToLower();
+            this._initialText                 = eDataOption.ExportOption.ToLower();
 
-            if (this.Q9XBXEy9Ix == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480)){
-                this.jNysdMcNbr.Enabled     = true;
-                this.D7cscN3IKK.Enabled     = false;
+            if (this._initialText == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480)){
+                this.groupBox3.Enabled     = true;
+                this.checkBox1.Enabled     = false;
             }
-            else if (this.Q9XBXEy9Ix == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42262)) {
-                this.D7cscN3IKK.Enabled     = true;
-                this.jNysdMcNbr.Enabled     = false;
+            else if (this._initialText == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42262)) {
+                this.checkBox1.Enabled     = true;
+                this.groupBox3.Enabled     = false;
             }
             else {
-                this.D7cscN3IKK.Enabled     = false;
-                this.jNysdMcNbr.Enabled     = false;
+                this.checkBox1.Enabled     = false;
+                this.groupBox3.Enabled     = false;
             }
         }
         private void OptionCheckBox1_CheckedChanged(object obj, System.EventArgs sender) {
@@ -406,47 +406,47 @@ namespace SyreNor
         private void OptionCheckBox2_CheckedChanged(object sender, System.EventArgs obj) {
         }
         private void FormatOptionF_CheckedChanged(object obj, System.EventArgs sender) {
-            this.Q9XBXEy9Ix             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41998);
-            this.jNysdMcNbr.Enabled     = false;
+            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41998);
+            this.groupBox3.Enabled     = false;
         }
         private void FormatOptionG_CheckedChanged(object obj, System.EventArgs sender) {
-            this.Q9XBXEy9Ix             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42030);
-            this.jNysdMcNbr.Enabled     = false;
+            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42030);
+            this.groupBox3.Enabled     = false;
         }
         private void FormatOptionD_CheckedChanged(object obj, System.EventArgs sender) {
-            this.Q9XBXEy9Ix             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7328);
-            this.jNysdMcNbr.Enabled     = false;
+            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7328);
+            this.groupBox3.Enabled     = false;
         }
         private void FormatOptionC_CheckedChanged(object obj, System.EventArgs sender) {
-            this.Q9XBXEy9Ix             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41976);
-            this.jNysdMcNbr.Enabled     = false;
+            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41976);
+            this.groupBox3.Enabled     = false;
         }
         private void FormatOptionH_CheckedChanged(object obj, System.EventArgs sender) {
-            this.Q9XBXEy9Ix             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41976);
-            this.jNysdMcNbr.Enabled     = false;
+            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41976);
+            this.groupBox3.Enabled     = false;
         }
         private void FormatOptionB_CheckedChanged(object obj, System.EventArgs sender)
         {
-            this.Q9XBXEy9Ix             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42062);
-            this.jNysdMcNbr.Enabled     = false;
+            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42062);
+            this.groupBox3.Enabled     = false;
         }
         private void FormatOptionA_CheckedChanged(object obj, System.EventArgs sender) {
-            this.Q9XBXEy9Ix             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42052);
-            this.jNysdMcNbr.Enabled     = false;
+            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42052);
+            this.groupBox3.Enabled     = false;
         }
 
         private void FullOption_CheckedChanged(object obj, System.EventArgs sender) {
-            this.Q9XBXEy9Ix             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480);
-            this.jNysdMcNbr.Enabled     = true;
+            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480);
+            this.groupBox3.Enabled     = true;
         }
 
         private void ExportOptionList_ItemChecked(object obj, System.Windows.Forms.ItemCheckedEventArgs sender) {
             Paravit.OLVListItem item = sender.Item as Paravit.OLVListItem;
             if (item != null && sender.Item.Checked) {
-                this.ohqfZ1aRIo.SelectedItem    = item;
-                ArrayList items                 = ObjectListView.EnumerableToArray(this.ohqfZ1aRIo.Objects, true);
+                this.fastObjectListView1.SelectedItem    = item;
+                ArrayList items                 = ObjectListView.EnumerableToArray(this.fastObjectListView1.Objects, true);
                 items.Remove(item.RowObject);
-                this.ohqfZ1aRIo.UncheckObjects(items);
+                this.fastObjectListView1.UncheckObjects(items);
             }
         }
 
@@ -458,13 +458,13 @@ namespace SyreNor
         private void TimeZoneCombo_Changed(object obj, System.EventArgs sender)
         {
             try {
-                if (this.EhysxWM92r.Text != "" && Convert.ToInt32(this.EhysxWM92r.Text) < 0) {
+                if (this.comboBox1.Text != "" && Convert.ToInt32(this.comboBox1.Text) < 0) {
                     MessageBox.Show(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43304)
                                         , Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43364)
                                         , MessageBoxButtons.OK
                                         , MessageBoxIcon.Information);
-                    this.EhysxWM92r.Text = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25822);
-                    this.EhysxWM92r.Focus();
+                    this.comboBox1.Text = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25822);
+                    this.comboBox1.Focus();
                 }
             }
             catch{
@@ -472,14 +472,14 @@ namespace SyreNor
                                     , Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43364)
                                     ,MessageBoxButtons.OK
                                     ,MessageBoxIcon.Information);
-                this.EhysxWM92r.Text = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25822);
-                this.EhysxWM92r.Focus();
+                this.comboBox1.Text = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25822);
+                this.comboBox1.Focus();
             }
         }
 
 protected override void Dispose(bool disposing){
-    if (disposing && (this.Ab5slsgNDS != null)){
-      this.Ab5slsgNDS.Dispose();
+    if (disposing && (this.components != null)){
+      this.components.Dispose();
     }
     base.Dispose(disposing);
 }

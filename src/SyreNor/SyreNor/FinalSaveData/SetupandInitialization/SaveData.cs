@@ -24,30 +24,30 @@ namespace SyreNor
                     //////////////////////////////////
                     if (FileType == "OLM")
                     {
-                        duGsoc24Qd.SetFolderInfo(filelist.olmfolderInfo);
-                        duGsoc24Qd.SetZipFile(filelist.zipfile);
-                        duGsoc24Qd.SetIgnoreMetafile(IgnoreMetafile);
-                        Gmhsk8OBJJ = filelist;
+                        _helper2.GnHGpyrwqQ(filelist.olmfolderInfo);
+                        _helper2.xFOGXsIeEm(filelist.zipfile);
+                        _helper2.tjBG50bC4c(IgnoreMetafile);
+                        __store_data = filelist;
 
-                        if (!Gmhsk8OBJJ.isFolderSelectionOption)
+                        if (!__store_data.isFolderSelectionOption)
                         {
-                            string destinationPath = Path.GetFileName(filelist.FilePath);
-                            destinationPath = destinationPath.Replace(".olmx", "");
-                            destinationPath = destinationPath.Replace(".olm", "");
-                            DestinationStoreName = "Olm-" + destinationPath;
+                            string _destinationPath = Path.GetFileName(filelist.FilePath);
+                            _destinationPath = _destinationPath.Replace(".olmx", "");
+                            _destinationPath = _destinationPath.Replace(".olm", "");
+                            DestinationStoreName = "Olm-" + _destinationPath;
                         }
                         else
                         {
                             DestinationStoreName = "Olm-Folder";
                         }
 
-                        if (Gmhsk8OBJJ != null)
+                        if (__store_data != null)
                         {
-                            foreach (OLMFolderInfo folder in Gmhsk8OBJJ.olmfolderInfo)
+                            foreach (OLMFolderInfo folder in __store_data.olmfolderInfo)
                             {
                                 try
                                 {
-                                    bool folderSelect = IsOlmFolderSelected(folder.TreeNode.FullPath);
+                                    bool folderSelect = FilterFolder(folder.TreeNode.FullPath);
                                     folder.TreeNode.Checked = folderSelect;
                                 }
                                 catch { }
@@ -56,17 +56,17 @@ namespace SyreNor
                                     try
                                     {
                                         string folderPath = folder.FolderTreePath;
-                                        if (!Gmhsk8OBJJ.isFolderSelectionOption)
+                                        if (!__store_data.isFolderSelectionOption)
                                         {
-                                            folderPath = folderPath.Replace(Gmhsk8OBJJ.FilePath, "");
+                                            folderPath = folderPath.Replace(__store_data.FilePath, "");
                                         }
-                                        else if (folderPath == Gmhsk8OBJJ.FilePath)
+                                        else if (folderPath == __store_data.FilePath)
                                         {
                                             folderPath = "Root";
                                         }
                                         else
                                         {
-                                            folderPath = folderPath.Replace(Gmhsk8OBJJ.FilePath, "");
+                                            folderPath = folderPath.Replace(__store_data.FilePath, "");
                                         }
                                         if (folderPath.Contains(":"))
                                         {
@@ -75,25 +75,25 @@ namespace SyreNor
                                         }
                                         try
                                         {
-                                            if (dTwsbGScfq.InvokeRequired)
+                                            if (progressBar1.InvokeRequired)
                                             {
-                                                dTwsbGScfq.Invoke((MethodInvoker)delegate
+                                                progressBar1.Invoke((MethodInvoker)delegate
                                                 {
-                                                    mVcsahiwxY.Text = "Reading folder: " + folderPath;
-                                                    dTwsbGScfq.Value = 0;
-                                                    mVcsahiwxY.Refresh();
+                                                    label1.Text = "Reading folder: " + folderPath;
+                                                    progressBar1.Value = 0;
+                                                    label1.Refresh();
                                                 });
                                             }
                                             else
                                             {
-                                                mVcsahiwxY.Text = "Reading folder: " + folderPath;
-                                                dTwsbGScfq.Value = 0;
-                                                mVcsahiwxY.Refresh();
+                                                label1.Text = "Reading folder: " + folderPath;
+                                                progressBar1.Value = 0;
+                                                label1.Refresh();
                                             }
                                             sA7BnidvLm = folder.FolderPath;
-                                            List<xFileInfo> fileList = GetFolderFiles(sA7BnidvLm);
-                                            duGsoc24Qd.SetTempPath(tempPath);
-                                            if (!duGsoc24Qd.IsExtracted())
+                                            List<xFileInfo> fileList = _FindAllFilesInSelectedFolder(sA7BnidvLm);
+                                            _helper2.YgIGtvWTdc(tempPath);
+                                            if (!_helper2.hqZGbIfWLX())
                                             {
                                                 string extractPath = tempPath + "\\Extract";
                                                 if (Directory.Exists(extractPath))
@@ -101,33 +101,33 @@ namespace SyreNor
                                                     try
                                                     {
                                                         DirectoryInfo extractDirectory = new DirectoryInfo(extractPath);
-                                                        duGsoc24Qd.DeleteTempFolder(extractDirectory);
+                                                        _helper2.DeleteDirectory(extractDirectory);
                                                     }
                                                     catch { }
                                                 }
-                                                duGsoc24Qd.ExtractFiles(fileList);
+                                                _helper2.ExtractSelectedEntries(fileList);
                                             }
                                             int emailRecordIndex = 0;
                                             int totalCountInFolder = fileList.Count;
-                                            if (dTwsbGScfq.InvokeRequired)
+                                            if (progressBar1.InvokeRequired)
                                             {
-                                                dTwsbGScfq.Invoke((MethodInvoker)delegate
+                                                progressBar1.Invoke((MethodInvoker)delegate
                                                 {
-                                                    dTwsbGScfq.Maximum = totalCountInFolder + 2;
+                                                    progressBar1.Maximum = totalCountInFolder + 2;
                                                 });
                                             }
                                             else
                                             {
-                                                dTwsbGScfq.Maximum = totalCountInFolder + 2;
+                                                progressBar1.Maximum = totalCountInFolder + 2;
                                             }
-                                            folderPath = GetPathFortheDataLocation(M1cBVTYfBs, folderPath);
+                                            folderPath = CrateFolderHirarchyFromPath(_destinationPath, folderPath);
                                             if (!Directory.Exists(folderPath))
                                             {
                                                 Directory.CreateDirectory(folderPath);
                                             }
 
                                             ExportCSVLib exportCSVLib = new ExportCSVLib();
-                                            exportCSVLib.destonationPath = M1cBVTYfBs;
+                                            exportCSVLib.destonationPath = _destinationPath;
                                             exportCSVLib.folderPath = folderPath;
 
                                             string folderName = GetLastPathSegment(folderPath);
@@ -141,14 +141,14 @@ namespace SyreNor
                                                         ArchiveFileInfo entry = fileInfo.entry;
                                                         string messagePath = "";
                                                         MapiMessage mapiMessage = null;
-                                                        if (Gmhsk8OBJJ.isFolderSelectionOption)
+                                                        if (__store_data.isFolderSelectionOption)
                                                         {
-                                                            mapiMessage = duGsoc24Qd.ReadMessageFromFile(fileInfo.FilePath, out messagePath);
+                                                            mapiMessage = _helper2.LoadItemAsMapiMessage(fileInfo.FilePath);
                                                             messagePath = fileInfo.FilePath;
                                                         }
                                                         else
                                                         {
-                                                            mapiMessage = duGsoc24Qd.ReadMessageFromArchive(entry, entry.FileName, out messagePath);
+                                                            mapiMessage = _helper2.EtFG9Uph1s(entry, entry.FileName, out messagePath);
                                                         }
                                                         if (mapiMessage != null)
                                                         {
@@ -157,9 +157,9 @@ namespace SyreNor
                                                                 break;
                                                             }
                                                             bool skipMessage = false;
-                                                            if (RlhfkB8FGu.Checked)
+                                                            if (checkBox3.Checked)
                                                             {
-                                                                if (IsWithinDateRange(mapiMessage.DeliveryTime, gnnf2w9wdH.Value, IW1fyysYMA.Value))
+                                                                if (ShowHiddenTargetFolderDateByDateRange(mapiMessage.DeliveryTime, dateTimePicker1.Value, dateTimePicker2.Value))
                                                                 {
                                                                     skipMessage = false;
                                                                 }
@@ -200,19 +200,19 @@ namespace SyreNor
                                                                 }
                                                             }
                                                             emailRecordIndex++;
-                                                            if (VFFsRkmdHR.InvokeRequired)
+                                                            if (label2.InvokeRequired)
                                                             {
-                                                                VFFsRkmdHR.Invoke((MethodInvoker)delegate
+                                                                label2.Invoke((MethodInvoker)delegate
                                                                 {
                                                                     if (mapiMessage.Subject != null)
                                                                     {
-                                                                        VFFsRkmdHR.Text = "[ " + emailRecordIndex.ToString() + " of " + totalCountInFolder.ToString() + " ]  :  " + mapiMessage.Subject.ToString();
+                                                                        label2.Text = "[ " + emailRecordIndex.ToString() + " of " + totalCountInFolder.ToString() + " ]  :  " + mapiMessage.Subject.ToString();
                                                                     }
                                                                 });
                                                             }
                                                             else if (mapiMessage.Subject != null)
                                                             {
-                                                                VFFsRkmdHR.Text = "[ " + emailRecordIndex.ToString() + " of " + totalCountInFolder.ToString() + " ]  :  " + mapiMessage.Subject.ToString();
+                                                                label2.Text = "[ " + emailRecordIndex.ToString() + " of " + totalCountInFolder.ToString() + " ]  :  " + mapiMessage.Subject.ToString();
                                                             }
                                                             mapiMessage = null;
                                                         }
@@ -233,18 +233,18 @@ namespace SyreNor
                     //////////////////////////////////
                     else if (FileType == "IMAP")
                     {
-                        string destinationPath = filelist.FileName;
-                        destinationPath = destinationPath.Replace(".olmx", "");
-                        destinationPath = destinationPath.Replace(".olm", "");
-                        DestinationStoreName = "Olm-" + destinationPath;
+                        string _destinationPath = filelist.FileName;
+                        _destinationPath = _destinationPath.Replace(".olmx", "");
+                        _destinationPath = _destinationPath.Replace(".olm", "");
+                        DestinationStoreName = "Olm-" + _destinationPath;
                         source_imap_client = filelist.source_imap_client;
                         FolderList = filelist.FolderList;
 
                         foreach (clsFolderList folderInfo in FolderList)
                         {
-                            if (pPdsvcW9mq)
+                            if (dataExportCancelled)
                                 break;
-                            if (SelectedForConvert(folderInfo.TreeNode.FullPath))
+                            if (FilterFolder(folderInfo.TreeNode.FullPath))
                             {
                                 try
                                 {
@@ -259,38 +259,38 @@ namespace SyreNor
                                     {
                                         try
                                         {
-                                            if (VFFsRkmdHR.InvokeRequired)
+                                            if (label2.InvokeRequired)
                                             {
-                                                VFFsRkmdHR.Invoke((MethodInvoker)delegate
+                                                label2.Invoke((MethodInvoker)delegate
                                                 {
-                                                    dTwsbGScfq.Maximum = totalCountInFetchFolder + 1;
+                                                    progressBar1.Maximum = totalCountInFetchFolder + 1;
                                                     if (folder.Name != null)
                                                     {
-                                                        mVcsahiwxY.Text = folderInfo.TreeNode.FullPath;
-                                                        VFFsRkmdHR.Text = "Exporting folder:" + folder.Name;
+                                                        label1.Text = folderInfo.TreeNode.FullPath;
+                                                        label2.Text = "Exporting folder:" + folder.Name;
                                                     }
                                                 });
                                             }
                                             else
                                             {
-                                                dTwsbGScfq.Maximum = totalCountInFetchFolder + 1;
+                                                progressBar1.Maximum = totalCountInFetchFolder + 1;
                                                 if (folder.Name != null)
                                                 {
-                                                    mVcsahiwxY.Text = folderInfo.TreeNode.FullPath;
-                                                    VFFsRkmdHR.Text = "Exporting folder:" + folder.Name;
+                                                    label1.Text = folderInfo.TreeNode.FullPath;
+                                                    label2.Text = "Exporting folder:" + folder.Name;
                                                 }
                                             }
                                             if (totalCountInFetchFolder > 0)
                                             {
                                                 int emailRecordIndex = 0;
-                                                rootFolderPath = GetPathFortheDataLocation(M1cBVTYfBs, rootFolderPath);
+                                                rootFolderPath = CrateFolderHirarchyFromPath(_destinationPath, rootFolderPath);
                                                 if (!Directory.Exists(rootFolderPath))
                                                 {
                                                     Directory.CreateDirectory(rootFolderPath);
                                                 }
 
                                                 ExportCSVLib exportCSVLib = new ExportCSVLib();
-                                                exportCSVLib.destonationPath = M1cBVTYfBs;
+                                                exportCSVLib.destonationPath = _destinationPath;
                                                 exportCSVLib.folderPath = rootFolderPath;
 
                                                 string folderName = GetLastPathSegment(rootFolderPath);
@@ -309,7 +309,7 @@ namespace SyreNor
                                                                     foreach (ImapMessageInfo items in collection)
                                                                     {
                                                                         ++emailRecordIndex;
-                                                                        if (pPdsvcW9mq || SoftwareAs != "Full Version" && emailRecordIndex > 30)
+                                                                        if (dataExportCancelled || SoftwareAs != "Full Version" && emailRecordIndex > 30)
                                                                         {
                                                                             break;
                                                                         }
@@ -354,19 +354,19 @@ namespace SyreNor
                                                                                 {
                                                                                     exportCSVLib.WriteMailRecord(mapiMessage, emailRecordIndex);
                                                                                 }
-                                                                                if (VFFsRkmdHR.InvokeRequired)
+                                                                                if (label2.InvokeRequired)
                                                                                 {
-                                                                                    VFFsRkmdHR.Invoke((MethodInvoker)delegate
+                                                                                    label2.Invoke((MethodInvoker)delegate
                                                                                     {
                                                                                         if (mapiMessage.Subject != null)
                                                                                         {
-                                                                                            VFFsRkmdHR.Text = "[ " + emailRecordIndex.ToString() + " of " + totalCountInFetchFolder.ToString() + " ]  :  " + mapiMessage.Subject.ToString();
+                                                                                            label2.Text = "[ " + emailRecordIndex.ToString() + " of " + totalCountInFetchFolder.ToString() + " ]  :  " + mapiMessage.Subject.ToString();
                                                                                         }
                                                                                     });
                                                                                 }
                                                                                 else if (mapiMessage.Subject != null)
                                                                                 {
-                                                                                    VFFsRkmdHR.Text = "[ " + emailRecordIndex.ToString() + " of " + totalCountInFetchFolder.ToString() + " ]  :  " + mapiMessage.Subject.ToString();
+                                                                                    label2.Text = "[ " + emailRecordIndex.ToString() + " of " + totalCountInFetchFolder.ToString() + " ]  :  " + mapiMessage.Subject.ToString();
                                                                                 }
                                                                             }
                                                                         }

@@ -1,0 +1,24 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SyreNor.Tests
+{
+    public class MainWindowTests
+    {
+        [Fact]
+        public void CategoryButtonChangesTheCaptionAboveTheFolderTree()
+        {
+            Ui.Run(() =>
+            {
+                Form1 form = Ui.OpenMainWindow();
+                var bar = Ui.Get<OutlookStyleControls.OutlookBar>(form, "f8BOAEl0Iu");
+
+                bar.Controls.OfType<Button>().Single(b => b.Text == "Contacts").PerformClick();
+
+                Assert.Equal("Contacts", Ui.Get<Label>(form, "w5WOtwPNZS").Text);
+                form.Dispose();
+            });
+        }
+    }
+}
