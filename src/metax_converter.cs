@@ -402,11 +402,11 @@ namespace SyreNor
 
                 if (IsOS64Bit() == true && IntPtr.Size == 8)
                 {
-                    SevenZip.SevenZipCompressor.SetLibraryPath(path + "\\Components\\x64\\7z.dll");
+                    SevenZip.SevenZipCompressor.SetLibraryPath(Path.Combine(path, "Components", "x64", "7z.dll"));
                 }
                 else
                 {
-                    SevenZip.SevenZipCompressor.SetLibraryPath(path + "\\Components\\7z.dll");
+                    SevenZip.SevenZipCompressor.SetLibraryPath(Path.Combine(path, "Components", "7z.dll"));
                 }
 
                 if (Directory.Exists(@source.tempPath))
@@ -453,14 +453,7 @@ namespace SyreNor
                 string ext = Path.GetExtension(source.FilePath);
                 if (ext.ToLower() == ".olm")
                 {
-                    ExtractFile(source.FilePath, source.tempPath);
-                    foreach (string file in System.IO.Directory.GetFiles(source.tempPath, "*.*", System.IO.SearchOption.AllDirectories))
-                    {
-                        if (Path.GetExtension(file).ToLower().Contains(".7z"))
-                        {
-                            source.zipfile = new SevenZip.SevenZipExtractor(file);
-                        }
-                    }
+                    source.zipfile = new SevenZip.SevenZipExtractor(source.FilePath);
                    
                 }
                 else if (ext.ToLower() == ".7z")
@@ -719,7 +712,7 @@ namespace SyreNor
         }
         private string GetRelativePath(string source)
         {
-            string retval = "";
+            string retval = source.StartsWith("/") ? "/" : "";
            
             foreach (var subfolder in source.Split(Path.DirectorySeparatorChar))
             {
@@ -815,6 +808,10 @@ namespace SyreNor
             foreach (OLMFolderInfo item in source.olmfolderInfo)
             {
                 string TreePath = item.FolderPath;
+                if (source.isFolderSelectionOption)
+                {
+                    TreePath = TreePath.Replace(source.FilePath + Path.DirectorySeparatorChar, "").Replace(source.FilePath, "");
+                }
 
                 TreePath = TreePath.Replace('/', '\\');
                 TreePath = TreePath.Replace("com.microsoft.__storages", "");

@@ -70,6 +70,47 @@ namespace SyreNor.Tests
             Get<Button>(owner, buttonName).PerformClick();
         }
 
+        // Waits for a message box (shown on any thread), closes it and returns its text.
+        public static string DismissMessageBox()
+        {
+            Form box = null;
+            WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible)) != null);
+            string text = string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)) + " " + Get<string>(box, "msgbox_text");
+            box.Invoke(new MethodInvoker(box.Close));
+            return text;
+        }
+
+        // When a message box shows on this thread, presses its button and hands its text to seen.
+        public static void AnswerMessageBox(string button, Action<string> seen)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                if (box == null) return;
+                timer.Stop();
+                timer.Dispose();
+                seen(Get<string>(box, "msgbox_text"));
+                box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == button).PerformClick();
+            };
+            timer.Start();
+        }
+
+        public static void CallHandler(object owner, string handler)
+        {
+            owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, new object[] { owner, EventArgs.Empty });
+        }
+
+        public static TreeNode FindNode(TreeView tree, string text)
+        {
+            return tree.Nodes.Cast<TreeNode>().SelectMany(Flatten).FirstOrDefault(n => n.Text == text);
+        }
+
+        private static System.Collections.Generic.IEnumerable<TreeNode> Flatten(TreeNode node)
+        {
+            return new[] { node }.Concat(node.Nodes.Cast<TreeNode>().SelectMany(Flatten));
+        }
+
         // Opens the main window as Program does, going on with the trial at the evaluation dialog.
         public static Form1 OpenMainWindow()
         {
@@ -78,6 +119,19 @@ namespace SyreNor.Tests
             form.Show();
             WaitFor(() => Application.OpenForms.OfType<EvaluationsDlg>().Count() == 0);
             return form;
+        }
+
+        // Browse: picks the source in the dialog, then waits until the tree is built.
+        public static void OpenSource(Form1 form, string path, bool folder)
+        {
+            Answer<BrowseLoadDialog>(dialog =>
+            {
+                Get<RadioButton>(dialog, folder ? "rdoFolder" : "rdoFiles").Checked = true;
+                dialog.GetType().GetMethod("AddSource", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { path });
+                Click(dialog, "btnOk");
+            });
+            Click(form, "btnBrowse");
+            DismissMessageBox();
         }
     }
 }

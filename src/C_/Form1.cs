@@ -150,8 +150,9 @@ namespace SyreNor
                         messageheader.szSubject = msg.Subject;
                         messageheader.szDate = msg.DeliveryTime.ToString();
 
-                        CrlOiuVPoT.AddObject(messageheader);
+                        CrlOiuVPoT.Invoke(new MethodInvoker(() => CrlOiuVPoT.AddObject(messageheader)));
                         VlrOk9Ueqs.Add(messageheader);
+                        loadedCount++;
 
                         if (WMCOxvkwFl.InvokeRequired)
                         {
@@ -501,11 +502,8 @@ namespace SyreNor
                         yXkPw9gLH6 = "";
 
                         filterPath = node.FullPath;
-                        if (!imZO2bDHag.isFolderSelectionOption)
-                        {
-                            filterPath = filterPath.Replace(imZO2bDHag.FilePath + @"\", "");
-                            filterPath = filterPath.Replace(imZO2bDHag.FilePath, "");
-                        }
+                        filterPath = filterPath.Replace(imZO2bDHag.FilePath + @"\", "");
+                        filterPath = filterPath.Replace(imZO2bDHag.FilePath, "");
 
                         if (!string.IsNullOrEmpty(filterPath))
                         {
@@ -514,7 +512,7 @@ namespace SyreNor
                                 string path = item.FolderTreePath;
                                 if (filterPath == path)
                                 {
-                                    yXkPw9gLH6 = path;
+                                    yXkPw9gLH6 = item.FolderPath;
                                     break;
                                 }
                             }

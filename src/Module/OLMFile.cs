@@ -47,7 +47,7 @@ namespace SyreNor.Module
                         xmlContents = CleanXmlContents(xmlContents);
                         sr.Close();
                         File.WriteAllText(path, xmlContents);
-                        var doc = System.Xml.Linq.XDocument.Load(System.Xml.XmlReader.Create(path));
+                        var doc = System.Xml.Linq.XDocument.Load(path);
                         messageDetails = ParseRootElement(doc.Root);
                     }
                 }

@@ -281,6 +281,7 @@ namespace SyreNor
             this.messageSplit.Dock = DockStyle.Fill;
             this.messageSplit.Orientation = Orientation.Horizontal;
             this.messageSplit.Panel1.Controls.Add(this.CrlOiuVPoT);
+            this.messageSplit.Panel1.Controls.Add(this.vE83uxGCJx);
             this.messageSplit.Panel2.Controls.Add(this.txtMessagePreview);
             this.messageSplit.Panel2.Controls.Add(this.z87O01Fghm);
             this.messageSplit.SplitterDistance = 260;
@@ -299,11 +300,10 @@ namespace SyreNor
             this.Mf63WxSo1W.Location = new Point(60, 12);
             this.Mf63WxSo1W.AutoSize = true;
             this.vE83uxGCJx.Name = "vE83uxGCJx";
-            this.vE83uxGCJx.Location = new Point(60, 32);
-            this.vE83uxGCJx.Size = new Size(330, 20);
+            this.vE83uxGCJx.Dock = DockStyle.Top;
+            this.vE83uxGCJx.Height = 20;
             this.EeP3K5F387.Controls.Add(this.yv93GeBZ1E);
             this.EeP3K5F387.Controls.Add(this.Mf63WxSo1W);
-            this.EeP3K5F387.Controls.Add(this.vE83uxGCJx);
             this.EeP3K5F387.Name = "EeP3K5F387";
             this.EeP3K5F387.BorderStyle = BorderStyle.FixedSingle;
             this.EeP3K5F387.Size = new Size(400, 62);

@@ -286,7 +286,7 @@ namespace SyreNor
                     {
                         continue;
                     }
-                    if (!showAll && !folder.type.ToLower().Contains(typeFilter))
+                    if (!showAll && !(folder.type ?? "").ToLower().Contains(typeFilter))
                     {
                         continue;
                     }
