@@ -279,7 +279,7 @@ namespace SyreNor
             foreach (ImapFolderInfo folderInfo in folders)
             {
                 string FullPath = folderInfo.Name;
-                string subFullPath = FullPath.Replace(source_imap_client.Delimiter, "/");
+                string subFullPath = FullPath.Replace(source.source_imap_client.Delimiter, "/");
 
                 TreeNode folderNode = null;
                 //  Request the number of messages in the folder
@@ -385,7 +385,7 @@ namespace SyreNor
                             try
                             {
                                 var FullPath = imapFolder.Name;
-                                string subFullPath = FullPath.Replace(source_imap_client.Delimiter, "/");
+                                string subFullPath = FullPath.Replace(source.source_imap_client.Delimiter, "/");
 
                                 TreeNode _folderNode = null;
 

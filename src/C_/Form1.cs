@@ -238,6 +238,7 @@ namespace SyreNor
                             if (messageCount > 0)
                             {
                                 int messageIndex = 0;
+                                bool lastPage = false;
 
                                 do
                                 {
@@ -326,10 +327,11 @@ namespace SyreNor
                                             }
                                         }
 
+                                        lastPage = pageInfo.LastPage;
                                         pageInfo = source_imap_client.ListMessagesByPage(pageInfo.NextPage);
                                     }
                                 }
-                                while (!WkCPFENyCk && !pageInfo.LastPage);
+                                while (!WkCPFENyCk && !lastPage);
                             }
                         }
 

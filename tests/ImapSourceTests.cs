@@ -1,0 +1,98 @@
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SyreNor.Tests
+{
+    public class ImapSourceTests
+    {
+        // Opens the account through the menu and the login dialog, as a user does.
+        private static void OpenAccount(Form1 form, string password)
+        {
+            Ui.Answer<IMAPLogin>(login =>
+            {
+                Ui.Get<TextBox>(login, "txtUser").Text = ImapServer.SourceUser;
+                Ui.Get<TextBox>(login, "txtPassword").Text = password;
+                Ui.Click(login, "btnLogin");
+                if (login.Visible) login.Close();
+            });
+            Ui.Get<ToolStripMenuItem>(form, "openFileToolStripMenuItem").PerformClick();
+        }
+
+        [Fact]
+        public void AccountFoldersShowWithTheirCountsAndAFolderListsItsMessages()
+        {
+            ImapServer.SeedSource();
+            Ui.Run(() =>
+            {
+                Form1 form = Ui.OpenMainWindow();
+                OpenAccount(form, ImapServer.SourcePassword);
+                var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
+                Ui.WaitFor(() => Ui.Get<bool>(form, "lo0PDGwm0N") && Ui.FindNode(tree, "Old (1)") != null);
+                Assert.Equal(ImapServer.SourceUser, tree.Nodes[0].Text);
+                Assert.NotNull(Ui.FindNode(tree, "INBOX (2)"));
+                Assert.Equal("Projects", Ui.FindNode(tree, "Old (1)").Parent.Text);
+
+                tree.SelectedNode = Ui.FindNode(tree, "INBOX (2)");
+                var list = Ui.Get<Paravit.FastObjectListView>(form, "CrlOiuVPoT");
+                Ui.WaitFor(() => list.Items.Count == 2 && tree.Enabled);
+
+                var first = (clsMessageHeader)list.Objects.Cast<object>().First();
+                Assert.Equal("Budget 2024", first.szSubject);
+                Assert.Equal("Alice Sender <alice@example.com>", first.szFrom);
+                Assert.Equal(new System.DateTime(2024, 2, 1), System.DateTime.Parse(first.szDate).Date);
+                form.Dispose();
+            });
+        }
+
+        [Fact]
+        public void DoubleClickShowsTheImapMessage()
+        {
+            ImapServer.SeedSource();
+            Ui.Run(() =>
+            {
+                Form1 form = Ui.OpenMainWindow();
+                OpenAccount(form, ImapServer.SourcePassword);
+                var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
+                Ui.WaitFor(() => Ui.Get<bool>(form, "lo0PDGwm0N") && Ui.FindNode(tree, "INBOX (2)") != null);
+                tree.SelectedNode = Ui.FindNode(tree, "INBOX (2)");
+                var list = Ui.Get<Paravit.FastObjectListView>(form, "CrlOiuVPoT");
+                Ui.WaitFor(() => list.Items.Count == 2 && tree.Enabled);
+                list.Items[0].Selected = true;
+
+                Ui.CallHandler(form, "listViewMessageList_DoubleClick");
+
+                string preview = Ui.Get<TextBox>(form, "txtMessagePreview").Text;
+                Assert.Contains("Subject: Budget 2024", preview);
+                Assert.Contains("See the sheet.", preview);
+                Assert.Equal("budget.csv", Ui.Get<ListView>(form, "z87O01Fghm").Items.Cast<ListViewItem>().Single().Text);
+                form.Dispose();
+            });
+        }
+
+        [Fact]
+        public void AWrongPasswordShowsTheRefusalAndNoTree()
+        {
+            ImapServer.SeedSource();
+            Ui.Run(() =>
+            {
+                Form1 form = Ui.OpenMainWindow();
+                string refusal = null;
+                Ui.Answer<IMAPLogin>(login =>
+                {
+                    Ui.Get<TextBox>(login, "txtUser").Text = ImapServer.SourceUser;
+                    Ui.Get<TextBox>(login, "txtPassword").Text = "wrong";
+                    Ui.AnswerMessageBox("OK", text => refusal = text);
+                    Ui.Click(login, "btnLogin");
+                    login.Close();
+                });
+
+                Ui.Get<ToolStripMenuItem>(form, "openFileToolStripMenuItem").PerformClick();
+
+                Assert.Contains("Authentication failed", refusal);
+                Assert.Empty(Ui.Get<TreeView>(form, "WMCOxvkwFl").Nodes);
+                form.Dispose();
+            });
+        }
+    }
+}
