@@ -43,23 +43,23 @@ namespace SyreNor
 			string[] array = folderPath.Split(new string[2] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
 			if (FolderType == "Sent Items" || FolderType.ToLower().Contains("sent") || FolderType.ToLower().Contains("Gesendet"))
 			{
-				FolderType = "SentItems";
+				FolderType = "IPF.Note";
 			}
 			else if (FolderType == "Drafts" || FolderType == "brouillons" || FolderType.ToLower().Contains("brouillons") || FolderType.ToLower().Contains("Entw&APw-rfe"))
 			{
-				FolderType = "Drafts";
+				FolderType = "IPF.Note";
 			}
 			else if (FolderType == "Deleted Items" || FolderType == "éléments supprimés" || FolderType.ToLower().Contains("éléments supprimés"))
 			{
-				FolderType = "DeletedItems";
+				FolderType = "IPF.Note";
 			}
 			else if (FolderType == "Contacts" || FolderType == "Connecteur" || FolderType.ToLower().Contains("connecteur"))
 			{
-				FolderType = "Contact";
+				FolderType = "IPF.Contact";
 			}
 			else if (FolderType == "Tasks" || FolderType == "tâches" || FolderType.ToLower().Contains("tâches"))
 			{
-				FolderType = "Task";
+				FolderType = "IPF.Task";
 			}
 			FolderInfo folderInfo = pst.RootFolder;
 			string[] array2 = array;
@@ -87,32 +87,32 @@ namespace SyreNor
 					}
 					if (text == "Archive")
 					{
-						FolderType = "sent items";
+						FolderType = "IPF.Note";
 					}
 					else if (FolderType == "")
 					{
 						switch (text)
 						{
 						case "Inbox":
-							FolderType = "sent items";
+							FolderType = "IPF.Note";
 							break;
 						case "Journal":
-							FolderType = "Task";
+							FolderType = "IPF.Journal";
 							break;
 						case "Sent Items":
-							FolderType = "SentItems";
+							FolderType = "IPF.Note";
 							break;
 						case "Junk E-Mail":
-							FolderType = "Drafts";
+							FolderType = "IPF.Note";
 							break;
 						case "Contacts":
-							FolderType = "Contact";
+							FolderType = "IPF.Contact";
 							break;
 						case "Deleted Items":
-							FolderType = "DeletedItems";
+							FolderType = "IPF.Note";
 							break;
 						default:
-							FolderType = "sent items";
+							FolderType = "IPF.Note";
 							break;
 						}
 					}
@@ -251,7 +251,7 @@ namespace SyreNor
 				text = text.Replace("\\", "");
 				text = text.Replace("/", "_");
 				text = text.Replace(".", "_");
-				_destinationPath = _destinationPath + "\\FinalPSTs_" + text + "\\";
+				_destinationPath = Path.Combine(_destinationPath, "FinalPSTs_" + text);
 				Directory.CreateDirectory(_destinationPath);
 				txtDestination.Text = _destinationPath;
 			}
@@ -264,14 +264,14 @@ namespace SyreNor
 				uWHBFPf0pq = DestinationStoreName;
 				uWHBFPf0pq = uWHBFPf0pq.Replace(".msg", "");
 				uWHBFPf0pq = uWHBFPf0pq.Replace(".eml", "");
-				uWHBFPf0pq = uWHBFPf0pq + "_" + __store_count + ".pst";
+				uWHBFPf0pq = uWHBFPf0pq + "_" + __store_count;
 				__store_count++;
 			}
 			else
 			{
 				uWHBFPf0pq = DestinationStoreName;
 			}
-			string text = _destinationPath + "\\" + uWHBFPf0pq + ".pst";
+			string text = Path.Combine(_destinationPath, uWHBFPf0pq + ".pst");
 			if (File.Exists(text))
 			{
 				string text2 = DateTime.Now.ToString();
@@ -279,7 +279,7 @@ namespace SyreNor
 				text2 = text2.Replace("\\", "");
 				text2 = text2.Replace("/", "");
 				text2 = text2.Replace(" ", "");
-				text = _destinationPath + "\\" + uWHBFPf0pq + text2 + ".pst";
+				text = Path.Combine(_destinationPath, uWHBFPf0pq + text2 + ".pst");
 			}
 			yuHB6GrkOL = text;
 			return text;

@@ -110,7 +110,7 @@ namespace SyreNor
                                             _helper2.YgIGtvWTdc(tempPath);
                                             if (!_helper2.hqZGbIfWLX())
                                             {
-                                                string tempEmlFolder = tempPath + @"MBOXEmailFolder_" + @"\";
+                                                string tempEmlFolder = tempPath + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
                                                 if (Directory.Exists(tempEmlFolder))
                                                 {
                                                     try
@@ -167,7 +167,7 @@ namespace SyreNor
                                                 }
                                                 if (dmsg != null)
                                                 {
-                                                    if (SoftwareAs.ToLower() != StringConstants.isDemoVersion)
+                                                    if (SoftwareAs != StringConstants.isFullVersion)
                                                     {
                                                         if (itemCount > 29)
                                                         {
@@ -191,7 +191,7 @@ namespace SyreNor
                                                     if (isSkipMsgFound == false)
                                                     {
                                                         string emlFilePath = "";
-                                                        emlFilePath = tempPath + @"\" + itemCount.ToString() + ".eml";
+                                                        emlFilePath = Path.Combine(tempPath, itemCount.ToString() + ".eml");
                                                         dmsg.Save(emlFilePath, SaveOptions.DefaultEml);
                                                         sw.WriteMessage(MailMessage.Load(emlFilePath));
                                                         File.Delete(emlFilePath);
@@ -201,7 +201,8 @@ namespace SyreNor
                                                     {
                                                         label2.Invoke(new MethodInvoker(delegate
                                                         {
-                                                            this.label2.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + fileCount.ToString() + "  " + dmsg.Subject.ToString();
+                                                            if (dmsg.Subject != null)
+                                                                this.label2.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + fileCount.ToString() + "  " + dmsg.Subject.ToString();
                                                         }));
                                                     }
                                                     else
@@ -339,7 +340,7 @@ namespace SyreNor
                                                                         }
                                                                         if (dmsg != null)
                                                                         {
-                                                                            String emlPathIMAP = tempPath + @"\" + itemCount.ToString() + ".eml";
+                                                                            String emlPathIMAP = Path.Combine(tempPath, itemCount.ToString() + ".eml");
                                                                             dmsg.Save(emlPathIMAP, SaveOptions.DefaultEml);
                                                                             sw.WriteMessage(MailMessage.Load(emlPathIMAP));
                                                                             File.Delete(emlPathIMAP);
@@ -481,6 +482,18 @@ namespace SyreNor
                     else if (_initialText == StringConstants.formatHTML || _initialText == StringConstants.formatMHTML || _initialText == StringConstants.formatPDF || _initialText == StringConstants.formatDOC || _initialText == StringConstants.formatDOCX || _initialText == StringConstants.formatRTF || _initialText == StringConstants.formatTXT || _initialText == StringConstants.formatXPS || _initialText == StringConstants.formatTIFF || _initialText == StringConstants.formatPNG || _initialText == StringConstants.formatJPG)
                     {
                         SaveAllMessage();
+                    }
+                    else if (_initialText == StringConstants.formatEMLX || _initialText == StringConstants.formatVCF || _initialText == StringConstants.formatICS || _initialText == StringConstants.formatALL)
+                    {
+                        SaveAllMessage();
+                    }
+                    else if (_initialText == StringConstants.formatCSV)
+                    {
+                        ExportFolder();
+                    }
+                    else if (_initialText == StringConstants.formatNSF)
+                    {
+                        Convertertask();
                     }
 
                     if (BrowseButton.InvokeRequired)
@@ -631,6 +644,7 @@ namespace SyreNor
 
         public void CreatePST(string Path, string PSTStoreName)
         {
+            ReleaseStore();
             if (checkBox2.Checked)
             {
                 PSTStoreName = uWHBFPf0pq;
@@ -654,13 +668,13 @@ namespace SyreNor
                 pst.Store.ChangeDisplayName(PSTStoreName);
                 try
                 {
-                    pst.CreatePredefinedFolder(StringConstants.contactFolderName, StandardIpmFolder.Tasks);
-                    pst.CreatePredefinedFolder(StringConstants.calendarFolderName, StandardIpmFolder.Inbox);
-                    pst.CreatePredefinedFolder(StringConstants.taskFolderName, StandardIpmFolder.Outbox);
-                    pst.CreatePredefinedFolder(StringConstants.strRoot, StandardIpmFolder.Appointments);
+                    pst.CreatePredefinedFolder(StringConstants.contactFolderName, StandardIpmFolder.Contacts);
+                    pst.CreatePredefinedFolder(StringConstants.calendarFolderName, StandardIpmFolder.Appointments);
+                    pst.CreatePredefinedFolder(StringConstants.taskFolderName, StandardIpmFolder.Tasks);
+                    pst.CreatePredefinedFolder(StringConstants.strRoot, StandardIpmFolder.Outbox);
                     pst.CreatePredefinedFolder(StringConstants.strArchiveFolder, StandardIpmFolder.Journal);
-                    pst.CreatePredefinedFolder(StringConstants.strInboxFolder, StandardIpmFolder.Notes);
-                    pst.CreatePredefinedFolder(StringConstants.strSentItemFolder, StandardIpmFolder.DeletedItems);
+                    pst.CreatePredefinedFolder(StringConstants.strInboxFolder, StandardIpmFolder.Inbox);
+                    pst.CreatePredefinedFolder(StringConstants.strSentItemFolder, StandardIpmFolder.SentItems);
                 }
                 catch
                 {

@@ -764,7 +764,7 @@ namespace SyreNor
 
                                                     }
 
-                                                } while (!(imapPageInfo.LastPage));
+                                                } while (imapPageInfo.Items.Count > 0);
 
 
                                             }

@@ -369,7 +369,7 @@ namespace SyreNor
             }
             
 
-            MessageBox.Show("Conversion Completed. Please drag & drop your items.", pd.pd_title);
+            WMCOxvkwFl.Invoke((MethodInvoker)(() => MessageBox.Show("Conversion Completed. Please drag & drop your items.", pd.pd_title)));
         }
         public void ExtractFile(string sourceArchive, string destination)
         {

@@ -19,6 +19,17 @@ namespace SyreNor.Tests
             Ui.Get<ToolStripMenuItem>(form, "openFileToolStripMenuItem").PerformClick();
         }
 
+        // Opens the source account in the main window and waits until its folder tree is built.
+        internal static Form1 WindowWithAccount()
+        {
+            ImapServer.SeedSource();
+            Form1 form = Ui.OpenMainWindow();
+            OpenAccount(form, ImapServer.SourcePassword);
+            var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
+            Ui.WaitFor(() => Ui.Get<bool>(form, "lo0PDGwm0N") && Ui.FindNode(tree, "Old (1)") != null);
+            return form;
+        }
+
         [Fact]
         public void AccountFoldersShowWithTheirCountsAndAFolderListsItsMessages()
         {
@@ -41,7 +52,7 @@ namespace SyreNor.Tests
                 Assert.Equal("Budget 2024", first.szSubject);
                 Assert.Equal("Alice Sender <alice@example.com>", first.szFrom);
                 Assert.Equal(new System.DateTime(2024, 2, 1), System.DateTime.Parse(first.szDate).Date);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
 
@@ -66,7 +77,7 @@ namespace SyreNor.Tests
                 Assert.Contains("Subject: Budget 2024", preview);
                 Assert.Contains("See the sheet.", preview);
                 Assert.Equal("budget.csv", Ui.Get<ListView>(form, "z87O01Fghm").Items.Cast<ListViewItem>().Single().Text);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
 
@@ -91,7 +102,7 @@ namespace SyreNor.Tests
 
                 Assert.Contains("Authentication failed", refusal);
                 Assert.Empty(Ui.Get<TreeView>(form, "WMCOxvkwFl").Nodes);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
     }

@@ -31,7 +31,7 @@ namespace SyreNor.Tests
 
                 Assert.Equal("Trial", Ui.Get<string>(form, "zdAPegSeIM"));
                 Assert.True(form.Visible);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
 
@@ -64,7 +64,7 @@ namespace SyreNor.Tests
                 {
                     Assert.Null(key.GetValue("license"));
                 }
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
 
@@ -78,7 +78,7 @@ namespace SyreNor.Tests
 
                 Assert.Equal("Trial Version", Ui.Get<string>(form, "zdAPegSeIM"));
                 Assert.EndsWith(" Trial Version", form.Text);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
 
@@ -105,7 +105,7 @@ namespace SyreNor.Tests
                 Assert.Contains("refused", refusal);
                 Assert.Same(before, Ui.Get<Lisense>(form, "lc"));
                 Assert.Equal("Trial", before.Plan);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
 
@@ -124,7 +124,7 @@ namespace SyreNor.Tests
 
                 Assert.Equal("Are you sure you want to exit?", question);
                 Assert.True(form.Visible);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
     }

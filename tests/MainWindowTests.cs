@@ -17,7 +17,7 @@ namespace SyreNor.Tests
                 bar.Controls.OfType<Button>().Single(b => b.Text == "Contacts").PerformClick();
 
                 Assert.Equal("Contacts", Ui.Get<Label>(form, "w5WOtwPNZS").Text);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
     }

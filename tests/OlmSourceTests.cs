@@ -33,7 +33,7 @@ namespace SyreNor.Tests
                 Assert.Equal("Old project notes", header.szSubject);
                 Assert.Equal("Dave Old <dave@example.com>", header.szFrom);
                 Assert.Equal("Loading emails from olm file. Message 1 of 1.", Ui.Get<Label>(form, "vE83uxGCJx").Text);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
 
@@ -55,7 +55,7 @@ namespace SyreNor.Tests
                 Assert.Contains("Carol Reader <carol@example.com>", preview);
                 Assert.Contains("The report is attached.", preview);
                 Assert.Equal("report.txt", Ui.Get<ListView>(form, "z87O01Fghm").Items.Cast<ListViewItem>().Single().Text);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
 
@@ -74,7 +74,7 @@ namespace SyreNor.Tests
                 Assert.NotNull(Ui.FindNode(tree, "Contacts"));
                 Assert.Null(Ui.FindNode(tree, "Inbox"));
                 Assert.Null(Ui.FindNode(tree, "Calendar"));
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
 
@@ -90,7 +90,7 @@ namespace SyreNor.Tests
 
                 var header = (clsMessageHeader)Assert.Single(Ui.Get<Paravit.FastObjectListView>(form, "CrlOiuVPoT").Objects.Cast<object>());
                 Assert.Equal("Old project notes", header.szSubject);
-                form.Dispose();
+                Ui.Dispose(form);
             });
         }
     }

@@ -10,17 +10,33 @@ namespace SyreNor.Tests
     // Runs a window test on its own STA thread and pumps its messages; answers modal dialogs.
     internal static class Ui
     {
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> Work = new System.Collections.Concurrent.BlockingCollection<Action>();
+        private static Thread uiThread;
+
+        // Every window test runs on one STA thread, as the program's windows do.
         public static void Run(Action test)
         {
-            Exception error = null;
-            var thread = new Thread(() =>
+            if (uiThread == null)
             {
-                try { test(); }
-                catch (Exception e) { error = e; }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                uiThread = new Thread(() =>
+                {
+                    foreach (Action work in Work.GetConsumingEnumerable()) work();
+                });
+                uiThread.SetApartmentState(ApartmentState.STA);
+                uiThread.IsBackground = true;
+                uiThread.Start();
+            }
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                Work.Add(() =>
+                {
+                    try { test(); }
+                    catch (Exception e) { error = e; }
+                    finally { done.Set(); }
+                });
+                done.Wait();
+            }
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
         }
 
@@ -70,16 +86,6 @@ namespace SyreNor.Tests
             Get<Button>(owner, buttonName).PerformClick();
         }
 
-        // Waits for a message box (shown on any thread), closes it and returns its text.
-        public static string DismissMessageBox()
-        {
-            Form box = null;
-            WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible)) != null);
-            string text = string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)) + " " + Get<string>(box, "msgbox_text");
-            box.Invoke(new MethodInvoker(box.Close));
-            return text;
-        }
-
         // When a message box shows on this thread, presses its button and hands its text to seen.
         public static void AnswerMessageBox(string button, Action<string> seen)
         {
@@ -94,6 +100,13 @@ namespace SyreNor.Tests
                 box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == button).PerformClick();
             };
             timer.Start();
+        }
+
+        // Disposes the main window with the dialogs it owns (Mono fails to finalize an owned form).
+        public static void Dispose(Form form)
+        {
+            foreach (Form owned in form.OwnedForms) owned.Dispose();
+            form.Dispose();
         }
 
         public static void CallHandler(object owner, string handler)
@@ -121,6 +134,33 @@ namespace SyreNor.Tests
             return form;
         }
 
+        // Export: opens the export dialog from the main window, picks the format, the destination and the
+        // options, presses Start and returns the message the dialog ends with.
+        public static string Export(Form1 form, string format, string destination, Action<SaveData> options = null)
+        {
+            string finished = null;
+            Answer<SaveData>(dialog =>
+            {
+                var formats = Get<Paravit.FastObjectListView>(dialog, "fastObjectListView1");
+                formats.Items.Cast<Paravit.OLVListItem>().Single(i => ((ExportDataOption)i.RowObject).ExportOption == format).Selected = true;
+                if (destination != null)
+                {
+                    Set(dialog, "_destinationPath", destination);
+                }
+                options?.Invoke(dialog);
+                AnswerMessageBox("OK", notice =>
+                {
+                    if (destination != null) AnswerMessageBox("OK", text => finished = text);
+                    else finished = notice;
+                });
+                Click(dialog, "BrowseButton");
+                WaitFor(() => finished != null);
+                dialog.Close();
+            });
+            Get<ToolStripMenuItem>(form, "saveToolStripMenuItem").PerformClick();
+            return finished;
+        }
+
         // Browse: picks the source in the dialog, then waits until the tree is built.
         public static void OpenSource(Form1 form, string path, bool folder)
         {
@@ -130,8 +170,10 @@ namespace SyreNor.Tests
                 dialog.GetType().GetMethod("AddSource", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { path });
                 Click(dialog, "btnOk");
             });
+            string finished = null;
+            AnswerMessageBox("OK", text => finished = text);
             Click(form, "btnBrowse");
-            DismissMessageBox();
+            WaitFor(() => finished != null);
         }
     }
 }

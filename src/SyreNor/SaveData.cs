@@ -438,7 +438,7 @@ namespace SyreNor
                                                                 }
 
                                                                 messagelist = source_imap_client.ListMessagesByPage(messagelist.NextPage);
-                                                            } while (!messagelist.LastPage);
+                                                            } while (messagelist.Items.Count > 0);
                                                         }
                                                     }
                                                     catch

@@ -55,7 +55,7 @@ namespace SyreNor
     // The product name that the PST store names start with.
     public static class ConfigurationManager
     {
-        public static readonly string ApplicationName = System.Configuration.ConfigurationManager.AppSettings["ProductTitle"];
+        public static readonly string ApplicationName = "SyreNor - ";
     }
 
     public static class Miscellaneous

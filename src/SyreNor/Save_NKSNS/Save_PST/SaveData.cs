@@ -38,7 +38,7 @@ namespace SyreNor
                         //true: It determines whether the source file is folder selection rather than file selection
                         if (!__store_data.isFolderSelectionOption)
                         {
-                            DestinationStoreName = Path.GetFileName(olm.FilePath);
+                            DestinationStoreName = Path.GetFileNameWithoutExtension(olm.FilePath);
                             DestinationStoreName = DestinationStoreName.Replace(ConfigurationManager.ApplicationName, "");
                             DestinationStoreName = DestinationStoreName.Replace("\\", "");
                             DestinationStoreName = ConfigurationManager.ApplicationName + DestinationStoreName;
@@ -439,7 +439,7 @@ namespace SyreNor
                                                     }
                                                     pageInfo = source_imap_client.ListMessagesByPage(pageInfo.NextPage);
 
-                                                } while (!pageInfo.LastPage);
+                                                } while (pageInfo.Items.Count > 0);
                                             }
                                         }
                                         catch

@@ -378,7 +378,7 @@ namespace SyreNor
                                                                 break;
                                                             ItemCollection = source_imap_client.ListMessagesByPage(ItemCollection.NextPage);
                                                         }
-                                                        while (ItemCollection.LastPage != true);
+                                                        while (ItemCollection.Items.Count > 0);
                                                     }
                                                     exportCSVLib.CSVClose();
                                                 }
