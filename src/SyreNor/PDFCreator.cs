@@ -166,6 +166,7 @@ namespace SyreNor
 
                     }
                     string ExePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "wkhtmltopdf.exe");
+                    if (!File.Exists(ExePath)) ExePath = "wkhtmltopdf";
                     ProcessStartInfo startInfo = new ProcessStartInfo();
                     startInfo.FileName = ExePath;
                     startInfo.UseShellExecute = false;
@@ -285,6 +286,7 @@ namespace SyreNor
 
                     }
                     string ExePath = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "wkhtmltopdf.exe");
+                    if (!File.Exists(ExePath)) ExePath = "wkhtmltopdf";
                     ProcessStartInfo startInfo = new ProcessStartInfo();
                     startInfo.FileName = ExePath;
                     startInfo.UseShellExecute = false;

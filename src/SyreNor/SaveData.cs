@@ -255,7 +255,7 @@ namespace SyreNor
                             objLib.disconnect();
                         }
                     }
-                    else if (FileType == "GMAIL")
+                    else if (FileType == "IMAP")
                     {
                         string IName = mList.FileName;
                         IName = IName.Replace(".olk14MsgSource", "");

@@ -1,0 +1,84 @@
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using Xunit;
+
+namespace SyreNor.Tests
+{
+    public class FormatTests
+    {
+        private static string ExportArchive(string format)
+        {
+            string destination = TestData.NewTempFolder();
+            Ui.Run(() =>
+            {
+                Form1 form = Ui.OpenMainWindow();
+                Ui.OpenSource(form, TestData.MakeOlm(), false);
+                Assert.Equal("Export completed.", Ui.Export(form, format, destination));
+                Ui.Dispose(form);
+            });
+            return destination;
+        }
+
+        private static string Single(string destination, string folder, string pattern)
+        {
+            return Directory.GetFiles(destination, pattern, SearchOption.AllDirectories).Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == folder);
+        }
+
+        [Theory]
+        [InlineData("MSG", "Inbox", "*.msg")]
+        [InlineData("EML", "Inbox", "*.eml")]
+        [InlineData("EMLX", "Inbox", "*.emlx")]
+        [InlineData("HTML", "Inbox", "*.html")]
+        [InlineData("MHTML", "Inbox", "*.mhtml")]
+        [InlineData("VCF", "Contacts", "*.vcf")]
+        [InlineData("ICS", "Calendar", "*.ics")]
+        public void EachItemIsWrittenInTheChosenFormatUnderItsFolder(string format, string folder, string pattern)
+        {
+            string destination = ExportArchive(format);
+
+            string file = Single(destination, folder, pattern);
+            string text = File.ReadAllText(file);
+            if (format == "MSG") text = Aspose.Email.Mapi.MapiMessage.FromFile(file).Subject;
+            string expected = folder == "Inbox" ? "Quarterly report" : folder == "Contacts" ? "Bob Builder" : "Planning meeting";
+            Assert.Contains(expected, text);
+        }
+
+        [Fact]
+        public void PdfHoldsTheMessageText()
+        {
+            string destination = ExportArchive("PDF");
+
+            string pdf = Single(destination, "Inbox", "*.pdf");
+            string text = Path.ChangeExtension(pdf, ".txt");
+            System.Diagnostics.Process.Start("pdftotext", "\"" + pdf + "\" \"" + text + "\"").WaitForExit();
+            Assert.Contains("Quarterly report", File.ReadAllText(text));
+        }
+
+        [Fact]
+        public void CsvWritesOneFileAFolderWithARowAnItem()
+        {
+            string destination = ExportArchive("CSV");
+
+            string[] inbox = File.ReadAllLines(Single(destination, "Inbox", "*.csv"));
+            Assert.StartsWith("Index,Type,Subject", inbox[0]);
+            Assert.Equal(2, inbox.Length);
+            Assert.Contains("Quarterly report", inbox[1]);
+            Assert.Contains("Bob Builder", File.ReadAllText(Single(destination, "Contacts", "*.csv")));
+        }
+
+        [Fact]
+        public void NsfContainerHoldsEveryItem()
+        {
+            string destination = ExportArchive("NSF");
+
+            using (ZipArchive nsf = ZipFile.OpenRead(Directory.GetFiles(destination, "*.nsf").Single()))
+            {
+                string[] entries = nsf.Entries.Select(e => e.FullName).ToArray();
+                Assert.Contains(entries, e => e.Contains("Inbox/") && e.EndsWith(".eml"));
+                Assert.Contains(entries, e => e.Contains("Contacts/") && e.EndsWith(".vcf"));
+                Assert.Contains(entries, e => e.Contains("Calendar/") && e.EndsWith(".ics"));
+            }
+        }
+    }
+}
