@@ -556,7 +556,7 @@ namespace SyreNor
             try
             {
                 imapClient = new Aspose.Email.Clients.Imap.ImapClient();
-                imapClient.Host = customhost;
+                imapClient.Host = customhost == "Gmail" || customhost == "GSuite" ? System.Configuration.ConfigurationManager.AppSettings[customhost + "Server"] : customhost;
                 imapClient.Username = email;
                 imapClient.Password = password;
                 imapClient.Port = int.Parse(port);
@@ -762,7 +762,7 @@ namespace SyreNor
         {
             try
             {
-                string emlFile = tempPath + @"\msg_" + GetFormNumber() + ".eml";
+                string emlFile = Path.Combine(tempPath, "msg_" + GetFormNumber() + ".eml");
                 mapiMessage.Save(emlFile, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
                 try
                 {
@@ -823,6 +823,7 @@ namespace SyreNor
 
         private void Cancel_Click(object sender, EventArgs e)
         {
+            cancelProcess = true;
             this.Close();
         }
 
@@ -846,7 +847,7 @@ namespace SyreNor
                 foreach (var item in sourceFileListData)
                 {                  
 
-                    if (FileType == "message")
+                    if (FileType == "OLM")
                     {
                         xCollections.GnHGpyrwqQ(item.olmfolderInfo);
                         xCollections.xFOGXsIeEm(item.zipfile);
@@ -1024,7 +1025,7 @@ namespace SyreNor
                                                 if (mapiMessage != null)
                                                 {
 
-                                                    if (SoftwareAs.ToLower() != "user" && successfulCounter > 29)
+                                                    if (cancelProcess || (SoftwareAs.ToLower() != "user" && successfulCounter > 29))
                                                     {
                                                         break;
                                                     }
@@ -1984,6 +1985,7 @@ namespace SyreNor
             // gmailRecovery
             // 
             this.gmailRecovery.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("gmailRecovery.ImageStream")));
+            for (int i = this.gmailRecovery.Images.Count; i < 11; i++) this.gmailRecovery.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.gmailRecovery.TransparentColor = System.Drawing.Color.Transparent;
             this.gmailRecovery.Images.SetKeyName(0, "root.png");
             this.gmailRecovery.Images.SetKeyName(1, "task.png");

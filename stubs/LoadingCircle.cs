@@ -16,7 +16,7 @@ namespace MRG.Controls.UI
 
         public LoadingCircle()
         {
-            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint, true);
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor, true);
             timer.Tick += (s, e) => { progress = (progress + 1) % Math.Max(1, NumberSpoke); Invalidate(); };
             StylePreset = StylePresets.MacOSX;
             Color = Color.DarkGray;

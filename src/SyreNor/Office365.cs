@@ -1917,6 +1917,7 @@ namespace SyreNor
             // imageList1
             // 
             this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            for (int i = this.imageList1.Images.Count; i < 11; i++) this.imageList1.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList1.Images.SetKeyName(0, "folder.ico");
             this.imageList1.Images.SetKeyName(1, "information_32.png");
