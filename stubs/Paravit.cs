@@ -29,7 +29,7 @@ namespace Paravit
         public object RowObject { get; private set; }
     }
 
-    public class ObjectListView : ListView
+    public class ObjectListView : ListView, System.ComponentModel.ISupportInitialize
     {
         public enum ColumnSelectBehaviour { None, InlineMenu, Submenu, ModelDialog }
 
@@ -56,6 +56,10 @@ namespace Paravit
         public new bool VirtualMode { get; set; }
 
         public IEnumerable Objects { get { return objects.ToArray(); } }
+
+        public void BeginInit() { }
+
+        public void EndInit() { }
 
         public object SelectedObject
         {

@@ -721,16 +721,16 @@ namespace SyreNor
                             Aspose.Email.Mapi.MapiContact cnt1 = (Aspose.Email.Mapi.MapiContact)mci.ToMapiMessageItem();
                             if (cnt1 != null)
                             {
-                                storeContact(FolderForMessageType.Id, cnt1);
+                                storeContact(FolderForContactType.Id, cnt1);
                             }
                         }
                         else if (MessageClass == SoftwareConstants.Blaze_Apps_Others_String_Activity || MessageClass == SoftwareConstants.Blaze_Apps_Others_String_ActivityTy_NoAs)
                         {
-                            storeAppointment(FolderForMessageType.Id, mci);
+                            storeAppointment(FolderForEventType.Id, mci);
                         }
                         else if (MessageClass == SoftwareConstants.Blaze_Apps_Others_String_Unknown || MessageClass == SoftwareConstants.Blaze_Apps_Others_String_Disk)
                         {
-                            storeTask(FolderForMessageType.Id, mci);
+                            storeTask(FolderForTaskType.Id, mci);
                         }
                         else if (MessageClass == SoftwareConstants.Blaze_Apps_Others_String_Journal || MessageClass == SoftwareConstants.Blaze_Apps_Others_String_Mail)
                         {
@@ -1419,7 +1419,7 @@ namespace SyreNor
                 {
                     flag2 = true;
                 }
-                else if (NewfolderName.ToLower().Contains("folder"))
+                else if (NewfolderName.ToLower().Contains("calendar"))
                 {
                     flag3 = true;
                 }
@@ -1466,7 +1466,7 @@ namespace SyreNor
                         return exNewHomeFolderItem;
                     }
                 }
-                else if (NewfolderName.ToLower().Contains("folder"))
+                else if (NewfolderName.ToLower().Contains("calendar"))
                 {
                     if (!string.IsNullOrEmpty(currentrunning_mailbox))
                     {
@@ -1588,7 +1588,7 @@ namespace SyreNor
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
-                return null;
+                throw;
             }
         }
 
@@ -1718,7 +1718,7 @@ namespace SyreNor
                 {
                     string olkevent = migrationList.SelectedItem.Text.ToString();
                     string olkeventtext = migrationList.SelectedItem.SubItems[1].Text.ToString();
-                    if (olkevent != "" && MailBoxList.Count > 0)
+                    if (olkevent != "" && MailBoxList != null && MailBoxList.Count > 0)
                     {
                         if (Form1 == null)
                         {
@@ -2211,7 +2211,7 @@ namespace SyreNor
             }
             else
             {
-                MessageBox.Show(SoftwareConstants.Blaze_Apps_Status_Process_Complete, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                progressBar1.Invoke((MethodInvoker)(() => MessageBox.Show(SoftwareConstants.Blaze_Apps_Status_Process_Complete, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk)));
             }
         }
 
@@ -2368,7 +2368,7 @@ namespace SyreNor
 
                                                 if (MesssageItem != null)
                                                 {
-                                                    if (SoftwareAs.ToLower() != "trial" && MigrateIndex > 29)
+                                                    if (SoftwareAs != StringConstants.isFullVersion && MigrateIndex > 29)
                                                     {
                                                         break;
                                                     }
@@ -2476,7 +2476,7 @@ namespace SyreNor
                                                             {
                                                                 totalmigratedmails++;
                                                                 i = i + 1;
-                                                                if (cancel_loop || (SoftwareAs != "Trial" && totalmigratedmails > 30))
+                                                                if (cancel_loop || (SoftwareAs != StringConstants.isFullVersion && totalmigratedmails > 30))
                                                                 {
                                                                     break;
                                                                 }
@@ -2518,7 +2518,7 @@ namespace SyreNor
                                                             }
                                                         }
                                                     }
-                                                    if (SoftwareAs != "Trial" || pageInfo == null || pageInfo.LastPage)
+                                                    if (SoftwareAs != StringConstants.isFullVersion || pageInfo == null || pageInfo.LastPage)
                                                     {
                                                         break;
                                                     }
