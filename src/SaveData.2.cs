@@ -290,6 +290,7 @@ namespace SyreNor
 			if (MessageBox.Show("Are you sure you want to cancel the migration?", pd.pd_title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				_counter = 1;
+				dataExportCancelled = true;
 				try
 				{
 					if (ActiveThread_star != null)

@@ -208,8 +208,7 @@ namespace Microsoft.Exchange.WebServices.Data
 
         protected static void Line(StringBuilder text, string name, string value)
         {
-            if (!string.IsNullOrEmpty(value))
-                text.Append(name).Append(':').Append(value.Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,").Replace("\r\n", "\\n").Replace("\n", "\\n")).Append("\r\n");
+            Aspose.Email.Mapi.MapiContact.Line(text, name, value);
         }
 
         protected static string Time(DateTime time)
