@@ -95,7 +95,6 @@ namespace SyreNor
         private Button btnBrowse;
         private Button btnClose;
         private SplitContainer mainSplit;
-        private SplitContainer folderSplit;
         private Label w5WOtwPNZS;
         private TreeView WMCOxvkwFl;
         private ImageList bKY33RV11M;
@@ -143,7 +142,6 @@ namespace SyreNor
             this.btnBrowse = new Button();
             this.btnClose = new Button();
             this.mainSplit = new SplitContainer();
-            this.folderSplit = new SplitContainer();
             this.w5WOtwPNZS = new Label();
             this.WMCOxvkwFl = new TreeView();
             this.bKY33RV11M = new ImageList(this.H42Ofaj7C4);
@@ -246,12 +244,6 @@ namespace SyreNor
             this.f8BOAEl0Iu.Dock = DockStyle.Bottom;
             this.f8BOAEl0Iu.Height = 180;
             this.f8BOAEl0Iu.ButtonClicked += new OutlookBar.ButtonClickEventHandler(this.outlookBar_ButtonClicked);
-            this.folderSplit.Dock = DockStyle.Fill;
-            this.folderSplit.Orientation = Orientation.Horizontal;
-            this.folderSplit.Panel1.Controls.Add(this.WMCOxvkwFl);
-            this.folderSplit.Panel1.Controls.Add(this.w5WOtwPNZS);
-            this.folderSplit.Panel2.Controls.Add(this.f8BOAEl0Iu);
-            this.folderSplit.SplitterDistance = 300;
             //
             // message list, preview and attachments
             //
@@ -284,11 +276,11 @@ namespace SyreNor
             this.messageSplit.Panel1.Controls.Add(this.vE83uxGCJx);
             this.messageSplit.Panel2.Controls.Add(this.txtMessagePreview);
             this.messageSplit.Panel2.Controls.Add(this.z87O01Fghm);
-            this.messageSplit.SplitterDistance = 260;
             this.mainSplit.Dock = DockStyle.Fill;
-            this.mainSplit.Panel1.Controls.Add(this.folderSplit);
+            this.mainSplit.Panel1.Controls.Add(this.WMCOxvkwFl);
+            this.mainSplit.Panel1.Controls.Add(this.w5WOtwPNZS);
+            this.mainSplit.Panel1.Controls.Add(this.f8BOAEl0Iu);
             this.mainSplit.Panel2.Controls.Add(this.messageSplit);
-            this.mainSplit.SplitterDistance = 260;
             //
             // EeP3K5F387 (wait panel)
             //
@@ -337,6 +329,8 @@ namespace SyreNor
             this.FormClosing += new FormClosingEventHandler(this.Form1_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
+            this.mainSplit.SplitterDistance = 280;
+            this.messageSplit.SplitterDistance = 300;
         }
         #endregion
     }
