@@ -77,6 +77,7 @@ namespace SyreNor
             save.zipfile = this.jgyPz0F5u0;
             save.sourceFileListData = sourceFileListData;
             save.DestinationStoreName = bDZP4h0XQS;
+            save.IgnoreMetafile = v22OyxJJKM;
 
             save.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
             {
@@ -169,6 +170,7 @@ namespace SyreNor
             office365.source_imap_client = this.source_imap_client;
             office365.sourceFileListData = sourceFileListData;
             office365.DestinationStoreName = bDZP4h0XQS;
+            office365.IgnoreMetafile = v22OyxJJKM;
 
             office365.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
             {
@@ -219,6 +221,7 @@ namespace SyreNor
             GMailMigration.source_imap_client = this.source_imap_client;
             GMailMigration.sourceFileListData = sourceFileListData;
             GMailMigration.DestinationStoreName = bDZP4h0XQS;
+            GMailMigration.IgnoreMetafile = v22OyxJJKM;
 
             GMailMigration.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
             {
