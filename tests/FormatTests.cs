@@ -26,7 +26,6 @@ namespace SyreNor.Tests
         }
 
         [Theory]
-        [InlineData("MSG", "Inbox", "*.msg")]
         [InlineData("EML", "Inbox", "*.eml")]
         [InlineData("EMLX", "Inbox", "*.emlx")]
         [InlineData("HTML", "Inbox", "*.html")]
@@ -39,9 +38,21 @@ namespace SyreNor.Tests
 
             string file = Single(destination, folder, pattern);
             string text = File.ReadAllText(file);
-            if (format == "MSG") text = Aspose.Email.Mapi.MapiMessage.FromFile(file).Subject;
             string expected = folder == "Inbox" ? "Quarterly report" : folder == "Contacts" ? "Bob Builder" : "Planning meeting";
             Assert.Contains(expected, text);
+        }
+
+        [Fact]
+        public void MsgKeepsSenderRecipientsBodyAndAttachment()
+        {
+            string destination = ExportArchive("MSG");
+
+            var msg = Aspose.Email.Mapi.MapiMessage.FromFile(Single(destination, "Inbox", "*.msg"));
+            Assert.Equal("Quarterly report", msg.Subject);
+            Assert.Equal("alice@example.com", msg.SenderEmailAddress);
+            Assert.Equal(new[] { "bob@example.com", "carol@example.com" }, msg.Recipients.Select(r => r.EmailAddress).ToArray());
+            Assert.Contains("report", msg.Body);
+            Assert.Equal("report.txt", msg.Attachments.Single().FileName);
         }
 
         [Fact]
