@@ -13,11 +13,11 @@ using Aspose.Email.Calendar;
 
 namespace Aspose.Email.Mapi
 {
-    public enum BodyContentType { PlainText, Html, Rtf }
+    public enum BodyContentType { PlainText, Html }
     public enum ContactSaveFormat { Msg, MsgUnicode, VCard }
     public enum TaskSaveFormat { Msg }
     public enum MapiCalendarBusyStatus { Free, Tentative, Busy, OutOfOffice }
-    public enum MapiRecipientType { MAPI_ORIG, MAPI_TO, MAPI_CC, MAPI_BCC }
+    public enum MapiRecipientType { MAPI_TO, MAPI_CC, MAPI_BCC }
 
     public interface IMapiMessageItem
     {

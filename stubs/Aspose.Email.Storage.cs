@@ -63,7 +63,7 @@ namespace Aspose.Email.Storage.Pst
 {
     public enum FileFormatVersion { Ansi, Unicode }
 
-    public enum StandardIpmFolder { Inbox, Outbox, SentItems, DeletedItems, Appointments, Contacts, Tasks, Notes, Journal, Drafts }
+    public enum StandardIpmFolder { Inbox, Outbox, SentItems, DeletedItems, Appointments, Contacts, Tasks, Notes, Journal }
 
     public class MessageStore
     {

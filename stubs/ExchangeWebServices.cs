@@ -12,16 +12,16 @@ using System.Text;
 
 namespace Microsoft.Exchange.WebServices.Data
 {
-    public enum WellKnownFolderName { MsgFolderRoot, Inbox, Contacts, Calendar, Tasks, SentItems, DeletedItems, Drafts, Notes, Journal }
-    public enum BodyType { HTML, Text }
-    public enum MapiPropertyType { Integer, SystemTime, String, Boolean }
-    public enum FileAsMapping { None, SurnameCommaGivenName, GivenNameSpaceSurname }
+    public enum WellKnownFolderName { MsgFolderRoot, Inbox, Contacts, Calendar, Tasks }
+    public enum BodyType { Text }
+    public enum MapiPropertyType { Integer, SystemTime }
+    public enum FileAsMapping { None, SurnameCommaGivenName }
     public enum EmailAddressKey { EmailAddress1, EmailAddress2, EmailAddress3 }
     public enum PhysicalAddressKey { Business, Home, Other }
     public enum PhoneNumberKey
     {
         AssistantPhone, BusinessFax, BusinessPhone, BusinessPhone2, Callback, CarPhone, CompanyMainPhone, HomeFax, HomePhone,
-        HomePhone2, Isdn, MobilePhone, OtherFax, OtherTelephone, Pager, PrimaryPhone, RadioPhone, Telex, TtyTddPhone
+        HomePhone2, Isdn, MobilePhone, OtherTelephone, Pager, PrimaryPhone, RadioPhone, Telex, TtyTddPhone
     }
 
     public class ExchangeService

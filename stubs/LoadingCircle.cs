@@ -9,7 +9,7 @@ namespace MRG.Controls.UI
 {
     public class LoadingCircle : Control
     {
-        public enum StylePresets { MacOSX, Firefox, IE7, Custom }
+        public enum StylePresets { MacOSX }
 
         private readonly Timer timer = new Timer();
         private int progress;
@@ -44,14 +44,7 @@ namespace MRG.Controls.UI
         {
             set
             {
-                if (value == StylePresets.MacOSX)
-                {
-                    InnerCircleRadius = 5; OuterCircleRadius = 11; NumberSpoke = 12; SpokeThickness = 2; RotationSpeed = 80;
-                }
-                else
-                {
-                    InnerCircleRadius = 6; OuterCircleRadius = 7; NumberSpoke = 9; SpokeThickness = 4; RotationSpeed = 80;
-                }
+                InnerCircleRadius = 5; OuterCircleRadius = 11; NumberSpoke = 12; SpokeThickness = 2; RotationSpeed = 80;
             }
         }
 

@@ -31,7 +31,7 @@ namespace Paravit
 
     public class ObjectListView : ListView, System.ComponentModel.ISupportInitialize
     {
-        public enum ColumnSelectBehaviour { None, InlineMenu, Submenu, ModelDialog }
+        public enum ColumnSelectBehaviour { None, Submenu }
 
         private readonly List<object> objects = new List<object>();
 

@@ -15,7 +15,6 @@ namespace SevenZip
         public string FileName { get; internal set; }
         public bool IsDirectory { get; internal set; }
         public ulong Size { get; internal set; }
-        public DateTime LastWriteTime { get; internal set; }
     }
 
     public static class SevenZipCompressor
@@ -43,7 +42,6 @@ namespace SevenZip
                     FileName = entry.FullName.TrimEnd('/'),
                     IsDirectory = entry.FullName.EndsWith("/"),
                     Size = (ulong)entry.Length,
-                    LastWriteTime = entry.LastWriteTime.LocalDateTime,
                 });
             }
             ArchiveFileData = new ReadOnlyCollection<ArchiveFileInfo>(files);
