@@ -572,6 +572,11 @@ namespace Aspose.Email.Mapi
         public MapiRecipientCollection Recipients { get; } = new MapiRecipientCollection();
         public MapiCalendarAttendees Attendees { get; } = new MapiCalendarAttendees();
 
+        internal static string Time(DateTime time)
+        {
+            return time.ToUniversalTime().ToString("yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture);
+        }
+
         public void Save(string path, AppointmentSaveFormat format)
         {
             if (format == AppointmentSaveFormat.Ics)
@@ -579,9 +584,9 @@ namespace Aspose.Email.Mapi
                 var ics = new StringBuilder();
                 ics.Append("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//SyreNor//EN\r\nBEGIN:VEVENT\r\n");
                 ics.Append("UID:").Append(Guid.NewGuid()).Append("\r\n");
-                ics.Append("DTSTAMP:").Append(DateTime.UtcNow.ToString("yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture)).Append("\r\n");
-                ics.Append("DTSTART:").Append(StartDate.ToUniversalTime().ToString("yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture)).Append("\r\n");
-                ics.Append("DTEND:").Append(EndDate.ToUniversalTime().ToString("yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture)).Append("\r\n");
+                ics.Append("DTSTAMP:").Append(Time(DateTime.UtcNow)).Append("\r\n");
+                ics.Append("DTSTART:").Append(Time(StartDate)).Append("\r\n");
+                ics.Append("DTEND:").Append(Time(EndDate)).Append("\r\n");
                 MapiContact.Line(ics, "SUMMARY", Subject);
                 MapiContact.Line(ics, "LOCATION", Location);
                 MapiContact.Line(ics, "DESCRIPTION", Body);

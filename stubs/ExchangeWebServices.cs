@@ -5,7 +5,6 @@
 // VEVENT and a task as a VTODO (.ics); attachments are saved beside the item. Only the members SyreNor calls.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -213,7 +212,7 @@ namespace Microsoft.Exchange.WebServices.Data
 
         protected static string Time(DateTime time)
         {
-            return time.ToUniversalTime().ToString("yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture);
+            return Aspose.Email.Mapi.MapiCalendar.Time(time);
         }
     }
 
