@@ -94,6 +94,9 @@ namespace SyreNor.Tests
                     Assert.True(parser.IsEndOfStream);
                 }
                 Assert.Single(Directory.GetFiles(destination, "Projects.mbox", SearchOption.AllDirectories));
+                // The main window's "Skip attachment files" box, ticked as it opens, leaves the archive's attachment files out.
+                Assert.DoesNotContain(Ui.Get<System.Collections.Generic.List<OLMFileInfo>>(form, "olmfileInfo"), f => f.FileName == "report.txt");
+                Assert.Empty(Directory.GetFiles(destination, "com.microsoft.__Attachments.mbox", SearchOption.AllDirectories));
                 Ui.Dispose(form);
             });
         }

@@ -94,6 +94,7 @@ namespace SyreNor
         private Panel buttonPanel;
         private Button btnBrowse;
         private Button btnClose;
+        private CheckBox chkSkipAttachments;
         private SplitContainer mainSplit;
         private Label w5WOtwPNZS;
         private TreeView WMCOxvkwFl;
@@ -141,6 +142,7 @@ namespace SyreNor
             this.buttonPanel = new Panel();
             this.btnBrowse = new Button();
             this.btnClose = new Button();
+            this.chkSkipAttachments = new CheckBox();
             this.mainSplit = new SplitContainer();
             this.w5WOtwPNZS = new Label();
             this.WMCOxvkwFl = new TreeView();
@@ -205,8 +207,15 @@ namespace SyreNor
             this.btnClose.Size = new Size(80, 27);
             this.btnClose.Location = new Point(122, 5);
             this.btnClose.Click += new EventHandler(this.btnClose_Click);
+            this.chkSkipAttachments.Text = "Skip attachment files";
+            this.chkSkipAttachments.Name = "chkSkipAttachments";
+            this.chkSkipAttachments.AutoSize = true;
+            this.chkSkipAttachments.Location = new Point(214, 10);
+            this.chkSkipAttachments.CheckedChanged += (s, e) => this.v22OyxJJKM = this.chkSkipAttachments.Checked;
+            this.chkSkipAttachments.Checked = true;
             this.buttonPanel.Controls.Add(this.btnBrowse);
             this.buttonPanel.Controls.Add(this.btnClose);
+            this.buttonPanel.Controls.Add(this.chkSkipAttachments);
             this.buttonPanel.Dock = DockStyle.Top;
             this.buttonPanel.Height = 37;
             //
