@@ -1409,7 +1409,7 @@ namespace SyreNor
 
         private Boolean isDateRange(DateTime date, DateTime start, DateTime end)
         {
-            if (start < date && date < end)
+            if (start.Date <= date && date < end.Date.AddDays(1))
             {
                 return true;
             }

@@ -63,13 +63,15 @@ namespace SyreNor.Tests
                 Ui.Export(form, "PST", destination, dialog =>
                 {
                     Ui.Get<CheckBox>(dialog, "checkBox3").Checked = true;
-                    Ui.Get<DateTimePicker>(dialog, "dateTimePicker1").Value = new DateTime(2024, 1, 1);
-                    Ui.Get<DateTimePicker>(dialog, "dateTimePicker2").Value = new DateTime(2024, 12, 31);
+                    // The days as picked in a dialog opened at 9:00: the mail of 2021-06-01 08:05 is on the From day,
+                    // the mail of 2024-03-05 on the day after the To day.
+                    Ui.Get<DateTimePicker>(dialog, "dateTimePicker1").Value = new DateTime(2021, 6, 1, 9, 0, 0);
+                    Ui.Get<DateTimePicker>(dialog, "dateTimePicker2").Value = new DateTime(2024, 3, 4, 9, 0, 0);
                 });
 
                 string pst = Directory.GetFiles(destination, "*.pst").Single();
-                Assert.Equal(new[] { "Quarterly report" }, PstMessages(pst, "Inbox"));
-                Assert.Empty(PstMessages(pst, "Projects"));
+                Assert.Empty(PstMessages(pst, "Inbox"));
+                Assert.Equal(new[] { "Old project notes" }, PstMessages(pst, "Projects"));
                 Ui.Dispose(form);
             });
         }

@@ -77,8 +77,9 @@ namespace SyreNor.Tests
                 Migrate(form, ImapServer.DestPassword, dialog =>
                 {
                     Ui.Get<CheckBox>(dialog, "dateFilter").Checked = true;
-                    Ui.Get<DateTimePicker>(dialog, "dateStart").Value = new DateTime(2024, 1, 1);
-                    Ui.Get<DateTimePicker>(dialog, "dateEnd").Value = new DateTime(2024, 12, 31);
+                    // Picked at 9:00: the mail of 2024-03-05 09:31 is on the To day, the mail of 2021-06-01 on the day before From.
+                    Ui.Get<DateTimePicker>(dialog, "dateStart").Value = new DateTime(2021, 6, 2, 9, 0, 0);
+                    Ui.Get<DateTimePicker>(dialog, "dateEnd").Value = new DateTime(2024, 3, 5, 9, 0, 0);
                 });
                 Ui.Dispose(form);
             });

@@ -409,7 +409,7 @@ namespace SyreNor
         #region Show Hidden Folder
         private bool ShowHiddenTargetFolderDateByDateRange(DateTime checkTime, DateTime fromTime, DateTime toTime)
         {
-            return fromTime < checkTime && checkTime < toTime;
+            return fromTime.Date <= checkTime && checkTime < toTime.Date.AddDays(1);
         }
 
         #endregion
