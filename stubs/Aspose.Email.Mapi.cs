@@ -565,7 +565,7 @@ namespace Aspose.Email.Mapi
         public string Location { get; set; }
         public DateTime StartDate { get; set; }
         public DateTime EndDate { get; set; }
-        public MapiCalendarBusyStatus BusyStatus { get; set; }
+        public MapiCalendarBusyStatus BusyStatus { get; set; } = MapiCalendarBusyStatus.Busy;
         public int ReminderDelta { get; set; }
         public string ReminderFileParameter { get; set; }
         public bool ReminderSet { get; set; }

@@ -27,6 +27,7 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         public ExchangeService(string mailboxRoot, string account)
         {
+            if (string.IsNullOrWhiteSpace(account)) throw new ArgumentException("Sign-in failed: enter the account name.");
             MailboxRoot = mailboxRoot;
             Account = account;
             Directory.CreateDirectory(Path.Combine(MailboxRoot, Account));
@@ -345,7 +346,7 @@ namespace Microsoft.Exchange.WebServices.Data
             var ics = new StringBuilder("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//SyreNor//EN\r\nBEGIN:VTODO\r\n");
             Line(ics, "UID", Guid.NewGuid().ToString());
             Line(ics, "DTSTAMP", Time(DateTime.Now));
-            if (StartDate.HasValue) Line(ics, "DTSTART", Time(StartDate.Value));
+            if (StartDate > DateTime.MinValue) Line(ics, "DTSTART", Time(StartDate.Value));
             if (DueDate.HasValue) Line(ics, "DUE", Time(DueDate.Value));
             Line(ics, "SUMMARY", Subject);
             Line(ics, "DESCRIPTION", Body?.Text);
