@@ -64,12 +64,14 @@ namespace w9jcwIv3arLutb0jbf
                     {
                         try
                         {
-                            FileStream destStreamFolder = new FileStream(path, FileMode.Create);
-                            JfTG7LKrHU().ExtractFile(file.FileName, destStreamFolder);
-                            destStreamFolder.Close();
+                            using (FileStream destStreamFolder = new FileStream(path, FileMode.Create))
+                            {
+                                JfTG7LKrHU().ExtractFile(file.FileName, destStreamFolder);
+                            }
                         }
                         catch
                         {
+                            System.IO.File.Delete(path);
                         }
                     }
                     if (System.IO.File.Exists(path))
@@ -435,7 +437,10 @@ namespace w9jcwIv3arLutb0jbf
                                         if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37870))   // date_sent
                                         {
                                             string longDate = M_data.value;
-                                            deliveryTime = UnixTimeToDateTime(Int64.Parse(longDate));
+                                            if (Int64.TryParse(longDate, out long seconds))
+                                            {
+                                                deliveryTime = UnixTimeToDateTime(seconds);
+                                            }
                                         }
                                     }
                                     if (typeFile == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492))   // Message

@@ -73,6 +73,8 @@ namespace SevenZip
         private void Extract(string directory, ZipArchiveEntry entry)
         {
             string target = Path.Combine(directory, entry.FullName.Replace('/', Path.DirectorySeparatorChar));
+            // An entry whose name climbs out of the folder is not written outside it.
+            if (!Path.GetFullPath(target).StartsWith(Path.GetFullPath(directory).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar)) return;
             if (entry.FullName.EndsWith("/"))
             {
                 Directory.CreateDirectory(target);

@@ -89,6 +89,18 @@ namespace SyreNor.Tests
         }
 
         [Fact]
+        public void MetadataItemKeepsItsSubjectBesideAnEmptySender()
+        {
+            string item = Path.Combine(TestData.NewTempFolder(), "item.json");
+            File.WriteAllText(item, "{\"payload\":\"\\\"subject\\\":Hi:\\\"sender\\\":\"}");
+            var converter = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
+            converter.e4dGRoAoi2(true);
+            converter.YgIGtvWTdc(TestData.NewTempFolder() + Path.DirectorySeparatorChar);
+
+            Assert.Equal("Hi", converter.LoadItemAsMapiMessage(item).Subject);
+        }
+
+        [Fact]
         public void ItemsFromAFolderOfExtractedItemsReadAsFromTheArchive()
         {
             var converter = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();

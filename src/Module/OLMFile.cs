@@ -67,6 +67,8 @@ namespace SyreNor.Module
             {
                 string xmlContents = string.Empty;
                 string pathi = this.GetWorkingDirectory() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566) + file.FileName;
+                if (!w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5.IsInsideFolder(this.GetWorkingDirectory() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), pathi))
+                    return messageDetails;
                 StreamReader sr = new StreamReader(pathi);
                 xmlContents = sr.ReadToEnd();
                 xmlContents = CleanXmlContents(xmlContents);

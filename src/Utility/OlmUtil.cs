@@ -418,11 +418,6 @@ namespace SyreNor.Utility
 
         public string SanitizeText(string e)
         {
-            e = e.Replace("<", "\x20\x07");
-            e = e.Replace("</", "\x20\x23\x01");
-            e = e.Replace(">", "\x23\x01");
-            e = e.Replace("&gt;", "\x26\x03");
-
             e = e.Replace('\x00', ' ');
             e = e.Replace('\x01', ' ');
             e = e.Replace('\x02', ' ');
@@ -434,6 +429,11 @@ namespace SyreNor.Utility
             e = e.Replace('\x08', ' ');
             e = e.Replace('\x09', ' ');
             e = e.Replace('\x10', ' ');
+
+            e = e.Replace("<", "\x20\x07");
+            e = e.Replace("</", "\x20\x23\x01");
+            e = e.Replace(">", "\x23\x01");
+            e = e.Replace("&gt;", "\x26\x03");
 
             e = e.Replace("&#x20;", "");
 

@@ -432,7 +432,10 @@ namespace w9jcwIv3arLutb0jbf
                                         if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37870))
                                         {
                                             string timestamp = node.value;
-                                            deliveryTime = UnixTimeToDateTime(long.Parse(timestamp));
+                                            if (long.TryParse(timestamp, out long seconds))
+                                            {
+                                                deliveryTime = UnixTimeToDateTime(seconds);
+                                            }
                                         }
                                     }
                                     if (itemType == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492))
@@ -506,6 +509,7 @@ namespace w9jcwIv3arLutb0jbf
             }
             catch
             {
+                return value;
             }
             return dateTime.ToString(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028));
         }

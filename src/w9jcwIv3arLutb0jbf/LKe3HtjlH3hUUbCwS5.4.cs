@@ -51,6 +51,7 @@ namespace w9jcwIv3arLutb0jbf
                                     n1.key = "user_from";
                                     n1.value = val1.Substring(5, val1.Length -5);
                                     lst.Add(n1);
+                                    n1 = new SyreNor.MetaRootNode();
 
                                 }                                    
 
@@ -60,10 +61,11 @@ namespace w9jcwIv3arLutb0jbf
                                     if (index < Enumerable.Count(tmp1))
                                     {
                                         String email = tmp1[index].ToString();
-                                        email = email.Substring(0, email.Length -1);
+                                        email = email.Substring(0, Math.Max(email.Length -1, 0));
                                         n1.key = "from_email";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -73,10 +75,11 @@ namespace w9jcwIv3arLutb0jbf
                                     if (index < Enumerable.Count(tmp1))
                                     {
                                         String email = tmp1[index].ToString();
-                                        email = email.Substring(0, email.Length -1);
+                                        email = email.Substring(0, Math.Max(email.Length -1, 0));
                                         n1.key = "to_email";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -104,6 +107,7 @@ namespace w9jcwIv3arLutb0jbf
 
                                         n1.value = str1;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -131,6 +135,7 @@ namespace w9jcwIv3arLutb0jbf
 
                                         n1.value = str1;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
                                 }
 
@@ -140,10 +145,11 @@ namespace w9jcwIv3arLutb0jbf
                                     if (index < Enumerable.Count(tmp1))
                                     {
                                         String email = tmp1[index].ToString();
-                                        email = email.Substring(0, email.Length -1);
+                                        email = email.Substring(0, Math.Max(email.Length -1, 0));
                                         n1.key = "originalFileName";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -153,10 +159,11 @@ namespace w9jcwIv3arLutb0jbf
                                     if (index < Enumerable.Count(tmp1))
                                     {
                                         String email = tmp1[index].ToString();
-                                        email = email.Substring(0, email.Length -1);
+                                        email = email.Substring(0, Math.Max(email.Length -1, 0));
                                         n1.key = "reference";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -166,10 +173,11 @@ namespace w9jcwIv3arLutb0jbf
                                     if (index < Enumerable.Count(tmp1))
                                     {
                                         String email = tmp1[index].ToString();
-                                        email = email.Substring(0, email.Length -1);
+                                        email = email.Substring(0, Math.Max(email.Length -1, 0));
                                         n1.key = "sender";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -179,10 +187,11 @@ namespace w9jcwIv3arLutb0jbf
                                     if (index < Enumerable.Count(tmp1))
                                     {
                                         String email = tmp1[index].ToString();
-                                        email = email.Substring(0, email.Length -1);
+                                        email = email.Substring(0, Math.Max(email.Length -1, 0));
                                         n1.key = "sender";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -196,6 +205,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "attributes";
                                         n1.value = tmp1[index];
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -209,6 +219,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "subject_date";
                                         n1.value = tmp1[index];
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -222,10 +233,11 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "fragment";
                                         n1.value = tmp1[index];
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
-                                if (tmp1[i] .Contains("fs"))
+                                if (tmp1[i] .EndsWith("\"fs"))
                                 {
                                     var index = i + 1;
                                     if (index < Enumerable.Count(tmp1))
@@ -235,10 +247,11 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "fs";
                                         n1.value = tmp1[index];
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
-                                if (tmp1[i] .Contains("id"))
+                                if (tmp1[i] .EndsWith("\"id"))
                                 {
                                     var index = i + 1;
                                     if (index < Enumerable.Count(tmp1))
@@ -248,6 +261,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "id";
                                         n1.value = tmp1[index];
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -261,6 +275,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "module";
                                         n1.value = tmp1[index];
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -274,6 +289,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "name";
                                         n1.value = tmp1[index];
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -286,6 +302,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "path";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -298,10 +315,11 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "rev";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
-                                if (tmp1[i] .Contains("sd"))
+                                if (tmp1[i] .EndsWith("\"sd"))
                                 {
                                     var index = i + 1;
                                     if (index < Enumerable.Count(tmp1))
@@ -310,10 +328,11 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "sd";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
-                                if (tmp1[i] .Contains("t"))
+                                if (tmp1[i] .EndsWith("\"t"))
                                 {
                                     var index = i + 1;
                                     if (index < Enumerable.Count(tmp1))
@@ -322,10 +341,11 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "t";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
-                                if (tmp1[i] .Contains("ud"))
+                                if (tmp1[i] .EndsWith("\"ud"))
                                 {
                                     var index = i + 1;
                                     if (index < Enumerable.Count(tmp1))
@@ -334,6 +354,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "ud";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -359,6 +380,7 @@ namespace w9jcwIv3arLutb0jbf
 
                                         n1.value = str1;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -383,10 +405,11 @@ namespace w9jcwIv3arLutb0jbf
 
                                         n1.value = str1;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
-                                if (tmp1[i] .Contains("n"))
+                                if (tmp1[i] .EndsWith("\"n"))
                                 {
                                     var index = i + 1;
                                     if (index < Enumerable.Count(tmp1))
@@ -395,6 +418,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "n";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -407,6 +431,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "originUuid";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -419,10 +444,11 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "messageId";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
-                                if (tmp1[i] .Contains("ct"))
+                                if (tmp1[i] .EndsWith("\"ct"))
                                 {
                                     var index = i + 1;
                                     if (index < Enumerable.Count(tmp1))
@@ -431,6 +457,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "ct";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -443,10 +470,11 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "msgId";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
-                                if (tmp1[i] .Contains("d"))
+                                if (tmp1[i] .EndsWith("\"d"))
                                 {
                                     var index = i + 1;
                                     if (index < Enumerable.Count(tmp1))
@@ -455,10 +483,11 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "d";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
-                                if (tmp1[i] .Contains("e"))
+                                if (tmp1[i] .EndsWith("\"e"))
                                 {
                                     var index = i + 1;
                                     if (index < Enumerable.Count(tmp1))
@@ -467,6 +496,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "e";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -479,6 +509,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "roleBasedMetadata";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -491,6 +522,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "mailAddresses";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
@@ -503,10 +535,11 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.key = "sentFrom";
                                         n1.value = email;
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }
-                                if (tmp1[i] .Contains("ff"))
+                                if (tmp1[i] .EndsWith("\"ff"))
                                 {
                                     var index = i + 1;
                                     if (index < Enumerable.Count(tmp1))
@@ -517,6 +550,7 @@ namespace w9jcwIv3arLutb0jbf
                                         n1.value = Regex.Replace(n1.value, "[^\x00-\x7F]+", "");
 
                                         lst.Add(n1);
+                                        n1 = new SyreNor.MetaRootNode();
                                     }
 
                                 }

@@ -211,7 +211,10 @@ namespace w9jcwIv3arLutb0jbf
                     }
                     if (!string.IsNullOrEmpty(appointment.OPFCalendarEventCopyReminderDelta))
                     {
-                        mapiCalendar.ReminderDelta = int.Parse(_util.RestoreText(appointment.OPFCalendarEventCopyReminderDelta));
+                        if (int.TryParse(_util.RestoreText(appointment.OPFCalendarEventCopyReminderDelta), out int reminderDelta))
+                        {
+                            mapiCalendar.ReminderDelta = reminderDelta;
+                        }
                     }
                     if (!string.IsNullOrEmpty(appointment.OPFCalendarEventCopyStartTime))
                     {
@@ -487,7 +490,7 @@ namespace w9jcwIv3arLutb0jbf
             return mapiContact;
         }
 
-        private static bool IsInsideFolder(string basePath, string candidatePath)
+        internal static bool IsInsideFolder(string basePath, string candidatePath)
         {
             string fullBase = Path.GetFullPath(string.IsNullOrEmpty(basePath) ? "." + Path.DirectorySeparatorChar : basePath);
             string fullCandidate = Path.GetFullPath(candidatePath);
@@ -696,6 +699,10 @@ namespace w9jcwIv3arLutb0jbf
         private void CopyAttachment(string itemPath, string url, bool fromArchive)
         {
             string target = Path.Combine(tJnGM0Z455(), url);
+            if (!IsInsideFolder(tJnGM0Z455() + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), target))
+            {
+                return;
+            }
             if (fromArchive)
             {
                 JfTG7LKrHU().ExtractFiles(tJnGM0Z455(), url);
