@@ -430,6 +430,7 @@ namespace SyreNor
             {
                 try
                 {
+                    _statusText = "";
                     if (BrowseButton.InvokeRequired)
                     {
                         BrowseButton.Invoke(new System.Windows.Forms.MethodInvoker(delegate
@@ -511,7 +512,7 @@ namespace SyreNor
                             panel1.Visible = false;
                             loadingCircle1.Active = false;
                             this.label2.Text = StringConstants.strMigrationFinished;
-                            MessageBox.Show(StringConstants.strMigrationFinished, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            MessageBox.Show(StringConstants.strMigrationFinished + _statusText, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Information);
                             Process.Start(_destinationPath);
                         }));
                     }
@@ -528,7 +529,7 @@ namespace SyreNor
                         panel1.Visible = false;
                         loadingCircle1.Active = false;
                         this.label2.Text = StringConstants.strMigrationFinished;
-                        MessageBox.Show(StringConstants.strMigrationFinished, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        MessageBox.Show(StringConstants.strMigrationFinished + _statusText, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         Process.Start(_destinationPath);
                     }
 

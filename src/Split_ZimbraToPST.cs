@@ -59,6 +59,10 @@ namespace SyreNor
                         {
                             foreach (OLMFolderInfo info in __store_data.olmfolderInfo)
                             {
+                                if (dataExportCancelled)
+                                {
+                                    break;
+                                }
                                 try
                                 {
                                     bool isfoldertype = FilterFolder(info.TreeNode.FullPath);
@@ -167,6 +171,10 @@ namespace SyreNor
 
                                                 foreach (xFileInfo fi in files)
                                                 {
+                                                    if (dataExportCancelled)
+                                                    {
+                                                        break;
+                                                    }
                                                     SevenZip.ArchiveFileInfo entry = fi.entry;
                                                     string filePath = "";
                                                     MapiMessage msg = null;
@@ -311,9 +319,9 @@ namespace SyreNor
                                                                         p.CreatePDFFromHTMLFile(msg, finalFilePath);
 
                                                                     }
-                                                                    catch
+                                                                    catch (Exception ex)
                                                                     {
-
+                                                                        NoteNotExported(finalFilePath, ex);
                                                                     }
                                                                 }
                                                                 else if (_initialText == (CommonMethods.GetValueFromKey(7340)))
@@ -419,14 +427,14 @@ namespace SyreNor
 
                                         }
 
-                                        catch
+                                        catch (Exception ex)
                                         {
-
+                                            NoteNotExported(info.TreeNode.FullPath, ex);
                                         }
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
-
+                                        NoteNotExported(info.TreeNode.FullPath, ex);
                                     }
 
 
@@ -646,9 +654,9 @@ namespace SyreNor
                                                                                         p.CreatePDFFromHTMLFile(mapiMessage, finalFilePath);
 
                                                                                     }
-                                                                                    catch
+                                                                                    catch (Exception ex)
                                                                                     {
-
+                                                                                        NoteNotExported(finalFilePath, ex);
                                                                                     }
                                                                                 }
                                                                                 else if (_initialText == (CommonMethods.GetValueFromKey(7340)))
@@ -769,16 +777,16 @@ namespace SyreNor
 
                                             }
                                         }
-                                        catch
+                                        catch (Exception ex)
                                         {
-
+                                            NoteNotExported(clsFolderList, ex);
                                         }
 
                                     }
                                 }
-                                catch
+                                catch (Exception ex)
                                 {
-
+                                    NoteNotExported(clsFolderList, ex);
                                 }
 
                             }

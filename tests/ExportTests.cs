@@ -117,6 +117,31 @@ namespace SyreNor.Tests
             });
         }
     
+        // A folder deleted on the server after the account was opened is named in the message the export ends with.
+        [Theory]
+        [InlineData("EML")]
+        [InlineData("CSV")]
+        [InlineData("NSF")]
+        public void AFolderGoneFromTheServerIsNamedAsNotExported(string format)
+        {
+            string destination = TestData.NewTempFolder();
+            Ui.Run(() =>
+            {
+                Form1 form = ImapSourceTests.WindowWithAccount();
+                using (MailKit.Net.Imap.ImapClient client = ImapServer.Connect(ImapServer.SourceUser, ImapServer.SourcePassword))
+                {
+                    client.GetFolder("Projects/Old").Delete();
+                }
+
+                string finished = Ui.Export(form, format, destination);
+
+                Assert.StartsWith("Export completed.", finished);
+                Assert.Contains("Not exported: ", finished);
+                Assert.Contains("Old", finished);
+                Ui.Dispose(form);
+            });
+        }
+
         [Fact]
         public void PstFromAnImapAccountHoldsItsFolders()
         {

@@ -67,6 +67,33 @@ namespace SyreNor.Tests
         }
 
         [Fact]
+        public void PdfWithoutItsConverterIsNamedAsNotExported()
+        {
+            string path = System.Environment.GetEnvironmentVariable("PATH");
+            string destination = TestData.NewTempFolder();
+            string finished = null;
+            System.Environment.SetEnvironmentVariable("PATH", TestData.NewTempFolder());
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Form1 form = Ui.OpenMainWindow();
+                    Ui.OpenSource(form, TestData.MakeOlm(), false);
+                    finished = Ui.Export(form, "PDF", destination);
+                    Ui.Dispose(form);
+                });
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("PATH", path);
+            }
+
+            Assert.StartsWith("Export completed.", finished);
+            Assert.Contains("Not exported: ", finished);
+            Assert.Empty(Directory.GetFiles(destination, "*.pdf", SearchOption.AllDirectories));
+        }
+
+        [Fact]
         public void CsvWritesOneFileAFolderWithARowAnItem()
         {
             string destination = ExportArchive("CSV");

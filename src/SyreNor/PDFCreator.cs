@@ -138,7 +138,7 @@ namespace SyreNor
                             foreach (var att in message.Attachments)
                             {
                                 strDetails += att.Name + "<br/>";
-                                string pth = System.IO.Path.Combine(tempPath, att.Name);
+                                string pth = System.IO.Path.Combine(tempPath, System.IO.Path.GetFileName(att.Name));
                                 att.Save(pth);
                             }
                             strDetails += "<br/>" + Environment.NewLine;
@@ -163,7 +163,7 @@ namespace SyreNor
                     }
                     catch
                     {
-
+                        throw;
                     }
                     string ExePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "wkhtmltopdf.exe");
                     if (!File.Exists(ExePath)) ExePath = "wkhtmltopdf";
@@ -182,12 +182,12 @@ namespace SyreNor
                 }
                 catch (Exception ex)
                 {
-
+                    throw;
                 }
             }
             catch (Exception exx)
             {
-
+                throw;
             }
         }
 
@@ -204,7 +204,7 @@ namespace SyreNor
             try
             {
 
-                byte[] textBuffer = System.Text.Encoding.Default.GetBytes(text);
+                byte[] textBuffer = System.Text.Encoding.UTF8.GetBytes(text);
                 byte[] bt = File.ReadAllBytes(file);
                 if (bt.Count() > 0)
                 {
@@ -258,7 +258,7 @@ namespace SyreNor
                             foreach (var att in message.Attachments)
                             {
                                 strDetails += att.FileName + "<br/>";
-                                string pth = System.IO.Path.Combine(tempPath, att.FileName);
+                                string pth = System.IO.Path.Combine(tempPath, System.IO.Path.GetFileName(att.FileName));
                                 att.Save(pth);
                             }
                             strDetails += "<br/>" + Environment.NewLine;
@@ -283,7 +283,7 @@ namespace SyreNor
                     }
                     catch
                     {
-
+                        throw;
                     }
                     string ExePath = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "wkhtmltopdf.exe");
                     if (!File.Exists(ExePath)) ExePath = "wkhtmltopdf";
@@ -302,12 +302,12 @@ namespace SyreNor
                 }
                 catch (Exception ex)
                 {
-
+                    throw;
                 }
             }
             catch (Exception exx)
             {
-
+                throw;
             }
         }
     }

@@ -49,6 +49,10 @@ namespace SyreNor
                             {
                                 foreach (OLMFolderInfo single in __store_data.olmfolderInfo)
                                 {
+                                    if (dataExportCancelled)
+                                    {
+                                        break;
+                                    }
                                     try
                                     {
                                         bool flag = FilterFolder(single.TreeNode.FullPath);
@@ -148,6 +152,10 @@ namespace SyreNor
 
                                                     foreach (xFileInfo xfileinfo in list)
                                                     {
+                                                        if (dataExportCancelled)
+                                                        {
+                                                            break;
+                                                        }
                                                         SevenZip.ArchiveFileInfo entry = xfileinfo.entry;
                                                         string FilePath = "";
 
@@ -241,13 +249,15 @@ namespace SyreNor
                                                         }
                                                     }
                                                 }
-                                                catch
+                                                catch (Exception ex)
                                                 {
+                                                    NoteNotExported(single.TreeNode.FullPath, ex);
                                                 }
                                             }
                                         }
-                                        catch
+                                        catch (Exception ex)
                                         {
+                                            NoteNotExported(single.TreeNode.FullPath, ex);
                                         }
                                     }
                                 }
@@ -441,15 +451,15 @@ namespace SyreNor
                                                             } while (messagelist.Items.Count > 0);
                                                         }
                                                     }
-                                                    catch
+                                                    catch (Exception ex)
                                                     {
-
+                                                        NoteNotExported(clsFolderList, ex);
                                                     }
                                                 }
                                             }
-                                            catch
+                                            catch (Exception ex)
                                             {
-
+                                                NoteNotExported(clsFolderList, ex);
                                             }
                                         }
                                     }

@@ -412,6 +412,21 @@ namespace SyreNor
             return fromTime.Date <= checkTime && checkTime < toTime.Date.AddDays(1);
         }
 
+        // Keeps a folder or item that could not be exported, and why, for the message the export ends with.
+        private void NoteNotExported(string name, Exception ex)
+        {
+            _statusText += Environment.NewLine + StringConstants.strNotExported + name + " (" + ex.Message + ")";
+        }
+
+        // An IMAP folder counts only if it holds messages: one that holds folders alone can't be selected.
+        private void NoteNotExported(clsFolderList folder, Exception ex)
+        {
+            if (folder.folderInfo.TotalMessageCount > 0)
+            {
+                NoteNotExported(folder.TreeNode.FullPath, ex);
+            }
+        }
+
         #endregion
         private bool getFolderChecked(string fullPath)
         {

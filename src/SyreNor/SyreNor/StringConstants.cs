@@ -50,6 +50,7 @@ namespace SyreNor
         public const string strMigratingMessage = "Reading folder: ";
         public const string strExportedItem = "Exporting item ";
         public const string strMigrationFinished = "Export completed.";
+        public const string strNotExported = "Not exported: ";
     }
 
     // The product name that the PST store names start with.

@@ -45,6 +45,10 @@ namespace SyreNor
                         {
                             foreach (OLMFolderInfo folder in __store_data.olmfolderInfo)
                             {
+                                if (dataExportCancelled)
+                                {
+                                    break;
+                                }
                                 try
                                 {
                                     bool folderSelect = FilterFolder(folder.TreeNode.FullPath);
@@ -138,6 +142,10 @@ namespace SyreNor
                                                 {
                                                     foreach (xFileInfo fileInfo in fileList)
                                                     {
+                                                        if (dataExportCancelled)
+                                                        {
+                                                            break;
+                                                        }
                                                         ArchiveFileInfo entry = fileInfo.entry;
                                                         string messagePath = "";
                                                         MapiMessage mapiMessage = null;
@@ -221,9 +229,9 @@ namespace SyreNor
                                                 exportCSVLib.CSVClose();
                                             }
                                         }
-                                        catch { }
+                                        catch (Exception ex) { NoteNotExported(folder.TreeNode.FullPath, ex); }
                                     }
-                                    catch { }
+                                    catch (Exception ex) { NoteNotExported(folder.TreeNode.FullPath, ex); }
                                 }
                             }
                         }
@@ -384,10 +392,10 @@ namespace SyreNor
                                                 }
                                             }
                                         }
-                                        catch { }
+                                        catch (Exception ex) { NoteNotExported(folderInfo, ex); }
                                     }
                                 }
-                                catch { }
+                                catch (Exception ex) { NoteNotExported(folderInfo, ex); }
                             }
                         }
                     }
