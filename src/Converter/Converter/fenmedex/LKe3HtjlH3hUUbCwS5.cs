@@ -91,11 +91,11 @@ namespace SyreNor.Conversion
                                                 string component = node.value;
                                                 if (component == "Vevent")
                                                 {
-                                                    itemClass = "IPM.Contact";
+                                                    itemClass = "IPM.Appointment";
                                                 }
                                                 else if (component == "Vtodo")
                                                 {
-                                                    itemClass = "IPM.Appointment";
+                                                    itemClass = "IPM.Task";
                                                 }
                                                 else
                                                 {
@@ -126,7 +126,7 @@ namespace SyreNor.Conversion
                                                         timePart = timePart.Substring(0, 6);
                                                         timePart = core.FormatTime(timePart);
                                                     }
-                                                    startValue = datePart + "DTSTART;TZID=" + timePart;
+                                                    startValue = datePart + " " + timePart;
                                                 }
                                                 try
                                                 {
@@ -134,13 +134,13 @@ namespace SyreNor.Conversion
                                                     {
                                                         if (startValue.Length > 8)
                                                         {
-                                                            core.WAdGxg5qOL().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd-HHmmss", culture);
-                                                            core.MZMGn6u1Xu().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd-HHmmss", culture);
+                                                            core.WAdGxg5qOL().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd HH:mm", culture);
+                                                            core.MZMGn6u1Xu().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd HH:mm", culture);
                                                         }
                                                         else
                                                         {
-                                                            core.WAdGxg5qOL().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd", culture);
-                                                            core.MZMGn6u1Xu().StartDate = System.DateTime.ParseExact(startValue, "yyyy-MM-dd", culture);
+                                                            core.WAdGxg5qOL().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd", culture);
+                                                            core.MZMGn6u1Xu().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd", culture);
                                                         }
                                                     }
                                                 }
@@ -174,7 +174,7 @@ namespace SyreNor.Conversion
                                                         timePart = timePart.Substring(0, 6);
                                                         timePart = core.FormatTime(timePart);
                                                     }
-                                                    endValue = datePart + "DTSTART;TZID=" + timePart;
+                                                    endValue = datePart + " " + timePart;
                                                 }
                                                 try
                                                 {
@@ -182,13 +182,13 @@ namespace SyreNor.Conversion
                                                     {
                                                         if (endValue.Length > 8)
                                                         {
-                                                            core.WAdGxg5qOL().EndDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd-HHmmss", culture);
-                                                            core.MZMGn6u1Xu().DueDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd-HHmmss", culture);
+                                                            core.WAdGxg5qOL().EndDate = System.DateTime.ParseExact(endValue, "yyyyMMdd HH:mm", culture);
+                                                            core.MZMGn6u1Xu().DueDate = System.DateTime.ParseExact(endValue, "yyyyMMdd HH:mm", culture);
                                                         }
                                                         else
                                                         {
-                                                            core.WAdGxg5qOL().EndDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd", culture);
-                                                            core.MZMGn6u1Xu().DueDate = System.DateTime.ParseExact(endValue, "yyyy-MM-dd", culture);
+                                                            core.WAdGxg5qOL().EndDate = System.DateTime.ParseExact(endValue, "yyyyMMdd", culture);
+                                                            core.MZMGn6u1Xu().DueDate = System.DateTime.ParseExact(endValue, "yyyyMMdd", culture);
                                                         }
                                                     }
                                                 }
@@ -299,7 +299,7 @@ namespace SyreNor.Conversion
                                                     }
                                                     if (!string.IsNullOrEmpty(birthday))
                                                     {
-                                                        core.K28GzpL6yr().Events.Birthday = System.DateTime.ParseExact(birthday, "yyyy-MM-dd", culture);
+                                                        core.K28GzpL6yr().Events.Birthday = System.DateTime.ParseExact(birthday, "yyyyMMdd", culture);
                                                     }
                                                 }
                                                 catch
@@ -319,31 +319,31 @@ namespace SyreNor.Conversion
                                                 core.K28GzpL6yr().NameInfo.GivenName = givenName;
                                             }
 
-                                            if (node.key == "Contact:OtherCity")
+                                            if (node.key == "Contact:HomeCity")
                                             {
                                                 homeCity = node.value;
                                                 core.K28GzpL6yr().PhysicalAddresses.HomeAddress.City = homeCity;
                                             }
 
-                                            if (node.key == "Contact:OtherCity")
+                                            if (node.key == "Contact:HomeCountry")
                                             {
                                                 homeCountry = node.value;
                                                 core.K28GzpL6yr().PhysicalAddresses.HomeAddress.Country = homeCountry;
                                             }
 
-                                            if (node.key == "Contact:OtherCountry")
+                                            if (node.key == "Contact:HomePostalCode")
                                             {
                                                 homePostalCode = node.value;
                                                 core.K28GzpL6yr().PhysicalAddresses.HomeAddress.PostalCode = homePostalCode;
                                             }
 
-                                            if (node.key == "Contact:OtherPostalCode")
+                                            if (node.key == "Contact:HomeState")
                                             {
                                                 homeState = node.value;
                                                 core.K28GzpL6yr().PhysicalAddresses.HomeAddress.StateOrProvince = homeState;
                                             }
 
-                                            if (node.key == "Contact:OtherPostalCode")
+                                            if (node.key == "Contact:HomeStreet")
                                             {
                                                 homeStreet = node.value;
                                                 core.K28GzpL6yr().PhysicalAddresses.HomeAddress.Street = homeStreet;
@@ -359,7 +359,7 @@ namespace SyreNor.Conversion
                                             if (node.key == "Contact:JobTitle")
                                             {
                                                 jobTitle = node.value;
-                                                jobTitle = Regex.Replace(jobTitle, @"\s+", "");
+                                                jobTitle = Regex.Replace(jobTitle, "[\r\n]", "");
                                                 core.K28GzpL6yr().ProfessionalInfo.Title = jobTitle;
                                             }
 
@@ -396,14 +396,14 @@ namespace SyreNor.Conversion
                                             if (node.key == "Contact:OtherCity")
                                             {
                                                 otherCity = node.value;
-                                                otherCity = Regex.Replace(otherCity, @"\s+", "");
+                                                otherCity = Regex.Replace(otherCity, "[\r\n]", "");
                                                 core.K28GzpL6yr().PhysicalAddresses.OtherAddress.City = otherCity;
                                             }
 
-                                            if (node.key == "Contact:OtherCity")
+                                            if (node.key == "Contact:OtherCountry")
                                             {
                                                 otherCountry = node.value;
-                                                otherCountry = Regex.Replace(otherCountry, @"\s+", "");
+                                                otherCountry = Regex.Replace(otherCountry, "[\r\n]", "");
                                                 core.K28GzpL6yr().PhysicalAddresses.OtherAddress.Country = otherCountry;
                                             }
 
@@ -413,14 +413,14 @@ namespace SyreNor.Conversion
                                                 core.K28GzpL6yr().PhysicalAddresses.OtherAddress.PostalCode = otherPostalCode;
                                             }
 
-                                            if (node.key == "Contact:OtherPostalCode")
+                                            if (node.key == "Contact:OtherState")
                                             {
                                                 otherState = node.value;
-                                                otherState = Regex.Replace(otherState, @"\s+", "");
+                                                otherState = Regex.Replace(otherState, "[\r\n]", "");
                                                 core.K28GzpL6yr().PhysicalAddresses.OtherAddress.StateOrProvince = otherState;
                                             }
 
-                                            if (node.key == "Contact:OtherPostalCode")
+                                            if (node.key == "Contact:OtherStreet")
                                             {
                                                 otherStreet = node.value;
                                                 core.K28GzpL6yr().PhysicalAddresses.OtherAddress.Street = otherStreet;
@@ -430,14 +430,14 @@ namespace SyreNor.Conversion
                                             if (node.key == "Contact:PrimaryCity")
                                             {
                                                 workCity = node.value;
-                                                workCity = Regex.Replace(workCity, @"\s+", "");
+                                                workCity = Regex.Replace(workCity, "[\r\n]", "");
                                                 core.K28GzpL6yr().PhysicalAddresses.WorkAddress.City = workCity;
                                             }
 
                                             if (node.key == "Contact:PrimaryCountry")
                                             {
                                                 workCountry = node.value;
-                                                workCountry = Regex.Replace(workCountry, @"\s+", "");
+                                                workCountry = Regex.Replace(workCountry, "[\r\n]", "");
                                                 core.K28GzpL6yr().PhysicalAddresses.WorkAddress.Country = workCountry;
                                             }
 
@@ -450,7 +450,7 @@ namespace SyreNor.Conversion
                                             if (node.key == "Contact:PrimaryState")
                                             {
                                                 workState = node.value;
-                                                workState = Regex.Replace(workState, @"\s+", "");
+                                                workState = Regex.Replace(workState, "[\r\n]", "");
                                                 core.K28GzpL6yr().PhysicalAddresses.WorkAddress.StateOrProvince = workState;
                                             }
 
@@ -482,7 +482,10 @@ namespace SyreNor.Conversion
                                             if (node.key == "DeliveryDate")
                                             {
                                                 string deliveryValue = node.value;
-                                                deliveryTime = core.UnixTimeToDateTime(long.Parse(deliveryValue));
+                                                if (long.TryParse(deliveryValue, out long seconds))
+                                                {
+                                                    deliveryTime = core.UnixTimeToDateTime(seconds);
+                                                }
                                             }
                                         }
                                         if (itemClass == "IPM.Contact")
@@ -512,7 +515,10 @@ namespace SyreNor.Conversion
                                             result.SenderName = senderName;
                                             result.SenderEmailAddress = senderName;
                                             result.DeliveryTime = deliveryTime;
-                                            result.SetBodyContent(htmlBody, BodyContentType.Html);
+                                            if (!string.IsNullOrEmpty(htmlBody))
+                                            {
+                                                result.SetBodyContent(htmlBody, BodyContentType.Html);
+                                            }
                                             File.Delete(tempFile);
                                         }
                                         else
@@ -523,7 +529,10 @@ namespace SyreNor.Conversion
                                             result.SenderName = senderName;
                                             result.SenderEmailAddress = senderName;
                                             result.DeliveryTime = deliveryTime;
-                                            result.SetBodyContent(htmlBody, BodyContentType.Html);
+                                            if (!string.IsNullOrEmpty(htmlBody))
+                                            {
+                                                result.SetBodyContent(htmlBody, BodyContentType.Html);
+                                            }
                                             File.Delete(tempFile);
                                         }
                                     }
