@@ -41,11 +41,11 @@ namespace SyreNor
 				folderPath = folderPath.Replace("&AO8-", "");
 			}
 			string[] array = folderPath.Split(new string[2] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
-			if (FolderType == "Sent Items" || FolderType.ToLower().Contains("sent") || FolderType.ToLower().Contains("Gesendet"))
+			if (FolderType == "Sent Items" || FolderType.ToLower().Contains("sent") || FolderType.ToLower().Contains("gesendet"))
 			{
 				FolderType = "IPF.Note";
 			}
-			else if (FolderType == "Drafts" || FolderType == "brouillons" || FolderType.ToLower().Contains("brouillons") || FolderType.ToLower().Contains("Entw&APw-rfe"))
+			else if (FolderType == "Drafts" || FolderType == "brouillons" || FolderType.ToLower().Contains("brouillons") || FolderType.ToLower().Contains("entw&apw-rfe"))
 			{
 				FolderType = "IPF.Note";
 			}
@@ -154,10 +154,10 @@ namespace SyreNor
 			text = Regex.Replace(text, "(\\r)( )+", "");
 			text = Regex.Replace(text, "(<div)", "\r\n$1", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "(\\s)+( )+", " ", RegexOptions.IgnoreCase);
-			text = Regex.Replace(text, "(<style)[^(</style>)]*</style>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(<style).*?</style>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			text = Regex.Replace(text, "<a\\s+href\\s*=\\s*(\"|')([a-zA-Z_0-9]+)(\"|')\\s*>", "[$1]", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "<option[^>]*>(.*?)</option>", "$1", RegexOptions.IgnoreCase);
-			text = Regex.Replace(text, "(<script)[^(</script>)]*</script>", "", RegexOptions.IgnoreCase);
+			text = Regex.Replace(text, "(<script).*?</script>", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			text = Regex.Replace(text, "&amp;", "&", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "&quot;", "\"", RegexOptions.IgnoreCase);
 			text = Regex.Replace(text, "<map[^>]*>(.*?)</map>", "", RegexOptions.IgnoreCase);
@@ -298,8 +298,8 @@ namespace SyreNor
 						_ = ActiveThread_star.ThreadState;
 						if (ActiveThread_star.ThreadState.ToString() == ThreadState.Running.ToString() && ActiveThread_star != null)
 						{
-							ActiveThread_star.Suspend();
-							ActiveThread_PROC = null;
+							ActiveThread_star.Abort();
+							ActiveThread_star = null;
 						}
 					}
 				}
@@ -319,8 +319,8 @@ namespace SyreNor
 					_ = ActiveThread_star.ThreadState;
 					if (ActiveThread_star.ThreadState.ToString() == ThreadState.Running.ToString() && ActiveThread_star != null)
 					{
-						ActiveThread_star.Suspend();
-						ActiveThread_PROC = null;
+						ActiveThread_star.Abort();
+						ActiveThread_star = null;
 					}
 				}
 			}

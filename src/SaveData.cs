@@ -52,6 +52,10 @@ namespace SyreNor
                         {
                             foreach (OLMFolderInfo folder in __store_data.olmfolderInfo)
                             {
+                                if (dataExportCancelled)
+                                {
+                                    break;
+                                }
                                 try
                                 {
                                     bool isFolderChecked = FilterFolder(folder.TreeNode.FullPath);
@@ -152,6 +156,10 @@ namespace SyreNor
                                             }
                                             foreach (xFileInfo flist in fileList)
                                             {
+                                                if (dataExportCancelled)
+                                                {
+                                                    break;
+                                                }
                                                 SevenZip.ArchiveFileInfo astr = flist.entry;
 
                                                 string exportEMLFile = "";
@@ -215,12 +223,14 @@ namespace SyreNor
                                                 }
                                             }
                                         }
-                                        catch
+                                        catch (Exception ex)
                                         {
+                                            NoteNotExported(folder.TreeNode.FullPath, ex);
                                         }
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
+                                        NoteNotExported(folder.TreeNode.FullPath, ex);
                                     }
                                 }
                                 if (!checkBox1.Checked)
@@ -349,7 +359,8 @@ namespace SyreNor
                                                                         {
                                                                             label2.Invoke(new MethodInvoker(delegate
                                                                             {
-                                                                                this.label2.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + countCurrFolderMsg.ToString() + "  " + dmsg.Subject.ToString();
+                                                                                if (dmsg.Subject != null)
+                                                                                    this.label2.Text = StringConstants.strExportedItem + itemCount.ToString() + "/" + countCurrFolderMsg.ToString() + "  " + dmsg.Subject.ToString();
                                                                             }));
                                                                         }
                                                                         else
@@ -381,13 +392,15 @@ namespace SyreNor
                                                     }
                                                 }
                                             }
-                                            catch
+                                            catch (Exception ex)
                                             {
+                                                NoteNotExported(xtmFolderIdNmList, ex);
                                             }
                                         }
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
+                                        NoteNotExported(xtmFolderIdNmList, ex);
                                     }
                                 }
                                 if (!checkBox1.Checked)
@@ -534,9 +547,22 @@ namespace SyreNor
                     }
 
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    BrowseButton.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+                    {
+                        if (!this.BrowseButton.Enabled)
+                        {
+                            this.BrowseButton.Enabled = true;
+                            this.treeView2.Enabled = true;
+                            this.button1.Enabled = true;
+                            this.groupBox3.Enabled = true;
+                            this.fastObjectListView1.Enabled = true;
+                            panel1.Visible = false;
+                            loadingCircle1.Active = false;
+                            MessageBox.Show(ex.GetBaseException().Message, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        }
+                    }));
                 }
             }
         }
@@ -561,13 +587,13 @@ namespace SyreNor
         }
         private string RemoveWhiteSpaces(string EmailStr)
         {
-            EmailStr = EmailStr.Replace(":", "");
+            EmailStr = EmailStr.Replace("Email:No email addresses", "");
             EmailStr = EmailStr.Replace("Email:", "");
             EmailStr = EmailStr.Replace("FILETYPE:EMAIL", "");
             EmailStr = EmailStr.Replace(":", "");
             EmailStr = EmailStr.Replace("Emails_Enabled_List", "");
             EmailStr = EmailStr.Replace("/", "");
-            EmailStr = EmailStr.Replace("Email:No email addresses", "");
+            EmailStr = EmailStr.Replace(":", "");
             EmailStr = EmailStr.Replace("\u200f", "");
             EmailStr = EmailStr.Replace(StringConstants.strHiddenMark, "");
 
@@ -606,7 +632,7 @@ namespace SyreNor
         {
             try
             {
-                string[] folders = pth.Split(System.IO.Path.DirectorySeparatorChar);
+                string[] folders = pth.Split(new string[2] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
                 FolderInfo pf = pst.RootFolder;
                 foreach (string folder in folders)
                 {

@@ -117,11 +117,35 @@ namespace SyreNor.Tests
             });
         }
     
+        [Fact]
+        public void AnEmptySplitSizeIsNamedAndTheDialogComesBack()
+        {
+            string destination = TestData.NewTempFolder();
+            Ui.Run(() =>
+            {
+                Form1 form = WindowWithArchive();
+                SaveData export = null;
+
+                string said = Ui.Export(form, "PST", destination, dialog =>
+                {
+                    export = dialog;
+                    Ui.Get<ComboBox>(dialog, "comboBox1").Text = "";
+                });
+
+                Assert.Equal("Input string was not in a correct format.", said);
+                Assert.True(Ui.Get<Button>(export, "BrowseButton").Enabled);
+                Assert.Empty(Directory.GetFiles(destination, "*.pst"));
+                Ui.Dispose(form);
+            });
+        }
+
         // A folder deleted on the server after the account was opened is named in the message the export ends with.
         [Theory]
         [InlineData("EML")]
         [InlineData("CSV")]
         [InlineData("NSF")]
+        [InlineData("MBOX")]
+        [InlineData("PST")]
         public void AFolderGoneFromTheServerIsNamedAsNotExported(string format)
         {
             string destination = TestData.NewTempFolder();

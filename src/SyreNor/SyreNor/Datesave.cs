@@ -336,6 +336,7 @@ namespace SyreNor
                             double curVersion = 0.0;
                             foreach (string key in OutlookKey.GetSubKeyNames())
                             {
+                                double.TryParse(key, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out curVersion);
                                 if (curVersion > maxVersion)
                                 {
                                     maxVersion = curVersion;

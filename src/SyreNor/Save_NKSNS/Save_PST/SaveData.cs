@@ -56,6 +56,10 @@ namespace SyreNor
                         {
                             foreach (var ff in __store_data.olmfolderInfo)
                             {
+                                if (dataExportCancelled)
+                                {
+                                    break;
+                                }
                                 try
                                 {
                                     bool childChecked = FilterFolder(ff.TreeNode.FullPath);
@@ -165,6 +169,10 @@ namespace SyreNor
                                             //# Iteraste each email/message with attachment
                                             foreach (var item in olmFilePathInfo)
                                             {
+                                                if (dataExportCancelled)
+                                                {
+                                                    break;
+                                                }
                                                 MapiMessage message = null;
                                                 var path = item.entry;
                                                 string ss = "";
@@ -262,12 +270,12 @@ namespace SyreNor
                                                 }
                                             }
                                         }
-                                        catch
+                                        catch (Exception ex)
                                         {
-
+                                            NoteNotExported(ff.TreeNode.FullPath, ex);
                                         }
                                     }
-                                    catch { }
+                                    catch (Exception ex) { NoteNotExported(ff.TreeNode.FullPath, ex); }
                                 }
                             }
                         }
@@ -310,7 +318,7 @@ namespace SyreNor
                                     AddFolder(imapFolder.Name.ToString(), imapFolder.FolderType.ToString());
                                     if (totalMail > 0)
                                     {
-                                        GetDirectoryInfo(imapFolder.Name.ToString());
+                                        _folderInfo = GetDirectoryInfo(imapFolder.Name.ToString());
 
                                         try
                                         {
@@ -442,14 +450,15 @@ namespace SyreNor
                                                 } while (pageInfo.Items.Count > 0);
                                             }
                                         }
-                                        catch
+                                        catch (Exception ex)
                                         {
-
+                                            NoteNotExported(folder, ex);
                                         }
                                     }
                                 }
-                                catch
+                                catch (Exception ex)
                                 {
+                                    NoteNotExported(folder, ex);
                                 }
                             }
                         }
@@ -459,6 +468,7 @@ namespace SyreNor
             }
             catch (Exception ex)
             {
+                ReleaseStore();
                 MessageBox.Show(ex.Message);
             }
         }
