@@ -292,7 +292,7 @@ namespace SyreNor
                 {
                     WMCOxvkwFl.Invoke(new MethodInvoker(delegate
                     {
-                        var folderName = GetLastPathSegment(FullPath);
+                        var folderName = GetLastPathSegment(subFullPath);
 
                         iconIndex = GetFolderImageIndex(FullPath, "message");
 
@@ -312,7 +312,7 @@ namespace SyreNor
                 }
                 else
                 {
-                    var folderName = GetLastPathSegment(FullPath);
+                    var folderName = GetLastPathSegment(subFullPath);
 
                     iconIndex = GetFolderImageIndex(FullPath, "message");
 
@@ -400,7 +400,7 @@ namespace SyreNor
                                         WMCOxvkwFl.Invoke(new MethodInvoker(delegate
                                         {
 
-                                            var folderName = GetLastPathSegment(FullPath);
+                                            var folderName = GetLastPathSegment(subFullPath);
 
                                             iconIndex = GetFolderImageIndex(FullPath, "message");
 
@@ -419,7 +419,7 @@ namespace SyreNor
                                     }
                                     else
                                     {
-                                        var folderName = GetLastPathSegment(FullPath);
+                                        var folderName = GetLastPathSegment(subFullPath);
 
                                         iconIndex = GetFolderImageIndex(FullPath, "message");
 

@@ -743,7 +743,7 @@ namespace SyreNor
                     string fileNameWitoutExt = Path.GetFileName(file.FullName);
                         FileInfo.FileName = fileNameWitoutExt;
 
-                        FileInfo.FolderPath = FileInfo.FullFilePath.Replace(@"/" + fileNameWitoutExt, "");
+                        FileInfo.FolderPath = FileInfo.FullFilePath.Replace(Path.DirectorySeparatorChar + fileNameWitoutExt, "");
                         if (FileInfo.FolderPath == fileNameWitoutExt)
                         {
                             FileInfo.FolderPath = "Archive";

@@ -57,6 +57,23 @@ namespace SyreNor.Tests
         }
 
         [Fact]
+        public void MailCategoryShowsTheAccountFolders()
+        {
+            Ui.Run(() =>
+            {
+                Form1 form = WindowWithAccount();
+                var bar = Ui.Get<OutlookStyleControls.OutlookBar>(form, "f8BOAEl0Iu");
+
+                bar.Controls.OfType<Button>().Single(b => b.Text == "Mail").PerformClick();
+
+                var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
+                Assert.Equal("Projects", Ui.FindNode(tree, "Old (1)").Parent.Text);
+                Assert.NotNull(Ui.FindNode(tree, "INBOX (2)"));
+                Ui.Dispose(form);
+            });
+        }
+
+        [Fact]
         public void DoubleClickShowsTheImapMessage()
         {
             ImapServer.SeedSource();

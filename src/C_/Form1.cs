@@ -402,7 +402,7 @@ namespace SyreNor
                 }
                 catch
                 {
-
+                    return false;
                 }
             }
             catch
@@ -636,13 +636,14 @@ namespace SyreNor
 
             try
             {
-                FileStream outStream = new FileStream(outFile,
+                using (FileStream outStream = new FileStream(outFile,
                     FileMode.Create,
-                    FileAccess.Write);
-
-                // Write the contents to the file
-                outStream.Write(outbyteArray, 0, outbyteArray.Length);
-                outStream.Close();
+                    FileAccess.Write))
+                {
+                    // Write the contents to the file
+                    outStream.Write(outbyteArray, 0, outbyteArray.Length);
+                    outStream.Close();
+                }
 
                 return true;
 

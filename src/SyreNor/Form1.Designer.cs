@@ -227,8 +227,9 @@ namespace SyreNor
             {
                 Bitmap icon = new Bitmap(16, 16);
                 using (Graphics g = Graphics.FromImage(icon))
+                using (SolidBrush brush = new SolidBrush(color))
                 {
-                    g.FillRectangle(new SolidBrush(color), 2, 4, 12, 9);
+                    g.FillRectangle(brush, 2, 4, 12, 9);
                 }
                 this.bKY33RV11M.Images.Add(icon);
             }

@@ -95,7 +95,8 @@ namespace SyreNor
             Directory.CreateDirectory(attachmentFolder);
             foreach (MapiAttachment attachment in message.Attachments)
             {
-                string file = Path.Combine(attachmentFolder, Path.GetFileName(attachment.FileName));
+                string file = Path.Combine(attachmentFolder, z87O01Fghm.Items.Count.ToString(), Path.GetFileName(attachment.FileName));
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
                 int icon = -1;
                 if (CreateFile(file, attachment.BinaryData))
                 {

@@ -305,7 +305,7 @@ namespace SyreNor
                 if (part != "")
                 {
                     nodeKey = string.Concat(nodeKey, part, separator.ToString());
-                    int imageIndex = GetFolderImageIndex(part, folderType);
+                    int imageIndex = GetFolderImageIndex(part, folderType ?? "");
                     TreeNode[] foundNodes = rootNode.Nodes.Find(nodeKey, true);
                     if (foundNodes.Length == 0)
                     {
