@@ -56,6 +56,7 @@ namespace SyreNor
         Aspose.Email.Clients.Imap.ImapFolderInfoCollection ListAllFolders;
 
         string ErrorDescrption;
+        string notMigrated = "";
 
         String tempFolder;
 
@@ -570,7 +571,7 @@ namespace SyreNor
                 }
                 else if (security == "SSL Implicit")
                 {
-                    imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.SSLAuto;
+                    imapClient.SecurityOptions = Aspose.Email.Clients.SecurityOptions.SSLImplicit;
 
                 }
                 else if (security == "SSLExplicit")
@@ -601,7 +602,7 @@ namespace SyreNor
                     }
                     ListAllFolders = imapClient.ListFolders();
 
-                    if (customhost != "Gmail" || customhost != "GSuite")
+                    if (customhost != "Gmail" && customhost != "GSuite")
 
                     {
                         if (ListAllFolders.Count > 0)
@@ -769,13 +770,22 @@ namespace SyreNor
                     imapClient.AppendMessage(imapClient.CurrentFolder.Name, emlFile);
                     System.IO.File.Delete(emlFile);
                 }
-                catch (System.Exception)
+                catch (System.Exception ex)
                 {
+                    System.IO.File.Delete(emlFile);
+                    NoteNotMigrated(mapiMessage.Subject, ex);
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                NoteNotMigrated(mapiMessage.Subject, ex);
             }
+        }
+
+        // Keeps an item that could not be migrated, and why, for the message the migration ends with.
+        private void NoteNotMigrated(string name, Exception ex)
+        {
+            notMigrated += Environment.NewLine + "Not migrated: " + name + " (" + ex.Message + ")";
         }
 
         public string GetFormNumber()
@@ -1260,8 +1270,9 @@ namespace SyreNor
                                                                     }
 
                                                                 }
-                                                                catch
+                                                                catch (Exception ex)
                                                                 {
+                                                                    NoteNotMigrated(messageInfo.Subject, ex);
                                                                 }
                                                             }
                                                         }
@@ -1624,6 +1635,7 @@ namespace SyreNor
                     }
 
 
+                    notMigrated = "";
                     connectToGMail();
 
                     if (btnConvert.InvokeRequired)
@@ -1639,7 +1651,7 @@ namespace SyreNor
                             convertLoadingStart.Visible = false;
                             convertLoader.Active = false;
                             lblProcesstext.Text = "Conversion Completed";
-                            System.Windows.Forms.MessageBox.Show("Conversion Completed", pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                            System.Windows.Forms.MessageBox.Show("Conversion Completed" + notMigrated, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
                         }));
                     }
@@ -1654,7 +1666,7 @@ namespace SyreNor
                         convertLoadingStart.Visible = false;
                         convertLoader.Active = false;
                         lblProcesstext.Text = "Conversion Completed";
-                        System.Windows.Forms.MessageBox.Show("Conversion Completed", pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        System.Windows.Forms.MessageBox.Show("Conversion Completed" + notMigrated, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
 
                 }

@@ -10,7 +10,7 @@ namespace SyreNor.Tests
     {
         private static string MailboxRoot
         {
-            get { return Path.GetFullPath(System.Configuration.ConfigurationManager.AppSettings["ExchangeMailboxRoot"]); }
+            get { return Path.GetFullPath(System.Configuration.ConfigurationManager.AppSettings["LoginServer"]); }
         }
 
         private static void EmptyMailboxes(params string[] mailboxes)

@@ -73,7 +73,7 @@ namespace SyreNor
         {
             try
             {
-                exchange_client = new ExchangeService(System.Configuration.ConfigurationManager.AppSettings["ExchangeMailboxRoot"], txtUser.Text);
+                exchange_client = new ExchangeService(SERVER, txtUser.Text);
                 MailBoxList = exchange_client.ListMailboxes();
             }
             catch (Exception ex)

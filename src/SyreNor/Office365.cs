@@ -106,6 +106,7 @@ namespace SyreNor
         }
         Mapping Form1;
         bool cancel_loop = false;
+        string notMigrated = "";
         sourceFileList currentRunningPrimaryNode;
 
         private string _tempPath;
@@ -685,9 +686,9 @@ namespace SyreNor
                     message.Save(NewFolderid);
                     File.Delete(tempMailFile);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    NoteNotMigrated(mci.Subject, ex);
                 }
                 message = null;
             }
@@ -1209,9 +1210,9 @@ namespace SyreNor
                     contact1.Save(NewFolderid);
                 }
 
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    NoteNotMigrated(mci.Subject, ex);
                 }
             }
             catch (Exception)
@@ -1255,9 +1256,9 @@ namespace SyreNor
                     appointment1.Save(NewFolderid);
                 }
 
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    NoteNotMigrated(mci.Subject, ex);
                 }
             }
             catch 
@@ -1286,9 +1287,9 @@ namespace SyreNor
                 {
                     mail.Save(NewFolderid);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    NoteNotMigrated(mci.Subject, ex);
                 }
             }
             catch { }
@@ -1376,9 +1377,9 @@ namespace SyreNor
                     appointment1.Save(NewFolderid);
                 }
 
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    NoteNotMigrated(mci.Subject, ex);
                 }
             }
             catch
@@ -1601,8 +1602,18 @@ namespace SyreNor
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show(ex.Message, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                if (!string.IsNullOrEmpty(currentrunning_mailbox))
+                {
+                    return Microsoft.Exchange.WebServices.Data.Folder.Bind(exservices, new Microsoft.Exchange.WebServices.Data.FolderId(Microsoft.Exchange.WebServices.Data.WellKnownFolderName.Inbox, new Mailbox(currentrunning_mailbox)));
+                }
                 return Microsoft.Exchange.WebServices.Data.Folder.Bind(exservices, Microsoft.Exchange.WebServices.Data.WellKnownFolderName.Inbox);
             }
+        }
+
+        // Keeps an item the server did not take, and why, for the message the migration ends with.
+        private void NoteNotMigrated(string name, Exception ex)
+        {
+            notMigrated += Environment.NewLine + SoftwareConstants.Blaze_Apps_Status_Not_Migrated + name + " (" + ex.Message + ")";
         }
 
         private bool IsEmail(string email)
@@ -1668,6 +1679,7 @@ namespace SyreNor
 
         private void cancelbutton2_Click(object sender, EventArgs e)
         {
+            cancel_loop = true;
             Close();
         }
 
@@ -2167,6 +2179,7 @@ namespace SyreNor
 
         private void MigrationStart(object sender, DoWorkEventArgs e)
         {
+            notMigrated = "";
             if (sourceFileListData != null)
             {
                 if (btn_mapping.InvokeRequired)
@@ -2211,7 +2224,7 @@ namespace SyreNor
             }
             else
             {
-                progressBar1.Invoke((MethodInvoker)(() => MessageBox.Show(SoftwareConstants.Blaze_Apps_Status_Process_Complete, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk)));
+                progressBar1.Invoke((MethodInvoker)(() => MessageBox.Show(SoftwareConstants.Blaze_Apps_Status_Process_Complete + notMigrated, pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk)));
             }
         }
 

@@ -61,6 +61,7 @@ namespace SyreNor
         public const string Blaze_Apps_Status_Completing = "Migrating (";
         public const string Blaze_Apps_Status_Migration_Completed = "Completed";
         public const string Blaze_Apps_Status_Process_Complete = "Migration completed.";
+        public const string Blaze_Apps_Status_Not_Migrated = "Not migrated: ";
         public const string Blaze_Apps_TreeOLM_Running = "Migrating folder: ";
         public const string Blaze_Apps_TreeOLM_Notes_AcMs = "Migration finished";
         public const string Blaze_Apps_Category_Title_Folder = "Reading folder: ";
