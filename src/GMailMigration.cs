@@ -785,7 +785,7 @@ namespace SyreNor
         // Keeps an item that could not be migrated, and why, for the message the migration ends with.
         private void NoteNotMigrated(string name, Exception ex)
         {
-            notMigrated += Environment.NewLine + "Not migrated: " + name + " (" + ex.Message + ")";
+            notMigrated += Environment.NewLine + SoftwareConstants.Blaze_Apps_Status_Not_Migrated + name + " (" + ex.Message + ")";
         }
 
         public string GetFormNumber()
