@@ -9,7 +9,6 @@ using Newtonsoft.Json.Linq;
 using SevenZip;
 using System.Globalization;
 using SyreNor;
-using Vy4IGYgbIh13MSwhwl;
 
 namespace w9jcwIv3arLutb0jbf
 {
@@ -17,7 +16,7 @@ namespace w9jcwIv3arLutb0jbf
     {
         public MapiMessage EtFG9Uph1s(ArchiveFileInfo file, string fileName, out string localPath)
         {
-            string typeFile = CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492);//Message
+            string typeFile = CommonMethods.GetValueFromKey(10492);//Message
             string displayTo, birthday, body;
             string bodyHtml = "";
             string compan;
@@ -56,7 +55,7 @@ namespace w9jcwIv3arLutb0jbf
             {
                 try
                 {
-                    string tempPath = tJnGM0Z455() + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
+                    string tempPath = tJnGM0Z455() + CommonMethods.GetValueFromKey(11740);
                     System.IO.Directory.CreateDirectory(tempPath);
                     string path = tempPath + GenerateUniqueId() + System.IO.Path.GetExtension(fileName);
                     localPath = path;
@@ -78,10 +77,10 @@ namespace w9jcwIv3arLutb0jbf
                     {
                         try
                         {
-                            if (System.IO.Path.GetExtension(fileName.ToLower()) == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37918))
+                            if (System.IO.Path.GetExtension(fileName.ToLower()) == CommonMethods.GetValueFromKey(37918))
                             {
                                 mapiMessageContent = ReadOlmItem(path);
-                            } else if (System.IO.Path.GetExtension(fileName.ToLower()) == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11542) | System.IO.Path.GetExtension(fileName.ToLower()) == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36922)) //.eml/.mbox
+                            } else if (System.IO.Path.GetExtension(fileName.ToLower()) == CommonMethods.GetValueFromKey(11542) | System.IO.Path.GetExtension(fileName.ToLower()) == CommonMethods.GetValueFromKey(36922)) //.eml/.mbox
                             {
                                 mapiMessageContent = MapiMessage.FromMailMessage(Aspose.Email.MailMessage.Load(path));
                             } 
@@ -96,28 +95,28 @@ namespace w9jcwIv3arLutb0jbf
                                 {
                                     foreach (MetaRootNode M_data in metaParentNodes.Metadata)
                                     {
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36956))   // type
+                                        if (M_data.key == CommonMethods.GetValueFromKey(36956))   // type
                                         {
                                             string typeObj = M_data.value;
-                                            if (typeObj == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36968))
+                                            if (typeObj == CommonMethods.GetValueFromKey(36968))
                                             {
-                                               typeFile = CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492);//Message
-                                            } else if (typeObj == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25718))
+                                               typeFile = CommonMethods.GetValueFromKey(10492);//Message
+                                            } else if (typeObj == CommonMethods.GetValueFromKey(25718))
                                             {
-                                               typeFile = CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10510);//Appointment
+                                               typeFile = CommonMethods.GetValueFromKey(10510);//Appointment
                                             } else
                                             {
-                                               typeFile = CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594);//Task
+                                               typeFile = CommonMethods.GetValueFromKey(10594);//Task
                                             }
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36974))   // AllDay_StartDate /StartDate, StartTime
+                                        if (M_data.key == CommonMethods.GetValueFromKey(36974))   // AllDay_StartDate /StartDate, StartTime
                                         {
                                             birthday = M_data.value;
-                                            birthday = birthday.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(21778), "");
-                                            birthday = birthday.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), "");
-                                            birthday = birthday.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11560), "");
-                                            birthday = birthday.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
-                                            if (birthday.Contains(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
+                                            birthday = birthday.Replace(CommonMethods.GetValueFromKey(21778), "");
+                                            birthday = birthday.Replace(CommonMethods.GetValueFromKey(11566), "");
+                                            birthday = birthday.Replace(CommonMethods.GetValueFromKey(11560), "");
+                                            birthday = birthday.Replace(CommonMethods.GetValueFromKey(18492), "");
+                                            if (birthday.Contains(CommonMethods.GetValueFromKey(27998)))
                                             {
                                                 string birthDate = birthday.Split('T')[0];
                                                 try { birthDate = NormalizeDate(birthDate); } catch { }
@@ -127,7 +126,7 @@ namespace w9jcwIv3arLutb0jbf
                                                     birthTime = birthTime.Substring(0, 6);
                                                     birthTime = FormatTime(birthTime);
                                                 }
-                                                birthday = birthDate + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492) + birthTime;
+                                                birthday = birthDate + CommonMethods.GetValueFromKey(18492) + birthTime;
                                             }
                                             try
                                             {
@@ -135,13 +134,13 @@ namespace w9jcwIv3arLutb0jbf
                                                 {
                                                     if (birthday.Length > 8)
                                                     {
-                                                        _calendar.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
-                                                        _task.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
+                                                        _calendar.StartDate = DateTime.ParseExact(birthday, CommonMethods.GetValueFromKey(36996), culture);
+                                                        _task.StartDate = DateTime.ParseExact(birthday, CommonMethods.GetValueFromKey(36996), culture);
                                                     }
                                                     else
                                                     {
-                                                        _calendar.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
-                                                        _task.StartDate = DateTime.ParseExact(birthday, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                                                        _calendar.StartDate = DateTime.ParseExact(birthday, CommonMethods.GetValueFromKey(37028), culture);
+                                                        _task.StartDate = DateTime.ParseExact(birthday, CommonMethods.GetValueFromKey(37028), culture);
 
                                                     }                                                    
                                                 }
@@ -151,14 +150,14 @@ namespace w9jcwIv3arLutb0jbf
                                             }
 
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37048))   // AllDay_EndDate
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37048))   // AllDay_EndDate
                                         {
                                             operation = M_data.value;
-                                            operation = operation.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(21778), "");
-                                            operation = operation.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), "");
-                                            operation = operation.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11560), "");
-                                            operation = operation.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
-                                            if (operation.Contains(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
+                                            operation = operation.Replace(CommonMethods.GetValueFromKey(21778), "");
+                                            operation = operation.Replace(CommonMethods.GetValueFromKey(11566), "");
+                                            operation = operation.Replace(CommonMethods.GetValueFromKey(11560), "");
+                                            operation = operation.Replace(CommonMethods.GetValueFromKey(18492), "");
+                                            if (operation.Contains(CommonMethods.GetValueFromKey(27998)))
                                             {
                                                 string birthDate = operation.Split('T')[0];
                                                 try { birthDate = NormalizeDate(birthDate); } catch { }
@@ -168,7 +167,7 @@ namespace w9jcwIv3arLutb0jbf
                                                     birthTime = birthTime.Substring(0, 6);
                                                     birthTime = FormatTime(birthTime);
                                                 }
-                                                operation = birthDate + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492) + birthTime;
+                                                operation = birthDate + CommonMethods.GetValueFromKey(18492) + birthTime;
                                             }
                                             try
                                             {
@@ -176,13 +175,13 @@ namespace w9jcwIv3arLutb0jbf
                                                 {
                                                     if (operation.Length > 8)
                                                     {
-                                                        _calendar.EndDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
-                                                        _task.DueDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture);
+                                                        _calendar.EndDate = DateTime.ParseExact(operation, CommonMethods.GetValueFromKey(36996), culture);
+                                                        _task.DueDate = DateTime.ParseExact(operation, CommonMethods.GetValueFromKey(36996), culture);
                                                     }
                                                     else
                                                     {
-                                                        _calendar.EndDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
-                                                        _task.DueDate = DateTime.ParseExact(operation, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                                                        _calendar.EndDate = DateTime.ParseExact(operation, CommonMethods.GetValueFromKey(37028), culture);
+                                                        _task.DueDate = DateTime.ParseExact(operation, CommonMethods.GetValueFromKey(37028), culture);
                                                     }
                                                 }
                                             }
@@ -194,7 +193,7 @@ namespace w9jcwIv3arLutb0jbf
 
 
                                         //body
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37066))
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37066))
                                         {
                                             if (M_data.value.Length == 1)
                                             {
@@ -206,7 +205,7 @@ namespace w9jcwIv3arLutb0jbf
                                             _contact.SetBodyContent(body, BodyContentType.PlainText);
                                         }
                                         //body_Html
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37078))
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37078))
                                         {
                                             if (M_data.value.Length == 1)
                                             {
@@ -217,47 +216,47 @@ namespace w9jcwIv3arLutb0jbf
                                             _task.SetBodyContent(bodyHtml, BodyContentType.Html);
                                             _contact.SetBodyContent(bodyHtml, BodyContentType.Html);
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10556))   // Body
+                                        if (M_data.key == CommonMethods.GetValueFromKey(10556))   // Body
                                         {
                                             body = M_data.value;
                                             _calendar.SetBodyContent(body, BodyContentType.PlainText);
                                             _task.SetBodyContent(body, BodyContentType.PlainText);
                                             _contact.SetBodyContent(body, BodyContentType.PlainText);
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37092))   // HTML_Body
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37092))   // HTML_Body
                                         {
                                             bodyHtml = M_data.value;
                                             _calendar.SetBodyContent(bodyHtml, BodyContentType.Html);
                                             _task.SetBodyContent(bodyHtml, BodyContentType.Html);
                                             _contact.SetBodyContent(bodyHtml, BodyContentType.Html);
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37114))
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37114))
                                         {
                                             displayTo = M_data.value;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37126))    // location
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37126))    // location
                                         {
                                             senderEmailAddress = M_data.value;
                                             _calendar.Location = senderEmailAddress;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37146))   // busyStatus
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37146))   // busyStatus
                                         {
                                             busyStatus = M_data.value;
                                             try
                                             {
-                                                if (busyStatus == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37162)) //Busy
+                                                if (busyStatus == CommonMethods.GetValueFromKey(37162)) //Busy
                                                 {
                                                     _calendar.BusyStatus = MapiCalendarBusyStatus.Busy;
                                                 }
-                                                else if (busyStatus == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37174)) //Free
+                                                else if (busyStatus == CommonMethods.GetValueFromKey(37174)) //Free
                                                 {
                                                     _calendar.BusyStatus = MapiCalendarBusyStatus.Free;
                                                 }
-                                                else if (busyStatus == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37186)) //Oof
+                                                else if (busyStatus == CommonMethods.GetValueFromKey(37186)) //Oof
                                                 {
                                                     _calendar.BusyStatus = MapiCalendarBusyStatus.OutOfOffice;
                                                 }
-                                                else if (busyStatus == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37212)) //Tentative
+                                                else if (busyStatus == CommonMethods.GetValueFromKey(37212)) //Tentative
                                                 {
                                                     _calendar.BusyStatus = MapiCalendarBusyStatus.Tentative;
                                                 }
@@ -270,19 +269,19 @@ namespace w9jcwIv3arLutb0jbf
                                             {
                                             }
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37234))   // company
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37234))   // company
                                         {
                                             compan = M_data.value;
                                             _contact.ProfessionalInfo.CompanyName = compan;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37252))    // contact.birthday
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37252))    // contact.birthday
                                         {
                                             private_Personalorshared = M_data.value;
-                                            private_Personalorshared = private_Personalorshared.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(21778), "");
-                                            private_Personalorshared = private_Personalorshared.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), "");
-                                            private_Personalorshared = private_Personalorshared.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11560), "");
-                                            private_Personalorshared = private_Personalorshared.Replace(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
-                                            if (private_Personalorshared.Contains(CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
+                                            private_Personalorshared = private_Personalorshared.Replace(CommonMethods.GetValueFromKey(21778), "");
+                                            private_Personalorshared = private_Personalorshared.Replace(CommonMethods.GetValueFromKey(11566), "");
+                                            private_Personalorshared = private_Personalorshared.Replace(CommonMethods.GetValueFromKey(11560), "");
+                                            private_Personalorshared = private_Personalorshared.Replace(CommonMethods.GetValueFromKey(18492), "");
+                                            if (private_Personalorshared.Contains(CommonMethods.GetValueFromKey(27998)))
                                             {
                                                 private_Personalorshared = private_Personalorshared.Split('T')[0];
                                             }
@@ -291,7 +290,7 @@ namespace w9jcwIv3arLutb0jbf
                                                 if (private_Personalorshared.Length > 8) private_Personalorshared = private_Personalorshared.Substring(0, 8);
                                                 if (!string.IsNullOrEmpty(private_Personalorshared))
                                                 {
-                                                    _contact.Events.Birthday = DateTime.ParseExact(private_Personalorshared, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                                                    _contact.Events.Birthday = DateTime.ParseExact(private_Personalorshared, CommonMethods.GetValueFromKey(37028), culture);
                                                 }
                                             }
                                             catch
@@ -300,141 +299,141 @@ namespace w9jcwIv3arLutb0jbf
                                             }
 
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37272))   // contact.middleName
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37272))   // contact.middleName
                                         {
                                             middleName = M_data.value;
                                             _contact.NameInfo.MiddleName = middleName;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37296))   // contact.firstName
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37296))   // contact.firstName
                                         {
                                             firstName = M_data.value;
                                             _contact.NameInfo.GivenName = firstName;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37318))     // contact.homeAddress.city
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37318))     // contact.homeAddress.city
                                         {
                                             homeCity = M_data.value;
                                             _contact.PhysicalAddresses.HomeAddress.City = homeCity;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37338))     // contact.homeAddress.country
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37338))     // contact.homeAddress.country
                                         {
                                             homeCountry = M_data.value;
                                             _contact.PhysicalAddresses.HomeAddress.Country = homeCountry;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37364))     // contact.homeAddress.postalCode
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37364))     // contact.homeAddress.postalCode
                                         {
                                             homepost = M_data.value;
                                             _contact.PhysicalAddresses.HomeAddress.PostalCode = homepost;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37396))     // contact.homeAddress.state
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37396))     // contact.homeAddress.state
                                         {
                                             homeState = M_data.value;
                                             _contact.PhysicalAddresses.HomeAddress.StateOrProvince = homeState;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37418))     // contact.homeAddress.street
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37418))     // contact.homeAddress.street
                                         {
                                             homeStreet = M_data.value;
                                             _contact.PhysicalAddresses.HomeAddress.Street = homeStreet;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37442))    // contact.linkedIn
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37442))    // contact.linkedIn
                                         {
                                             linkedIn = M_data.value;
-                                            linkedIn = Regex.Replace(linkedIn, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            linkedIn = Regex.Replace(linkedIn, CommonMethods.GetValueFromKey(37460), "");
                                             _contact.PersonalInfo.PersonalHomePage = linkedIn;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37474))    // contact.occupation
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37474))    // contact.occupation
                                         {                                           
                                             operationunit = M_data.value;
-                                            operationunit = Regex.Replace(operationunit, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            operationunit = Regex.Replace(operationunit, CommonMethods.GetValueFromKey(37460), "");
                                             _contact.ProfessionalInfo.Title = operationunit;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37494))   // contact.lastName
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37494))   // contact.lastName
                                         {
                                             subject = M_data.value;
                                             _contact.NameInfo.Surname = subject;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37514))   // Contact.mobilePhone
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37514))   // Contact.mobilePhone
                                         {
                                             totalAttendees = M_data.value;
                                             _contact.Telephones.MobileTelephoneNumber = totalAttendees;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37540))    // contact.otherAddress.city
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37540))    // contact.otherAddress.city
                                         {
                                             otherCity = M_data.value;
-                                            otherCity = Regex.Replace(otherCity, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            otherCity = Regex.Replace(otherCity, CommonMethods.GetValueFromKey(37460), "");
                                             _contact.PhysicalAddresses.OtherAddress.City = otherCity;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37562))    // contact.otherAddress.country
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37562))    // contact.otherAddress.country
                                         {
                                             otherCountry = M_data.value;
-                                            otherCountry = Regex.Replace(otherCountry, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            otherCountry = Regex.Replace(otherCountry, CommonMethods.GetValueFromKey(37460), "");
                                             _contact.PhysicalAddresses.OtherAddress.Country = otherCountry;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37590))    // contact.otherAddress.postalCode
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37590))    // contact.otherAddress.postalCode
                                         {
                                             otherPost = M_data.value;
                                             _contact.PhysicalAddresses.OtherAddress.PostalCode = otherPost;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37624))    // contact.otherAddress.state
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37624))    // contact.otherAddress.state
                                         {
                                             otherState = M_data.value;
-                                            otherState = Regex.Replace(otherState, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            otherState = Regex.Replace(otherState, CommonMethods.GetValueFromKey(37460), "");
                                             _contact.PhysicalAddresses.OtherAddress.StateOrProvince = otherState;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37648))   // contact.otherAddress.street
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37648))   // contact.otherAddress.street
                                         {
                                             otherStreet = M_data.value;
                                             _contact.PhysicalAddresses.OtherAddress.Street = otherStreet;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37674))   // contact.workAddress.city
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37674))   // contact.workAddress.city
                                         {
                                             workCity = M_data.value;
-                                            workCity = Regex.Replace(workCity, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            workCity = Regex.Replace(workCity, CommonMethods.GetValueFromKey(37460), "");
                                             _contact.PhysicalAddresses.WorkAddress.City = workCity;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37694))   // contact.workAddress.country
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37694))   // contact.workAddress.country
                                         {
                                             workCountry = M_data.value;
-                                            workCountry = Regex.Replace(workCountry, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            workCountry = Regex.Replace(workCountry, CommonMethods.GetValueFromKey(37460), "");
                                             _contact.PhysicalAddresses.WorkAddress.Country = workCountry;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37720))   // contact.workAddress.postalCode
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37720))   // contact.workAddress.postalCode
                                         {
                                             workPostalCode = M_data.value;
                                             _contact.PhysicalAddresses.WorkAddress.PostalCode = workPostalCode;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37752))   // contact.workAddress.state
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37752))   // contact.workAddress.state
                                         {
                                             workState = M_data.value;
-                                            workState = Regex.Replace(workState, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            workState = Regex.Replace(workState, CommonMethods.GetValueFromKey(37460), "");
                                             _contact.PhysicalAddresses.WorkAddress.StateOrProvince = workState;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37774))    // contact.workAddress.street
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37774))    // contact.workAddress.street
                                         {
                                             workStreet = M_data.value;
                                             _contact.PhysicalAddresses.WorkAddress.Street = workStreet;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37798))
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37798))
                                         {
                                             senderName = M_data.value;
                                             _contact.NameInfo.DisplayName = senderName;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814))   // contact.emailAddresses.email1
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37814))   // contact.emailAddresses.email1
                                         {
                                             email1address = M_data.value;
                                             _contact.ElectronicAddresses.Email1 = email1address;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37828))   // contact.yomiCompanyName
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37828))   // contact.yomiCompanyName
                                         {
                                             yomiCompanyName = M_data.value;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37852))    // subject
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37852))    // subject
                                         {
                                             subject = M_data.value;
                                             _contact.Subject = subject;
                                             _calendar.Subject = subject;
                                             _task.Subject = subject;
                                         }
-                                        if (M_data.key == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37870))   // date_sent
+                                        if (M_data.key == CommonMethods.GetValueFromKey(37870))   // date_sent
                                         {
                                             string longDate = M_data.value;
                                             if (Int64.TryParse(longDate, out long seconds))
@@ -443,9 +442,9 @@ namespace w9jcwIv3arLutb0jbf
                                             }
                                         }
                                     }
-                                    if (typeFile == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492))   // Message
+                                    if (typeFile == CommonMethods.GetValueFromKey(10492))   // Message
                                     {
-                                        string pathContact = GeneratePstPath(tJnGM0Z455(), CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
+                                        string pathContact = GeneratePstPath(tJnGM0Z455(), CommonMethods.GetValueFromKey(37940));
                                         _contact.Save(pathContact, ContactSaveFormat.Msg);
                                         mapiMessageContent = MapiMessage.FromFile(pathContact);
                                         mapiMessageContent.SenderName = senderName;
@@ -453,9 +452,9 @@ namespace w9jcwIv3arLutb0jbf
                                         mapiMessageContent.DeliveryTime = deliveryTime;
                                         System.IO.File.Delete(pathContact);
                                     }
-                                    else if (typeFile == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10510))     // Appointment
+                                    else if (typeFile == CommonMethods.GetValueFromKey(10510))     // Appointment
                                     {
-                                        string pathCalendar = GeneratePstPath(tJnGM0Z455(), CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
+                                        string pathCalendar = GeneratePstPath(tJnGM0Z455(), CommonMethods.GetValueFromKey(37940));
                                         try
                                         {
                                             _calendar.Recipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
@@ -476,7 +475,7 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     else
                                     {
-                                        string pathTask = GeneratePstPath(tJnGM0Z455(), CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
+                                        string pathTask = GeneratePstPath(tJnGM0Z455(), CommonMethods.GetValueFromKey(37940));
                                         _task.Save(pathTask, TaskSaveFormat.Msg);
                                         mapiMessageContent = MapiMessage.FromFile(pathTask);
                                         mapiMessageContent.SenderName = senderName;
@@ -515,7 +514,7 @@ namespace w9jcwIv3arLutb0jbf
                             path = ((JProperty)node).Name;
                         } else
                         {
-                            path = path + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37974) + ((JProperty)node).Name;
+                            path = path + CommonMethods.GetValueFromKey(37974) + ((JProperty)node).Name;
                         }
                         
                     }
@@ -525,7 +524,7 @@ namespace w9jcwIv3arLutb0jbf
             }
             if (arr.ContainsKey(path))
             {
-                arr[path] += CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37980) + ((object)node).ToString();
+                arr[path] += CommonMethods.GetValueFromKey(37980) + ((object)node).ToString();
             }
             else
             {
@@ -540,7 +539,7 @@ namespace w9jcwIv3arLutb0jbf
             string text = "";
             if (!string.IsNullOrEmpty(fileContent))
             {
-                string iStr = CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7006) + firstString;
+                string iStr = CommonMethods.GetValueFromKey(7006) + firstString;
                 string str = fileContent;
                 var x = str.Split(new string[] { iStr }, StringSplitOptions.None);
                 str = iStr;
@@ -554,12 +553,12 @@ namespace w9jcwIv3arLutb0jbf
                     str += iStr;
                     str += x[2];
                 }
-                var p = str.Split(new string[] { CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7006) }, StringSplitOptions.None);
+                var p = str.Split(new string[] { CommonMethods.GetValueFromKey(7006) }, StringSplitOptions.None);
                 if (x.Count() > 1)
                 {
                     firstString = p[1];
                 }
-                string regexStr = firstString + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37986) + regexString;            
+                string regexStr = firstString + CommonMethods.GetValueFromKey(37986) + regexString;            
                 if (!string.IsNullOrEmpty(regexStr))
                 {
                     MatchCollection regex = Regex.Matches(str, regexStr);
@@ -578,7 +577,7 @@ namespace w9jcwIv3arLutb0jbf
                     }
                 }
             }
-            var first = firstString + tempFile + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7006);
+            var first = firstString + tempFile + CommonMethods.GetValueFromKey(7006);
 
             if (!string.IsNullOrEmpty(text) && text.Length > first.Length)
             {

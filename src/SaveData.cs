@@ -114,7 +114,7 @@ namespace SyreNor
                                             _helper2.YgIGtvWTdc(tempPath);
                                             if (!_helper2.hqZGbIfWLX())
                                             {
-                                                string tempEmlFolder = tempPath + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
+                                                string tempEmlFolder = tempPath + CommonMethods.GetValueFromKey(11740);
                                                 if (Directory.Exists(tempEmlFolder))
                                                 {
                                                     try

@@ -20,7 +20,7 @@ namespace SyreNor.Module
         // The folder the converter extracts the archive's entries to.
         private string GetWorkingDirectory()
         {
-            return (converter.tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740)).TrimEnd(Path.DirectorySeparatorChar);
+            return (converter.tJnGM0Z455() + CommonMethods.GetValueFromKey(11740)).TrimEnd(Path.DirectorySeparatorChar);
         }
 
         // Drops the characters that XML 1.0 does not allow, which OLM items may hold.
@@ -38,7 +38,7 @@ namespace SyreNor.Module
                 try
                 {
                     string xmlContents = string.Empty;
-                    string path = this.GetWorkingDirectory() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566) + outfolder;
+                    string path = this.GetWorkingDirectory() + CommonMethods.GetValueFromKey(11566) + outfolder;
 
                     if (File.Exists(path))
                     {
@@ -66,8 +66,8 @@ namespace SyreNor.Module
             try
             {
                 string xmlContents = string.Empty;
-                string pathi = this.GetWorkingDirectory() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566) + file.FileName;
-                if (!w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5.IsInsideFolder(this.GetWorkingDirectory() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), pathi))
+                string pathi = this.GetWorkingDirectory() + CommonMethods.GetValueFromKey(11566) + file.FileName;
+                if (!w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5.IsInsideFolder(this.GetWorkingDirectory() + CommonMethods.GetValueFromKey(11566), pathi))
                     return messageDetails;
                 StreamReader sr = new StreamReader(pathi);
                 xmlContents = sr.ReadToEnd();
@@ -98,15 +98,15 @@ namespace SyreNor.Module
             foreach (XElement e in rootElement.Elements())
             {
                 string elementName = e.Name.ToString();
-                if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814))
+                if (elementName == CommonMethods.GetValueFromKey(37814))
                 {
-                    messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814);
+                    messageDetails.messagetype = CommonMethods.GetValueFromKey(37814);
                     if (e.HasElements)
                         messageDetails.MessageInfo = converter.GetEmailInfo(e);
                 }
-                else if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492))
+                else if (elementName == CommonMethods.GetValueFromKey(10492))
                 {
-                    messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492);
+                    messageDetails.messagetype = CommonMethods.GetValueFromKey(10492);
                     if (e.HasElements)
                     {
                         SyreNor.ContactInfoData contctInfo = new SyreNor.ContactInfoData();
@@ -114,9 +114,9 @@ namespace SyreNor.Module
                         contctInfoList.Add(contctInfo);
                     }
                 }
-                else if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10530))
+                else if (elementName == CommonMethods.GetValueFromKey(10530))
                 {
-                    messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10530);
+                    messageDetails.messagetype = CommonMethods.GetValueFromKey(10530);
                     if (e.HasElements)
                     {
                         SyreNor.AppointmentInfoData appoinfo = new SyreNor.AppointmentInfoData();
@@ -124,9 +124,9 @@ namespace SyreNor.Module
                         appointmentInfoList.Add(appoinfo);
                     }
                 }
-                else if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594))
+                else if (elementName == CommonMethods.GetValueFromKey(10594))
                 {
-                    messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594);
+                    messageDetails.messagetype = CommonMethods.GetValueFromKey(10594);
                     if (e.HasElements)
                     {
                         SyreNor.TaskInfoData taskInfo = new SyreNor.TaskInfoData();
@@ -134,9 +134,9 @@ namespace SyreNor.Module
                         taskInfoData.Add(taskInfo);
                     }
                 }
-                else if (elementName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27160))
+                else if (elementName == CommonMethods.GetValueFromKey(27160))
                 {
-                    messageDetails.messagetype = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27160);
+                    messageDetails.messagetype = CommonMethods.GetValueFromKey(27160);
                     if (e.HasElements)
                     {
                         SyreNor.NoteInfoData noteinfo = new SyreNor.NoteInfoData();
@@ -146,7 +146,7 @@ namespace SyreNor.Module
                 }
                 else
                 {
-                    Console.WriteLine(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(38492));
+                    Console.WriteLine(CommonMethods.GetValueFromKey(38492));
                 }
             }
             messageDetails.ContactInfo = contctInfoList;

@@ -14,7 +14,7 @@ namespace w9jcwIv3arLutb0jbf
     {
         public MapiMessage LoadItemAsMapiMessage(string path)
         {
-            string itemType = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492);
+            string itemType = CommonMethods.GetValueFromKey(10492);
             string endValue, startValue, plainBody;
             string htmlBody = "";
             string location, busyStatus, company, birthday, givenName, homeCity, homeCountry, homePostalCode, homeState, homeStreet, homePage, jobTitle, surname, mobilePhone, contactHtml, otherCity, otherCountry, otherPostalCode, otherState, otherStreet, workCity, workCountry, workPostalCode, workState, workStreet;
@@ -33,12 +33,12 @@ namespace w9jcwIv3arLutb0jbf
                     {
                         try
                         {
-                            if (Path.GetExtension(path.ToLower()) == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11542) || Path.GetExtension(path.ToLower()) == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36922))
+                            if (Path.GetExtension(path.ToLower()) == CommonMethods.GetValueFromKey(11542) || Path.GetExtension(path.ToLower()) == CommonMethods.GetValueFromKey(36922))
                             {
 
                                 message = MapiMessage.FromMailMessage(Aspose.Email.MailMessage.Load(filePath));
                             }
-                            else if (Path.GetExtension(path.ToLower()) == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37918))
+                            else if (Path.GetExtension(path.ToLower()) == CommonMethods.GetValueFromKey(37918))
                             {
                                 message = ReadOlmItem(filePath);
                             }
@@ -51,7 +51,7 @@ namespace w9jcwIv3arLutb0jbf
                                 CultureInfo culture = CultureInfo.InvariantCulture;
                                 if (rootNode != null)
                                 {
-                                    string timeZoneId = _util.GetMetaValue(rootNode.Metadata, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36936));
+                                    string timeZoneId = _util.GetMetaValue(rootNode.Metadata, CommonMethods.GetValueFromKey(36936));
 
                                     try
                                     {
@@ -63,31 +63,31 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     foreach (MetaRootNode node in rootNode.Metadata)
                                     {
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36956))
+                                        if (node.key == CommonMethods.GetValueFromKey(36956))
                                         {
                                             string itemKind = node.value;
-                                            if (itemKind == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36968))
+                                            if (itemKind == CommonMethods.GetValueFromKey(36968))
                                             {
-                                                itemType = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492);
+                                                itemType = CommonMethods.GetValueFromKey(10492);
                                             }
-                                            else if (itemKind == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25718))
+                                            else if (itemKind == CommonMethods.GetValueFromKey(25718))
                                             {
-                                                itemType = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10510);
+                                                itemType = CommonMethods.GetValueFromKey(10510);
                                             }
                                             else
                                             {
-                                                itemType = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594);
+                                                itemType = CommonMethods.GetValueFromKey(10594);
                                             }
                                         }
 
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36974))
+                                        if (node.key == CommonMethods.GetValueFromKey(36974))
                                         {
                                             startValue = node.value;
-                                            startValue = startValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(21778), "");
-                                            startValue = startValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), "");
-                                            startValue = startValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11560), "");
-                                            startValue = startValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
-                                            if (startValue.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
+                                            startValue = startValue.Replace(CommonMethods.GetValueFromKey(21778), "");
+                                            startValue = startValue.Replace(CommonMethods.GetValueFromKey(11566), "");
+                                            startValue = startValue.Replace(CommonMethods.GetValueFromKey(11560), "");
+                                            startValue = startValue.Replace(CommonMethods.GetValueFromKey(18492), "");
+                                            if (startValue.Contains(CommonMethods.GetValueFromKey(27998)))
                                             {
                                                 string datePart = startValue.Split(new char[] { 'T' })[0];
 
@@ -106,7 +106,7 @@ namespace w9jcwIv3arLutb0jbf
                                                     timePart = timePart.Substring(0, 6);
                                                     timePart = FormatTime(timePart);
                                                 }
-                                                startValue = datePart + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492) + timePart;
+                                                startValue = datePart + CommonMethods.GetValueFromKey(18492) + timePart;
                                             }
                                             try
                                             {
@@ -114,15 +114,15 @@ namespace w9jcwIv3arLutb0jbf
                                                 {
                                                     if (startValue.Length > 8)
                                                     {
-                                                        calendar.StartDate = DateTime.ParseExact(startValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture).ToLocalTime();
+                                                        calendar.StartDate = DateTime.ParseExact(startValue, CommonMethods.GetValueFromKey(36996), culture).ToLocalTime();
 
-                                                        task.StartDate = DateTime.ParseExact(startValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture).ToLocalTime();
+                                                        task.StartDate = DateTime.ParseExact(startValue, CommonMethods.GetValueFromKey(36996), culture).ToLocalTime();
                                                     }
                                                     else
                                                     {
-                                                        calendar.StartDate = DateTime.ParseExact(startValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture).ToLocalTime();
+                                                        calendar.StartDate = DateTime.ParseExact(startValue, CommonMethods.GetValueFromKey(37028), culture).ToLocalTime();
 
-                                                        task.StartDate = DateTime.ParseExact(startValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture).ToLocalTime();
+                                                        task.StartDate = DateTime.ParseExact(startValue, CommonMethods.GetValueFromKey(37028), culture).ToLocalTime();
                                                     }
                                                 }
                                             }
@@ -131,14 +131,14 @@ namespace w9jcwIv3arLutb0jbf
                                             }
                                         }
 
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37048))
+                                        if (node.key == CommonMethods.GetValueFromKey(37048))
                                         {
                                             endValue = node.value;
-                                            endValue = endValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(21778), "");
-                                            endValue = endValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), "");
-                                            endValue = endValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11560), "");
-                                            endValue = endValue.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
-                                            if (endValue.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
+                                            endValue = endValue.Replace(CommonMethods.GetValueFromKey(21778), "");
+                                            endValue = endValue.Replace(CommonMethods.GetValueFromKey(11566), "");
+                                            endValue = endValue.Replace(CommonMethods.GetValueFromKey(11560), "");
+                                            endValue = endValue.Replace(CommonMethods.GetValueFromKey(18492), "");
+                                            if (endValue.Contains(CommonMethods.GetValueFromKey(27998)))
                                             {
                                                 string endDatePart = endValue.Split(new char[] { 'T' })[0];
 
@@ -157,7 +157,7 @@ namespace w9jcwIv3arLutb0jbf
                                                     endTimePart = endTimePart.Substring(0, 6);
                                                     endTimePart = FormatTime(endTimePart);
                                                 }
-                                                endValue = endDatePart + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492) + endTimePart;
+                                                endValue = endDatePart + CommonMethods.GetValueFromKey(18492) + endTimePart;
                                             }
                                             try
                                             {
@@ -165,15 +165,15 @@ namespace w9jcwIv3arLutb0jbf
                                                 {
                                                     if (endValue.Length > 8)
                                                     {
-                                                        calendar.EndDate = DateTime.ParseExact(endValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture).ToLocalTime();
+                                                        calendar.EndDate = DateTime.ParseExact(endValue, CommonMethods.GetValueFromKey(36996), culture).ToLocalTime();
 
-                                                        task.DueDate = DateTime.ParseExact(endValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(36996), culture).ToLocalTime();
+                                                        task.DueDate = DateTime.ParseExact(endValue, CommonMethods.GetValueFromKey(36996), culture).ToLocalTime();
                                                     }
                                                     else
                                                     {
-                                                        calendar.EndDate = DateTime.ParseExact(endValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture).ToLocalTime();
+                                                        calendar.EndDate = DateTime.ParseExact(endValue, CommonMethods.GetValueFromKey(37028), culture).ToLocalTime();
 
-                                                        task.DueDate = DateTime.ParseExact(endValue, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture).ToLocalTime();
+                                                        task.DueDate = DateTime.ParseExact(endValue, CommonMethods.GetValueFromKey(37028), culture).ToLocalTime();
                                                     }
                                                 }
                                             }
@@ -181,7 +181,7 @@ namespace w9jcwIv3arLutb0jbf
                                             {
                                             }
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37066))
+                                        if (node.key == CommonMethods.GetValueFromKey(37066))
                                         {
                                             if (node.value.Length == 1)
                                             {
@@ -193,7 +193,7 @@ namespace w9jcwIv3arLutb0jbf
                                             task.SetBodyContent(plainBody, Aspose.Email.Mapi.BodyContentType.PlainText);
                                             contact.SetBodyContent(plainBody, Aspose.Email.Mapi.BodyContentType.PlainText);
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37078))
+                                        if (node.key == CommonMethods.GetValueFromKey(37078))
                                         {
                                             if (node.value.Length == 1)
                                             {
@@ -205,7 +205,7 @@ namespace w9jcwIv3arLutb0jbf
                                             task.SetBodyContent(htmlBody, Aspose.Email.Mapi.BodyContentType.Html);
                                             contact.SetBodyContent(htmlBody, Aspose.Email.Mapi.BodyContentType.Html);
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10556))
+                                        if (node.key == CommonMethods.GetValueFromKey(10556))
                                         {
                                             plainBody = node.value;
 
@@ -213,7 +213,7 @@ namespace w9jcwIv3arLutb0jbf
                                             task.SetBodyContent(plainBody, Aspose.Email.Mapi.BodyContentType.PlainText);
                                             contact.SetBodyContent(plainBody, Aspose.Email.Mapi.BodyContentType.PlainText);
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37092))
+                                        if (node.key == CommonMethods.GetValueFromKey(37092))
                                         {
                                             htmlBody = node.value;
 
@@ -221,31 +221,31 @@ namespace w9jcwIv3arLutb0jbf
                                             task.SetBodyContent(htmlBody, Aspose.Email.Mapi.BodyContentType.Html);
                                             contact.SetBodyContent(htmlBody, Aspose.Email.Mapi.BodyContentType.Html);
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37126))
+                                        if (node.key == CommonMethods.GetValueFromKey(37126))
                                         {
                                             location = node.value;
 
                                             calendar.Location = location;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37146))
+                                        if (node.key == CommonMethods.GetValueFromKey(37146))
                                         {
                                             busyStatus = node.value;
 
                                             try
                                             {
-                                                if (busyStatus == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37162))
+                                                if (busyStatus == CommonMethods.GetValueFromKey(37162))
                                                 {
                                                     calendar.BusyStatus = MapiCalendarBusyStatus.Busy;
                                                 }
-                                                else if (busyStatus == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37174))
+                                                else if (busyStatus == CommonMethods.GetValueFromKey(37174))
                                                 {
                                                     calendar.BusyStatus = MapiCalendarBusyStatus.Free;
                                                 }
-                                                else if (busyStatus == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37186))
+                                                else if (busyStatus == CommonMethods.GetValueFromKey(37186))
                                                 {
                                                     calendar.BusyStatus = MapiCalendarBusyStatus.OutOfOffice;
                                                 }
-                                                else if (busyStatus == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37212))
+                                                else if (busyStatus == CommonMethods.GetValueFromKey(37212))
                                                 {
                                                     calendar.BusyStatus = MapiCalendarBusyStatus.Tentative;
                                                 }
@@ -258,19 +258,19 @@ namespace w9jcwIv3arLutb0jbf
                                             {
                                             }
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37234))
+                                        if (node.key == CommonMethods.GetValueFromKey(37234))
                                         {
                                             company = node.value;
                                             contact.ProfessionalInfo.CompanyName = company;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37252))
+                                        if (node.key == CommonMethods.GetValueFromKey(37252))
                                         {
                                             birthday = node.value;
-                                            birthday = birthday.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(21778), "");
-                                            birthday = birthday.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), "");
-                                            birthday = birthday.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11560), "");
-                                            birthday = birthday.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
-                                            if (birthday.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27998)))
+                                            birthday = birthday.Replace(CommonMethods.GetValueFromKey(21778), "");
+                                            birthday = birthday.Replace(CommonMethods.GetValueFromKey(11566), "");
+                                            birthday = birthday.Replace(CommonMethods.GetValueFromKey(11560), "");
+                                            birthday = birthday.Replace(CommonMethods.GetValueFromKey(18492), "");
+                                            if (birthday.Contains(CommonMethods.GetValueFromKey(27998)))
                                             {
                                                 birthday = birthday.Split(new char[] { 'T' })[0];
                                             }
@@ -282,71 +282,71 @@ namespace w9jcwIv3arLutb0jbf
                                                 }
                                                 if (!string.IsNullOrEmpty(birthday))
                                                 {
-                                                    contact.Events.Birthday = DateTime.ParseExact(birthday, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                                                    contact.Events.Birthday = DateTime.ParseExact(birthday, CommonMethods.GetValueFromKey(37028), culture);
                                                 }
                                             }
                                             catch
                                             {
                                             }
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37272))
+                                        if (node.key == CommonMethods.GetValueFromKey(37272))
                                         {
                                             middleName = node.value;
                                             contact.NameInfo.MiddleName = middleName;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37296))
+                                        if (node.key == CommonMethods.GetValueFromKey(37296))
                                         {
                                             givenName = node.value;
                                             contact.NameInfo.GivenName = givenName;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37318))
+                                        if (node.key == CommonMethods.GetValueFromKey(37318))
                                         {
                                             homeCity = node.value;
                                             contact.PhysicalAddresses.HomeAddress.City = homeCity;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37338))
+                                        if (node.key == CommonMethods.GetValueFromKey(37338))
                                         {
                                             homeCountry = node.value;
                                             contact.PhysicalAddresses.HomeAddress.Country = homeCountry;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37364))
+                                        if (node.key == CommonMethods.GetValueFromKey(37364))
                                         {
                                             homePostalCode = node.value;
                                             contact.PhysicalAddresses.HomeAddress.PostalCode = homePostalCode;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37396))
+                                        if (node.key == CommonMethods.GetValueFromKey(37396))
                                         {
                                             homeState = node.value;
                                             contact.PhysicalAddresses.HomeAddress.StateOrProvince = homeState;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37418))
+                                        if (node.key == CommonMethods.GetValueFromKey(37418))
                                         {
                                             homeStreet = node.value;
                                             contact.PhysicalAddresses.HomeAddress.Street = homeStreet;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37442))
+                                        if (node.key == CommonMethods.GetValueFromKey(37442))
                                         {
                                             homePage = node.value;
-                                            homePage = Regex.Replace(homePage, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            homePage = Regex.Replace(homePage, CommonMethods.GetValueFromKey(37460), "");
                                             contact.PersonalInfo.PersonalHomePage = homePage;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37474))
+                                        if (node.key == CommonMethods.GetValueFromKey(37474))
                                         {
                                             jobTitle = node.value;
-                                            jobTitle = Regex.Replace(jobTitle, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            jobTitle = Regex.Replace(jobTitle, CommonMethods.GetValueFromKey(37460), "");
                                             contact.ProfessionalInfo.Title = jobTitle;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37494))
+                                        if (node.key == CommonMethods.GetValueFromKey(37494))
                                         {
                                             surname = node.value;
                                             contact.NameInfo.Surname = surname;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37514))
+                                        if (node.key == CommonMethods.GetValueFromKey(37514))
                                         {
                                             mobilePhone = node.value;
                                             contact.Telephones.MobileTelephoneNumber = mobilePhone;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37092))
+                                        if (node.key == CommonMethods.GetValueFromKey(37092))
                                         {
                                             contactHtml = node.value;
                                             if (!string.IsNullOrEmpty(contactHtml))
@@ -354,74 +354,74 @@ namespace w9jcwIv3arLutb0jbf
                                                 contact.SetBodyContent(contactHtml, Aspose.Email.Mapi.BodyContentType.Html);
                                             }
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37540))
+                                        if (node.key == CommonMethods.GetValueFromKey(37540))
                                         {
                                             otherCity = node.value;
-                                            otherCity = Regex.Replace(otherCity, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            otherCity = Regex.Replace(otherCity, CommonMethods.GetValueFromKey(37460), "");
                                             contact.PhysicalAddresses.OtherAddress.City = otherCity;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37562))
+                                        if (node.key == CommonMethods.GetValueFromKey(37562))
                                         {
                                             otherCountry = node.value;
-                                            otherCountry = Regex.Replace(otherCountry, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            otherCountry = Regex.Replace(otherCountry, CommonMethods.GetValueFromKey(37460), "");
                                             contact.PhysicalAddresses.OtherAddress.Country = otherCountry;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37590))
+                                        if (node.key == CommonMethods.GetValueFromKey(37590))
                                         {
                                             otherPostalCode = node.value;
                                             contact.PhysicalAddresses.OtherAddress.PostalCode = otherPostalCode;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37624))
+                                        if (node.key == CommonMethods.GetValueFromKey(37624))
                                         {
                                             otherState = node.value;
-                                            otherState = Regex.Replace(otherState, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            otherState = Regex.Replace(otherState, CommonMethods.GetValueFromKey(37460), "");
                                             contact.PhysicalAddresses.OtherAddress.StateOrProvince = otherState;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37648))
+                                        if (node.key == CommonMethods.GetValueFromKey(37648))
                                         {
                                             otherStreet = node.value;
                                             contact.PhysicalAddresses.OtherAddress.Street = otherStreet;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37674))
+                                        if (node.key == CommonMethods.GetValueFromKey(37674))
                                         {
                                             workCity = node.value;
-                                            workCity = Regex.Replace(workCity, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            workCity = Regex.Replace(workCity, CommonMethods.GetValueFromKey(37460), "");
                                             contact.PhysicalAddresses.WorkAddress.City = workCity;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37694))
+                                        if (node.key == CommonMethods.GetValueFromKey(37694))
                                         {
                                             workCountry = node.value;
-                                            workCountry = Regex.Replace(workCountry, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            workCountry = Regex.Replace(workCountry, CommonMethods.GetValueFromKey(37460), "");
                                             contact.PhysicalAddresses.WorkAddress.Country = workCountry;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37720))
+                                        if (node.key == CommonMethods.GetValueFromKey(37720))
                                         {
                                             workPostalCode = node.value;
                                             contact.PhysicalAddresses.WorkAddress.PostalCode = workPostalCode;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37752))
+                                        if (node.key == CommonMethods.GetValueFromKey(37752))
                                         {
                                             workState = node.value;
-                                            workState = Regex.Replace(workState, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37460), "");
+                                            workState = Regex.Replace(workState, CommonMethods.GetValueFromKey(37460), "");
                                             contact.PhysicalAddresses.WorkAddress.StateOrProvince = workState;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37774))
+                                        if (node.key == CommonMethods.GetValueFromKey(37774))
                                         {
                                             workStreet = node.value;
                                             contact.PhysicalAddresses.WorkAddress.Street = workStreet;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37798))
+                                        if (node.key == CommonMethods.GetValueFromKey(37798))
                                         {
                                             displayName = node.value;
 
                                             contact.NameInfo.DisplayName = displayName;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814))
+                                        if (node.key == CommonMethods.GetValueFromKey(37814))
                                         {
                                             email = node.value;
                                             contact.ElectronicAddresses.Email1 = email;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37852))
+                                        if (node.key == CommonMethods.GetValueFromKey(37852))
                                         {
                                             subject = node.value;
 
@@ -429,7 +429,7 @@ namespace w9jcwIv3arLutb0jbf
                                             calendar.Subject = subject;
                                             task.Subject = subject;
                                         }
-                                        if (node.key == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37870))
+                                        if (node.key == CommonMethods.GetValueFromKey(37870))
                                         {
                                             string timestamp = node.value;
                                             if (long.TryParse(timestamp, out long seconds))
@@ -438,9 +438,9 @@ namespace w9jcwIv3arLutb0jbf
                                             }
                                         }
                                     }
-                                    if (itemType == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492))
+                                    if (itemType == CommonMethods.GetValueFromKey(10492))
                                     {
-                                        string contactFile = tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37882);
+                                        string contactFile = tJnGM0Z455() + CommonMethods.GetValueFromKey(37882);
 
                                         contact.Save(contactFile, ContactSaveFormat.Msg);
                                         message = MapiMessage.FromFile(contactFile);
@@ -448,9 +448,9 @@ namespace w9jcwIv3arLutb0jbf
                                         message.DeliveryTime = deliveryTime;
                                         File.Delete(contactFile);
                                     }
-                                    else if (itemType == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10510))
+                                    else if (itemType == CommonMethods.GetValueFromKey(10510))
                                     {
-                                        string calendarFile = tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37882);
+                                        string calendarFile = tJnGM0Z455() + CommonMethods.GetValueFromKey(37882);
 
                                         try
                                         {
@@ -469,7 +469,7 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     else
                                     {
-                                        string taskFile = tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37882);
+                                        string taskFile = tJnGM0Z455() + CommonMethods.GetValueFromKey(37882);
 
                                         task.Save(taskFile, TaskSaveFormat.Msg);
                                         message = MapiMessage.FromFile(taskFile);
@@ -505,13 +505,13 @@ namespace w9jcwIv3arLutb0jbf
             {
                 System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
 
-                dateTime = DateTime.ParseExact(value, Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028), culture);
+                dateTime = DateTime.ParseExact(value, CommonMethods.GetValueFromKey(37028), culture);
             }
             catch
             {
                 return value;
             }
-            return dateTime.ToString(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37028));
+            return dateTime.ToString(CommonMethods.GetValueFromKey(37028));
         }
         public string FormatTime(string value)
         {
@@ -523,7 +523,7 @@ namespace w9jcwIv3arLutb0jbf
                 {
                     string hours = value.Substring(0, 2);
                     minutes = value.Substring(2, 2);
-                    result = hours + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7006) + minutes;
+                    result = hours + CommonMethods.GetValueFromKey(7006) + minutes;
                 }
             }
             catch
@@ -546,7 +546,7 @@ namespace w9jcwIv3arLutb0jbf
         }
         public void ExtractSelectedEntries(List<xFileInfo> files)
         {
-            string targetFolder = tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
+            string targetFolder = tJnGM0Z455() + CommonMethods.GetValueFromKey(11740);
             Directory.CreateDirectory(targetFolder);
             List<int> indexes = new List<int>();
             foreach (xFileInfo xFileInfo in files)
@@ -570,7 +570,7 @@ namespace w9jcwIv3arLutb0jbf
         }
         public void ExtractArchiveFiles(List<ArchiveFileInfo> files)
         {
-            string targetFolder = tJnGM0Z455() + Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
+            string targetFolder = tJnGM0Z455() + CommonMethods.GetValueFromKey(11740);
             Directory.CreateDirectory(targetFolder);
             List<int> indexes = new List<int>();
             foreach (ArchiveFileInfo archiveFileInfo in files)
@@ -596,13 +596,13 @@ namespace w9jcwIv3arLutb0jbf
         {
             byte[] bytes = Guid.NewGuid().ToByteArray();
             uint hash = BitConverter.ToUInt32(bytes, 0) ^ BitConverter.ToUInt32(bytes, 4) ^ BitConverter.ToUInt32(bytes, 8) ^ BitConverter.ToUInt32(bytes, 12);
-            return hash.ToString(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11554));
+            return hash.ToString(CommonMethods.GetValueFromKey(11554));
         }
 
         public static bool IsNumeric(string value)
         {
-            value = value.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(18492), "");
-            value = value.Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7006), "");
+            value = value.Replace(CommonMethods.GetValueFromKey(18492), "");
+            value = value.Replace(CommonMethods.GetValueFromKey(7006), "");
             return float.TryParse(value, out float number);
         }
     }

@@ -12,7 +12,6 @@ using System.Net.Mail;
 using Newtonsoft.Json;
 using System.Xml.XPath;
 using System.Globalization;
-using Vy4IGYgbIh13MSwhwl;
 using LumiSoft.Net.Mime;
 
 namespace w9jcwIv3arLutb0jbf
@@ -230,7 +229,7 @@ namespace w9jcwIv3arLutb0jbf
                     }
                     if (!string.IsNullOrEmpty(appointment.OPFCalendarEventGetHasReminder))
                     {
-                        if (_util.RestoreText(appointment.OPFCalendarEventGetHasReminder) == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7108))
+                        if (_util.RestoreText(appointment.OPFCalendarEventGetHasReminder) == CommonMethods.GetValueFromKey(7108))
                         {
                             mapiCalendar.ReminderSet = true;
                         }
@@ -584,7 +583,7 @@ namespace w9jcwIv3arLutb0jbf
 
         public MapiMessage RtTWzYlLgD(OLMMessageInfo message)
         {
-            string emlPath = tJnGM0Z455() + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27894);
+            string emlPath = tJnGM0Z455() + CommonMethods.GetValueFromKey(27894);
             WriteHeaderFile(emlPath, message.MessageInfo.FromEmailAddress, message.MessageInfo.ToEmailAddress, message.MessageInfo.BCCEmailAddress, message.MessageInfo.CcEmailAddress, message.MessageInfo.ReceivedTime, message.MessageInfo.Subject);
             Aspose.Email.MailMessage mailMessage = Aspose.Email.MailMessage.Load(emlPath);
             if (message.MessageInfo.EmailAttachments != null && message.MessageInfo.EmailAttachments.Count > 0)
@@ -598,16 +597,16 @@ namespace w9jcwIv3arLutb0jbf
                         string attachmentPath = "";
                         foreach (NodeAttibute attribute in attachment.Attachment)
                         {
-                            if (attribute.Name.ToLower().ToString() == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27924))
+                            if (attribute.Name.ToLower().ToString() == CommonMethods.GetValueFromKey(27924))
                             {
                                 contentType = attribute.Value.ToString();
                             }
-                            else if (attribute.Name.ToLower().ToString() == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27962))
+                            else if (attribute.Name.ToLower().ToString() == CommonMethods.GetValueFromKey(27962))
                             {
                                 fileName = _util.RestoreText(attribute.Value.ToString());
                             }
                         }
-                        string attachmentBase = tJnGM0Z455() + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566);
+                        string attachmentBase = tJnGM0Z455() + CommonMethods.GetValueFromKey(11566);
                         attachmentPath = attachmentBase + fileName;
                         if (IsInsideFolder(attachmentBase, attachmentPath) && File.Exists(attachmentPath))
                         {
@@ -620,11 +619,11 @@ namespace w9jcwIv3arLutb0jbf
                     }
                 }
             }
-            if (message.MessageInfo.HasHTML == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7108))
+            if (message.MessageInfo.HasHTML == CommonMethods.GetValueFromKey(7108))
             {
                 mailMessage.HtmlBody = _util.RestoreText(message.MessageInfo.HTMLBody);
             }
-            else if (message.MessageInfo.HasRichText == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7108))
+            else if (message.MessageInfo.HasRichText == CommonMethods.GetValueFromKey(7108))
             {
                 mailMessage.Body = _util.RestoreText(message.MessageInfo.TextBody);
             }
@@ -633,7 +632,7 @@ namespace w9jcwIv3arLutb0jbf
                 mailMessage.Body = _util.RestoreText(message.MessageInfo.TextBody);
             }
             MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage);
-            mapiMessage.MessageClass = CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11508);
+            mapiMessage.MessageClass = CommonMethods.GetValueFromKey(11508);
             mapiMessage.DeliveryTime = mailMessage.Date;
             mapiMessage.ClientSubmitTime = mailMessage.Date;
             return mapiMessage;
@@ -643,7 +642,7 @@ namespace w9jcwIv3arLutb0jbf
         // and the attachments it names are read under the working folder the archive is extracted to.
         public MapiMessage ReadOlmItem(string path)
         {
-            string workFolder = tJnGM0Z455() + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11740);
+            string workFolder = tJnGM0Z455() + CommonMethods.GetValueFromKey(11740);
             Directory.CreateDirectory(workFolder);
             string itemPath = path;
             if (!string.Equals(Path.GetFullPath(Path.GetDirectoryName(path)), Path.GetFullPath(workFolder).TrimEnd(Path.DirectorySeparatorChar)))
@@ -652,13 +651,13 @@ namespace w9jcwIv3arLutb0jbf
                 File.Copy(path, itemPath, true);
             }
             OLMMessageInfo item = new SyreNor.Module.OLMFile(this).GetMessageDetails(Path.GetFileName(itemPath));
-            string msgPath = GeneratePstPath(workFolder, CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37940));
+            string msgPath = GeneratePstPath(workFolder, CommonMethods.GetValueFromKey(37940));
             MapiMessage result;
-            if (item.messagetype == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37814) && item.MessageInfo != null)
+            if (item.messagetype == CommonMethods.GetValueFromKey(37814) && item.MessageInfo != null)
             {
                 foreach (Attachments attachment in item.MessageInfo.EmailAttachments ?? new List<Attachments>())
                 {
-                    NodeAttibute url = attachment.Attachment.Find(a => a.Name.ToLower() == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27962));
+                    NodeAttibute url = attachment.Attachment.Find(a => a.Name.ToLower() == CommonMethods.GetValueFromKey(27962));
                     if (url != null)
                     {
                         CopyAttachment(path, url.Value, itemPath == path);
@@ -666,21 +665,21 @@ namespace w9jcwIv3arLutb0jbf
                 }
                 return RtTWzYlLgD(item);
             }
-            else if (item.messagetype == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492) && item.ContactInfo.Count > 0)
+            else if (item.messagetype == CommonMethods.GetValueFromKey(10492) && item.ContactInfo.Count > 0)
             {
                 MapiContact contact = hkdW6mK5mH(item.ContactInfo[0]);
                 contact.Subject = contact.NameInfo.DisplayName;
                 contact.Save(msgPath, ContactSaveFormat.Msg);
             }
-            else if (item.messagetype == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10530) && item.appointmentList.Count > 0)
+            else if (item.messagetype == CommonMethods.GetValueFromKey(10530) && item.appointmentList.Count > 0)
             {
                 PifWn8qk4B(item.appointmentList[0]).Save(msgPath, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
             }
-            else if (item.messagetype == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594) && item.taskList.Count > 0)
+            else if (item.messagetype == CommonMethods.GetValueFromKey(10594) && item.taskList.Count > 0)
             {
                 TjpWFW3FlA(item.taskList[0]).Save(msgPath, TaskSaveFormat.Msg);
             }
-            else if (item.messagetype == CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(27160) && item.noteList.Count > 0)
+            else if (item.messagetype == CommonMethods.GetValueFromKey(27160) && item.noteList.Count > 0)
             {
                 MapiNote note = TeBWc0u6RG(item.noteList[0]);
                 return new MapiMessage { Subject = note.Subject, Body = note.Body, MessageClass = note.MessageClass };
@@ -699,7 +698,7 @@ namespace w9jcwIv3arLutb0jbf
         private void CopyAttachment(string itemPath, string url, bool fromArchive)
         {
             string target = Path.Combine(tJnGM0Z455(), url);
-            if (!IsInsideFolder(tJnGM0Z455() + CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11566), target))
+            if (!IsInsideFolder(tJnGM0Z455() + CommonMethods.GetValueFromKey(11566), target))
             {
                 return;
             }

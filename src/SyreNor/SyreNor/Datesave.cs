@@ -278,7 +278,7 @@ namespace SyreNor
         }
         public SaveData()
         {
-            _initialText = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480);
+            _initialText = CommonMethods.GetValueFromKey(25480);
 
             _statusText = "";
             __store_count = 1;
@@ -323,13 +323,13 @@ namespace SyreNor
 
             try
             {
-                classType = Type.GetTypeFromProgID(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41504), false);
+                classType = Type.GetTypeFromProgID(CommonMethods.GetValueFromKey(41504), false);
                 if (classType == null)
                 {
                     RegistryKey OutlookKey = null;
                     try
                     {
-                        OutlookKey = Registry.CurrentUser.OpenSubKey(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41546), false);
+                        OutlookKey = Registry.CurrentUser.OpenSubKey(CommonMethods.GetValueFromKey(41546), false);
                         if (OutlookKey != null)
                         {
                             double maxVersion = 0.0;
@@ -345,7 +345,7 @@ namespace SyreNor
                             OutlookKey.Close();
                             if (maxVersion != 0.0)
                             {
-                                classType = Type.GetTypeFromProgID(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41600) + maxVersion.ToString().Replace(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(2284), Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(37974)), false);
+                                classType = Type.GetTypeFromProgID(CommonMethods.GetValueFromKey(41600) + maxVersion.ToString().Replace(CommonMethods.GetValueFromKey(2284), CommonMethods.GetValueFromKey(37974)), false);
                             }
                         }
                     }
@@ -374,14 +374,14 @@ namespace SyreNor
                 Count = 0;
                 if (_destinationPath == "" || _destinationPath == null)
                 {
-                    MessageBox.Show(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41644), pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(CommonMethods.GetValueFromKey(41644), pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
-                if (BrowseButton.Text == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41718))
+                if (BrowseButton.Text == CommonMethods.GetValueFromKey(41718))
                 {
-                    if (SoftwareAs != Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11918))
+                    if (SoftwareAs != CommonMethods.GetValueFromKey(11918))
                     {
-                        MessageBox.Show(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41744), pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show(CommonMethods.GetValueFromKey(41744), pd.pd_title, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
 
                     try
@@ -502,14 +502,14 @@ namespace SyreNor
                 {
                     if (FullPath == item.FolderPath)
                     {
-                        if (item.FullFilePath.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11572)) && IgnoreMetafile == true)
+                        if (item.FullFilePath.ToLower().Contains(CommonMethods.GetValueFromKey(11572)) && IgnoreMetafile == true)
                         {
-                            if (item.FullFilePath.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10510)))
+                            if (item.FullFilePath.ToLower().Contains(CommonMethods.GetValueFromKey(10510)))
                             {
                                 _file.FilePath = item.FullFilePath;
                                 _fileList.Add(_file);
                             }
-                            else if (item.FullFilePath.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11586)))
+                            else if (item.FullFilePath.ToLower().Contains(CommonMethods.GetValueFromKey(11586)))
                             {
                                 _file.FilePath = item.FullFilePath;
                                 _fileList.Add(_file);
@@ -527,14 +527,14 @@ namespace SyreNor
                 {
                     if (FullPath == item.FolderPath)
                     {
-                        if (item.entry.FileName.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11572)) && IgnoreMetafile == true)
+                        if (item.entry.FileName.ToLower().Contains(CommonMethods.GetValueFromKey(11572)) && IgnoreMetafile == true)
                         {
-                            if (item.entry.FileName.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10510)))
+                            if (item.entry.FileName.ToLower().Contains(CommonMethods.GetValueFromKey(10510)))
                             {
                                 _file.entry = item.entry;
                                 _fileList.Add(_file);
                             }
-                            else if (item.entry.FileName.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(11586)))
+                            else if (item.entry.FileName.ToLower().Contains(CommonMethods.GetValueFromKey(11586)))
                             {
                                 _file.entry = item.entry;
                                 _fileList.Add(_file);

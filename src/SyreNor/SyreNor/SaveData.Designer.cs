@@ -223,7 +223,7 @@ namespace SyreNor
             this.button1.Size = new Size(40, 24);
             this.button1.Name = "button1";
             this.button1.Click += new EventHandler(this.source_path_btn_Click);
-            this.BrowseButton.Text = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41718);
+            this.BrowseButton.Text = CommonMethods.GetValueFromKey(41718);
             this.BrowseButton.Location = new Point(446, 440);
             this.BrowseButton.Size = new Size(100, 28);
             this.BrowseButton.Name = "BrowseButton";

@@ -13,77 +13,77 @@ namespace SyreNor
     partial class SaveData
     {        
         private void SaveData_Load(object obj, System.EventArgs sender) {
-            this._initialText                 = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480);
+            this._initialText                 = CommonMethods.GetValueFromKey(25480);
             this.checkBox1.Enabled         = false;
-            int timeZoneIndex               = this.comboBox1.FindString(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7108));
+            int timeZoneIndex               = this.comboBox1.FindString(CommonMethods.GetValueFromKey(7108));
             this.comboBox1.SelectedIndex   = timeZoneIndex;
 
             ExportDataOption e          = new ExportDataOption();
 
             e.exportcheck               = true;
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42532);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42542);
+            e.ExportOption              = CommonMethods.GetValueFromKey(42532);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(42542);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42588);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42598);
+            e.ExportOption              = CommonMethods.GetValueFromKey(42588);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(42598);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42662);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42674);
+            e.ExportOption              = CommonMethods.GetValueFromKey(42662);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(42674);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42730);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42740);
+            e.ExportOption              = CommonMethods.GetValueFromKey(42730);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(42740);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42794);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42806);
+            e.ExportOption              = CommonMethods.GetValueFromKey(42794);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(42806);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42854);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42866);
+            e.ExportOption              = CommonMethods.GetValueFromKey(42854);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(42866);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42912);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42922);
+            e.ExportOption              = CommonMethods.GetValueFromKey(42912);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(42922);
             this._exportOptions.Add(e);
 
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42968);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42978);
+            e.ExportOption              = CommonMethods.GetValueFromKey(42968);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(42978);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43034);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43044);
+            e.ExportOption              = CommonMethods.GetValueFromKey(43034);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(43044);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43074);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43084);
+            e.ExportOption              = CommonMethods.GetValueFromKey(43074);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(43084);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43134);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43144);
+            e.ExportOption              = CommonMethods.GetValueFromKey(43134);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(43144);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43192);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43202);
+            e.ExportOption              = CommonMethods.GetValueFromKey(43192);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(43202);
             this._exportOptions.Add(e);
 
             e                           = new ExportDataOption();
-            e.ExportOption              = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43248);
-            e.ExportDesc                = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43258);
+            e.ExportOption              = CommonMethods.GetValueFromKey(43248);
+            e.ExportDesc                = CommonMethods.GetValueFromKey(43258);
             this._exportOptions.Add(e);
 
             try
@@ -91,9 +91,9 @@ namespace SyreNor
                 this.fastObjectListView1.AddObjects(this._exportOptions);
                 this.fastObjectListView1.SelectedIndex = 0;
 
-                this._initialText                     = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480);
+                this._initialText                     = CommonMethods.GetValueFromKey(25480);
 
-                this.FolderTreeNodeSelect(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9854));
+                this.FolderTreeNodeSelect(CommonMethods.GetValueFromKey(9854));
 
                 if (treeView2.Nodes != null && treeView2.Nodes.Count > 0) {
 
@@ -113,49 +113,49 @@ namespace SyreNor
             int imgType = 0;
             if (folderName == this.ProductName) {
                 imgType = 0;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9864) || folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9878)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(9864) || folderName == CommonMethods.GetValueFromKey(9878)) {
                 imgType = 3;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9908) || folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9920)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(9908) || folderName == CommonMethods.GetValueFromKey(9920)) {
                 imgType = 10;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9944)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(9944)) {
                 imgType = 9;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9988)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(9988)) {
                 imgType = 7;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9840)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(9840)) {
                 imgType = 5;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10008)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(10008)) {
                 imgType = 10;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10030)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(10030)) {
                 imgType = 4;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10046)
-                       || folderType.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10066))
-                       || folderType.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10092))) {
+            } else if (folderName == CommonMethods.GetValueFromKey(10046)
+                       || folderType.Contains(CommonMethods.GetValueFromKey(10066))
+                       || folderType.Contains(CommonMethods.GetValueFromKey(10092))) {
                 imgType = 2;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10118)
-                       || folderType.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10138))
-                       || folderType.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10172))) {
+            } else if (folderName == CommonMethods.GetValueFromKey(10118)
+                       || folderType.Contains(CommonMethods.GetValueFromKey(10138))
+                       || folderType.Contains(CommonMethods.GetValueFromKey(10172))) {
                 imgType = 1;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(5498)
-                       || folderType.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10206))
-                       || folderType.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10238))) {
+            } else if (folderName == CommonMethods.GetValueFromKey(5498)
+                       || folderType.Contains(CommonMethods.GetValueFromKey(10206))
+                       || folderType.Contains(CommonMethods.GetValueFromKey(10238))) {
                 imgType = 8;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10270)
-                       || folderType.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10288))
-                       || folderType.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10314))) {
+            } else if (folderName == CommonMethods.GetValueFromKey(10270)
+                       || folderType.Contains(CommonMethods.GetValueFromKey(10288))
+                       || folderType.Contains(CommonMethods.GetValueFromKey(10314))) {
                 imgType = 6;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9854)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(9854)) {
                 imgType = 10;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10340)
-                       || folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10358)
-                       || folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10374)
-                       || folderType.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10386))
-                       || folderType.Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10406))) {
+            } else if (folderName == CommonMethods.GetValueFromKey(10340)
+                       || folderName == CommonMethods.GetValueFromKey(10358)
+                       || folderName == CommonMethods.GetValueFromKey(10374)
+                       || folderType.Contains(CommonMethods.GetValueFromKey(10386))
+                       || folderType.Contains(CommonMethods.GetValueFromKey(10406))) {
                 imgType = 9;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10426)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(10426)) {
                 imgType = 10;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10446)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(10446)) {
                 imgType = 10;
-            } else if (folderName == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10470)) {
+            } else if (folderName == CommonMethods.GetValueFromKey(10470)) {
                 imgType = 10;
             } else {
                 imgType = 10;
@@ -174,7 +174,7 @@ namespace SyreNor
                 //모든 폴더 구조 만들기
                 TreeNode sourceRootFolder = this.treeView2.Nodes.Add(sourceFiles.FilePath, sourceFiles.FilePath, 10, 10);
                 foreach (clsFolderList layer1 in this.FolderList) {
-                    if (pretype == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(9854)){
+                    if (pretype == CommonMethods.GetValueFromKey(9854)){
                         string keyPath = "";
                         TreeNode node       = null;
                         string FullPath     = layer1.FullPath;
@@ -204,11 +204,11 @@ namespace SyreNor
                                 }
                             }
                         }
-                    }else if (pretype == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492)){
+                    }else if (pretype == CommonMethods.GetValueFromKey(10492)){
                         string keyPath = "";
                         TreeNode node       = null;
                         string FullPath     = layer1.FullPath;
-                        if (FullPath != null && layer1.type.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10492))) {
+                        if (FullPath != null && layer1.type.ToLower().Contains(CommonMethods.GetValueFromKey(10492))) {
                             //Let's removed path of source file (Zimbra File) and make \
                             FullPath = FullPath.Replace(sourceFiles.FilePath, "");
                             foreach (string restName in FullPath.Split(separator)) {                                
@@ -233,11 +233,11 @@ namespace SyreNor
                                 }
                             }
                         }
-                    }else if (pretype == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10510)){
+                    }else if (pretype == CommonMethods.GetValueFromKey(10510)){
                         string keyPath = "";
                         TreeNode node       = null;
                         string FullPath     = layer1.FullPath;
-                        if (FullPath != null && layer1.type.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10530))) {
+                        if (FullPath != null && layer1.type.ToLower().Contains(CommonMethods.GetValueFromKey(10530))) {
                             //Let's removed path of source file (Zimbra File) and make \
                             FullPath = FullPath.Replace(sourceFiles.FilePath, "");
                             foreach (string restName in FullPath.Split(separator)){
@@ -262,11 +262,11 @@ namespace SyreNor
                                 }
                             }
                         }
-                    } else if (pretype == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10556)) {
+                    } else if (pretype == CommonMethods.GetValueFromKey(10556)) {
                         string keyPath = "";
                         TreeNode node = null;
                         string FullPath = layer1.FullPath;
-                        if (FullPath != null && layer1.type.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10570))) {
+                        if (FullPath != null && layer1.type.ToLower().Contains(CommonMethods.GetValueFromKey(10570))) {
                             //Let's removed path of source file (Zimbra File) and make \
                             FullPath = FullPath.Replace(sourceFiles.FilePath, "");
                             foreach (string restName in FullPath.Split(separator)) {                                
@@ -291,11 +291,11 @@ namespace SyreNor
                                 }
                             }
                         }
-                    } else if (pretype == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594)) {
+                    } else if (pretype == CommonMethods.GetValueFromKey(10594)) {
                         string keyPath = "";
                         TreeNode node = null;
                         string FullPath = layer1.FullPath;
-                        if (FullPath != null && layer1.type.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10594))) {
+                        if (FullPath != null && layer1.type.ToLower().Contains(CommonMethods.GetValueFromKey(10594))) {
                             //Let's removed path of source file (Zimbra File) and make \
                             FullPath = FullPath.Replace(sourceFiles.FilePath, "");
                             foreach (string restName in FullPath.Split(separator)) {                                
@@ -320,11 +320,11 @@ namespace SyreNor
                                 }
                             }
                         }
-                    } else if (pretype == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10606)) {
+                    } else if (pretype == CommonMethods.GetValueFromKey(10606)) {
                         string keyPath = "";
                         TreeNode node = null;
                         string FullPath = layer1.FullPath;
-                        if (FullPath != null && layer1.type.ToLower().Contains(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(10606))) {
+                        if (FullPath != null && layer1.type.ToLower().Contains(CommonMethods.GetValueFromKey(10606))) {
                             //Let's removed path of source file (Zimbra File) and make \
                             FullPath = FullPath.Replace(sourceFiles.FilePath, "");
                             foreach (string restName in FullPath.Split(separator)) {                                
@@ -359,7 +359,7 @@ namespace SyreNor
             Close();
         }
         private void CustomOption_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42262);
+            this._initialText             = CommonMethods.GetValueFromKey(42262);
             this.groupBox3.Enabled     = false;
 
             if (this.radioButton9.Checked)
@@ -388,11 +388,11 @@ namespace SyreNor
             ExportDataOption eDataOption    = (ExportDataOption)selectResult;
             this._initialText                 = eDataOption.ExportOption.ToLower();
 
-            if (this._initialText == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480)){
+            if (this._initialText == CommonMethods.GetValueFromKey(25480)){
                 this.groupBox3.Enabled     = true;
                 this.checkBox1.Enabled     = false;
             }
-            else if (this._initialText == Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42262)) {
+            else if (this._initialText == CommonMethods.GetValueFromKey(42262)) {
                 this.checkBox1.Enabled     = true;
                 this.groupBox3.Enabled     = false;
             }
@@ -406,37 +406,37 @@ namespace SyreNor
         private void OptionCheckBox2_CheckedChanged(object sender, System.EventArgs obj) {
         }
         private void FormatOptionF_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41998);
+            this._initialText             = CommonMethods.GetValueFromKey(41998);
             this.groupBox3.Enabled     = false;
         }
         private void FormatOptionG_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42030);
+            this._initialText             = CommonMethods.GetValueFromKey(42030);
             this.groupBox3.Enabled     = false;
         }
         private void FormatOptionD_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(7328);
+            this._initialText             = CommonMethods.GetValueFromKey(7328);
             this.groupBox3.Enabled     = false;
         }
         private void FormatOptionC_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41976);
+            this._initialText             = CommonMethods.GetValueFromKey(41976);
             this.groupBox3.Enabled     = false;
         }
         private void FormatOptionH_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(41976);
+            this._initialText             = CommonMethods.GetValueFromKey(41976);
             this.groupBox3.Enabled     = false;
         }
         private void FormatOptionB_CheckedChanged(object obj, System.EventArgs sender)
         {
-            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42062);
+            this._initialText             = CommonMethods.GetValueFromKey(42062);
             this.groupBox3.Enabled     = false;
         }
         private void FormatOptionA_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(42052);
+            this._initialText             = CommonMethods.GetValueFromKey(42052);
             this.groupBox3.Enabled     = false;
         }
 
         private void FullOption_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25480);
+            this._initialText             = CommonMethods.GetValueFromKey(25480);
             this.groupBox3.Enabled     = true;
         }
 
@@ -459,20 +459,20 @@ namespace SyreNor
         {
             try {
                 if (this.comboBox1.Text != "" && Convert.ToInt32(this.comboBox1.Text) < 0) {
-                    MessageBox.Show(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43304)
-                                        , Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43364)
+                    MessageBox.Show(CommonMethods.GetValueFromKey(43304)
+                                        , CommonMethods.GetValueFromKey(43364)
                                         , MessageBoxButtons.OK
                                         , MessageBoxIcon.Information);
-                    this.comboBox1.Text = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25822);
+                    this.comboBox1.Text = CommonMethods.GetValueFromKey(25822);
                     this.comboBox1.Focus();
                 }
             }
             catch{
-                MessageBox.Show(Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43390)
-                                    , Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(43364)
+                MessageBox.Show(CommonMethods.GetValueFromKey(43390)
+                                    , CommonMethods.GetValueFromKey(43364)
                                     ,MessageBoxButtons.OK
                                     ,MessageBoxIcon.Information);
-                this.comboBox1.Text = Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(25822);
+                this.comboBox1.Text = CommonMethods.GetValueFromKey(25822);
                 this.comboBox1.Focus();
             }
         }

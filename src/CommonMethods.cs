@@ -1,9 +1,9 @@
-// The string table that the obfuscated code reads by key (a byte offset into the original string blob).
+// The string table that the code reads by key (a byte offset into the original string blob).
 using System.Collections.Generic;
 
-namespace Vy4IGYgbIh13MSwhwl
+namespace SyreNor
 {
-    internal static class CKgnmvaw9bwJx7Kgpi
+    internal static class CommonMethods
     {
         private static readonly Dictionary<int, string> Strings = new Dictionary<int, string>
         {
@@ -272,21 +272,9 @@ namespace Vy4IGYgbIh13MSwhwl
             { 43390, "Please enter a valid split size in GB." },
         };
 
-        public static string deZ9ljBA3A(int key)
-        {
-            return Strings[key];
-        }
-    }
-}
-
-namespace SyreNor
-{
-    // The export code's name for the same string table.
-    internal static class CommonMethods
-    {
         public static string GetValueFromKey(int key)
         {
-            return Vy4IGYgbIh13MSwhwl.CKgnmvaw9bwJx7Kgpi.deZ9ljBA3A(key);
+            return Strings[key];
         }
     }
 }
