@@ -64,7 +64,7 @@ namespace SyreNor
         
         Boolean cancelProcess;
 
-        private w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 xCollections;
+        private Converters.OlmConverter xCollections;
 
         public String FileType { get; set; }
 
@@ -852,16 +852,16 @@ namespace SyreNor
             {
                 if (xCollections == null)
                 {
-                    xCollections = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
+                    xCollections = new Converters.OlmConverter();
                 }
                 foreach (var item in sourceFileListData)
                 {                  
 
                     if (FileType == "OLM")
                     {
-                        xCollections.GnHGpyrwqQ(item.olmfolderInfo);
-                        xCollections.xFOGXsIeEm(item.zipfile);
-                        xCollections.tjBG50bC4c(IgnoreMetafile);
+                        xCollections.SetFolderInfo(item.olmfolderInfo);
+                        xCollections.SetZipFile(item.zipfile);
+                        xCollections.SetIgnoreMetafile(IgnoreMetafile);
                         sourceFileListData_Item = item;
 
                         if (sourceFileListData_Item.isFolderSelectionOption == false)
@@ -951,9 +951,9 @@ namespace SyreNor
                                             tempFolder = folder.FolderPath;
                                             List<xFileInfo> itemList = new List<xFileInfo>();
                                             itemList = getFolderListItems(tempFolder);
-                                            xCollections.YgIGtvWTdc(tempPath);
+                                            xCollections.SetTempPath(tempPath);
 
-                                            if (!xCollections.hqZGbIfWLX())
+                                            if (!xCollections.IsExtracted())
                                             {
                                                 string tempfolder = tempPath + @"\ec2c8aa8-7cc1-4f0e-9b6c-7415172a8839";
                                                 if (Directory.Exists(tempfolder) == true)
@@ -1030,7 +1030,7 @@ namespace SyreNor
                                                 }
                                                 else
                                                 {
-                                                    mapiMessage = xCollections.EtFG9Uph1s(entry, entry.FileName, out tempfile);
+                                                    mapiMessage = xCollections.ReadMessageFromArchive(entry, entry.FileName, out tempfile);
                                                 }
                                                 if (mapiMessage != null)
                                                 {

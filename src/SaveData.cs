@@ -33,9 +33,9 @@ namespace SyreNor
                     }
                     if (FileType == StringConstants.MailBoxOLM)
                     {
-                        _helper2.GnHGpyrwqQ(Item.olmfolderInfo);
-                        _helper2.xFOGXsIeEm(Item.zipfile);
-                        _helper2.tjBG50bC4c(IgnoreMetafile);
+                        _helper2.SetFolderInfo(Item.olmfolderInfo);
+                        _helper2.SetZipFile(Item.zipfile);
+                        _helper2.SetIgnoreMetafile(IgnoreMetafile);
                         __store_data = Item;
                         if (!__store_data.isFolderSelectionOption)
                         {
@@ -111,8 +111,8 @@ namespace SyreNor
                                             List<xFileInfo> fileList = new List<xFileInfo>();
                                             fileList = _FindAllFilesInSelectedFolder(sA7BnidvLm);
 
-                                            _helper2.YgIGtvWTdc(tempPath);
-                                            if (!_helper2.hqZGbIfWLX())
+                                            _helper2.SetTempPath(tempPath);
+                                            if (!_helper2.IsExtracted())
                                             {
                                                 string tempEmlFolder = tempPath + CommonMethods.GetValueFromKey(11740);
                                                 if (Directory.Exists(tempEmlFolder))
@@ -171,7 +171,7 @@ namespace SyreNor
                                                 }
                                                 else
                                                 {
-                                                    dmsg = _helper2.EtFG9Uph1s(astr, astr.FileName, out exportEMLFile);
+                                                    dmsg = _helper2.ReadMessageFromArchive(astr, astr.FileName, out exportEMLFile);
                                                 }
                                                 if (dmsg != null)
                                                 {
@@ -474,7 +474,7 @@ namespace SyreNor
 
                     if (_helper2 == null)
                     {
-                        _helper2 = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
+                        _helper2 = new Converters.OlmConverter();
                     }
 
                     if (_initialText == StringConstants.fileProtocolOLM)

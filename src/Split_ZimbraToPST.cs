@@ -37,9 +37,9 @@ namespace SyreNor
                     }
                     if (FileType == (CommonMethods.GetValueFromKey(11606)))
                     {
-                        _helper2.GnHGpyrwqQ(source.olmfolderInfo);
-                        _helper2.xFOGXsIeEm(source.zipfile);
-                        _helper2.tjBG50bC4c(IgnoreMetafile);
+                        _helper2.SetFolderInfo(source.olmfolderInfo);
+                        _helper2.SetZipFile(source.zipfile);
+                        _helper2.SetIgnoreMetafile(IgnoreMetafile);
 
                         __store_data = source;
                         if (!(__store_data.isFolderSelectionOption))
@@ -127,8 +127,8 @@ namespace SyreNor
                                             files = _FindAllFilesInSelectedFolder(@info.FolderPath);
 
 
-                                            _helper2.YgIGtvWTdc(tempPath);
-                                            if (!(_helper2.hqZGbIfWLX()))
+                                            _helper2.SetTempPath(tempPath);
+                                            if (!(_helper2.IsExtracted()))
                                             {
                                                 string d = tempPath + (CommonMethods.GetValueFromKey(11740));
                                                 if (System.IO.Directory.Exists(d))
@@ -188,7 +188,7 @@ namespace SyreNor
                                                     }
                                                     else
                                                     {
-                                                        msg = _helper2.EtFG9Uph1s(entry, entry.FileName, out filePath);
+                                                        msg = _helper2.ReadMessageFromArchive(entry, entry.FileName, out filePath);
                                                     }
 
 

@@ -239,8 +239,8 @@ namespace SyreNor
                 OLMFile(source);
                 ReadOLMFile(source, RootNode);
                 ExtractFolderInfo(RootNode, source);
-                qgbPQRJi2T.xFOGXsIeEm(jgyPz0F5u0 = source.zipfile);
-                qgbPQRJi2T.tjBG50bC4c(v22OyxJJKM);
+                qgbPQRJi2T.SetZipFile(jgyPz0F5u0 = source.zipfile);
+                qgbPQRJi2T.SetIgnoreMetafile(v22OyxJJKM);
 
             }
             else

@@ -14,14 +14,14 @@ namespace SyreNor.Tests
         {
             var zip = new SevenZipExtractor(TestData.MakeOlm());
             var entry = zip.ArchiveFileData.Single(e => e.FileName.EndsWith("/" + itemName));
-            var converter = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
-            converter.xFOGXsIeEm(zip);
-            converter.tjBG50bC4c(false);
-            converter.e4dGRoAoi2(false);
-            converter.YgIGtvWTdc(TestData.NewTempFolder() + Path.DirectorySeparatorChar);
+            var converter = new Converters.OlmConverter();
+            converter.SetZipFile(zip);
+            converter.SetIgnoreMetafile(false);
+            converter.SetExtracted(false);
+            converter.SetTempPath(TestData.NewTempFolder() + Path.DirectorySeparatorChar);
             converter.ExtractSelectedEntries(new System.Collections.Generic.List<xFileInfo> { new xFileInfo { entry = entry } });
             string localPath;
-            return converter.EtFG9Uph1s(entry, entry.FileName, out localPath);
+            return converter.ReadMessageFromArchive(entry, entry.FileName, out localPath);
         }
 
         [Fact]
@@ -93,9 +93,9 @@ namespace SyreNor.Tests
         {
             string item = Path.Combine(TestData.NewTempFolder(), "item.json");
             File.WriteAllText(item, "{\"payload\":\"\\\"subject\\\":Hi:\\\"sender\\\":\"}");
-            var converter = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
-            converter.e4dGRoAoi2(true);
-            converter.YgIGtvWTdc(TestData.NewTempFolder() + Path.DirectorySeparatorChar);
+            var converter = new Converters.OlmConverter();
+            converter.SetExtracted(true);
+            converter.SetTempPath(TestData.NewTempFolder() + Path.DirectorySeparatorChar);
 
             Assert.Equal("Hi", converter.LoadItemAsMapiMessage(item).Subject);
         }
@@ -103,9 +103,9 @@ namespace SyreNor.Tests
         [Fact]
         public void ItemsFromAFolderOfExtractedItemsReadAsFromTheArchive()
         {
-            var converter = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
-            converter.e4dGRoAoi2(true);
-            converter.YgIGtvWTdc(TestData.NewTempFolder() + Path.DirectorySeparatorChar);
+            var converter = new Converters.OlmConverter();
+            converter.SetExtracted(true);
+            converter.SetTempPath(TestData.NewTempFolder() + Path.DirectorySeparatorChar);
 
             MapiMessage mail = converter.LoadItemAsMapiMessage(TestData.ItemFile("message_00001.xml"));
             MapiMessage contact = converter.LoadItemAsMapiMessage(TestData.ItemFile("contact_00001.xml"));

@@ -91,7 +91,7 @@ namespace SyreNor
                     }
                 }
 
-                qgbPQRJi2T.YgIGtvWTdc(gdBPil2ZTc);
+                qgbPQRJi2T.SetTempPath(gdBPil2ZTc);
                 if (!imZO2bDHag.isFolderSelectionOption)
                 {
                     qgbPQRJi2T.ExtractSelectedEntries(iZjPI8IVWi);
@@ -116,7 +116,7 @@ namespace SyreNor
                         {
                             messageheader.entry = entry;
 
-                            msg = qgbPQRJi2T.EtFG9Uph1s(entry, entry.FileName, out emlfilepath);
+                            msg = qgbPQRJi2T.ReadMessageFromArchive(entry, entry.FileName, out emlfilepath);
                             messageheader.emlfilepath = emlfilepath;
                         }
                     }
@@ -487,11 +487,11 @@ namespace SyreNor
                     {
                         if (item.FilePath == currentTreeNode.Text)
                         {
-                            qgbPQRJi2T.GnHGpyrwqQ(item.olmfolderInfo);
-                            qgbPQRJi2T.xFOGXsIeEm(item.zipfile);
+                            qgbPQRJi2T.SetFolderInfo(item.olmfolderInfo);
+                            qgbPQRJi2T.SetZipFile(item.zipfile);
                             imZO2bDHag = item;
-                            qgbPQRJi2T.tjBG50bC4c(v22OyxJJKM);
-                            qgbPQRJi2T.e4dGRoAoi2(item.isFolderSelectionOption);
+                            qgbPQRJi2T.SetIgnoreMetafile(v22OyxJJKM);
+                            qgbPQRJi2T.SetExtracted(item.isFolderSelectionOption);
                         }
                     }
 

@@ -9,10 +9,10 @@ namespace SyreNor.Module
 {
     internal partial class OLMFile
     {
-        private readonly w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 converter;
+        private readonly Converters.OlmConverter converter;
         private readonly SyreNor.Utility.OlmUtil util = new SyreNor.Utility.OlmUtil();
 
-        public OLMFile(w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 converter)
+        public OLMFile(Converters.OlmConverter converter)
         {
             this.converter = converter;
         }
@@ -20,7 +20,7 @@ namespace SyreNor.Module
         // The folder the converter extracts the archive's entries to.
         private string GetWorkingDirectory()
         {
-            return (converter.tJnGM0Z455() + CommonMethods.GetValueFromKey(11740)).TrimEnd(Path.DirectorySeparatorChar);
+            return (converter.GetTempPath() + CommonMethods.GetValueFromKey(11740)).TrimEnd(Path.DirectorySeparatorChar);
         }
 
         // Drops the characters that XML 1.0 does not allow, which OLM items may hold.
@@ -29,16 +29,16 @@ namespace SyreNor.Module
             return System.Text.RegularExpressions.Regex.Replace(xml, "[\\x00-\\x08\\x0B\\x0C\\x0E-\\x1F]", "");
         }
 
-        public SyreNor.OLMMessageInfo GetMessageDetails(string outfolder)
+        public SyreNor.OLMMessageInfo GetMessageDetails(string fileName)
         {
 
             SyreNor.OLMMessageInfo messageDetails = new SyreNor.OLMMessageInfo();
-            if (outfolder != null)
+            if (fileName != null)
             {
                 try
                 {
                     string xmlContents = string.Empty;
-                    string path = this.GetWorkingDirectory() + CommonMethods.GetValueFromKey(11566) + outfolder;
+                    string path = this.GetWorkingDirectory() + CommonMethods.GetValueFromKey(11566) + fileName;
 
                     if (File.Exists(path))
                     {
@@ -66,15 +66,15 @@ namespace SyreNor.Module
             try
             {
                 string xmlContents = string.Empty;
-                string pathi = this.GetWorkingDirectory() + CommonMethods.GetValueFromKey(11566) + file.FileName;
-                if (!w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5.IsInsideFolder(this.GetWorkingDirectory() + CommonMethods.GetValueFromKey(11566), pathi))
+                string path = this.GetWorkingDirectory() + CommonMethods.GetValueFromKey(11566) + file.FileName;
+                if (!Converters.OlmConverter.IsInsideFolder(this.GetWorkingDirectory() + CommonMethods.GetValueFromKey(11566), path))
                     return messageDetails;
-                StreamReader sr = new StreamReader(pathi);
+                StreamReader sr = new StreamReader(path);
                 xmlContents = sr.ReadToEnd();
                 xmlContents = CleanXmlContents(xmlContents);
                 sr.Close();
-                File.WriteAllText(pathi, xmlContents);
-                XmlReader reader = XmlReader.Create(pathi);
+                File.WriteAllText(path, xmlContents);
+                XmlReader reader = XmlReader.Create(path);
                 var doc = System.Xml.Linq.XDocument.Load(reader);
                 messageDetails = ParseRootElement(doc.Root);
                 reader.Close();
@@ -109,9 +109,7 @@ namespace SyreNor.Module
                     messageDetails.messagetype = CommonMethods.GetValueFromKey(10492);
                     if (e.HasElements)
                     {
-                        SyreNor.ContactInfoData contctInfo = new SyreNor.ContactInfoData();
-                        contctInfo = converter.GetContactInfoData(e);
-                        contctInfoList.Add(contctInfo);
+                        contctInfoList.Add(converter.GetContactInfoData(e));
                     }
                 }
                 else if (elementName == CommonMethods.GetValueFromKey(10530))
@@ -119,9 +117,7 @@ namespace SyreNor.Module
                     messageDetails.messagetype = CommonMethods.GetValueFromKey(10530);
                     if (e.HasElements)
                     {
-                        SyreNor.AppointmentInfoData appoinfo = new SyreNor.AppointmentInfoData();
-                        appoinfo = util.ParseAppointmentInfo(e);
-                        appointmentInfoList.Add(appoinfo);
+                        appointmentInfoList.Add(util.ParseAppointmentInfo(e));
                     }
                 }
                 else if (elementName == CommonMethods.GetValueFromKey(10594))
@@ -129,9 +125,7 @@ namespace SyreNor.Module
                     messageDetails.messagetype = CommonMethods.GetValueFromKey(10594);
                     if (e.HasElements)
                     {
-                        SyreNor.TaskInfoData taskInfo = new SyreNor.TaskInfoData();
-                        taskInfo = util.ParseTaskInfo(e);
-                        taskInfoData.Add(taskInfo);
+                        taskInfoData.Add(util.ParseTaskInfo(e));
                     }
                 }
                 else if (elementName == CommonMethods.GetValueFromKey(27160))
@@ -139,9 +133,7 @@ namespace SyreNor.Module
                     messageDetails.messagetype = CommonMethods.GetValueFromKey(27160);
                     if (e.HasElements)
                     {
-                        SyreNor.NoteInfoData noteinfo = new SyreNor.NoteInfoData();
-                        noteinfo = util.ParseNoteInfo(e);
-                        noteInfoData.Add(noteinfo);
+                        noteInfoData.Add(util.ParseNoteInfo(e));
                     }
                 }
                 else

@@ -49,7 +49,7 @@ namespace SyreNor
         private string z89PawLHOS;
         private sourceFileList imZO2bDHag;
         private sourceFileList yLTP56aUfF;
-        private w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 qgbPQRJi2T = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
+        private Converters.OlmConverter qgbPQRJi2T = new Converters.OlmConverter();
         private bool v22OyxJJKM;
         private bool k1tO8vpW27;
         private string VxTPcDOKjv = System.Configuration.ConfigurationManager.AppSettings["RegistryKey"];

@@ -119,7 +119,7 @@ namespace SyreNor
         private string re_checknode;
         private string sourceFolder;
         private string sourceMailBox;
-        private w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 OLM;
+        private Converters.OlmConverter OLM;
         private Aspose.Email.Storage.Pst.PersonalStorage pstStore;
         private Folder targetFolder;
 
@@ -2194,7 +2194,7 @@ namespace SyreNor
 
                 if (OLM == null)
                 {
-                    OLM = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
+                    OLM = new Converters.OlmConverter();
                 }
 
                 StartingMigrator();
@@ -2249,9 +2249,9 @@ namespace SyreNor
                     }
                     if (FileType == SoftwareConstants.Blaze_Apps_Others_String_Olm)
                     {
-                        OLM.GnHGpyrwqQ(Primarynode.olmfolderInfo);
-                        OLM.xFOGXsIeEm(Primarynode.zipfile);
-                        OLM.tjBG50bC4c(IgnoreMetafile);
+                        OLM.SetFolderInfo(Primarynode.olmfolderInfo);
+                        OLM.SetZipFile(Primarynode.zipfile);
+                        OLM.SetIgnoreMetafile(IgnoreMetafile);
 
                         currentRunningPrimaryNode = Primarynode;
 
@@ -2331,9 +2331,9 @@ namespace SyreNor
                                             List<xFileInfo> zipItems = new List<xFileInfo>();
 
                                             zipItems = GetzipItems(currentrunning_folder);
-                                            OLM.YgIGtvWTdc(tempPath);
+                                            OLM.SetTempPath(tempPath);
 
-                                            if (!OLM.hqZGbIfWLX())
+                                            if (!OLM.IsExtracted())
                                             {
                                                 string zipfolder = tempPath + "\\zipOutput";
 
@@ -2376,7 +2376,7 @@ namespace SyreNor
                                                 }
                                                 else
                                                 {
-                                                    MesssageItem = OLM.EtFG9Uph1s(message, message.FileName, out SubPath);
+                                                    MesssageItem = OLM.ReadMessageFromArchive(message, message.FileName, out SubPath);
                                                 }
 
                                                 if (MesssageItem != null)

@@ -23,9 +23,9 @@ namespace SyreNor
                 {
                     if (FileType == "OLM")
                     {
-                        _helper2.GnHGpyrwqQ(mList.olmfolderInfo);
-                        _helper2.xFOGXsIeEm(mList.zipfile);
-                        _helper2.tjBG50bC4c(IgnoreMetafile);
+                        _helper2.SetFolderInfo(mList.olmfolderInfo);
+                        _helper2.SetZipFile(mList.zipfile);
+                        _helper2.SetIgnoreMetafile(IgnoreMetafile);
                         __store_data = mList;
                         if (!__store_data.isFolderSelectionOption)
                         {
@@ -114,8 +114,8 @@ namespace SyreNor
                                                     sA7BnidvLm = single.FolderPath;
                                                     List<xFileInfo> list = new List<xFileInfo>();
                                                     list = _FindAllFilesInSelectedFolder(sA7BnidvLm);
-                                                    _helper2.YgIGtvWTdc(tempPath);
-                                                    if (!_helper2.hqZGbIfWLX())
+                                                    _helper2.SetTempPath(tempPath);
+                                                    if (!_helper2.IsExtracted())
                                                     {
                                                         string text2 = tempPath + "\\ExtractedOlmFolder";
 
@@ -169,7 +169,7 @@ namespace SyreNor
 
                                                         else
                                                         {
-                                                            msg2 = _helper2.EtFG9Uph1s(entry, entry.FileName, out FilePath);
+                                                            msg2 = _helper2.ReadMessageFromArchive(entry, entry.FileName, out FilePath);
                                                         }
 
 

@@ -12,11 +12,11 @@ namespace SyreNor.Utility
 {
     class OlmUtil
     {
-        public AppointmentInfoData ParseAppointmentInfo(XElement e)
+        public AppointmentInfoData ParseAppointmentInfo(XElement element)
         {
             AppointmentInfoData oRet = new AppointmentInfoData();
 
-            foreach (var ee in e.Elements())
+            foreach (var ee in element.Elements())
             {
                 string sELemName = ee.Name.ToString();
 
@@ -267,11 +267,11 @@ namespace SyreNor.Utility
             return oRet;
         }
 
-        public TaskInfoData ParseTaskInfo(XElement e)
+        public TaskInfoData ParseTaskInfo(XElement element)
         {
             TaskInfoData oRet = new TaskInfoData();
 
-            foreach (var ee in e.Elements())
+            foreach (var ee in element.Elements())
             {
                 string sELemName = ee.Name.ToString();
 
@@ -363,11 +363,11 @@ namespace SyreNor.Utility
             return oRet;
         }
 
-        public NoteInfoData ParseNoteInfo(XElement e)
+        public NoteInfoData ParseNoteInfo(XElement element)
         {
             NoteInfoData oRet = new NoteInfoData();
 
-            foreach (var ee in e.Elements())
+            foreach (var ee in element.Elements())
             {
                 string sELemName = ee.Name.ToString();
 
@@ -416,56 +416,56 @@ namespace SyreNor.Utility
             return oRet;
         }
 
-        public string SanitizeText(string e)
+        public string SanitizeText(string text)
         {
-            e = e.Replace('\x00', ' ');
-            e = e.Replace('\x01', ' ');
-            e = e.Replace('\x02', ' ');
-            e = e.Replace('\x03', ' ');
-            e = e.Replace('\x04', ' ');
-            e = e.Replace('\x05', ' ');
-            e = e.Replace('\x06', ' ');
-            e = e.Replace('\x07', ' ');
-            e = e.Replace('\x08', ' ');
-            e = e.Replace('\x09', ' ');
-            e = e.Replace('\x10', ' ');
+            text = text.Replace('\x00', ' ');
+            text = text.Replace('\x01', ' ');
+            text = text.Replace('\x02', ' ');
+            text = text.Replace('\x03', ' ');
+            text = text.Replace('\x04', ' ');
+            text = text.Replace('\x05', ' ');
+            text = text.Replace('\x06', ' ');
+            text = text.Replace('\x07', ' ');
+            text = text.Replace('\x08', ' ');
+            text = text.Replace('\x09', ' ');
+            text = text.Replace('\x10', ' ');
 
-            e = e.Replace("<", "\x20\x07");
-            e = e.Replace("</", "\x20\x23\x01");
-            e = e.Replace(">", "\x23\x01");
-            e = e.Replace("&gt;", "\x26\x03");
+            text = text.Replace("<", "\x20\x07");
+            text = text.Replace("</", "\x20\x23\x01");
+            text = text.Replace(">", "\x23\x01");
+            text = text.Replace("&gt;", "\x26\x03");
 
-            e = e.Replace("&#x20;", "");
+            text = text.Replace("&#x20;", "");
 
-            return e;
+            return text;
         }
 
-        public string RestoreText(string e)
+        public string RestoreText(string text)
         {
-            if (!string.IsNullOrEmpty(e))
+            if (!string.IsNullOrEmpty(text))
             {
-                e = e.Replace("\x20\x07", "<");
-                e = e.Replace("\x23\x01", ">");
-                e = e.Replace("\x26\x03", "&gt;");
-                e = e.Replace("\x20\x23\x01", "</");
-                e = e.Replace("\x26\x04\x20\x27\x04", "&#x2d0;");
-                e = e.Replace("\x26\x04\x20\x2d\x0c", "&#x39c;");
-                e = e.Replace("\x26\x04\x20\x2e\x0f\x20\x27\x04", "</");
+                text = text.Replace("\x20\x07", "<");
+                text = text.Replace("\x23\x01", ">");
+                text = text.Replace("\x26\x03", "&gt;");
+                text = text.Replace("\x20\x23\x01", "</");
+                text = text.Replace("\x26\x04\x20\x27\x04", "&#x2d0;");
+                text = text.Replace("\x26\x04\x20\x2d\x0c", "&#x39c;");
+                text = text.Replace("\x26\x04\x20\x2e\x0f\x20\x27\x04", "</");
             }
             else
             {
-                e = "";
+                text = "";
             }
-            return e;
+            return text;
         }
 
-        public Aspose.Email.MailAddressCollection ToMailAddressCollection(List<OLMEmailAddress> e)
+        public Aspose.Email.MailAddressCollection ToMailAddressCollection(List<OLMEmailAddress> addresses)
         {
             Aspose.Email.MailAddressCollection mailAddressCollection = new Aspose.Email.MailAddressCollection();
 
-            if (e != null)
+            if (addresses != null)
             {
-                foreach (OLMEmailAddress eee in e)
+                foreach (OLMEmailAddress eee in addresses)
                 {
                     try
                     {
@@ -490,14 +490,14 @@ namespace SyreNor.Utility
             return mailAddressCollection;
         }
 
-        public string ToAddressListString(List<OLMEmailAddress> e)
+        public string ToAddressListString(List<OLMEmailAddress> addresses)
         {
             List<string> l = new List<string>();
             string sRet = "";
 
-            if (e != null)
+            if (addresses != null)
             {
-                foreach (OLMEmailAddress eee in e)
+                foreach (OLMEmailAddress eee in addresses)
                 {
                     string name = "";
 
@@ -525,15 +525,15 @@ namespace SyreNor.Utility
         }
 
 
-        public string GetMetaValue(List<MetaRootNode> e, string o)
+        public string GetMetaValue(List<MetaRootNode> metadata, string key)
         {
             string sRet = "";
 
-            foreach (MetaRootNode v2dot0dot0dot53 in e)
+            foreach (MetaRootNode node in metadata)
             {
-                if (v2dot0dot0dot53.key == o)
+                if (node.key == key)
                 {
-                    sRet = v2dot0dot0dot53.value;
+                    sRet = node.value;
                     break;
                 }
             }
@@ -541,7 +541,7 @@ namespace SyreNor.Utility
             return sRet;
         }
 
-        public string GetLocalTimeZoneId(string e)
+        public string GetLocalTimeZoneId(string timeZoneId)
         {
             return TimeZoneInfo.Local.Id;
         }

@@ -60,7 +60,7 @@ namespace SyreNor
         private string _tempPath;
         private PbDPJUIZDPGirL0LEp.i0jHj1XNK3aet4xltP _helper1;
         private bool _busy;
-        private w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 _helper2;
+        private Converters.OlmConverter _helper2;
         private Aspose.Email.Clients.Imap.ImapClient _source_imap_client;
 
         #endregion "// Variable //"

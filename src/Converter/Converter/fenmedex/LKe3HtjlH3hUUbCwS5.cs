@@ -14,7 +14,7 @@ namespace SyreNor.Conversion
 {
     internal partial class ItemFileConverter
     {
-        private readonly w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5 core = new w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5();
+        private readonly Converters.OlmConverter core = new Converters.OlmConverter();
 
         private string GetTempFileBase()
         {
@@ -78,9 +78,9 @@ namespace SyreNor.Conversion
                                 else
                                 {
                                     MetaParentNode metadata = core.ParseMetadataFile(filePath);
-                                    core.bq7GcqWnMK(new MapiCalendar());
-                                    core.GFcG6drHck(new MapiTask());
-                                    core.gf2uqqEj8i(new MapiContact());
+                                    core.SetCalendar(new MapiCalendar());
+                                    core.SetTask(new MapiTask());
+                                    core.SetContact(new MapiContact());
                                     System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.InvariantCulture;
                                     if (metadata != null)
                                     {
@@ -130,17 +130,17 @@ namespace SyreNor.Conversion
                                                 }
                                                 try
                                                 {
-                                                    if (w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5.IsNumeric(startValue))
+                                                    if (Converters.OlmConverter.IsNumeric(startValue))
                                                     {
                                                         if (startValue.Length > 8)
                                                         {
-                                                            core.WAdGxg5qOL().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd HH:mm", culture);
-                                                            core.MZMGn6u1Xu().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd HH:mm", culture);
+                                                            core.GetCalendar().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd HH:mm", culture);
+                                                            core.GetTask().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd HH:mm", culture);
                                                         }
                                                         else
                                                         {
-                                                            core.WAdGxg5qOL().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd", culture);
-                                                            core.MZMGn6u1Xu().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd", culture);
+                                                            core.GetCalendar().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd", culture);
+                                                            core.GetTask().StartDate = System.DateTime.ParseExact(startValue, "yyyyMMdd", culture);
                                                         }
                                                     }
                                                 }
@@ -178,17 +178,17 @@ namespace SyreNor.Conversion
                                                 }
                                                 try
                                                 {
-                                                    if (w9jcwIv3arLutb0jbf.LKe3HtjlH3hUUbCwS5.IsNumeric(endValue))
+                                                    if (Converters.OlmConverter.IsNumeric(endValue))
                                                     {
                                                         if (endValue.Length > 8)
                                                         {
-                                                            core.WAdGxg5qOL().EndDate = System.DateTime.ParseExact(endValue, "yyyyMMdd HH:mm", culture);
-                                                            core.MZMGn6u1Xu().DueDate = System.DateTime.ParseExact(endValue, "yyyyMMdd HH:mm", culture);
+                                                            core.GetCalendar().EndDate = System.DateTime.ParseExact(endValue, "yyyyMMdd HH:mm", culture);
+                                                            core.GetTask().DueDate = System.DateTime.ParseExact(endValue, "yyyyMMdd HH:mm", culture);
                                                         }
                                                         else
                                                         {
-                                                            core.WAdGxg5qOL().EndDate = System.DateTime.ParseExact(endValue, "yyyyMMdd", culture);
-                                                            core.MZMGn6u1Xu().DueDate = System.DateTime.ParseExact(endValue, "yyyyMMdd", culture);
+                                                            core.GetCalendar().EndDate = System.DateTime.ParseExact(endValue, "yyyyMMdd", culture);
+                                                            core.GetTask().DueDate = System.DateTime.ParseExact(endValue, "yyyyMMdd", culture);
                                                         }
                                                     }
                                                 }
@@ -205,9 +205,9 @@ namespace SyreNor.Conversion
                                                     node.value = "";
                                                 }
                                                 textBody = node.value;
-                                                core.WAdGxg5qOL().SetBodyContent(textBody, BodyContentType.PlainText);
-                                                core.MZMGn6u1Xu().SetBodyContent(textBody, BodyContentType.PlainText);
-                                                core.K28GzpL6yr().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.GetCalendar().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.GetTask().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.GetContact().SetBodyContent(textBody, BodyContentType.PlainText);
                                             }
 
                                             if (node.key == "Ics:HTMLDescription")
@@ -217,30 +217,30 @@ namespace SyreNor.Conversion
                                                     node.value = "";
                                                 }
                                                 htmlBody = node.value;
-                                                core.WAdGxg5qOL().SetBodyContent(htmlBody, BodyContentType.Html);
-                                                core.MZMGn6u1Xu().SetBodyContent(htmlBody, BodyContentType.Html);
-                                                core.K28GzpL6yr().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.GetCalendar().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.GetTask().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.GetContact().SetBodyContent(htmlBody, BodyContentType.Html);
                                             }
 
                                             if (node.key == "Body")
                                             {
                                                 textBody = node.value;
-                                                core.WAdGxg5qOL().SetBodyContent(textBody, BodyContentType.PlainText);
-                                                core.MZMGn6u1Xu().SetBodyContent(textBody, BodyContentType.PlainText);
-                                                core.K28GzpL6yr().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.GetCalendar().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.GetTask().SetBodyContent(textBody, BodyContentType.PlainText);
+                                                core.GetContact().SetBodyContent(textBody, BodyContentType.PlainText);
                                             }
 
                                             if (node.key == "HTMLBody")
                                             {
                                                 htmlBody = node.value;
-                                                core.WAdGxg5qOL().SetBodyContent(htmlBody, BodyContentType.Html);
-                                                core.MZMGn6u1Xu().SetBodyContent(htmlBody, BodyContentType.Html);
-                                                core.K28GzpL6yr().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.GetCalendar().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.GetTask().SetBodyContent(htmlBody, BodyContentType.Html);
+                                                core.GetContact().SetBodyContent(htmlBody, BodyContentType.Html);
                                             }
                                             if (node.key == "Ics:Location")
                                             {
                                                 location = node.value;
-                                                core.WAdGxg5qOL().Location = location;
+                                                core.GetCalendar().Location = location;
                                             }
                                             if (node.key == "Ics:BusyStatus")
                                             {
@@ -249,23 +249,23 @@ namespace SyreNor.Conversion
                                                 {
                                                     if (busyStatus == "busy")
                                                     {
-                                                        core.WAdGxg5qOL().BusyStatus = MapiCalendarBusyStatus.Busy;
+                                                        core.GetCalendar().BusyStatus = MapiCalendarBusyStatus.Busy;
                                                     }
                                                     else if (busyStatus == "free")
                                                     {
-                                                        core.WAdGxg5qOL().BusyStatus = MapiCalendarBusyStatus.Free;
+                                                        core.GetCalendar().BusyStatus = MapiCalendarBusyStatus.Free;
                                                     }
                                                     else if (busyStatus == "oof")
                                                     {
-                                                        core.WAdGxg5qOL().BusyStatus = MapiCalendarBusyStatus.OutOfOffice;
+                                                        core.GetCalendar().BusyStatus = MapiCalendarBusyStatus.OutOfOffice;
                                                     }
                                                     else if (busyStatus == "unknown")
                                                     {
-                                                        core.WAdGxg5qOL().BusyStatus = MapiCalendarBusyStatus.Tentative;
+                                                        core.GetCalendar().BusyStatus = MapiCalendarBusyStatus.Tentative;
                                                     }
                                                     else
                                                     {
-                                                        core.WAdGxg5qOL().BusyStatus = MapiCalendarBusyStatus.Free;
+                                                        core.GetCalendar().BusyStatus = MapiCalendarBusyStatus.Free;
                                                     }
                                                 }
                                                 catch
@@ -277,7 +277,7 @@ namespace SyreNor.Conversion
                                             if (node.key == "Contact:Company")
                                             {
                                                 company = node.value;
-                                                core.K28GzpL6yr().ProfessionalInfo.CompanyName = company;
+                                                core.GetContact().ProfessionalInfo.CompanyName = company;
                                             }
 
                                             if (node.key == "Contact:Birthday")
@@ -299,7 +299,7 @@ namespace SyreNor.Conversion
                                                     }
                                                     if (!string.IsNullOrEmpty(birthday))
                                                     {
-                                                        core.K28GzpL6yr().Events.Birthday = System.DateTime.ParseExact(birthday, "yyyyMMdd", culture);
+                                                        core.GetContact().Events.Birthday = System.DateTime.ParseExact(birthday, "yyyyMMdd", culture);
                                                     }
                                                 }
                                                 catch
@@ -310,69 +310,69 @@ namespace SyreNor.Conversion
                                             if (node.key == "Contact:UIDescription")
                                             {
                                                 middleName = node.value;
-                                                core.K28GzpL6yr().NameInfo.MiddleName = middleName;
+                                                core.GetContact().NameInfo.MiddleName = middleName;
                                             }
 
                                             if (node.key == "Contact:FileAs")
                                             {
                                                 givenName = node.value;
-                                                core.K28GzpL6yr().NameInfo.GivenName = givenName;
+                                                core.GetContact().NameInfo.GivenName = givenName;
                                             }
 
                                             if (node.key == "Contact:HomeCity")
                                             {
                                                 homeCity = node.value;
-                                                core.K28GzpL6yr().PhysicalAddresses.HomeAddress.City = homeCity;
+                                                core.GetContact().PhysicalAddresses.HomeAddress.City = homeCity;
                                             }
 
                                             if (node.key == "Contact:HomeCountry")
                                             {
                                                 homeCountry = node.value;
-                                                core.K28GzpL6yr().PhysicalAddresses.HomeAddress.Country = homeCountry;
+                                                core.GetContact().PhysicalAddresses.HomeAddress.Country = homeCountry;
                                             }
 
                                             if (node.key == "Contact:HomePostalCode")
                                             {
                                                 homePostalCode = node.value;
-                                                core.K28GzpL6yr().PhysicalAddresses.HomeAddress.PostalCode = homePostalCode;
+                                                core.GetContact().PhysicalAddresses.HomeAddress.PostalCode = homePostalCode;
                                             }
 
                                             if (node.key == "Contact:HomeState")
                                             {
                                                 homeState = node.value;
-                                                core.K28GzpL6yr().PhysicalAddresses.HomeAddress.StateOrProvince = homeState;
+                                                core.GetContact().PhysicalAddresses.HomeAddress.StateOrProvince = homeState;
                                             }
 
                                             if (node.key == "Contact:HomeStreet")
                                             {
                                                 homeStreet = node.value;
-                                                core.K28GzpL6yr().PhysicalAddresses.HomeAddress.Street = homeStreet;
+                                                core.GetContact().PhysicalAddresses.HomeAddress.Street = homeStreet;
                                             }
 
                                             if (node.key == "Contact:WebPage")
                                             {
                                                 homePage = node.value;
                                                 homePage = Regex.Replace(homePage, @"\s+", "");
-                                                core.K28GzpL6yr().PersonalInfo.PersonalHomePage = homePage;
+                                                core.GetContact().PersonalInfo.PersonalHomePage = homePage;
                                             }
 
                                             if (node.key == "Contact:JobTitle")
                                             {
                                                 jobTitle = node.value;
                                                 jobTitle = Regex.Replace(jobTitle, "[\r\n]", "");
-                                                core.K28GzpL6yr().ProfessionalInfo.Title = jobTitle;
+                                                core.GetContact().ProfessionalInfo.Title = jobTitle;
                                             }
 
                                             if (node.key == "Contact:LastName")
                                             {
                                                 surname = node.value;
-                                                core.K28GzpL6yr().NameInfo.Surname = surname;
+                                                core.GetContact().NameInfo.Surname = surname;
                                             }
 
                                             if (node.key == "Contact:MobilePhoneNumber")
                                             {
                                                 mobilePhone = node.value;
-                                                core.K28GzpL6yr().Telephones.MobileTelephoneNumber = mobilePhone;
+                                                core.GetContact().Telephones.MobileTelephoneNumber = mobilePhone;
                                             }
 
                                             if (node.key == "HTMLBody")
@@ -380,7 +380,7 @@ namespace SyreNor.Conversion
                                                 contactBody = node.value;
                                                 if (!string.IsNullOrEmpty(contactBody))
                                                 {
-                                                    core.K28GzpL6yr().SetBodyContent(contactBody, BodyContentType.Html);
+                                                    core.GetContact().SetBodyContent(contactBody, BodyContentType.Html);
                                                 }
                                             }
 
@@ -389,7 +389,7 @@ namespace SyreNor.Conversion
                                                 contactBody = node.value;
                                                 if (!string.IsNullOrEmpty(contactBody))
                                                 {
-                                                    core.K28GzpL6yr().SetBodyContent(contactBody, BodyContentType.PlainText);
+                                                    core.GetContact().SetBodyContent(contactBody, BodyContentType.PlainText);
                                                 }
                                             }
 
@@ -397,33 +397,33 @@ namespace SyreNor.Conversion
                                             {
                                                 otherCity = node.value;
                                                 otherCity = Regex.Replace(otherCity, "[\r\n]", "");
-                                                core.K28GzpL6yr().PhysicalAddresses.OtherAddress.City = otherCity;
+                                                core.GetContact().PhysicalAddresses.OtherAddress.City = otherCity;
                                             }
 
                                             if (node.key == "Contact:OtherCountry")
                                             {
                                                 otherCountry = node.value;
                                                 otherCountry = Regex.Replace(otherCountry, "[\r\n]", "");
-                                                core.K28GzpL6yr().PhysicalAddresses.OtherAddress.Country = otherCountry;
+                                                core.GetContact().PhysicalAddresses.OtherAddress.Country = otherCountry;
                                             }
 
                                             if (node.key == "Contact:OtherPostalCode")
                                             {
                                                 otherPostalCode = node.value;
-                                                core.K28GzpL6yr().PhysicalAddresses.OtherAddress.PostalCode = otherPostalCode;
+                                                core.GetContact().PhysicalAddresses.OtherAddress.PostalCode = otherPostalCode;
                                             }
 
                                             if (node.key == "Contact:OtherState")
                                             {
                                                 otherState = node.value;
                                                 otherState = Regex.Replace(otherState, "[\r\n]", "");
-                                                core.K28GzpL6yr().PhysicalAddresses.OtherAddress.StateOrProvince = otherState;
+                                                core.GetContact().PhysicalAddresses.OtherAddress.StateOrProvince = otherState;
                                             }
 
                                             if (node.key == "Contact:OtherStreet")
                                             {
                                                 otherStreet = node.value;
-                                                core.K28GzpL6yr().PhysicalAddresses.OtherAddress.Street = otherStreet;
+                                                core.GetContact().PhysicalAddresses.OtherAddress.Street = otherStreet;
                                             }
 
 
@@ -431,53 +431,53 @@ namespace SyreNor.Conversion
                                             {
                                                 workCity = node.value;
                                                 workCity = Regex.Replace(workCity, "[\r\n]", "");
-                                                core.K28GzpL6yr().PhysicalAddresses.WorkAddress.City = workCity;
+                                                core.GetContact().PhysicalAddresses.WorkAddress.City = workCity;
                                             }
 
                                             if (node.key == "Contact:PrimaryCountry")
                                             {
                                                 workCountry = node.value;
                                                 workCountry = Regex.Replace(workCountry, "[\r\n]", "");
-                                                core.K28GzpL6yr().PhysicalAddresses.WorkAddress.Country = workCountry;
+                                                core.GetContact().PhysicalAddresses.WorkAddress.Country = workCountry;
                                             }
 
                                             if (node.key == "Contact:PrimaryPostalCode")
                                             {
                                                 workPostalCode = node.value;
-                                                core.K28GzpL6yr().PhysicalAddresses.WorkAddress.PostalCode = workPostalCode;
+                                                core.GetContact().PhysicalAddresses.WorkAddress.PostalCode = workPostalCode;
                                             }
 
                                             if (node.key == "Contact:PrimaryState")
                                             {
                                                 workState = node.value;
                                                 workState = Regex.Replace(workState, "[\r\n]", "");
-                                                core.K28GzpL6yr().PhysicalAddresses.WorkAddress.StateOrProvince = workState;
+                                                core.GetContact().PhysicalAddresses.WorkAddress.StateOrProvince = workState;
                                             }
 
                                             if (node.key == "Contact:PrimaryStreet")
                                             {
                                                 workStreet = node.value;
-                                                core.K28GzpL6yr().PhysicalAddresses.WorkAddress.Street = workStreet;
+                                                core.GetContact().PhysicalAddresses.WorkAddress.Street = workStreet;
                                             }
 
                                             if (node.key == "Contact:DisplayName")
                                             {
                                                 senderName = node.value;
-                                                core.K28GzpL6yr().NameInfo.DisplayName = senderName;
+                                                core.GetContact().NameInfo.DisplayName = senderName;
                                             }
 
                                             if (node.key == "Contact:Email1Address")
                                             {
                                                 email = node.value;
-                                                core.K28GzpL6yr().ElectronicAddresses.Email1 = email;
+                                                core.GetContact().ElectronicAddresses.Email1 = email;
                                             }
 
                                             if (node.key == "Subject")
                                             {
                                                 subject = node.value;
-                                                core.K28GzpL6yr().Subject = subject;
-                                                core.WAdGxg5qOL().Subject = subject;
-                                                core.MZMGn6u1Xu().Subject = subject;
+                                                core.GetContact().Subject = subject;
+                                                core.GetCalendar().Subject = subject;
+                                                core.GetTask().Subject = subject;
                                             }
                                             if (node.key == "DeliveryDate")
                                             {
@@ -491,7 +491,7 @@ namespace SyreNor.Conversion
                                         if (itemClass == "IPM.Contact")
                                         {
                                             string tempFile = GetTempFileBase() + ".msg";
-                                            core.K28GzpL6yr().Save(tempFile, ContactSaveFormat.Msg);
+                                            core.GetContact().Save(tempFile, ContactSaveFormat.Msg);
                                             result = MapiMessage.FromFile(tempFile);
                                             result.SenderName = senderName;
                                             result.SenderEmailAddress = senderName;
@@ -503,14 +503,14 @@ namespace SyreNor.Conversion
                                             string tempFile = GetTempFileBase() + ".msg";
                                             try
                                             {
-                                                core.WAdGxg5qOL().Recipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
-                                                core.WAdGxg5qOL().Attendees.AppointmentRecipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
+                                                core.GetCalendar().Recipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
+                                                core.GetCalendar().Attendees.AppointmentRecipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
                                             }
                                             catch
                                             {
 
                                             }
-                                            core.WAdGxg5qOL().Save(tempFile, AppointmentSaveFormat.Msg);
+                                            core.GetCalendar().Save(tempFile, AppointmentSaveFormat.Msg);
                                             result = MapiMessage.FromFile(tempFile);
                                             result.SenderName = senderName;
                                             result.SenderEmailAddress = senderName;
@@ -524,7 +524,7 @@ namespace SyreNor.Conversion
                                         else
                                         {
                                             string tempFile = GetTempFileBase() + ".msg";
-                                            core.MZMGn6u1Xu().Save(tempFile, TaskSaveFormat.Msg);
+                                            core.GetTask().Save(tempFile, TaskSaveFormat.Msg);
                                             result = MapiMessage.FromFile(tempFile);
                                             result.SenderName = senderName;
                                             result.SenderEmailAddress = senderName;

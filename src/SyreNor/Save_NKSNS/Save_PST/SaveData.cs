@@ -27,9 +27,9 @@ namespace SyreNor
                     if (FileType == Miscellaneous.ConvertUnicodeToASCII("v04dd7029"))
                     {
                         //# Set OLM file properties
-                        _helper2.GnHGpyrwqQ(olm.olmfolderInfo);
-                        _helper2.xFOGXsIeEm(olm.zipfile);
-                        _helper2.tjBG50bC4c(IgnoreMetafile);
+                        _helper2.SetFolderInfo(olm.olmfolderInfo);
+                        _helper2.SetZipFile(olm.zipfile);
+                        _helper2.SetIgnoreMetafile(IgnoreMetafile);
 
                         __store_data = olm;
 
@@ -127,9 +127,9 @@ namespace SyreNor
                                             List<xFileInfo> olmFilePathInfo = new List<xFileInfo>();
                                             olmFilePathInfo = _FindAllFilesInSelectedFolder(sA7BnidvLm);// we using folderpath from our creating tree structure
 
-                                            _helper2.YgIGtvWTdc(tempPath);
+                                            _helper2.SetTempPath(tempPath);
 
-                                            if (!_helper2.hqZGbIfWLX())
+                                            if (!_helper2.IsExtracted())
                                             {
                                                 string tmpPath = tempPath + @"\FLP_Data\Data\TempAtt";
                                                 //# Delete existing files from temp folder
@@ -184,7 +184,7 @@ namespace SyreNor
                                                 }
                                                 else
                                                 {
-                                                    message = _helper2.EtFG9Uph1s(path, path.FileName, out ss);
+                                                    message = _helper2.ReadMessageFromArchive(path, path.FileName, out ss);
                                                 }
 
                                                 if (message != null)

@@ -24,9 +24,9 @@ namespace SyreNor
                     //////////////////////////////////
                     if (FileType == "OLM")
                     {
-                        _helper2.GnHGpyrwqQ(filelist.olmfolderInfo);
-                        _helper2.xFOGXsIeEm(filelist.zipfile);
-                        _helper2.tjBG50bC4c(IgnoreMetafile);
+                        _helper2.SetFolderInfo(filelist.olmfolderInfo);
+                        _helper2.SetZipFile(filelist.zipfile);
+                        _helper2.SetIgnoreMetafile(IgnoreMetafile);
                         __store_data = filelist;
 
                         if (!__store_data.isFolderSelectionOption)
@@ -96,8 +96,8 @@ namespace SyreNor
                                             }
                                             sA7BnidvLm = folder.FolderPath;
                                             List<xFileInfo> fileList = _FindAllFilesInSelectedFolder(sA7BnidvLm);
-                                            _helper2.YgIGtvWTdc(tempPath);
-                                            if (!_helper2.hqZGbIfWLX())
+                                            _helper2.SetTempPath(tempPath);
+                                            if (!_helper2.IsExtracted())
                                             {
                                                 string extractPath = tempPath + "\\Extract";
                                                 if (Directory.Exists(extractPath))
@@ -156,7 +156,7 @@ namespace SyreNor
                                                         }
                                                         else
                                                         {
-                                                            mapiMessage = _helper2.EtFG9Uph1s(entry, entry.FileName, out messagePath);
+                                                            mapiMessage = _helper2.ReadMessageFromArchive(entry, entry.FileName, out messagePath);
                                                         }
                                                         if (mapiMessage != null)
                                                         {

@@ -10,11 +10,11 @@ using SevenZip;
 using System.Globalization;
 using SyreNor;
 
-namespace w9jcwIv3arLutb0jbf
+namespace SyreNor.Converters
 {
-    partial class LKe3HtjlH3hUUbCwS5
+    partial class OlmConverter
     {
-        public MapiMessage EtFG9Uph1s(ArchiveFileInfo file, string fileName, out string localPath)
+        public MapiMessage ReadMessageFromArchive(ArchiveFileInfo file, string fileName, out string localPath)
         {
             string typeFile = CommonMethods.GetValueFromKey(10492);//Message
             string displayTo, birthday, body;
@@ -55,7 +55,7 @@ namespace w9jcwIv3arLutb0jbf
             {
                 try
                 {
-                    string tempPath = tJnGM0Z455() + CommonMethods.GetValueFromKey(11740);
+                    string tempPath = GetTempPath() + CommonMethods.GetValueFromKey(11740);
                     System.IO.Directory.CreateDirectory(tempPath);
                     string path = tempPath + GenerateUniqueId() + System.IO.Path.GetExtension(fileName);
                     localPath = path;
@@ -65,7 +65,7 @@ namespace w9jcwIv3arLutb0jbf
                         {
                             using (FileStream destStreamFolder = new FileStream(path, FileMode.Create))
                             {
-                                JfTG7LKrHU().ExtractFile(file.FileName, destStreamFolder);
+                                GetZipFile().ExtractFile(file.FileName, destStreamFolder);
                             }
                         }
                         catch
@@ -444,7 +444,7 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     if (typeFile == CommonMethods.GetValueFromKey(10492))   // Message
                                     {
-                                        string pathContact = GeneratePstPath(tJnGM0Z455(), CommonMethods.GetValueFromKey(37940));
+                                        string pathContact = GenerateUniquePath(GetTempPath(), CommonMethods.GetValueFromKey(37940));
                                         _contact.Save(pathContact, ContactSaveFormat.Msg);
                                         mapiMessageContent = MapiMessage.FromFile(pathContact);
                                         mapiMessageContent.SenderName = senderName;
@@ -454,7 +454,7 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     else if (typeFile == CommonMethods.GetValueFromKey(10510))     // Appointment
                                     {
-                                        string pathCalendar = GeneratePstPath(tJnGM0Z455(), CommonMethods.GetValueFromKey(37940));
+                                        string pathCalendar = GenerateUniquePath(GetTempPath(), CommonMethods.GetValueFromKey(37940));
                                         try
                                         {
                                             _calendar.Recipients.Add(senderName, senderName, MapiRecipientType.MAPI_TO);
@@ -475,7 +475,7 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     else
                                     {
-                                        string pathTask = GeneratePstPath(tJnGM0Z455(), CommonMethods.GetValueFromKey(37940));
+                                        string pathTask = GenerateUniquePath(GetTempPath(), CommonMethods.GetValueFromKey(37940));
                                         _task.Save(pathTask, TaskSaveFormat.Msg);
                                         mapiMessageContent = MapiMessage.FromFile(pathTask);
                                         mapiMessageContent.SenderName = senderName;
@@ -496,7 +496,7 @@ namespace w9jcwIv3arLutb0jbf
             return mapiMessageContent;
         }
 
-        private string GeneratePstPath(string folder, string name)
+        private string GenerateUniquePath(string folder, string name)
         {
             return Path.Combine(folder, GenerateUniqueId() + name);
         }
@@ -524,11 +524,11 @@ namespace w9jcwIv3arLutb0jbf
             }
             if (arr.ContainsKey(path))
             {
-                arr[path] += CommonMethods.GetValueFromKey(37980) + ((object)node).ToString();
+                arr[path] += CommonMethods.GetValueFromKey(37980) + node.ToString();
             }
             else
             {
-                arr.Add(path, ((object)node).ToString());
+                arr.Add(path, node.ToString());
             }
             return false;
         }

@@ -8,9 +8,9 @@ using SevenZip;
 using SyreNor;
 
 
-namespace w9jcwIv3arLutb0jbf
+namespace SyreNor.Converters
 {
-    partial class LKe3HtjlH3hUUbCwS5
+    partial class OlmConverter
     {
         public MapiMessage LoadItemAsMapiMessage(string path)
         {
@@ -440,7 +440,7 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     if (itemType == CommonMethods.GetValueFromKey(10492))
                                     {
-                                        string contactFile = tJnGM0Z455() + CommonMethods.GetValueFromKey(37882);
+                                        string contactFile = GetTempPath() + CommonMethods.GetValueFromKey(37882);
 
                                         contact.Save(contactFile, ContactSaveFormat.Msg);
                                         message = MapiMessage.FromFile(contactFile);
@@ -450,7 +450,7 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     else if (itemType == CommonMethods.GetValueFromKey(10510))
                                     {
-                                        string calendarFile = tJnGM0Z455() + CommonMethods.GetValueFromKey(37882);
+                                        string calendarFile = GetTempPath() + CommonMethods.GetValueFromKey(37882);
 
                                         try
                                         {
@@ -469,7 +469,7 @@ namespace w9jcwIv3arLutb0jbf
                                     }
                                     else
                                     {
-                                        string taskFile = tJnGM0Z455() + CommonMethods.GetValueFromKey(37882);
+                                        string taskFile = GetTempPath() + CommonMethods.GetValueFromKey(37882);
 
                                         task.Save(taskFile, TaskSaveFormat.Msg);
                                         message = MapiMessage.FromFile(taskFile);
@@ -494,7 +494,7 @@ namespace w9jcwIv3arLutb0jbf
         public DateTime UnixTimeToDateTime(long seconds)
         {
             System.DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-            return dateTime.AddSeconds((double)seconds);
+            return dateTime.AddSeconds(seconds);
         }
         public string NormalizeDate(string value)
         {
@@ -546,7 +546,7 @@ namespace w9jcwIv3arLutb0jbf
         }
         public void ExtractSelectedEntries(List<xFileInfo> files)
         {
-            string targetFolder = tJnGM0Z455() + CommonMethods.GetValueFromKey(11740);
+            string targetFolder = GetTempPath() + CommonMethods.GetValueFromKey(11740);
             Directory.CreateDirectory(targetFolder);
             List<int> indexes = new List<int>();
             foreach (xFileInfo xFileInfo in files)
@@ -561,7 +561,7 @@ namespace w9jcwIv3arLutb0jbf
                 if (indexes.Count > 0)
                 {
                     int[] access = indexes.ToArray();
-                    JfTG7LKrHU().ExtractFiles(targetFolder, access);
+                    GetZipFile().ExtractFiles(targetFolder, access);
                 }
             }
             catch
@@ -570,7 +570,7 @@ namespace w9jcwIv3arLutb0jbf
         }
         public void ExtractArchiveFiles(List<ArchiveFileInfo> files)
         {
-            string targetFolder = tJnGM0Z455() + CommonMethods.GetValueFromKey(11740);
+            string targetFolder = GetTempPath() + CommonMethods.GetValueFromKey(11740);
             Directory.CreateDirectory(targetFolder);
             List<int> indexes = new List<int>();
             foreach (ArchiveFileInfo archiveFileInfo in files)
@@ -585,7 +585,7 @@ namespace w9jcwIv3arLutb0jbf
                 if (indexes.Count > 0)
                 {
                     int[] access = indexes.ToArray();
-                    JfTG7LKrHU().ExtractFiles(targetFolder, access);
+                    GetZipFile().ExtractFiles(targetFolder, access);
                 }
             }
             catch

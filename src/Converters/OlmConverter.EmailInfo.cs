@@ -8,13 +8,13 @@ using System.Security.Cryptography;
 using System.Net.Mail;
 using SyreNor;
 
-namespace w9jcwIv3arLutb0jbf
+namespace SyreNor.Converters
 {
-  internal partial class LKe3HtjlH3hUUbCwS5
+  internal partial class OlmConverter
   {
     public string ExtractArchiveFile(string InputFileName, string FilePath, List<OLMFileInfo> OLMFileList)
     {
-      string OutputFilePath = tJnGM0Z455() + InputFileName;
+      string OutputFilePath = GetTempPath() + InputFileName;
       try
       {
         if (File.Exists(OutputFilePath)) { File.Delete(OutputFilePath); }
@@ -24,7 +24,7 @@ namespace w9jcwIv3arLutb0jbf
           {
             try
             {
-              JfTG7LKrHU().ExtractFiles(tJnGM0Z455(), new string[] { InputFileName });
+              GetZipFile().ExtractFiles(GetTempPath(), new string[] { InputFileName });
               break;
             }
             catch { break; }

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-namespace w9jcwIv3arLutb0jbf
+namespace SyreNor.Converters
 {
-    internal partial class LKe3HtjlH3hUUbCwS5
+    internal partial class OlmConverter
     {
         public SyreNor.MetaParentNode ParseMetadataFile(string inputFile)
         {
@@ -26,7 +26,7 @@ namespace w9jcwIv3arLutb0jbf
                 foreach (var k in values.Keys)
                 {
                     SyreNor.MetaRootNode n = new SyreNor.MetaRootNode();
-                    n.key = k.ToString();
+                    n.key = k;
                     n.value = values[k];
 
                     LstNode.Add(n);

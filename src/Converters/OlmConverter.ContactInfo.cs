@@ -6,20 +6,20 @@ using System.Linq.Expressions;
 using Newtonsoft.Json;
 using SyreNor;
 
-namespace w9jcwIv3arLutb0jbf
+namespace SyreNor.Converters
 {
-    partial class LKe3HtjlH3hUUbCwS5
+    partial class OlmConverter
     {
 
 
         /// <summary>
         /// get contact data
         /// </summary>
-        public ContactInfoData GetContactInfoData(XElement e)
+        public ContactInfoData GetContactInfoData(XElement element)
         {
             ContactInfoData d = new ContactInfoData();
 
-            foreach (var elem in e.Elements())
+            foreach (var elem in element.Elements())
             {
                 string propName = elem.Name.ToString();
                 if (propName == CommonMethods.GetValueFromKey(30036))

@@ -14,24 +14,24 @@ using System.Xml.XPath;
 using System.Globalization;
 using LumiSoft.Net.Mime;
 
-namespace w9jcwIv3arLutb0jbf
+namespace SyreNor.Converters
 {
-    internal partial class LKe3HtjlH3hUUbCwS5
+    internal partial class OlmConverter
     {
         private static string s_text = "";
         private static DateTimeFormatInfo s_dateFormat = (DateTimeFormatInfo)CultureInfo.InvariantCulture.DateTimeFormat.Clone();
         private readonly SyreNor.Utility.OlmUtil _util = new SyreNor.Utility.OlmUtil();
 
-        public void e4dGRoAoi2(bool value)
+        public void SetExtracted(bool value)
         {
-            _flag1 = value;
+            _extracted = value;
         }
 
-        private bool _flag1;
+        private bool _extracted;
 
-        public bool hqZGbIfWLX()
+        public bool IsExtracted()
         {
-            return _flag1;
+            return _extracted;
         }
 
         public void uouGYBDP0s(bool value)
@@ -46,103 +46,103 @@ namespace w9jcwIv3arLutb0jbf
             return _flag2;
         }
 
-        public void YgIGtvWTdc(string value)
+        public void SetTempPath(string value)
         {
             _workFolder = value;
         }
 
         private string _workFolder;
 
-        public string tJnGM0Z455()
+        public string GetTempPath()
         {
             return _workFolder;
         }
 
-        public void tjBG50bC4c(bool value)
+        public void SetIgnoreMetafile(bool value)
         {
-            _flag3 = value;
+            _ignoreMetafile = value;
         }
 
-        private bool _flag3;
+        private bool _ignoreMetafile;
 
-        public bool FmUGiGJe6I()
+        public bool GetIgnoreMetafile()
         {
-            return _flag3;
+            return _ignoreMetafile;
         }
 
-        public void xFOGXsIeEm(SevenZipExtractor value)
+        public void SetZipFile(SevenZipExtractor value)
         {
             _extractor = value;
         }
 
         private SevenZipExtractor _extractor;
 
-        public SevenZipExtractor JfTG7LKrHU()
+        public SevenZipExtractor GetZipFile()
         {
             return _extractor;
         }
 
-        public void GnHGpyrwqQ(List<OLMFolderInfo> value)
+        public void SetFolderInfo(List<OLMFolderInfo> value)
         {
             _folders = value;
         }
 
         private List<OLMFolderInfo> _folders;
 
-        public List<OLMFolderInfo> J7tGQ3yps3()
+        public List<OLMFolderInfo> GetFolderInfo()
         {
             return _folders;
         }
 
-        public void ifMGdDctvI(List<OLMFileInfo> value)
+        public void SetFileList(List<OLMFileInfo> value)
         {
             _files = value;
         }
 
         private List<OLMFileInfo> _files;
 
-        public List<OLMFileInfo> pvNG0CZi1a()
+        public List<OLMFileInfo> GetFileList()
         {
             return _files;
         }
 
-        public void bq7GcqWnMK(MapiCalendar value)
+        public void SetCalendar(MapiCalendar value)
         {
             _calendar = value;
         }
 
         private MapiCalendar _calendar = null;
 
-        public MapiCalendar WAdGxg5qOL()
+        public MapiCalendar GetCalendar()
         {
             return _calendar;
         }
 
-        public void GFcG6drHck(MapiTask value)
+        public void SetTask(MapiTask value)
         {
             _task = value;
         }
 
         private MapiTask _task;
 
-        public MapiTask MZMGn6u1Xu()
+        public MapiTask GetTask()
         {
             return _task;
         }
 
-        public void gf2uqqEj8i(MapiContact value)
+        public void SetContact(MapiContact value)
         {
             _contact = value;
         }
 
         private MapiContact _contact = null;
 
-        public MapiContact K28GzpL6yr()
+        public MapiContact GetContact()
         {
             return _contact;
         }
 
-        public MapiNote TeBWc0u6RG(NoteInfoData note)
+        public MapiNote CreateNote(NoteInfoData note)
         {
             MapiNote mapiNote = new MapiNote();
             if (note != null)
@@ -163,7 +163,7 @@ namespace w9jcwIv3arLutb0jbf
             return mapiNote;
         }
 
-        public MapiTask TjpWFW3FlA(TaskInfoData task)
+        public MapiTask CreateTask(TaskInfoData task)
         {
             MapiTask mapiTask = new MapiTask();
             if (task != null)
@@ -197,7 +197,7 @@ namespace w9jcwIv3arLutb0jbf
             return mapiTask;
         }
 
-        public MapiCalendar PifWn8qk4B(AppointmentInfoData appointment)
+        public MapiCalendar CreateAppointment(AppointmentInfoData appointment)
         {
             MapiCalendar mapiCalendar = new MapiCalendar();
             if (appointment != null)
@@ -248,7 +248,7 @@ namespace w9jcwIv3arLutb0jbf
             return mapiCalendar;
         }
 
-        public MapiContact hkdW6mK5mH(ContactInfoData contact)
+        public MapiContact CreateContact(ContactInfoData contact)
         {
             MapiContact mapiContact = new MapiContact();
             if (contact != null)
@@ -581,9 +581,9 @@ namespace w9jcwIv3arLutb0jbf
             return filePath;
         }
 
-        public MapiMessage RtTWzYlLgD(OLMMessageInfo message)
+        public MapiMessage CreateMessage(OLMMessageInfo message)
         {
-            string emlPath = tJnGM0Z455() + CommonMethods.GetValueFromKey(27894);
+            string emlPath = GetTempPath() + CommonMethods.GetValueFromKey(27894);
             WriteHeaderFile(emlPath, message.MessageInfo.FromEmailAddress, message.MessageInfo.ToEmailAddress, message.MessageInfo.BCCEmailAddress, message.MessageInfo.CcEmailAddress, message.MessageInfo.ReceivedTime, message.MessageInfo.Subject);
             Aspose.Email.MailMessage mailMessage = Aspose.Email.MailMessage.Load(emlPath);
             if (message.MessageInfo.EmailAttachments != null && message.MessageInfo.EmailAttachments.Count > 0)
@@ -597,16 +597,16 @@ namespace w9jcwIv3arLutb0jbf
                         string attachmentPath = "";
                         foreach (NodeAttibute attribute in attachment.Attachment)
                         {
-                            if (attribute.Name.ToLower().ToString() == CommonMethods.GetValueFromKey(27924))
+                            if (attribute.Name.ToLower() == CommonMethods.GetValueFromKey(27924))
                             {
-                                contentType = attribute.Value.ToString();
+                                contentType = attribute.Value;
                             }
-                            else if (attribute.Name.ToLower().ToString() == CommonMethods.GetValueFromKey(27962))
+                            else if (attribute.Name.ToLower() == CommonMethods.GetValueFromKey(27962))
                             {
-                                fileName = _util.RestoreText(attribute.Value.ToString());
+                                fileName = _util.RestoreText(attribute.Value);
                             }
                         }
-                        string attachmentBase = tJnGM0Z455() + CommonMethods.GetValueFromKey(11566);
+                        string attachmentBase = GetTempPath() + CommonMethods.GetValueFromKey(11566);
                         attachmentPath = attachmentBase + fileName;
                         if (IsInsideFolder(attachmentBase, attachmentPath) && File.Exists(attachmentPath))
                         {
@@ -642,7 +642,7 @@ namespace w9jcwIv3arLutb0jbf
         // and the attachments it names are read under the working folder the archive is extracted to.
         public MapiMessage ReadOlmItem(string path)
         {
-            string workFolder = tJnGM0Z455() + CommonMethods.GetValueFromKey(11740);
+            string workFolder = GetTempPath() + CommonMethods.GetValueFromKey(11740);
             Directory.CreateDirectory(workFolder);
             string itemPath = path;
             if (!string.Equals(Path.GetFullPath(Path.GetDirectoryName(path)), Path.GetFullPath(workFolder).TrimEnd(Path.DirectorySeparatorChar)))
@@ -651,7 +651,7 @@ namespace w9jcwIv3arLutb0jbf
                 File.Copy(path, itemPath, true);
             }
             OLMMessageInfo item = new SyreNor.Module.OLMFile(this).GetMessageDetails(Path.GetFileName(itemPath));
-            string msgPath = GeneratePstPath(workFolder, CommonMethods.GetValueFromKey(37940));
+            string msgPath = GenerateUniquePath(workFolder, CommonMethods.GetValueFromKey(37940));
             MapiMessage result;
             if (item.messagetype == CommonMethods.GetValueFromKey(37814) && item.MessageInfo != null)
             {
@@ -663,25 +663,25 @@ namespace w9jcwIv3arLutb0jbf
                         CopyAttachment(path, url.Value, itemPath == path);
                     }
                 }
-                return RtTWzYlLgD(item);
+                return CreateMessage(item);
             }
             else if (item.messagetype == CommonMethods.GetValueFromKey(10492) && item.ContactInfo.Count > 0)
             {
-                MapiContact contact = hkdW6mK5mH(item.ContactInfo[0]);
+                MapiContact contact = CreateContact(item.ContactInfo[0]);
                 contact.Subject = contact.NameInfo.DisplayName;
                 contact.Save(msgPath, ContactSaveFormat.Msg);
             }
             else if (item.messagetype == CommonMethods.GetValueFromKey(10530) && item.appointmentList.Count > 0)
             {
-                PifWn8qk4B(item.appointmentList[0]).Save(msgPath, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
+                CreateAppointment(item.appointmentList[0]).Save(msgPath, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
             }
             else if (item.messagetype == CommonMethods.GetValueFromKey(10594) && item.taskList.Count > 0)
             {
-                TjpWFW3FlA(item.taskList[0]).Save(msgPath, TaskSaveFormat.Msg);
+                CreateTask(item.taskList[0]).Save(msgPath, TaskSaveFormat.Msg);
             }
             else if (item.messagetype == CommonMethods.GetValueFromKey(27160) && item.noteList.Count > 0)
             {
-                MapiNote note = TeBWc0u6RG(item.noteList[0]);
+                MapiNote note = CreateNote(item.noteList[0]);
                 return new MapiMessage { Subject = note.Subject, Body = note.Body, MessageClass = note.MessageClass };
             }
             else
@@ -697,14 +697,14 @@ namespace w9jcwIv3arLutb0jbf
         // for a folder of extracted items, from the folder above the item that holds it.
         private void CopyAttachment(string itemPath, string url, bool fromArchive)
         {
-            string target = Path.Combine(tJnGM0Z455(), url);
-            if (!IsInsideFolder(tJnGM0Z455() + CommonMethods.GetValueFromKey(11566), target))
+            string target = Path.Combine(GetTempPath(), url);
+            if (!IsInsideFolder(GetTempPath() + CommonMethods.GetValueFromKey(11566), target))
             {
                 return;
             }
             if (fromArchive)
             {
-                JfTG7LKrHU().ExtractFiles(tJnGM0Z455(), url);
+                GetZipFile().ExtractFiles(GetTempPath(), url);
                 return;
             }
             for (DirectoryInfo folder = new FileInfo(itemPath).Directory; folder != null; folder = folder.Parent)
