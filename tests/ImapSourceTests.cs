@@ -25,8 +25,8 @@ namespace SyreNor.Tests
             ImapServer.SeedSource();
             Form1 form = Ui.OpenMainWindow();
             OpenAccount(form, ImapServer.SourcePassword);
-            var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
-            Ui.WaitFor(() => Ui.Get<bool>(form, "lo0PDGwm0N") && Ui.FindNode(tree, "Old (1)") != null);
+            var tree = Ui.Get<TreeView>(form, "folderTreeView");
+            Ui.WaitFor(() => Ui.Get<bool>(form, "isTreeLoaded") && Ui.FindNode(tree, "Old (1)") != null);
             return form;
         }
 
@@ -38,14 +38,14 @@ namespace SyreNor.Tests
             {
                 Form1 form = Ui.OpenMainWindow();
                 OpenAccount(form, ImapServer.SourcePassword);
-                var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
-                Ui.WaitFor(() => Ui.Get<bool>(form, "lo0PDGwm0N") && Ui.FindNode(tree, "Old (1)") != null);
+                var tree = Ui.Get<TreeView>(form, "folderTreeView");
+                Ui.WaitFor(() => Ui.Get<bool>(form, "isTreeLoaded") && Ui.FindNode(tree, "Old (1)") != null);
                 Assert.Equal(ImapServer.SourceUser, tree.Nodes[0].Text);
                 Assert.NotNull(Ui.FindNode(tree, "INBOX (2)"));
                 Assert.Equal("Projects", Ui.FindNode(tree, "Old (1)").Parent.Text);
 
                 tree.SelectedNode = Ui.FindNode(tree, "INBOX (2)");
-                var list = Ui.Get<Paravit.FastObjectListView>(form, "CrlOiuVPoT");
+                var list = Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList");
                 Ui.WaitFor(() => list.Items.Count == 2 && tree.Enabled);
 
                 var first = (clsMessageHeader)list.Objects.Cast<object>().First();
@@ -62,11 +62,11 @@ namespace SyreNor.Tests
             Ui.Run(() =>
             {
                 Form1 form = WindowWithAccount();
-                var bar = Ui.Get<OutlookStyleControls.OutlookBar>(form, "f8BOAEl0Iu");
+                var bar = Ui.Get<OutlookStyleControls.OutlookBar>(form, "outlookBar");
 
                 bar.Controls.OfType<Button>().Single(b => b.Text == "Mail").PerformClick();
 
-                var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
+                var tree = Ui.Get<TreeView>(form, "folderTreeView");
                 Assert.Equal("Projects", Ui.FindNode(tree, "Old (1)").Parent.Text);
                 Assert.NotNull(Ui.FindNode(tree, "INBOX (2)"));
                 Ui.Dispose(form);
@@ -81,10 +81,10 @@ namespace SyreNor.Tests
             {
                 Form1 form = Ui.OpenMainWindow();
                 OpenAccount(form, ImapServer.SourcePassword);
-                var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
-                Ui.WaitFor(() => Ui.Get<bool>(form, "lo0PDGwm0N") && Ui.FindNode(tree, "INBOX (2)") != null);
+                var tree = Ui.Get<TreeView>(form, "folderTreeView");
+                Ui.WaitFor(() => Ui.Get<bool>(form, "isTreeLoaded") && Ui.FindNode(tree, "INBOX (2)") != null);
                 tree.SelectedNode = Ui.FindNode(tree, "INBOX (2)");
-                var list = Ui.Get<Paravit.FastObjectListView>(form, "CrlOiuVPoT");
+                var list = Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList");
                 Ui.WaitFor(() => list.Items.Count == 2 && tree.Enabled);
                 list.Items[0].Selected = true;
 
@@ -93,7 +93,7 @@ namespace SyreNor.Tests
                 string preview = Ui.Get<TextBox>(form, "txtMessagePreview").Text;
                 Assert.Contains("Subject: Budget 2024", preview);
                 Assert.Contains("See the sheet.", preview);
-                Assert.Equal("budget.csv", Ui.Get<ListView>(form, "z87O01Fghm").Items.Cast<ListViewItem>().Single().Text);
+                Assert.Equal("budget.csv", Ui.Get<ListView>(form, "listViewAttachments").Items.Cast<ListViewItem>().Single().Text);
                 Ui.Dispose(form);
             });
         }
@@ -118,7 +118,7 @@ namespace SyreNor.Tests
                 Ui.Get<ToolStripMenuItem>(form, "openFileToolStripMenuItem").PerformClick();
 
                 Assert.Contains("Authentication failed", refusal);
-                Assert.Empty(Ui.Get<TreeView>(form, "WMCOxvkwFl").Nodes);
+                Assert.Empty(Ui.Get<TreeView>(form, "folderTreeView").Nodes);
                 Ui.Dispose(form);
             });
         }

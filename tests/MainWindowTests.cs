@@ -12,11 +12,11 @@ namespace SyreNor.Tests
             Ui.Run(() =>
             {
                 Form1 form = Ui.OpenMainWindow();
-                var bar = Ui.Get<OutlookStyleControls.OutlookBar>(form, "f8BOAEl0Iu");
+                var bar = Ui.Get<OutlookStyleControls.OutlookBar>(form, "outlookBar");
 
                 bar.Controls.OfType<Button>().Single(b => b.Text == "Contacts").PerformClick();
 
-                Assert.Equal("Contacts", Ui.Get<Label>(form, "w5WOtwPNZS").Text);
+                Assert.Equal("Contacts", Ui.Get<Label>(form, "lblFolderCaption").Text);
                 Ui.Dispose(form);
             });
         }

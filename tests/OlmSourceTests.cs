@@ -9,9 +9,9 @@ namespace SyreNor.Tests
     {
         private static void SelectFolder(Form1 form, string name)
         {
-            var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
+            var tree = Ui.Get<TreeView>(form, "folderTreeView");
             tree.SelectedNode = Ui.FindNode(tree, name);
-            Ui.WaitFor(() => Ui.Get<TreeView>(form, "WMCOxvkwFl").Enabled && Ui.Get<Paravit.FastObjectListView>(form, "CrlOiuVPoT").Items.Count > 0);
+            Ui.WaitFor(() => Ui.Get<TreeView>(form, "folderTreeView").Enabled && Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList").Items.Count > 0);
         }
 
         [Fact]
@@ -21,18 +21,18 @@ namespace SyreNor.Tests
             {
                 Form1 form = Ui.OpenMainWindow();
                 Ui.OpenSource(form, TestData.MakeOlm(), false);
-                var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
+                var tree = Ui.Get<TreeView>(form, "folderTreeView");
                 Assert.NotNull(Ui.FindNode(tree, "Inbox"));
                 Assert.NotNull(Ui.FindNode(tree, "Projects"));
                 Assert.NotNull(Ui.FindNode(tree, "Contacts"));
 
                 SelectFolder(form, "Projects");
 
-                var list = Ui.Get<Paravit.FastObjectListView>(form, "CrlOiuVPoT");
+                var list = Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList");
                 var header = (clsMessageHeader)Assert.Single(list.Objects.Cast<object>());
                 Assert.Equal("Old project notes", header.szSubject);
                 Assert.Equal("Dave Old <dave@example.com>", header.szFrom);
-                Assert.Equal("Loading emails from olm file. Message 1 of 1.", Ui.Get<Label>(form, "vE83uxGCJx").Text);
+                Assert.Equal("Loading emails from olm file. Message 1 of 1.", Ui.Get<Label>(form, "lblWaitStatus").Text);
                 Ui.Dispose(form);
             });
         }
@@ -45,7 +45,7 @@ namespace SyreNor.Tests
                 Form1 form = Ui.OpenMainWindow();
                 Ui.OpenSource(form, TestData.MakeOlm(), false);
                 SelectFolder(form, "Inbox");
-                var list = Ui.Get<Paravit.FastObjectListView>(form, "CrlOiuVPoT");
+                var list = Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList");
                 list.Items[0].Selected = true;
 
                 Ui.CallHandler(form, "listViewMessageList_DoubleClick");
@@ -54,7 +54,7 @@ namespace SyreNor.Tests
                 Assert.Contains("Subject: Quarterly report", preview);
                 Assert.Contains("Carol Reader <carol@example.com>", preview);
                 Assert.Contains("The report is attached.", preview);
-                Assert.Equal("report.txt", Ui.Get<ListView>(form, "z87O01Fghm").Items.Cast<ListViewItem>().Single().Text);
+                Assert.Equal("report.txt", Ui.Get<ListView>(form, "listViewAttachments").Items.Cast<ListViewItem>().Single().Text);
                 Ui.Dispose(form);
             });
         }
@@ -66,11 +66,11 @@ namespace SyreNor.Tests
             {
                 Form1 form = Ui.OpenMainWindow();
                 Ui.OpenSource(form, TestData.MakeOlm(), false);
-                var bar = Ui.Get<OutlookStyleControls.OutlookBar>(form, "f8BOAEl0Iu");
+                var bar = Ui.Get<OutlookStyleControls.OutlookBar>(form, "outlookBar");
 
                 bar.Controls.OfType<Button>().Single(b => b.Text == "Contacts").PerformClick();
 
-                var tree = Ui.Get<TreeView>(form, "WMCOxvkwFl");
+                var tree = Ui.Get<TreeView>(form, "folderTreeView");
                 Assert.NotNull(Ui.FindNode(tree, "Contacts"));
                 Assert.Null(Ui.FindNode(tree, "Inbox"));
                 Assert.Null(Ui.FindNode(tree, "Calendar"));
@@ -88,7 +88,7 @@ namespace SyreNor.Tests
 
                 SelectFolder(form, "Projects");
 
-                var header = (clsMessageHeader)Assert.Single(Ui.Get<Paravit.FastObjectListView>(form, "CrlOiuVPoT").Objects.Cast<object>());
+                var header = (clsMessageHeader)Assert.Single(Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList").Objects.Cast<object>());
                 Assert.Equal("Old project notes", header.szSubject);
                 Ui.Dispose(form);
             });

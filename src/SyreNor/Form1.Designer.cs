@@ -16,19 +16,19 @@ namespace SyreNor
     public partial class Form1 : Form
     {
         #region Fields
-        private string gdBPil2ZTc;
+        private string tempPath;
         private string zdAPegSeIM;
-        private List<clsFolderList> JTPP7wu7YM = new List<clsFolderList>();
-        private string fPvOHjWVOh;
+        private List<clsFolderList> FolderList = new List<clsFolderList>();
+        private string FileType;
         private List<OLMFolderInfo> olmfolderInfo = new List<OLMFolderInfo>();
         private List<OLMFileInfo> olmfileInfo = new List<OLMFileInfo>();
-        private SevenZipExtractor jgyPz0F5u0;
+        private SevenZipExtractor zipfile;
         private List<sourceFileList> sourceFileListData = new List<sourceFileList>();
-        private string bDZP4h0XQS;
-        private string yQUPnA0Uom;
+        private string DestinationStoreName;
+        private string SourceOLMPath;
         private ExchangeService exchange_client;
         private bool connecting_thread;
-        private List<string> OdqO1Fiong;
+        private List<string> MailBoxList;
         private string defaultusername;
         private string usertype;
         private Lisense lc;
@@ -36,26 +36,26 @@ namespace SyreNor
         private ImapClient source_imap_client;
         private bool source_connecting_thread;
         private string source_defaultusername;
-        private bool L03P6jBpO6;
-        private bool lo0PDGwm0N;
-        private bool WkCPFENyCk;
+        private bool isLoading;
+        private bool isTreeLoaded;
+        private bool cancelProcess;
         private bool Pk6Pg0Ston;
-        private clsFolderList C6IPp1i8ix;
-        private List<ImapMessageInfo> ME1PXH4N7M;
-        private List<clsMessageHeader> hY5PVSglas;
-        private List<clsMessageHeader> VlrOk9Ueqs;
-        private List<xFileInfo> iZjPI8IVWi;
-        private string yXkPw9gLH6;
-        private string z89PawLHOS;
-        private sourceFileList imZO2bDHag;
-        private sourceFileList yLTP56aUfF;
-        private Converters.OlmConverter qgbPQRJi2T = new Converters.OlmConverter();
-        private bool v22OyxJJKM;
-        private bool k1tO8vpW27;
+        private clsFolderList selectedImapFolder;
+        private List<ImapMessageInfo> imapMessageList;
+        private List<clsMessageHeader> imapMessageHeaders;
+        private List<clsMessageHeader> olmMessageHeaders;
+        private List<xFileInfo> folderFiles;
+        private string selectedFolderPath;
+        private string currentFolderPath;
+        private sourceFileList currentSource;
+        private sourceFileList nodeSource;
+        private Converters.OlmConverter olmConverter = new Converters.OlmConverter();
+        private bool ignoreMetafile;
+        private bool isFolderSelectionOption;
         private string VxTPcDOKjv = System.Configuration.ConfigurationManager.AppSettings["RegistryKey"];
         private int reg_bit;
         private string PdName;
-        private IconListManager llDPNLWM1W;
+        private IconListManager iconListManager;
 
         [DllImport("kernel32", SetLastError = true)]
         private static extern IntPtr LoadLibrary(string libraryName);
@@ -71,8 +71,8 @@ namespace SyreNor
         }
 
         #region Windows Form Designer generated code
-        private System.ComponentModel.IContainer H42Ofaj7C4;
-        private MenuStrip zISOUHwsC6;
+        private System.ComponentModel.IContainer components;
+        private MenuStrip menuStrip;
         private ToolStripMenuItem fileToolStripMenuItem;
         private ToolStripMenuItem openFileToolStripMenuItem;
         private ToolStripMenuItem saveToolStripMenuItem;
@@ -96,31 +96,31 @@ namespace SyreNor
         private Button btnClose;
         private CheckBox chkSkipAttachments;
         private SplitContainer mainSplit;
-        private Label w5WOtwPNZS;
-        private TreeView WMCOxvkwFl;
-        private ImageList bKY33RV11M;
-        private OutlookBar f8BOAEl0Iu;
+        private Label lblFolderCaption;
+        private TreeView folderTreeView;
+        private ImageList folderImageList;
+        private OutlookBar outlookBar;
         private SplitContainer messageSplit;
-        private FastObjectListView CrlOiuVPoT;
-        private OLVColumn GHyOXR65Sx;
-        private OLVColumn tIvOV0kZSI;
-        private OLVColumn oNxOQvq8nH;
+        private FastObjectListView listViewMessageList;
+        private OLVColumn columnSender;
+        private OLVColumn columnSubject;
+        private OLVColumn columnDate;
         private TextBox txtMessagePreview;
-        private ListView z87O01Fghm;
-        private ImageList VgxPMMNhQj;
-        private ImageList XbsPt8iqKG;
-        private Panel EeP3K5F387;
-        private LoadingCircle yv93GeBZ1E;
-        private Label Mf63WxSo1W;
-        private Label vE83uxGCJx;
+        private ListView listViewAttachments;
+        private ImageList smallIconList;
+        private ImageList largeIconList;
+        private Panel waitPanel;
+        private LoadingCircle loadingCircle;
+        private Label lblPleaseWait;
+        private Label lblWaitStatus;
         private StatusStrip statusStrip1;
-        private ToolStripStatusLabel tgBOFXFKEL;
-        private ToolStripProgressBar ehPOc3IIl6;
+        private ToolStripStatusLabel statusLabel;
+        private ToolStripProgressBar progressBar;
 
         private void InitializeComponent()
         {
-            this.H42Ofaj7C4 = new System.ComponentModel.Container();
-            this.zISOUHwsC6 = new MenuStrip();
+            this.components = new System.ComponentModel.Container();
+            this.menuStrip = new MenuStrip();
             this.fileToolStripMenuItem = new ToolStripMenuItem("File");
             this.openFileToolStripMenuItem = new ToolStripMenuItem("Open IMAP Account...");
             this.saveToolStripMenuItem = new ToolStripMenuItem("Export...");
@@ -144,29 +144,29 @@ namespace SyreNor
             this.btnClose = new Button();
             this.chkSkipAttachments = new CheckBox();
             this.mainSplit = new SplitContainer();
-            this.w5WOtwPNZS = new Label();
-            this.WMCOxvkwFl = new TreeView();
-            this.bKY33RV11M = new ImageList(this.H42Ofaj7C4);
-            this.f8BOAEl0Iu = new OutlookBar();
+            this.lblFolderCaption = new Label();
+            this.folderTreeView = new TreeView();
+            this.folderImageList = new ImageList(this.components);
+            this.outlookBar = new OutlookBar();
             this.messageSplit = new SplitContainer();
-            this.CrlOiuVPoT = new FastObjectListView();
-            this.GHyOXR65Sx = new OLVColumn();
-            this.tIvOV0kZSI = new OLVColumn();
-            this.oNxOQvq8nH = new OLVColumn();
+            this.listViewMessageList = new FastObjectListView();
+            this.columnSender = new OLVColumn();
+            this.columnSubject = new OLVColumn();
+            this.columnDate = new OLVColumn();
             this.txtMessagePreview = new TextBox();
-            this.z87O01Fghm = new ListView();
-            this.VgxPMMNhQj = new ImageList(this.H42Ofaj7C4);
-            this.XbsPt8iqKG = new ImageList(this.H42Ofaj7C4);
-            this.EeP3K5F387 = new Panel();
-            this.yv93GeBZ1E = new LoadingCircle();
-            this.Mf63WxSo1W = new Label();
-            this.vE83uxGCJx = new Label();
+            this.listViewAttachments = new ListView();
+            this.smallIconList = new ImageList(this.components);
+            this.largeIconList = new ImageList(this.components);
+            this.waitPanel = new Panel();
+            this.loadingCircle = new LoadingCircle();
+            this.lblPleaseWait = new Label();
+            this.lblWaitStatus = new Label();
             this.statusStrip1 = new StatusStrip();
-            this.tgBOFXFKEL = new ToolStripStatusLabel();
-            this.ehPOc3IIl6 = new ToolStripProgressBar();
+            this.statusLabel = new ToolStripStatusLabel();
+            this.progressBar = new ToolStripProgressBar();
             this.SuspendLayout();
             //
-            // zISOUHwsC6 (menu)
+            // menuStrip (menu)
             //
             this.fileToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
                 this.openFileToolStripMenuItem, this.saveToolStripMenuItem, this.startConversionToolStripMenuItem1,
@@ -176,8 +176,8 @@ namespace SyreNor
             this.helpMenuToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] {
                 this.technicalSupportToolStripMenuItem, this.helpToolStripMenuItem, this.helpToolStripMenuItem1,
                 this.aboutToolStripMenuItem, this.buyNowToolStripMenuItem, this.registrationToolStripMenuItem1, this.registerToolStripMenuItem });
-            this.zISOUHwsC6.Items.AddRange(new ToolStripItem[] { this.fileToolStripMenuItem, this.migrateToolStripMenuItem, this.helpMenuToolStripMenuItem });
-            this.zISOUHwsC6.Name = "zISOUHwsC6";
+            this.menuStrip.Items.AddRange(new ToolStripItem[] { this.fileToolStripMenuItem, this.migrateToolStripMenuItem, this.helpMenuToolStripMenuItem });
+            this.menuStrip.Name = "menuStrip";
             this.openFileToolStripMenuItem.Click += new EventHandler(this.openFileToolStripMenuItem_Click);
             this.saveToolStripMenuItem.Click += new EventHandler(this.saveToolStripMenuItem_Click);
             this.startConversionToolStripMenuItem1.Click += new EventHandler(this.startConversionToolStripMenuItem1_Click);
@@ -211,7 +211,7 @@ namespace SyreNor
             this.chkSkipAttachments.Name = "chkSkipAttachments";
             this.chkSkipAttachments.AutoSize = true;
             this.chkSkipAttachments.Location = new Point(214, 10);
-            this.chkSkipAttachments.CheckedChanged += (s, e) => this.v22OyxJJKM = this.chkSkipAttachments.Checked;
+            this.chkSkipAttachments.CheckedChanged += (s, e) => this.ignoreMetafile = this.chkSkipAttachments.Checked;
             this.chkSkipAttachments.Checked = true;
             this.buttonPanel.Controls.Add(this.btnBrowse);
             this.buttonPanel.Controls.Add(this.btnClose);
@@ -221,8 +221,8 @@ namespace SyreNor
             //
             // folder tree, its caption and the category bar
             //
-            this.bKY33RV11M.ColorDepth = ColorDepth.Depth32Bit;
-            this.bKY33RV11M.ImageSize = new Size(16, 16);
+            this.folderImageList.ColorDepth = ColorDepth.Depth32Bit;
+            this.folderImageList.ImageSize = new Size(16, 16);
             foreach (Color color in new[] { Color.Goldenrod, Color.SteelBlue, Color.SeaGreen, Color.RoyalBlue, Color.Gray, Color.Firebrick, Color.SaddleBrown, Color.MediumPurple, Color.DarkOrange, Color.DimGray })
             {
                 Bitmap icon = new Bitmap(16, 16);
@@ -231,107 +231,107 @@ namespace SyreNor
                 {
                     g.FillRectangle(brush, 2, 4, 12, 9);
                 }
-                this.bKY33RV11M.Images.Add(icon);
+                this.folderImageList.Images.Add(icon);
             }
-            this.w5WOtwPNZS.Text = "Mail Folders";
-            this.w5WOtwPNZS.Name = "w5WOtwPNZS";
-            this.w5WOtwPNZS.Dock = DockStyle.Top;
-            this.w5WOtwPNZS.Height = 22;
-            this.w5WOtwPNZS.TextAlign = ContentAlignment.MiddleLeft;
-            this.w5WOtwPNZS.Font = new Font(this.Font, FontStyle.Bold);
-            this.WMCOxvkwFl.CheckBoxes = true;
-            this.WMCOxvkwFl.ImageList = this.bKY33RV11M;
-            this.WMCOxvkwFl.HideSelection = false;
-            this.WMCOxvkwFl.Name = "WMCOxvkwFl";
-            this.WMCOxvkwFl.Dock = DockStyle.Fill;
-            this.WMCOxvkwFl.AfterSelect += new TreeViewEventHandler(this.treeViewOLMFolder_AfterSelect);
-            this.WMCOxvkwFl.AfterCheck += new TreeViewEventHandler(this.folderTreeView_AfterCheck);
+            this.lblFolderCaption.Text = "Mail Folders";
+            this.lblFolderCaption.Name = "lblFolderCaption";
+            this.lblFolderCaption.Dock = DockStyle.Top;
+            this.lblFolderCaption.Height = 22;
+            this.lblFolderCaption.TextAlign = ContentAlignment.MiddleLeft;
+            this.lblFolderCaption.Font = new Font(this.Font, FontStyle.Bold);
+            this.folderTreeView.CheckBoxes = true;
+            this.folderTreeView.ImageList = this.folderImageList;
+            this.folderTreeView.HideSelection = false;
+            this.folderTreeView.Name = "folderTreeView";
+            this.folderTreeView.Dock = DockStyle.Fill;
+            this.folderTreeView.AfterSelect += new TreeViewEventHandler(this.treeViewOLMFolder_AfterSelect);
+            this.folderTreeView.AfterCheck += new TreeViewEventHandler(this.folderTreeView_AfterCheck);
             foreach (string category in new[] { "Mail", "Contacts", "Calendar", "Notes", "Tasks", "Journal" })
             {
-                this.f8BOAEl0Iu.Buttons.Add(new OutlookBarButton(category, null));
+                this.outlookBar.Buttons.Add(new OutlookBarButton(category, null));
             }
-            this.f8BOAEl0Iu.Name = "f8BOAEl0Iu";
-            this.f8BOAEl0Iu.Dock = DockStyle.Bottom;
-            this.f8BOAEl0Iu.Height = 180;
-            this.f8BOAEl0Iu.ButtonClicked += new OutlookBar.ButtonClickEventHandler(this.outlookBar_ButtonClicked);
+            this.outlookBar.Name = "outlookBar";
+            this.outlookBar.Dock = DockStyle.Bottom;
+            this.outlookBar.Height = 180;
+            this.outlookBar.ButtonClicked += new OutlookBar.ButtonClickEventHandler(this.outlookBar_ButtonClicked);
             //
             // message list, preview and attachments
             //
-            this.GHyOXR65Sx.Text = "Sender";
-            this.GHyOXR65Sx.AspectName = "szFrom";
-            this.GHyOXR65Sx.Width = 220;
-            this.tIvOV0kZSI.Text = "Subject";
-            this.tIvOV0kZSI.AspectName = "szSubject";
-            this.tIvOV0kZSI.Width = 320;
-            this.oNxOQvq8nH.Text = "Date";
-            this.oNxOQvq8nH.AspectName = "szDate";
-            this.oNxOQvq8nH.Width = 150;
-            this.CrlOiuVPoT.Columns.AddRange(new ColumnHeader[] { this.GHyOXR65Sx, this.tIvOV0kZSI, this.oNxOQvq8nH });
-            this.CrlOiuVPoT.Name = "CrlOiuVPoT";
-            this.CrlOiuVPoT.Dock = DockStyle.Fill;
-            this.CrlOiuVPoT.MultiSelect = false;
-            this.CrlOiuVPoT.DoubleClick += new EventHandler(this.listViewMessageList_DoubleClick);
+            this.columnSender.Text = "Sender";
+            this.columnSender.AspectName = "szFrom";
+            this.columnSender.Width = 220;
+            this.columnSubject.Text = "Subject";
+            this.columnSubject.AspectName = "szSubject";
+            this.columnSubject.Width = 320;
+            this.columnDate.Text = "Date";
+            this.columnDate.AspectName = "szDate";
+            this.columnDate.Width = 150;
+            this.listViewMessageList.Columns.AddRange(new ColumnHeader[] { this.columnSender, this.columnSubject, this.columnDate });
+            this.listViewMessageList.Name = "listViewMessageList";
+            this.listViewMessageList.Dock = DockStyle.Fill;
+            this.listViewMessageList.MultiSelect = false;
+            this.listViewMessageList.DoubleClick += new EventHandler(this.listViewMessageList_DoubleClick);
             this.txtMessagePreview.Multiline = true;
             this.txtMessagePreview.ReadOnly = true;
             this.txtMessagePreview.ScrollBars = ScrollBars.Both;
             this.txtMessagePreview.Name = "txtMessagePreview";
             this.txtMessagePreview.Dock = DockStyle.Fill;
-            this.z87O01Fghm.Name = "z87O01Fghm";
-            this.z87O01Fghm.Dock = DockStyle.Bottom;
-            this.z87O01Fghm.Height = 60;
-            this.z87O01Fghm.View = View.List;
+            this.listViewAttachments.Name = "listViewAttachments";
+            this.listViewAttachments.Dock = DockStyle.Bottom;
+            this.listViewAttachments.Height = 60;
+            this.listViewAttachments.View = View.List;
             this.messageSplit.Dock = DockStyle.Fill;
             this.messageSplit.Orientation = Orientation.Horizontal;
-            this.messageSplit.Panel1.Controls.Add(this.CrlOiuVPoT);
-            this.messageSplit.Panel1.Controls.Add(this.vE83uxGCJx);
+            this.messageSplit.Panel1.Controls.Add(this.listViewMessageList);
+            this.messageSplit.Panel1.Controls.Add(this.lblWaitStatus);
             this.messageSplit.Panel2.Controls.Add(this.txtMessagePreview);
-            this.messageSplit.Panel2.Controls.Add(this.z87O01Fghm);
+            this.messageSplit.Panel2.Controls.Add(this.listViewAttachments);
             this.mainSplit.Dock = DockStyle.Fill;
-            this.mainSplit.Panel1.Controls.Add(this.WMCOxvkwFl);
-            this.mainSplit.Panel1.Controls.Add(this.w5WOtwPNZS);
-            this.mainSplit.Panel1.Controls.Add(this.f8BOAEl0Iu);
+            this.mainSplit.Panel1.Controls.Add(this.folderTreeView);
+            this.mainSplit.Panel1.Controls.Add(this.lblFolderCaption);
+            this.mainSplit.Panel1.Controls.Add(this.outlookBar);
             this.mainSplit.Panel2.Controls.Add(this.messageSplit);
             //
-            // EeP3K5F387 (wait panel)
+            // waitPanel (wait panel)
             //
-            this.yv93GeBZ1E.Name = "yv93GeBZ1E";
-            this.yv93GeBZ1E.Size = new Size(40, 40);
-            this.yv93GeBZ1E.Location = new Point(10, 10);
-            this.Mf63WxSo1W.Text = "Please wait...";
-            this.Mf63WxSo1W.Name = "Mf63WxSo1W";
-            this.Mf63WxSo1W.Location = new Point(60, 12);
-            this.Mf63WxSo1W.AutoSize = true;
-            this.vE83uxGCJx.Name = "vE83uxGCJx";
-            this.vE83uxGCJx.Dock = DockStyle.Top;
-            this.vE83uxGCJx.Height = 20;
-            this.EeP3K5F387.Controls.Add(this.yv93GeBZ1E);
-            this.EeP3K5F387.Controls.Add(this.Mf63WxSo1W);
-            this.EeP3K5F387.Name = "EeP3K5F387";
-            this.EeP3K5F387.BorderStyle = BorderStyle.FixedSingle;
-            this.EeP3K5F387.Size = new Size(400, 62);
-            this.EeP3K5F387.Location = new Point(300, 250);
-            this.EeP3K5F387.Visible = false;
+            this.loadingCircle.Name = "loadingCircle";
+            this.loadingCircle.Size = new Size(40, 40);
+            this.loadingCircle.Location = new Point(10, 10);
+            this.lblPleaseWait.Text = "Please wait...";
+            this.lblPleaseWait.Name = "lblPleaseWait";
+            this.lblPleaseWait.Location = new Point(60, 12);
+            this.lblPleaseWait.AutoSize = true;
+            this.lblWaitStatus.Name = "lblWaitStatus";
+            this.lblWaitStatus.Dock = DockStyle.Top;
+            this.lblWaitStatus.Height = 20;
+            this.waitPanel.Controls.Add(this.loadingCircle);
+            this.waitPanel.Controls.Add(this.lblPleaseWait);
+            this.waitPanel.Name = "waitPanel";
+            this.waitPanel.BorderStyle = BorderStyle.FixedSingle;
+            this.waitPanel.Size = new Size(400, 62);
+            this.waitPanel.Location = new Point(300, 250);
+            this.waitPanel.Visible = false;
             //
             // statusStrip1
             //
-            this.tgBOFXFKEL.Name = "tgBOFXFKEL";
-            this.tgBOFXFKEL.Spring = true;
-            this.tgBOFXFKEL.TextAlign = ContentAlignment.MiddleLeft;
-            this.ehPOc3IIl6.Name = "ehPOc3IIl6";
-            this.ehPOc3IIl6.Size = new Size(200, 16);
-            this.statusStrip1.Items.AddRange(new ToolStripItem[] { this.tgBOFXFKEL, this.ehPOc3IIl6 });
+            this.statusLabel.Name = "statusLabel";
+            this.statusLabel.Spring = true;
+            this.statusLabel.TextAlign = ContentAlignment.MiddleLeft;
+            this.progressBar.Name = "progressBar";
+            this.progressBar.Size = new Size(200, 16);
+            this.statusStrip1.Items.AddRange(new ToolStripItem[] { this.statusLabel, this.progressBar });
             this.statusStrip1.Name = "statusStrip1";
             this.statusStrip1.ItemClicked += new ToolStripItemClickedEventHandler(this.statusStrip1_ItemClicked);
             //
             // Form1
             //
             this.ClientSize = new Size(1000, 640);
-            this.Controls.Add(this.EeP3K5F387);
+            this.Controls.Add(this.waitPanel);
             this.Controls.Add(this.mainSplit);
             this.Controls.Add(this.buttonPanel);
-            this.Controls.Add(this.zISOUHwsC6);
+            this.Controls.Add(this.menuStrip);
             this.Controls.Add(this.statusStrip1);
-            this.MainMenuStrip = this.zISOUHwsC6;
+            this.MainMenuStrip = this.menuStrip;
             this.Name = "Form1";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = System.Configuration.ConfigurationManager.AppSettings["ProductTitle"];

@@ -52,27 +52,27 @@ namespace SyreNor
                 return;
             }
             sourceFileListData = dialog.sourceFileListData;
-            k1tO8vpW27 = dialog.isFolderSelectionOption;
-            yQUPnA0Uom = sourceFileListData[0].FilePath;
-            fPvOHjWVOh = "OLM";
-            WMCOxvkwFl.Nodes.Clear();
-            CrlOiuVPoT.ClearObjects();
+            isFolderSelectionOption = dialog.isFolderSelectionOption;
+            SourceOLMPath = sourceFileListData[0].FilePath;
+            FileType = "OLM";
+            folderTreeView.Nodes.Clear();
+            listViewMessageList.ClearObjects();
             BackgroundWorker worker = new BackgroundWorker();
             worker.DoWork += new DoWorkEventHandler(BkgrdMIG_DoWork);
             worker.RunWorkerAsync();
         }
 
         // Preview of an OLM item: the file the converter wrote for it is read again.
-        private void WR2fcspcAT(clsMessageHeader header)
+        private void ShowOlmMessage(clsMessageHeader header)
         {
-            ShowMessagePreview(qgbPQRJi2T.LoadItemAsMapiMessage(header.emlfilepath));
+            ShowMessagePreview(olmConverter.LoadItemAsMapiMessage(header.emlfilepath));
         }
 
         // Preview of an IMAP message: fetched from the selected folder by its sequence number.
-        private void dgmfx6elHl(clsMessageHeader header)
+        private void ShowImapMessage(clsMessageHeader header)
         {
-            source_imap_client.SelectFolder(C6IPp1i8ix.folderInfo.Name);
-            ShowMessagePreview(MapiMessage.FromMailMessage(source_imap_client.FetchMessage(ME1PXH4N7M[header.no].SequenceNumber)));
+            source_imap_client.SelectFolder(selectedImapFolder.folderInfo.Name);
+            ShowMessagePreview(MapiMessage.FromMailMessage(source_imap_client.FetchMessage(imapMessageList[header.no].SequenceNumber)));
         }
 
         private void ShowMessagePreview(MapiMessage message)
@@ -90,26 +90,26 @@ namespace SyreNor
             text.Append(message.Body);
             txtMessagePreview.Text = text.ToString().Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
 
-            z87O01Fghm.Items.Clear();
-            string attachmentFolder = Path.Combine(gdBPil2ZTc, "OLMAttachments", "Preview");
+            listViewAttachments.Items.Clear();
+            string attachmentFolder = Path.Combine(tempPath, "OLMAttachments", "Preview");
             Directory.CreateDirectory(attachmentFolder);
             foreach (MapiAttachment attachment in message.Attachments)
             {
-                string file = Path.Combine(attachmentFolder, z87O01Fghm.Items.Count.ToString(), Path.GetFileName(attachment.FileName));
+                string file = Path.Combine(attachmentFolder, listViewAttachments.Items.Count.ToString(), Path.GetFileName(attachment.FileName));
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
                 int icon = -1;
                 if (CreateFile(file, attachment.BinaryData))
                 {
                     try
                     {
-                        icon = llDPNLWM1W.AddFileIcon(file);
+                        icon = iconListManager.AddFileIcon(file);
                     }
                     catch
                     {
                         // The shell's icons can't be had here: the attachment is listed without one.
                     }
                 }
-                z87O01Fghm.Items.Add(new ListViewItem(attachment.FileName, icon) { Tag = file });
+                listViewAttachments.Items.Add(new ListViewItem(attachment.FileName, icon) { Tag = file });
             }
         }
     }

@@ -215,7 +215,7 @@ namespace SyreNor
                 BrowseLoadDialog browseLoadDialog = new BrowseLoadDialog();
                 browseLoadDialog.StartPosition = FormStartPosition.CenterScreen;
                 browseLoadDialog.sourceFileListData = sourceFileListData;
-                browseLoadDialog.isFolderSelectionOption = k1tO8vpW27;
+                browseLoadDialog.isFolderSelectionOption = isFolderSelectionOption;
                 browseLoadDialog.FormClosed += new FormClosedEventHandler(BrowseLoadDialog_FormClosed);
                 browseLoadDialog.ShowDialog();
             }
@@ -227,7 +227,7 @@ namespace SyreNor
 
         private void folderTreeView_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            WMCOxvkwFl.Invoke(new MethodInvoker(BeginTargetTreeUpdate));
+            folderTreeView.Invoke(new MethodInvoker(BeginTargetTreeUpdate));
             if (e.Node.Checked)
             {
                 CHECK_PATH(e.Node, true);
@@ -236,16 +236,16 @@ namespace SyreNor
             {
                 CHECK_PATH(e.Node, false);
             }
-            WMCOxvkwFl.Invoke(new MethodInvoker(EndTargetTreeUpdate));
+            folderTreeView.Invoke(new MethodInvoker(EndTargetTreeUpdate));
         }
 
         private void PopulateFolderTree(string category)
         {
-            if (WMCOxvkwFl.Nodes.Count == 0)
+            if (folderTreeView.Nodes.Count == 0)
             {
                 return;
             }
-            WMCOxvkwFl.Nodes.Clear();
+            folderTreeView.Nodes.Clear();
             char separator = '\\';
 
             bool showAll = category == "mail";
@@ -273,9 +273,9 @@ namespace SyreNor
 
             foreach (sourceFileList fileList in sourceFileListData)
             {
-                JTPP7wu7YM = fileList.FolderList;
-                TreeNode rootNode = WMCOxvkwFl.Nodes.Add(fileList.FilePath, fileList.FilePath, 0, 0);
-                foreach (clsFolderList folder in JTPP7wu7YM)
+                FolderList = fileList.FolderList;
+                TreeNode rootNode = folderTreeView.Nodes.Add(fileList.FilePath, fileList.FilePath, 0, 0);
+                foreach (clsFolderList folder in FolderList)
                 {
                     if (!showAll && typeFilter == null)
                     {
@@ -293,7 +293,7 @@ namespace SyreNor
                     AddFolderPath(rootNode, folderPath.Replace(fileList.FilePath, ""), folder.type, separator);
                 }
             }
-            WMCOxvkwFl.ExpandAll();
+            folderTreeView.ExpandAll();
         }
 
         private void AddFolderPath(TreeNode rootNode, string relativePath, string folderType, char separator)
@@ -329,35 +329,35 @@ namespace SyreNor
 
         private void outlookBar_ButtonClicked(object sender, OutlookBar.ButtonClickEventArgs e)
         {
-            switch (f8BOAEl0Iu.Buttons.IndexOf(e.SelectedButton))
+            switch (outlookBar.Buttons.IndexOf(e.SelectedButton))
             {
                 case 0:
                     PopulateFolderTree("mail");
-                    w5WOtwPNZS.Text = "Mail";
+                    lblFolderCaption.Text = "Mail";
                     return;
                 case 1:
                     PopulateFolderTree("contact");
-                    w5WOtwPNZS.Text = "Contacts";
+                    lblFolderCaption.Text = "Contacts";
                     return;
                 case 2:
                     PopulateFolderTree("msg");
-                    w5WOtwPNZS.Text = "Calendar";
+                    lblFolderCaption.Text = "Calendar";
                     return;
                 case 3:
                     PopulateFolderTree("note");
-                    w5WOtwPNZS.Text = "Notes";
+                    lblFolderCaption.Text = "Notes";
                     return;
                 case 4:
                     PopulateFolderTree("tasks");
-                    w5WOtwPNZS.Text = "Tasks";
+                    lblFolderCaption.Text = "Tasks";
                     return;
                 case 5:
                     PopulateFolderTree("journal");
-                    w5WOtwPNZS.Text = "Journal";
+                    lblFolderCaption.Text = "Journal";
                     return;
                 default:
                     PopulateFolderTree("mail");
-                    w5WOtwPNZS.Text = "Mail Folders";
+                    lblFolderCaption.Text = "Mail Folders";
                     return;
             }
         }
@@ -365,12 +365,12 @@ namespace SyreNor
         private List<xFileInfo> GetFolderFiles(string FolderPath)
         {
             List<xFileInfo> olmFileList = new List<xFileInfo>();
-            foreach (var fileinfo in imZO2bDHag.olmfileInfo)
+            foreach (var fileinfo in currentSource.olmfileInfo)
             {
                 xFileInfo olmFileInfo = new xFileInfo();
-                if (imZO2bDHag.isFolderSelectionOption && FolderPath == fileinfo.FolderPath)
+                if (currentSource.isFolderSelectionOption && FolderPath == fileinfo.FolderPath)
                 {
-                    if (fileinfo.FullFilePath.ToLower().Contains("fichier de sauvegarde") && v22OyxJJKM)
+                    if (fileinfo.FullFilePath.ToLower().Contains("fichier de sauvegarde") && ignoreMetafile)
                     {
                         if (fileinfo.FullFilePath.ToLower().Contains("msg"))
                         {
@@ -390,9 +390,9 @@ namespace SyreNor
                     }
 
                 }
-                if (!imZO2bDHag.isFolderSelectionOption && FolderPath == fileinfo.FolderPath)
+                if (!currentSource.isFolderSelectionOption && FolderPath == fileinfo.FolderPath)
                 {
-                    if (fileinfo.entry.FileName.ToLower().Contains("fichier de sauvegarde") && v22OyxJJKM)
+                    if (fileinfo.entry.FileName.ToLower().Contains("fichier de sauvegarde") && ignoreMetafile)
                     {
                         if (fileinfo.entry.FileName.ToLower().Contains("msg"))
                         {

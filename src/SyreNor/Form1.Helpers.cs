@@ -3,9 +3,6 @@ using System.Windows.Forms;
 using System.Net.Security;
 
 
-using ZIMBRA = Aspose.Email;
-using PROTOCOLS = Aspose.Email.Clients.Imap;
-using EWS = Microsoft.Exchange.WebServices.Data;
 using System.Runtime;
 using System.Resources;
 using System.Runtime.InteropServices;
@@ -33,61 +30,61 @@ namespace SyreNor
 
         private void AssignTargetFolderImages()
         {
-            WMCOxvkwFl.ImageList = bKY33RV11M;
+            folderTreeView.ImageList = folderImageList;
         }
 
         private void StartMarqueeProgress()
         {
-            ehPOc3IIl6.Style = ProgressBarStyle.Marquee;
-            tgBOFXFKEL.Text = "Processing...";
-            vE83uxGCJx.Text = "Please wait...";
+            progressBar.Style = ProgressBarStyle.Marquee;
+            statusLabel.Text = "Processing...";
+            lblWaitStatus.Text = "Please wait...";
         }
 
         private void StopMarqueeProgress()
         {
-            ehPOc3IIl6.Style = ProgressBarStyle.Blocks;
-            tgBOFXFKEL.Text = "";
-            vE83uxGCJx.Text = "Completed";
+            progressBar.Style = ProgressBarStyle.Blocks;
+            statusLabel.Text = "";
+            lblWaitStatus.Text = "Completed";
         }
 
         #region Treeview
 
         private void BeginTargetTreeUpdate()
         {
-            WMCOxvkwFl.BeginUpdate();
+            folderTreeView.BeginUpdate();
         }
 
         private void EndTargetTreeUpdate()
         {
-            WMCOxvkwFl.EndUpdate();
+            folderTreeView.EndUpdate();
         }
         #endregion
         #region Properties
         private void ShowWaitPanel()
         {
-            WMCOxvkwFl.Enabled = false;
-            CrlOiuVPoT.ClearObjects();
-            EeP3K5F387.Visible = true;
-            yv93GeBZ1E.Active = true;
-            Mf63WxSo1W.Visible = true;
+            folderTreeView.Enabled = false;
+            listViewMessageList.ClearObjects();
+            waitPanel.Visible = true;
+            loadingCircle.Active = true;
+            lblPleaseWait.Visible = true;
         }
 
         private void SetMessageListColumnHeaders()
         {
-            GHyOXR65Sx.Text = "Subject";
-            tIvOV0kZSI.Text = "From";
-            oNxOQvq8nH.Text = "Date";
+            columnSender.Text = "Subject";
+            columnSubject.Text = "From";
+            columnDate.Text = "Date";
         }
         #endregion
         #region ProgressBar
         private void ResetProgress()
         {
-            ehPOc3IIl6.Value = 0;
-            tgBOFXFKEL.Text = "";
-            WMCOxvkwFl.Enabled = true;
-            EeP3K5F387.Visible = false;
-            yv93GeBZ1E.Active = false;
-            Mf63WxSo1W.Visible = false;
+            progressBar.Value = 0;
+            statusLabel.Text = "";
+            folderTreeView.Enabled = true;
+            waitPanel.Visible = false;
+            loadingCircle.Active = false;
+            lblPleaseWait.Visible = false;
         }
         #endregion
 

@@ -143,26 +143,26 @@ namespace SyreNor
             {
             });
              
-            WMCOxvkwFl.Invoke(mi);
+            folderTreeView.Invoke(mi);
             try
             {
              
                
-                VgxPMMNhQj.ColorDepth = ColorDepth.Depth32Bit;
-                XbsPt8iqKG.ColorDepth = ColorDepth.Depth32Bit;
-                VgxPMMNhQj.ImageSize = new Size(
+                smallIconList.ColorDepth = ColorDepth.Depth32Bit;
+                largeIconList.ColorDepth = ColorDepth.Depth32Bit;
+                smallIconList.ImageSize = new Size(
                 16, 16);
-                XbsPt8iqKG.ImageSize = new Size(
+                largeIconList.ImageSize = new Size(
                 16, 16);
-                llDPNLWM1W = new IconListManager(VgxPMMNhQj, XbsPt8iqKG);
-                z87O01Fghm.SmallImageList = VgxPMMNhQj;
-                z87O01Fghm.LargeImageList = XbsPt8iqKG;
+                iconListManager = new IconListManager(smallIconList, largeIconList);
+                listViewAttachments.SmallImageList = smallIconList;
+                listViewAttachments.LargeImageList = largeIconList;
             }
             catch
             {
             }
 
-            gdBPil2ZTc = System.IO.Path.GetTempPath();
+            tempPath = System.IO.Path.GetTempPath();
 
             get_product_Info();
             get_email_Info();
@@ -239,8 +239,8 @@ namespace SyreNor
                 OLMFile(source);
                 ReadOLMFile(source, RootNode);
                 ExtractFolderInfo(RootNode, source);
-                qgbPQRJi2T.SetZipFile(jgyPz0F5u0 = source.zipfile);
-                qgbPQRJi2T.SetIgnoreMetafile(v22OyxJJKM);
+                olmConverter.SetZipFile(zipfile = source.zipfile);
+                olmConverter.SetIgnoreMetafile(ignoreMetafile);
 
             }
             else
@@ -249,7 +249,7 @@ namespace SyreNor
                 ExtractFolderInfo(RootNode, source);
             }
 
-            lo0PDGwm0N = true;
+            isTreeLoaded = true;
         }
 
         private void BkgrdMIG_DoWork(object sender, DoWorkEventArgs e)
@@ -267,23 +267,23 @@ namespace SyreNor
                 {
                     try
                     {
-                        if (WMCOxvkwFl.InvokeRequired)
-                            WMCOxvkwFl.Invoke((MethodInvoker)delegate
+                        if (folderTreeView.InvokeRequired)
+                            folderTreeView.Invoke((MethodInvoker)delegate
                             {
-                                zISOUHwsC6.Enabled = false;
-                                EeP3K5F387.Visible = true;
-                                yv93GeBZ1E.Active = true;
-                                vE83uxGCJx.Text = "Loading.."
+                                menuStrip.Enabled = false;
+                                waitPanel.Visible = true;
+                                loadingCircle.Active = true;
+                                lblWaitStatus.Text = "Loading.."
                                 ;
-                                handler = WMCOxvkwFl.Nodes.Add(data.FilePath, data.FilePath, imageindex, imageindex);
+                                handler = folderTreeView.Nodes.Add(data.FilePath, data.FilePath, imageindex, imageindex);
                             });
                         else
                         {
-                            zISOUHwsC6.Enabled = false;
-                            EeP3K5F387.Visible = true;
-                            yv93GeBZ1E.Active = true;
-                            vE83uxGCJx.Text = "Loading..";
-                            handler = WMCOxvkwFl.Nodes.Add(data.FilePath, data.FilePath, imageindex, imageindex);
+                            menuStrip.Enabled = false;
+                            waitPanel.Visible = true;
+                            loadingCircle.Active = true;
+                            lblWaitStatus.Text = "Loading..";
+                            handler = folderTreeView.Nodes.Add(data.FilePath, data.FilePath, imageindex, imageindex);
                         }
 
                        
@@ -294,7 +294,7 @@ namespace SyreNor
 
                     try
                     {
-                        data.tempPath = gdBPil2ZTc + @"UNM" + ImportCount.ToString();
+                        data.tempPath = tempPath + @"UNM" + ImportCount.ToString();
 
                         data.tempPath = data.tempPath.Replace("\\", "/");
                        
@@ -311,21 +311,21 @@ namespace SyreNor
                 {
                     try
                     {
-                        if (WMCOxvkwFl.InvokeRequired)
-                            WMCOxvkwFl.Invoke((MethodInvoker)delegate
+                        if (folderTreeView.InvokeRequired)
+                            folderTreeView.Invoke((MethodInvoker)delegate
                            {
-                               EeP3K5F387.Visible = true;
-                               yv93GeBZ1E.Active = true;
-                               vE83uxGCJx.Text = "Loading.."
+                               waitPanel.Visible = true;
+                               loadingCircle.Active = true;
+                               lblWaitStatus.Text = "Loading.."
                                ;
-                               handler = WMCOxvkwFl.Nodes.Add(data.FilePath, data.FilePath, imageindex, imageindex);
+                               handler = folderTreeView.Nodes.Add(data.FilePath, data.FilePath, imageindex, imageindex);
                            });
                         else
                         {
-                            EeP3K5F387.Visible = true;
-                            yv93GeBZ1E.Active = true;
-                            vE83uxGCJx.Text = "Loading..";
-                            handler = WMCOxvkwFl.Nodes.Add(data.FilePath, data.FilePath, imageindex, imageindex);
+                            waitPanel.Visible = true;
+                            loadingCircle.Active = true;
+                            lblWaitStatus.Text = "Loading..";
+                            handler = folderTreeView.Nodes.Add(data.FilePath, data.FilePath, imageindex, imageindex);
                         }
 
                        
@@ -335,7 +335,7 @@ namespace SyreNor
                     }
                     try
                     {
-                        data.tempPath = gdBPil2ZTc + @"UNM" + ImportCount.ToString();
+                        data.tempPath = tempPath + @"UNM" + ImportCount.ToString();
                         data.tempPath = data.tempPath.Replace("\\", "/");
                         
                         OpenOLMFile(data, handler);
@@ -349,27 +349,27 @@ namespace SyreNor
                 }
             }
         
-            if (WMCOxvkwFl.InvokeRequired)
-                WMCOxvkwFl.Invoke((MethodInvoker)delegate
+            if (folderTreeView.InvokeRequired)
+                folderTreeView.Invoke((MethodInvoker)delegate
                 {
-                    zISOUHwsC6.Enabled = true;
-                    tgBOFXFKEL.Visible = false;
-                    WMCOxvkwFl.ExpandAll();
-                    EeP3K5F387.Visible = false;
-                    yv93GeBZ1E.Active = false;
+                    menuStrip.Enabled = true;
+                    statusLabel.Visible = false;
+                    folderTreeView.ExpandAll();
+                    waitPanel.Visible = false;
+                    loadingCircle.Active = false;
 
                 });
             else
             {
-                zISOUHwsC6.Enabled = true;
-                tgBOFXFKEL.Visible = false;
-                WMCOxvkwFl.ExpandAll();
-                EeP3K5F387.Visible = false;
-                yv93GeBZ1E.Active = false;
+                menuStrip.Enabled = true;
+                statusLabel.Visible = false;
+                folderTreeView.ExpandAll();
+                waitPanel.Visible = false;
+                loadingCircle.Active = false;
             }
             
 
-            WMCOxvkwFl.Invoke((MethodInvoker)(() => MessageBox.Show("Conversion Completed. Please drag & drop your items.", pd.pd_title)));
+            folderTreeView.Invoke((MethodInvoker)(() => MessageBox.Show("Conversion Completed. Please drag & drop your items.", pd.pd_title)));
         }
         public void ExtractFile(string sourceArchive, string destination)
         {
@@ -420,19 +420,19 @@ namespace SyreNor
                     {
                     }
                 }
-                if (WMCOxvkwFl.InvokeRequired)
-                    WMCOxvkwFl.Invoke((MethodInvoker)delegate
+                if (folderTreeView.InvokeRequired)
+                    folderTreeView.Invoke((MethodInvoker)delegate
                     {
-                        ehPOc3IIl6.Style = ProgressBarStyle.Marquee;
-                        tgBOFXFKEL.Text = "Uncompressing..."
+                        progressBar.Style = ProgressBarStyle.Marquee;
+                        statusLabel.Text = "Uncompressing..."
                         ;
-                        vE83uxGCJx.Text = "Please wait.. Un-zipping source file";
+                        lblWaitStatus.Text = "Please wait.. Un-zipping source file";
                     });
                 else
                 {
-                    ehPOc3IIl6.Style = ProgressBarStyle.Marquee;
-                    tgBOFXFKEL.Text = "Uncompressing...";
-                    vE83uxGCJx.Text = "Please wait.. Un-zipping source file";
+                    progressBar.Style = ProgressBarStyle.Marquee;
+                    statusLabel.Text = "Uncompressing...";
+                    lblWaitStatus.Text = "Please wait.. Un-zipping source file";
                 }
 
                 try
@@ -461,31 +461,31 @@ namespace SyreNor
                     source.zipfile = new SevenZip.SevenZipExtractor(source.FilePath);
                 }
 
-                if (WMCOxvkwFl.InvokeRequired)
-                    WMCOxvkwFl.Invoke((MethodInvoker)delegate
+                if (folderTreeView.InvokeRequired)
+                    folderTreeView.Invoke((MethodInvoker)delegate
                     {
-                        ehPOc3IIl6.Style = ProgressBarStyle.Blocks;
-                        tgBOFXFKEL.Text = "";
-                        vE83uxGCJx.Text = "Please wait.. Securing mail items ";
+                        progressBar.Style = ProgressBarStyle.Blocks;
+                        statusLabel.Text = "";
+                        lblWaitStatus.Text = "Please wait.. Securing mail items ";
 
                     });
                 else
                 {
-                    ehPOc3IIl6.Style = ProgressBarStyle.Blocks;
-                    tgBOFXFKEL.Text = "";
-                    vE83uxGCJx.Text = "Please wait.. Securing mail items ";
+                    progressBar.Style = ProgressBarStyle.Blocks;
+                    statusLabel.Text = "";
+                    lblWaitStatus.Text = "Please wait.. Securing mail items ";
                 }
             }
             catch (Exception ex)
             {
-                if (WMCOxvkwFl.InvokeRequired)
-                    WMCOxvkwFl.Invoke((MethodInvoker)delegate
+                if (folderTreeView.InvokeRequired)
+                    folderTreeView.Invoke((MethodInvoker)delegate
                     {
-                        tgBOFXFKEL.Text = ex.Message;
+                        statusLabel.Text = ex.Message;
                     });
                 else
                 {
-                    tgBOFXFKEL.Text = ex.Message;
+                    statusLabel.Text = ex.Message;
                 }
             }
         }
@@ -529,9 +529,9 @@ namespace SyreNor
                 olmfolderInfo = new List<OLMFolderInfo>();
                 olmfileInfo = new List<OLMFileInfo>();
 
-                if (!Directory.Exists(gdBPil2ZTc))
+                if (!Directory.Exists(tempPath))
                 {
-                    Directory.CreateDirectory(gdBPil2ZTc);
+                    Directory.CreateDirectory(tempPath);
                 }
 
                 if (source.isFolderSelectionOption == false)
@@ -563,7 +563,7 @@ namespace SyreNor
                                 {
                                 try
                                 {
-                                    if ((entry.FileName.ToLower().Contains(@"com.microsoft.__attachments") && v22OyxJJKM == true))
+                                    if ((entry.FileName.ToLower().Contains(@"com.microsoft.__attachments") && ignoreMetafile == true))
                                     {
                                         if (entry.FileName.ToLower().Contains(@".xml"))
                                         {
@@ -657,14 +657,14 @@ namespace SyreNor
                                 }
                                 }
 
-                                if (WMCOxvkwFl.InvokeRequired)
-                                    WMCOxvkwFl.Invoke((MethodInvoker)delegate
+                                if (folderTreeView.InvokeRequired)
+                                    folderTreeView.Invoke((MethodInvoker)delegate
                                     {
-                                        tgBOFXFKEL.Text = entry.FileName;
+                                        statusLabel.Text = entry.FileName;
                                     });
                                 else
                                 {
-                                    tgBOFXFKEL.Text = entry.FileName;
+                                    statusLabel.Text = entry.FileName;
                                 }
                             }
                             catch
@@ -804,7 +804,7 @@ namespace SyreNor
         }
         public void ExtractFolderInfo(TreeNode RootNode, sourceFileList source)
         {
-            JTPP7wu7YM = new List<clsFolderList>();
+            FolderList = new List<clsFolderList>();
             foreach (OLMFolderInfo item in source.olmfolderInfo)
             {
                 string TreePath = item.FolderPath;
@@ -832,8 +832,8 @@ namespace SyreNor
                     }
                 }
             }
-            source.FolderList = JTPP7wu7YM;
-            JTPP7wu7YM = new List<clsFolderList>();
+            source.FolderList = FolderList;
+            FolderList = new List<clsFolderList>();
            
         }
         private void CreateSubPathOne(TreeNode RootNode, string path, char pathSeparator, OLMFolderInfo item)
@@ -843,7 +843,7 @@ namespace SyreNor
 
             MethodInvoker buildPath = delegate
             {
-                tgBOFXFKEL.Text = path;
+                statusLabel.Text = path;
                 foreach (string subPath in path.Split(pathSeparator))
                 {
                     if (subPath != "")
@@ -866,7 +866,7 @@ namespace SyreNor
                             newList.FullPath = lastNode.FullPath;
                             newList.type = GetFolderContainerClass(subPath);
                             newList.TreeNode = lastNode;
-                            JTPP7wu7YM.Add(newList);
+                            FolderList.Add(newList);
                         }
                         else
                         {
@@ -877,9 +877,9 @@ namespace SyreNor
                 item.TreeNode = lastNode;
             };
 
-            if (WMCOxvkwFl.InvokeRequired)
+            if (folderTreeView.InvokeRequired)
             {
-                WMCOxvkwFl.Invoke(buildPath);
+                folderTreeView.Invoke(buildPath);
                 return;
             }
             buildPath();

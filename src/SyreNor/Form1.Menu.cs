@@ -22,21 +22,21 @@ namespace SyreNor
     public partial class Form1 : Form
     {
         #region Menu Events
-        private void aboutToolStripMenuItem_Click(object e, EventArgs o)
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Process.Start(pd.pd_about_url);
         }
 
-        private void buyNowToolStripMenuItem_Click(object e, EventArgs o)
+        private void buyNowToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Process.Start(pd.pd_buyurl);
         }
-        private void helpToolStripMenuItem_Click(object e, EventArgs o)
+        private void helpToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Process.Start(pd.pd_support_url);
         }
 
-        private void registerToolStripMenuItem_Click_1(object e, EventArgs o)
+        private void registerToolStripMenuItem_Click_1(object sender, EventArgs e)
         {
             Registration frm = new Registration();
             frm.StartPosition = FormStartPosition.CenterParent;
@@ -54,30 +54,30 @@ namespace SyreNor
         #endregion
 
         #region event functions
-        private void aboutToolStripMenuItem1_Click(object e, EventArgs o)
+        private void aboutToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             buyNowToolStripMenuItem1_Click(null, null);
         }
 
-        private void saveToolStripMenuItem_Click(object e, EventArgs o)
+        private void saveToolStripMenuItem_Click(object sender, EventArgs e)
         {
             SaveData save = new SaveData();
 
             save.StartPosition = FormStartPosition.CenterParent;
 
             save.Owner = this;
-            save.tempPath = this.gdBPil2ZTc;
-            save.treeView = this.WMCOxvkwFl;
+            save.tempPath = this.tempPath;
+            save.treeView = this.folderTreeView;
             save.SoftwareAs = this.zdAPegSeIM;
-            save.FolderList = this.JTPP7wu7YM;
+            save.FolderList = this.FolderList;
             save.pd = this.pd;
-            save.FileType = this.fPvOHjWVOh;
+            save.FileType = this.FileType;
             save.olmfolderInfo = this.olmfolderInfo;
             save.olmfileInfo = this.olmfileInfo;
-            save.zipfile = this.jgyPz0F5u0;
+            save.zipfile = this.zipfile;
             save.sourceFileListData = sourceFileListData;
-            save.DestinationStoreName = bDZP4h0XQS;
-            save.IgnoreMetafile = v22OyxJJKM;
+            save.DestinationStoreName = DestinationStoreName;
+            save.IgnoreMetafile = ignoreMetafile;
 
             save.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
             {
@@ -85,25 +85,25 @@ namespace SyreNor
             save.ShowDialog();
         }
 
-        private void startConversionToolStripMenuItem1_Click(object e, EventArgs o)
+        private void startConversionToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             saveToolStripMenuItem_Click(null, null);
         }
 
-        private void buyNowToolStripMenuItem1_Click(object e, EventArgs o)
+        private void buyNowToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             this.Close();
         }
-        private void helpToolStripMenuItem1_Click(object e, EventArgs o)
+        private void helpToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             Process.Start(pd.pd_about_url);
         }
-        private void registrationToolStripMenuItem1_Click(object e, EventArgs o)
+        private void registrationToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             Process.Start(pd.pd_buyurl);
         }
 
-        private void technicalSupportToolStripMenuItem_Click(object e, EventArgs o)
+        private void technicalSupportToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Process.Start(pd.pd_helpurl);
         }
@@ -122,16 +122,16 @@ namespace SyreNor
             {
                 connecting_thread = login.connecting_thread;
                 exchange_client = login.exchange_client;
-                OdqO1Fiong = login.MailBoxList;
+                MailBoxList = login.MailBoxList;
                 defaultusername = login.defaultusername;
                 usertype = login.usertype;
             });
             login.ShowDialog();
 
         }
-        private void connectToOutlookFileToolStripMenuItem1_Click(object e, EventArgs o)
+        private void connectToOutlookFileToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            if (WMCOxvkwFl.Nodes.Count == 0)
+            if (folderTreeView.Nodes.Count == 0)
             {
                 return;
             }
@@ -151,53 +151,53 @@ namespace SyreNor
             office365.StartPosition = FormStartPosition.CenterParent;
 
             office365.Owner = this;
-            office365.tempPath = this.gdBPil2ZTc;
-            office365.treeView = this.WMCOxvkwFl;
+            office365.tempPath = this.tempPath;
+            office365.treeView = this.folderTreeView;
             office365.SoftwareAs = this.zdAPegSeIM;
-            office365.SourceOLMPath = this.yQUPnA0Uom;
-            office365.FolderList = this.JTPP7wu7YM;
+            office365.SourceOLMPath = this.SourceOLMPath;
+            office365.FolderList = this.FolderList;
             office365.exservices = this.exchange_client;
             office365.connecting_thread = this.connecting_thread;
-            office365.MailBoxList = this.OdqO1Fiong;
+            office365.MailBoxList = this.MailBoxList;
             office365.username = this.defaultusername;
             office365.usertype = this.usertype;
             office365.pd = this.pd;
             office365.Plan = this.lc.Plan;
             office365.olmfolderInfo = this.olmfolderInfo;
             office365.olmfileInfo = this.olmfileInfo;
-            office365.zipfile = this.jgyPz0F5u0;
-            office365.FileType = this.fPvOHjWVOh;
+            office365.zipfile = this.zipfile;
+            office365.FileType = this.FileType;
             office365.source_imap_client = this.source_imap_client;
             office365.sourceFileListData = sourceFileListData;
-            office365.DestinationStoreName = bDZP4h0XQS;
-            office365.IgnoreMetafile = v22OyxJJKM;
+            office365.DestinationStoreName = DestinationStoreName;
+            office365.IgnoreMetafile = ignoreMetafile;
 
             office365.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
             {
             });
             office365.ShowDialog();
         }
-        private void EXITToolStripMenuItem_Click(object e, EventArgs o)
+        private void EXITToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            WkCPFENyCk = true;
+            cancelProcess = true;
         }
 
-        private void Form1_FormClosing(object e, FormClosingEventArgs o)
+        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (MessageBox.Show("Are you sure you want to exit?", pd.pd_title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
             {
-                o.Cancel = true;
+                e.Cancel = true;
             }
         }
 
-        private void aboutToolStripMenuItem1_Click_1(object e, EventArgs o)
+        private void aboutToolStripMenuItem1_Click_1(object sender, EventArgs e)
         {
 
         }
 
-        private void gmailServerToolStripMenuItem_Click_1(object e, EventArgs o)
+        private void gmailServerToolStripMenuItem_Click_1(object sender, EventArgs e)
         {
-            if (WMCOxvkwFl.Nodes.Count == 0)
+            if (folderTreeView.Nodes.Count == 0)
             {
                 return;
             }
@@ -207,21 +207,21 @@ namespace SyreNor
             GMailMigration.StartPosition = FormStartPosition.CenterParent;
 
             GMailMigration.Owner = this;
-            GMailMigration.tempPath = this.gdBPil2ZTc;
-            GMailMigration.treeView = this.WMCOxvkwFl;
+            GMailMigration.tempPath = this.tempPath;
+            GMailMigration.treeView = this.folderTreeView;
             GMailMigration.SoftwareAs = this.zdAPegSeIM;
-            GMailMigration.SourceOLMPath = this.yQUPnA0Uom;
-            GMailMigration.FolderList = this.JTPP7wu7YM;
+            GMailMigration.SourceOLMPath = this.SourceOLMPath;
+            GMailMigration.FolderList = this.FolderList;
             GMailMigration.pd = this.pd;
             GMailMigration.Plan = this.lc.Plan;
             GMailMigration.olmfolderInfo = this.olmfolderInfo;
             GMailMigration.olmfileInfo = this.olmfileInfo;
-            GMailMigration.zipfile = this.jgyPz0F5u0;
-            GMailMigration.FileType = this.fPvOHjWVOh;
+            GMailMigration.zipfile = this.zipfile;
+            GMailMigration.FileType = this.FileType;
             GMailMigration.source_imap_client = this.source_imap_client;
             GMailMigration.sourceFileListData = sourceFileListData;
-            GMailMigration.DestinationStoreName = bDZP4h0XQS;
-            GMailMigration.IgnoreMetafile = v22OyxJJKM;
+            GMailMigration.DestinationStoreName = DestinationStoreName;
+            GMailMigration.IgnoreMetafile = ignoreMetafile;
 
             GMailMigration.FormClosed += new FormClosedEventHandler(delegate (object s, FormClosedEventArgs ee)
             {
@@ -229,7 +229,7 @@ namespace SyreNor
             GMailMigration.ShowDialog();
         }
             
-        private void statusStrip1_ItemClicked(object e, ToolStripItemClickedEventArgs o)
+        private void statusStrip1_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
 
         }
@@ -288,9 +288,9 @@ namespace SyreNor
                 //  Request the number of messages in the folder
                 long totalMessageCount = folderInfo.TotalMessageCount;
 
-                if (WMCOxvkwFl.InvokeRequired)
+                if (folderTreeView.InvokeRequired)
                 {
-                    WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                    folderTreeView.Invoke(new MethodInvoker(delegate
                     {
                         var folderName = GetLastPathSegment(subFullPath);
 
@@ -307,7 +307,7 @@ namespace SyreNor
 
 
 
-                        this.tgBOFXFKEL.Text = "Reading Folder" + ":" + folderNode.Text;
+                        this.statusLabel.Text = "Reading Folder" + ":" + folderNode.Text;
                     }));
                 }
                 else
@@ -325,7 +325,7 @@ namespace SyreNor
 
 
 
-                    this.tgBOFXFKEL.Text = "Reading Folder" + ":" + folderNode.Text;
+                    this.statusLabel.Text = "Reading Folder" + ":" + folderNode.Text;
 
                     _folderNode.ExpandAll();
                 }
@@ -339,7 +339,7 @@ namespace SyreNor
                         FullPath = folderNode.FullPath,
                     };
 
-                    JTPP7wu7YM.Add(item);
+                    FolderList.Add(item);
 
                     if (folderInfo.HasChildren)
                     {
@@ -358,25 +358,25 @@ namespace SyreNor
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
             int iconIndex = 0;
-            lo0PDGwm0N = false;
+            isTreeLoaded = false;
             try
             {
                 foreach (var source in sourceFileListData)
                 {
                     TreeNode node = null;
 
-                    if (this.WMCOxvkwFl.InvokeRequired)
+                    if (this.folderTreeView.InvokeRequired)
                     {
-                        this.WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                        this.folderTreeView.Invoke(new MethodInvoker(delegate
                         {
-                            this.tgBOFXFKEL.Text = "Connecting server..." + ":" + source.FilePath;
-                            node = this.WMCOxvkwFl.Nodes.Add(source.FilePath);
+                            this.statusLabel.Text = "Connecting server..." + ":" + source.FilePath;
+                            node = this.folderTreeView.Nodes.Add(source.FilePath);
                         }));
                     }
                     else
                     {
-                        this.tgBOFXFKEL.Text = "Connecting server..." + ":" + source.FilePath;
-                        node = this.WMCOxvkwFl.Nodes.Add(source.FilePath);
+                        this.statusLabel.Text = "Connecting server..." + ":" + source.FilePath;
+                        node = this.folderTreeView.Nodes.Add(source.FilePath);
                     }
 
                     var folders = source.source_imap_client.ListFolders();
@@ -395,9 +395,9 @@ namespace SyreNor
                                 try
                                 {
                                     long totalMessageCount = imapFolder.TotalMessageCount;
-                                    if (WMCOxvkwFl.InvokeRequired)
+                                    if (folderTreeView.InvokeRequired)
                                     {
-                                        WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                                        folderTreeView.Invoke(new MethodInvoker(delegate
                                         {
 
                                             var folderName = GetLastPathSegment(subFullPath);
@@ -413,7 +413,7 @@ namespace SyreNor
                                                 _folderNode.Text = _folderNode.Text + " (" + totalMessageCount.ToString() + ")";
                                             }
 
-                                            this.tgBOFXFKEL.Text = "Reading Folder" + ":" + _folderNode.Text;
+                                            this.statusLabel.Text = "Reading Folder" + ":" + _folderNode.Text;
 
                                         }));
                                     }
@@ -432,7 +432,7 @@ namespace SyreNor
                                             _folderNode.Text = _folderNode.Text + " (" + totalMessageCount.ToString() + ")";
                                         }
 
-                                        this.tgBOFXFKEL.Text = "Reading Folder" + ":" + _folderNode.Text;
+                                        this.statusLabel.Text = "Reading Folder" + ":" + _folderNode.Text;
                                     }
 
                                     try
@@ -443,7 +443,7 @@ namespace SyreNor
                                             TreeNode = _folderNode,
                                             FullPath = _folderNode.FullPath,
                                         };
-                                        JTPP7wu7YM.Add(item);
+                                        FolderList.Add(item);
 
 
 
@@ -469,20 +469,20 @@ namespace SyreNor
                             }
                         }
 
-                        source.FolderList = JTPP7wu7YM;
+                        source.FolderList = FolderList;
                     }
                 }
 
-                if (WMCOxvkwFl.InvokeRequired)
+                if (folderTreeView.InvokeRequired)
                 {
-                    WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                    folderTreeView.Invoke(new MethodInvoker(delegate
                     {
                         try
                         {
-                            WMCOxvkwFl.ExpandAll();
+                            folderTreeView.ExpandAll();
 
 
-                            WMCOxvkwFl.SelectedNode = WMCOxvkwFl.Nodes[0];
+                            folderTreeView.SelectedNode = folderTreeView.Nodes[0];
                         }
                         catch
                         {
@@ -494,14 +494,14 @@ namespace SyreNor
                 {
                     try
                     {
-                        this.WMCOxvkwFl.ExpandAll();
+                        this.folderTreeView.ExpandAll();
 
-                        foreach (TreeNode rootNode in this.WMCOxvkwFl.Nodes)
+                        foreach (TreeNode rootNode in this.folderTreeView.Nodes)
                         {
                             rootNode.Checked = true;
                         }
 
-                        this.WMCOxvkwFl.SelectedNode = this.WMCOxvkwFl.Nodes[0];
+                        this.folderTreeView.SelectedNode = this.folderTreeView.Nodes[0];
                     }
                     catch
                     {
@@ -512,7 +512,7 @@ namespace SyreNor
             }
             catch { }
 
-            lo0PDGwm0N = true;
+            isTreeLoaded = true;
         }
         private bool FileIsAdded(string filepath)
         {
@@ -527,10 +527,10 @@ namespace SyreNor
             }
             return isadded;
         }
-        private void openFileToolStripMenuItem_Click(object e, EventArgs o)
+        private void openFileToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            fPvOHjWVOh = "IMAP";
-            WMCOxvkwFl.Nodes.Clear();
+            FileType = "IMAP";
+            folderTreeView.Nodes.Clear();
 
             sourceFileListData = new List<sourceFileList>();
 
@@ -542,11 +542,11 @@ namespace SyreNor
 
             if (source_connecting_thread == true && source_imap_client != null)
             {
-                if (string.IsNullOrEmpty(gdBPil2ZTc))
+                if (string.IsNullOrEmpty(tempPath))
                 {
-                    gdBPil2ZTc = Path.Combine(Path.GetTempPath(), "temp_file");
+                    tempPath = Path.Combine(Path.GetTempPath(), "temp_file");
 
-                    Directory.CreateDirectory(gdBPil2ZTc);
+                    Directory.CreateDirectory(tempPath);
                 }
 
                 if (source_imap_client != null)
@@ -565,11 +565,11 @@ namespace SyreNor
                         sourceFileListData.Add(data);
                     }
 
-                    if (L03P6jBpO6 == false)
+                    if (isLoading == false)
                     {
-                        JTPP7wu7YM = new List<clsFolderList>();
+                        FolderList = new List<clsFolderList>();
 
-                        WMCOxvkwFl.Nodes.Clear();
+                        folderTreeView.Nodes.Clear();
 
                         var worker = new BackgroundWorker();
 
@@ -585,9 +585,9 @@ namespace SyreNor
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && H42Ofaj7C4 != null)
+            if (disposing && components != null)
             {
-                H42Ofaj7C4.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

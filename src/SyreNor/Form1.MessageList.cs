@@ -23,59 +23,59 @@ namespace SyreNor
     {
         private void Thread_open_email(object sender, DoWorkEventArgs e)
         {
-            if (WMCOxvkwFl.InvokeRequired)
+            if (folderTreeView.InvokeRequired)
             {
-                WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                folderTreeView.Invoke(new MethodInvoker(delegate
                 {
-                    WMCOxvkwFl.Enabled = false;
-                    CrlOiuVPoT.ClearObjects();
-                    EeP3K5F387.Visible = true;
-                    yv93GeBZ1E.Active = true;
-                    Mf63WxSo1W.Visible = true;
+                    folderTreeView.Enabled = false;
+                    listViewMessageList.ClearObjects();
+                    waitPanel.Visible = true;
+                    loadingCircle.Active = true;
+                    lblPleaseWait.Visible = true;
                 }));
             }
             else
             {
-                WMCOxvkwFl.Enabled = false;
-                CrlOiuVPoT.ClearObjects();
-                EeP3K5F387.Visible = true;
-                yv93GeBZ1E.Active = true;
-                Mf63WxSo1W.Visible = true;
+                folderTreeView.Enabled = false;
+                listViewMessageList.ClearObjects();
+                waitPanel.Visible = true;
+                loadingCircle.Active = true;
+                lblPleaseWait.Visible = true;
             }
 
-            if (fPvOHjWVOh == "OLM")
+            if (FileType == "OLM")
             {
                 int loadedCount;
 
                 try
                 {
-                    VlrOk9Ueqs = new List<clsMessageHeader>();
+                    olmMessageHeaders = new List<clsMessageHeader>();
                 }
                 catch (Exception)
                 {
                     
                 }
 
-                iZjPI8IVWi = new List<xFileInfo>();
-                iZjPI8IVWi = GetFolderFiles(yXkPw9gLH6);
+                folderFiles = new List<xFileInfo>();
+                folderFiles = GetFolderFiles(selectedFolderPath);
 
-                if (WMCOxvkwFl.InvokeRequired)
+                if (folderTreeView.InvokeRequired)
                 {
-                    WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                    folderTreeView.Invoke(new MethodInvoker(delegate
                     {
-                        GHyOXR65Sx.Text = "Sender";
-                        tIvOV0kZSI.Text = "Subject";
-                        oNxOQvq8nH.Text = "Date";
+                        columnSender.Text = "Sender";
+                        columnSubject.Text = "Subject";
+                        columnDate.Text = "Date";
                     }));
                 }
                 else
                 {
-                    GHyOXR65Sx.Text = "Sender";
-                    tIvOV0kZSI.Text = "Subject";
-                    oNxOQvq8nH.Text = "Date";
+                    columnSender.Text = "Sender";
+                    columnSubject.Text = "Subject";
+                    columnDate.Text = "Date";
                 }
 
-                string attachmentFolderPath = gdBPil2ZTc + "OLMAttachments";
+                string attachmentFolderPath = tempPath + "OLMAttachments";
 
                 loadedCount = 0;
                 if (Directory.Exists(attachmentFolderPath))
@@ -91,15 +91,15 @@ namespace SyreNor
                     }
                 }
 
-                qgbPQRJi2T.SetTempPath(gdBPil2ZTc);
-                if (!imZO2bDHag.isFolderSelectionOption)
+                olmConverter.SetTempPath(tempPath);
+                if (!currentSource.isFolderSelectionOption)
                 {
-                    qgbPQRJi2T.ExtractSelectedEntries(iZjPI8IVWi);
+                    olmConverter.ExtractSelectedEntries(folderFiles);
                 }
 
-                foreach (xFileInfo xfile in iZjPI8IVWi)
+                foreach (xFileInfo xfile in folderFiles)
                 {
-                    if (WkCPFENyCk)
+                    if (cancelProcess)
                     {
                         break;
                     }
@@ -110,13 +110,13 @@ namespace SyreNor
 
                     clsMessageHeader messageheader = new clsMessageHeader();
 
-                    if (!imZO2bDHag.isFolderSelectionOption)
+                    if (!currentSource.isFolderSelectionOption)
                     {
                         if (entry.FileName != null)
                         {
                             messageheader.entry = entry;
 
-                            msg = qgbPQRJi2T.ReadMessageFromArchive(entry, entry.FileName, out emlfilepath);
+                            msg = olmConverter.ReadMessageFromArchive(entry, entry.FileName, out emlfilepath);
                             messageheader.emlfilepath = emlfilepath;
                         }
                     }
@@ -126,7 +126,7 @@ namespace SyreNor
                         {
                             messageheader.cPath = xfile.FilePath;
                             messageheader.emlfilepath = xfile.FilePath;
-                            msg = qgbPQRJi2T.LoadItemAsMapiMessage(xfile.FilePath);
+                            msg = olmConverter.LoadItemAsMapiMessage(xfile.FilePath);
                         }
                     }
 
@@ -150,53 +150,53 @@ namespace SyreNor
                         messageheader.szSubject = msg.Subject;
                         messageheader.szDate = msg.DeliveryTime.ToString();
 
-                        CrlOiuVPoT.Invoke(new MethodInvoker(() => CrlOiuVPoT.AddObject(messageheader)));
-                        VlrOk9Ueqs.Add(messageheader);
+                        listViewMessageList.Invoke(new MethodInvoker(() => listViewMessageList.AddObject(messageheader)));
+                        olmMessageHeaders.Add(messageheader);
                         loadedCount++;
 
-                        if (WMCOxvkwFl.InvokeRequired)
+                        if (folderTreeView.InvokeRequired)
                         {
-                            WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                            folderTreeView.Invoke(new MethodInvoker(delegate
                             {
-                                tgBOFXFKEL.Text = messageheader.szSubject;
-                                vE83uxGCJx.Text = "Loading emails from olm file. Message " + loadedCount.ToString() + " of " + iZjPI8IVWi.Count.ToString() + ".";
-                                vE83uxGCJx.Refresh();
+                                statusLabel.Text = messageheader.szSubject;
+                                lblWaitStatus.Text = "Loading emails from olm file. Message " + loadedCount.ToString() + " of " + folderFiles.Count.ToString() + ".";
+                                lblWaitStatus.Refresh();
                             }));
                         }
                         else
                         {
-                            tgBOFXFKEL.Text = messageheader.szSubject;
-                            vE83uxGCJx.Text = "Loading emails from olm file. Message " + loadedCount.ToString() + " of " + iZjPI8IVWi.Count.ToString() + ".";
-                            vE83uxGCJx.Refresh();
+                            statusLabel.Text = messageheader.szSubject;
+                            lblWaitStatus.Text = "Loading emails from olm file. Message " + loadedCount.ToString() + " of " + folderFiles.Count.ToString() + ".";
+                            lblWaitStatus.Refresh();
                         }
                     }
                 }
             }
-            else if (fPvOHjWVOh == "IMAP")
+            else if (FileType == "IMAP")
             {
-                GetMessageListFromSelectedFolder(C6IPp1i8ix);
+                GetMessageListFromSelectedFolder(selectedImapFolder);
             }
 
-            if (WMCOxvkwFl.InvokeRequired)
+            if (folderTreeView.InvokeRequired)
             {
-                WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                folderTreeView.Invoke(new MethodInvoker(delegate
                 {
-                    ehPOc3IIl6.Value = 0;
-                    tgBOFXFKEL.Text = "Loaded successfully.";
-                    WMCOxvkwFl.Enabled = true;
-                    EeP3K5F387.Visible = false;
-                    yv93GeBZ1E.Active = false;
-                    Mf63WxSo1W.Visible = false;
+                    progressBar.Value = 0;
+                    statusLabel.Text = "Loaded successfully.";
+                    folderTreeView.Enabled = true;
+                    waitPanel.Visible = false;
+                    loadingCircle.Active = false;
+                    lblPleaseWait.Visible = false;
                 }));
                 return;
             }
 
-            ehPOc3IIl6.Value = 0;
-            tgBOFXFKEL.Text = "Loaded successfully.";
-            WMCOxvkwFl.Enabled = true;
-            EeP3K5F387.Visible = false;
-            yv93GeBZ1E.Active = false;
-            Mf63WxSo1W.Visible = false;
+            progressBar.Value = 0;
+            statusLabel.Text = "Loaded successfully.";
+            folderTreeView.Enabled = true;
+            waitPanel.Visible = false;
+            loadingCircle.Active = false;
+            lblPleaseWait.Visible = false;
         }
 
         private void GetMessageListFromSelectedFolder(clsFolderList folderList)
@@ -205,7 +205,7 @@ namespace SyreNor
 
             try
             {
-                if (!WkCPFENyCk)
+                if (!cancelProcess)
                 {
                     Pk6Pg0Ston = false;
 
@@ -223,16 +223,16 @@ namespace SyreNor
                             messageCount = messageCount + pageInfo.TotalCount;
                             messageCount = pageInfo.TotalCount;
 
-                            if (WMCOxvkwFl.InvokeRequired)
+                            if (folderTreeView.InvokeRequired)
                             {
-                                WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                                folderTreeView.Invoke(new MethodInvoker(delegate
                                 {
-                                    ehPOc3IIl6.Maximum = messageCount;
+                                    progressBar.Maximum = messageCount;
                                 }));
                             }
                             else
                             {
-                                ehPOc3IIl6.Maximum = messageCount;
+                                progressBar.Maximum = messageCount;
                             }
 
                             if (messageCount > 0)
@@ -242,7 +242,7 @@ namespace SyreNor
 
                                 do
                                 {
-                                    if (!WkCPFENyCk)
+                                    if (!cancelProcess)
                                     {
                                         if (pageInfo != null)
                                         {
@@ -251,11 +251,11 @@ namespace SyreNor
                                             {
                                                 foreach (ImapMessageInfo messageInfo in messageInfoCollection)
                                                 {
-                                                    if (!WkCPFENyCk)
+                                                    if (!cancelProcess)
                                                     {
                                                         try
                                                         {
-                                                            ME1PXH4N7M.Add(messageInfo);
+                                                            imapMessageList.Add(messageInfo);
 
                                                             clsMessageHeader header = new clsMessageHeader();
                                                             header.Att = false;
@@ -272,31 +272,31 @@ namespace SyreNor
                                                                 }
                                                             }
                                                             header.szSubject = messageInfo.Subject;
-                                                            if (CrlOiuVPoT.InvokeRequired)
+                                                            if (listViewMessageList.InvokeRequired)
                                                             {
-                                                                CrlOiuVPoT.Invoke(new MethodInvoker(delegate
+                                                                listViewMessageList.Invoke(new MethodInvoker(delegate
                                                                 {
-                                                                    CrlOiuVPoT.AddObject(header);
+                                                                    listViewMessageList.AddObject(header);
                                                                 }));
                                                             }
                                                             else
                                                             {
-                                                                CrlOiuVPoT.AddObject(header);
+                                                                listViewMessageList.AddObject(header);
                                                             }
-                                                            hY5PVSglas.Add(header);
+                                                            imapMessageHeaders.Add(header);
 
                                                             try
                                                             {
-                                                                if (WMCOxvkwFl.InvokeRequired)
+                                                                if (folderTreeView.InvokeRequired)
                                                                 {
-                                                                    WMCOxvkwFl.Invoke(new MethodInvoker(delegate
+                                                                    folderTreeView.Invoke(new MethodInvoker(delegate
                                                                     {
                                                                         if (messageInfo.Subject != null)
                                                                         {
-                                                                            ehPOc3IIl6.Value = messageIndex;
-                                                                            tgBOFXFKEL.Text = "Message " + messageIndex.ToString() + " of " + messageCount.ToString() + " : " + messageInfo.Subject.ToString() + " is loading";
-                                                                            vE83uxGCJx.Text = "Loading emails from olm file. Message " + messageIndex.ToString() + " of " + messageCount.ToString() + ".";
-                                                                            vE83uxGCJx.Refresh();
+                                                                            progressBar.Value = messageIndex;
+                                                                            statusLabel.Text = "Message " + messageIndex.ToString() + " of " + messageCount.ToString() + " : " + messageInfo.Subject.ToString() + " is loading";
+                                                                            lblWaitStatus.Text = "Loading emails from olm file. Message " + messageIndex.ToString() + " of " + messageCount.ToString() + ".";
+                                                                            lblWaitStatus.Refresh();
                                                                         }
                                                                     }));
                                                                 }
@@ -304,10 +304,10 @@ namespace SyreNor
                                                                 {
                                                                     if (messageInfo.Subject != null)
                                                                     {
-                                                                        ehPOc3IIl6.Value = messageIndex;
-                                                                        tgBOFXFKEL.Text = "Message " + messageIndex.ToString() + " of " + messageCount.ToString() + " : " + messageInfo.Subject.ToString() + " is loading";
-                                                                        vE83uxGCJx.Text = "Loading emails from olm file. Message " + messageIndex.ToString() + " of " + messageCount.ToString() + ".";
-                                                                        vE83uxGCJx.Refresh();
+                                                                        progressBar.Value = messageIndex;
+                                                                        statusLabel.Text = "Message " + messageIndex.ToString() + " of " + messageCount.ToString() + " : " + messageInfo.Subject.ToString() + " is loading";
+                                                                        lblWaitStatus.Text = "Loading emails from olm file. Message " + messageIndex.ToString() + " of " + messageCount.ToString() + ".";
+                                                                        lblWaitStatus.Refresh();
                                                                     }
                                                                 }
                                                             }
@@ -331,12 +331,12 @@ namespace SyreNor
                                         pageInfo = source_imap_client.ListMessagesByPage(pageInfo.NextPage);
                                     }
                                 }
-                                while (!WkCPFENyCk && !lastPage);
+                                while (!cancelProcess && !lastPage);
                             }
                         }
 
-                        folderList.MessageList = ME1PXH4N7M;
-                        folderList.MessageHeaderList = hY5PVSglas;
+                        folderList.MessageList = imapMessageList;
+                        folderList.MessageHeaderList = imapMessageHeaders;
                     }
                 }
             }
@@ -421,21 +421,21 @@ namespace SyreNor
                 if (matched == true)
                     break;
 
-                yLTP56aUfF = item;
-                JTPP7wu7YM = item.FolderList;
-                yQUPnA0Uom = yLTP56aUfF.FilePath;
+                nodeSource = item;
+                FolderList = item.FolderList;
+                SourceOLMPath = nodeSource.FilePath;
                 Pk6Pg0Ston = false;
 
-                TreeNode selectedNode = WMCOxvkwFl.SelectedNode;
+                TreeNode selectedNode = folderTreeView.SelectedNode;
                 string filterPath = "";
-                yXkPw9gLH6 = "";
+                selectedFolderPath = "";
 
                 filterPath = selectedNode.FullPath;
-                filterPath = filterPath.Replace(yLTP56aUfF.FilePath + @"\", "");
+                filterPath = filterPath.Replace(nodeSource.FilePath + @"\", "");
 
-                if (filterPath != "" && yLTP56aUfF.olmfolderInfo != null)
+                if (filterPath != "" && nodeSource.olmfolderInfo != null)
                 {
-                    foreach (OLMFolderInfo folderItem in yLTP56aUfF.olmfolderInfo)
+                    foreach (OLMFolderInfo folderItem in nodeSource.olmfolderInfo)
                     {
                         string path = folderItem.FolderTreePath;
                         path = path.Replace(@"Root - mailbox", "");
@@ -452,7 +452,7 @@ namespace SyreNor
                         {
                             if (!folderItem.FolderPath.Contains(@"Root - archive\"))
                             {
-                                yXkPw9gLH6 = folderItem.FolderPath;
+                                selectedFolderPath = folderItem.FolderPath;
                             }
                             matched = true;
                             break;
@@ -464,19 +464,19 @@ namespace SyreNor
 
         private void treeViewOLMFolder_AfterSelect(object sender, TreeViewEventArgs e)
         {
-            WkCPFENyCk = false;
-            vE83uxGCJx.Text = "Select a email to view";
+            cancelProcess = false;
+            lblWaitStatus.Text = "Select a email to view";
 
             try
             {
-                if (!lo0PDGwm0N)
+                if (!isTreeLoaded)
                 {
                     return;
                 }
 
-                TreeNode currentTreeNode = WMCOxvkwFl.SelectedNode;
+                TreeNode currentTreeNode = folderTreeView.SelectedNode;
 
-                if (fPvOHjWVOh == "OLM")
+                if (FileType == "OLM")
                 {
                     while (currentTreeNode.Parent != null)
                     {
@@ -487,42 +487,42 @@ namespace SyreNor
                     {
                         if (item.FilePath == currentTreeNode.Text)
                         {
-                            qgbPQRJi2T.SetFolderInfo(item.olmfolderInfo);
-                            qgbPQRJi2T.SetZipFile(item.zipfile);
-                            imZO2bDHag = item;
-                            qgbPQRJi2T.SetIgnoreMetafile(v22OyxJJKM);
-                            qgbPQRJi2T.SetExtracted(item.isFolderSelectionOption);
+                            olmConverter.SetFolderInfo(item.olmfolderInfo);
+                            olmConverter.SetZipFile(item.zipfile);
+                            currentSource = item;
+                            olmConverter.SetIgnoreMetafile(ignoreMetafile);
+                            olmConverter.SetExtracted(item.isFolderSelectionOption);
                         }
                     }
 
                     try
                     {
                         Pk6Pg0Ston = false;
-                        TreeNode node = WMCOxvkwFl.SelectedNode;
+                        TreeNode node = folderTreeView.SelectedNode;
 
                         string filterPath = "";
-                        yXkPw9gLH6 = "";
+                        selectedFolderPath = "";
 
                         filterPath = node.FullPath;
-                        filterPath = filterPath.Replace(imZO2bDHag.FilePath + @"\", "");
-                        filterPath = filterPath.Replace(imZO2bDHag.FilePath, "");
+                        filterPath = filterPath.Replace(currentSource.FilePath + @"\", "");
+                        filterPath = filterPath.Replace(currentSource.FilePath, "");
 
                         if (!string.IsNullOrEmpty(filterPath))
                         {
-                            foreach (OLMFolderInfo item in imZO2bDHag.olmfolderInfo)
+                            foreach (OLMFolderInfo item in currentSource.olmfolderInfo)
                             {
                                 string path = item.FolderTreePath;
                                 if (filterPath == path)
                                 {
-                                    yXkPw9gLH6 = item.FolderPath;
+                                    selectedFolderPath = item.FolderPath;
                                     break;
                                 }
                             }
                         }
 
-                        if (!string.IsNullOrEmpty(yXkPw9gLH6))
+                        if (!string.IsNullOrEmpty(selectedFolderPath))
                         {
-                            z89PawLHOS = yXkPw9gLH6;
+                            currentFolderPath = selectedFolderPath;
                             System.ComponentModel.BackgroundWorker loadEmail = new System.ComponentModel.BackgroundWorker();
                             loadEmail.DoWork += new DoWorkEventHandler(Thread_open_email);
                             loadEmail.RunWorkerAsync();
@@ -542,7 +542,7 @@ namespace SyreNor
                             try
                             {
                                 Pk6Pg0Ston = false;
-                                TreeNode node = WMCOxvkwFl.SelectedNode;
+                                TreeNode node = folderTreeView.SelectedNode;
 
                                 SetImapMessagesFromFolderPath(node);
                             }
@@ -566,32 +566,32 @@ namespace SyreNor
                 if (node != null)
                 {
                     string path = "";
-                    yXkPw9gLH6 = "";
+                    selectedFolderPath = "";
 
                     path = node.FullPath;
-                    C6IPp1i8ix = null;
+                    selectedImapFolder = null;
 
                     try
                     {
                         foreach (sourceFileList item in sourceFileListData)
                         {
                             source_imap_client = item.source_imap_client;
-                            JTPP7wu7YM = item.FolderList;
+                            FolderList = item.FolderList;
 
-                            z89PawLHOS = path.Replace(item.FilePath, "");
+                            currentFolderPath = path.Replace(item.FilePath, "");
 
-                            if (JTPP7wu7YM != null)
+                            if (FolderList != null)
                             {
-                                foreach (var folderlist in JTPP7wu7YM)
+                                foreach (var folderlist in FolderList)
                                 {
                                     if (folderlist.FullPath == node.FullPath)
                                     {
-                                        C6IPp1i8ix = folderlist;
+                                        selectedImapFolder = folderlist;
                                         break;
                                     }
                                 }
 
-                                if (C6IPp1i8ix != null)
+                                if (selectedImapFolder != null)
                                 {
                                     break;
                                 }
@@ -603,16 +603,16 @@ namespace SyreNor
 
                     }
 
-                    if (C6IPp1i8ix != null)
+                    if (selectedImapFolder != null)
                     {
-                        CrlOiuVPoT.ClearObjects();
-                        if (C6IPp1i8ix.folderInfo != null)
+                        listViewMessageList.ClearObjects();
+                        if (selectedImapFolder.folderInfo != null)
                         {
-                            hY5PVSglas = new List<clsMessageHeader>();
-                            ME1PXH4N7M = new List<ImapMessageInfo>();
+                            imapMessageHeaders = new List<clsMessageHeader>();
+                            imapMessageList = new List<ImapMessageInfo>();
 
-                            C6IPp1i8ix.MessageHeaderList = null;
-                            if (C6IPp1i8ix.MessageHeaderList == null)
+                            selectedImapFolder.MessageHeaderList = null;
+                            if (selectedImapFolder.MessageHeaderList == null)
                             {
                                 System.ComponentModel.BackgroundWorker loadEmail = new System.ComponentModel.BackgroundWorker();
                                 loadEmail.DoWork += new DoWorkEventHandler(Thread_open_email);
@@ -620,7 +620,7 @@ namespace SyreNor
                             }
                             else
                             {
-                                CrlOiuVPoT.AddObjects(C6IPp1i8ix.MessageHeaderList);
+                                listViewMessageList.AddObjects(selectedImapFolder.MessageHeaderList);
                             }
                         }
                     }
@@ -679,22 +679,22 @@ namespace SyreNor
 
         private void listViewMessageList_DoubleClick(object sender, EventArgs e)
         {
-            object selectedObject = CrlOiuVPoT.SelectedObject;
+            object selectedObject = listViewMessageList.SelectedObject;
 
             if (selectedObject == null)
             {
                 return;
             }
 
-            if (fPvOHjWVOh == "OLM")
+            if (FileType == "OLM")
             {
                 clsMessageHeader messageHeader = (clsMessageHeader)selectedObject;
-                WR2fcspcAT(messageHeader);
+                ShowOlmMessage(messageHeader);
             }
-            else if (fPvOHjWVOh == "IMAP")
+            else if (FileType == "IMAP")
             {
                 clsMessageHeader messageHeader = (clsMessageHeader)selectedObject;
-                dgmfx6elHl(messageHeader);
+                ShowImapMessage(messageHeader);
             }
         }
     }
