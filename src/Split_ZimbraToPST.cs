@@ -37,12 +37,12 @@ namespace SyreNor
                     }
                     if (FileType == (CommonMethods.GetValueFromKey(11606)))
                     {
-                        _helper2.SetFolderInfo(source.olmfolderInfo);
-                        _helper2.SetZipFile(source.zipfile);
-                        _helper2.SetIgnoreMetafile(IgnoreMetafile);
+                        olmConverter.SetFolderInfo(source.olmfolderInfo);
+                        olmConverter.SetZipFile(source.zipfile);
+                        olmConverter.SetIgnoreMetafile(IgnoreMetafile);
 
-                        __store_data = source;
-                        if (!(__store_data.isFolderSelectionOption))
+                        currentSource = source;
+                        if (!(currentSource.isFolderSelectionOption))
                         {
                             string sourcefile = Path.GetFileName(source.FilePath);
                             sourcefile = sourcefile.Replace((CommonMethods.GetValueFromKey(236)), "");
@@ -55,9 +55,9 @@ namespace SyreNor
                             DestinationStoreName = CommonMethods.GetValueFromKey(11656);
                         }
 
-                        if (__store_data != null)
+                        if (currentSource != null)
                         {
-                            foreach (OLMFolderInfo info in __store_data.olmfolderInfo)
+                            foreach (OLMFolderInfo info in currentSource.olmfolderInfo)
                             {
                                 if (dataExportCancelled)
                                 {
@@ -81,20 +81,20 @@ namespace SyreNor
 
                                         finalPath = info.FolderTreePath;
 
-                                        if (!(__store_data.isFolderSelectionOption))
+                                        if (!(currentSource.isFolderSelectionOption))
                                         {
-                                           finalPath= finalPath.Replace(__store_data.FilePath, "");
+                                           finalPath= finalPath.Replace(currentSource.FilePath, "");
 
                                         }
                                         else
                                         {
-                                            if (finalPath == __store_data.FilePath)
+                                            if (finalPath == currentSource.FilePath)
                                             {
                                                 finalPath = CommonMethods.GetValueFromKey(9840);
                                             }
                                             else
                                             {
-                                                finalPath = finalPath.Replace(__store_data.FilePath, "");
+                                                finalPath = finalPath.Replace(currentSource.FilePath, "");
 
                                             }
 
@@ -121,14 +121,14 @@ namespace SyreNor
                                                 progressBar1.Value = 0;
                                                 label1.Refresh();
                                             }
-                                            sA7BnidvLm = info.FolderPath;
+                                            selectedFolderPath = info.FolderPath;
                                             List<xFileInfo> files = new List<xFileInfo>();
 
                                             files = _FindAllFilesInSelectedFolder(@info.FolderPath);
 
 
-                                            _helper2.SetTempPath(tempPath);
-                                            if (!(_helper2.IsExtracted()))
+                                            olmConverter.SetTempPath(tempPath);
+                                            if (!(olmConverter.IsExtracted()))
                                             {
                                                 string d = tempPath + (CommonMethods.GetValueFromKey(11740));
                                                 if (System.IO.Directory.Exists(d))
@@ -136,14 +136,14 @@ namespace SyreNor
                                                     try
                                                     {
                                                         DirectoryInfo directory = new DirectoryInfo(d);
-                                                        _helper2.DeleteDirectory(directory);
+                                                        olmConverter.DeleteDirectory(directory);
                                                     }
                                                     catch
                                                     {
 
                                                     }
                                                 }
-                                                _helper2.ExtractSelectedEntries(files);
+                                                olmConverter.ExtractSelectedEntries(files);
 
                                             }
                                             int currentRecord = 0;
@@ -178,17 +178,17 @@ namespace SyreNor
                                                     SevenZip.ArchiveFileInfo entry = fi.entry;
                                                     string filePath = "";
                                                     MapiMessage msg = null;
-                                                    if (__store_data.isFolderSelectionOption)
+                                                    if (currentSource.isFolderSelectionOption)
                                                     {
 
-                                                        msg = _helper2.LoadItemAsMapiMessage(fi.FilePath);
+                                                        msg = olmConverter.LoadItemAsMapiMessage(fi.FilePath);
 
                                                         filePath = fi.FilePath;
 
                                                     }
                                                     else
                                                     {
-                                                        msg = _helper2.ReadMessageFromArchive(entry, entry.FileName, out filePath);
+                                                        msg = olmConverter.ReadMessageFromArchive(entry, entry.FileName, out filePath);
                                                     }
 
 
@@ -229,13 +229,13 @@ namespace SyreNor
                                                                     MapiContact contact = (MapiContact)msg.ToMapiMessageItem();
                                                                     if ((contact != null))
                                                                     {
-                                                                        if (_initialText == (CommonMethods.GetValueFromKey(41976)))
+                                                                        if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
                                                                         {
                                                                             finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
                                                                             contact.Save(finalFilePath, ContactSaveFormat.MsgUnicode);
 
                                                                         }
-                                                                        else if (_initialText == (CommonMethods.GetValueFromKey(41998)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
+                                                                        else if (saveAsType == (CommonMethods.GetValueFromKey(41998)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
                                                                         {
                                                                             finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42018)));
                                                                             contact.Save(finalFilePath, ContactSaveFormat.VCard);
@@ -254,13 +254,13 @@ namespace SyreNor
                                                                     {
 
 
-                                                                        if (_initialText == (CommonMethods.GetValueFromKey(41976)))
+                                                                        if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
                                                                         {
                                                                             finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
                                                                             appointment.Save(finalFilePath, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
 
                                                                         }
-                                                                        else if (_initialText == (CommonMethods.GetValueFromKey(42030)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
+                                                                        else if (saveAsType == (CommonMethods.GetValueFromKey(42030)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
                                                                         {
                                                                             finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42040)));
                                                                             appointment.Save(finalFilePath, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
@@ -280,37 +280,37 @@ namespace SyreNor
                                                                     }
 
                                                                 }
-                                                                else if (_initialText == (CommonMethods.GetValueFromKey(41976)))
+                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
                                                                 {
                                                                     finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(41986)));
 
                                                                     msg.Save(finalFilePath);
                                                                 }
-                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42052)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
+                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42052)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
                                                                 {
                                                                     finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(11542)));
 
                                                                     msg.Save(finalFilePath, Aspose.Email.SaveOptions.DefaultEml);
                                                                 }
-                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42062)))
+                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42062)))
                                                                 {
                                                                     finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42074)));
 
                                                                     msg.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
                                                                 }
-                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7328)))
+                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7328)))
                                                                 {
                                                                     finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(38550)));
 
                                                                     msg.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
                                                                 }
-                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42088)))
+                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42088)))
                                                                 {
                                                                     finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, currentRecord.ToString() + (CommonMethods.GetValueFromKey(42102)));
 
                                                                     msg.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.MHtmlFormat));
                                                                 }
-                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42118)))
+                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42118)))
                                                                 {
                                                                     try
                                                                     {
@@ -324,7 +324,7 @@ namespace SyreNor
                                                                         NoteNotExported(finalFilePath, ex);
                                                                     }
                                                                 }
-                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7340)))
+                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7340)))
                                                                 {
                                                                     try
                                                                     {
@@ -338,7 +338,7 @@ namespace SyreNor
                                                                                 msg.Save(tmpFile);
                                                                                 if (System.IO.File.Exists(tmpFile))
                                                                                 {
-                                                                                    ph.convertToPST(tmpFile, _initialText, oldPST);
+                                                                                    ph.convertToPST(tmpFile, saveAsType, oldPST);
 
                                                                                 }
                                                                             }
@@ -356,7 +356,7 @@ namespace SyreNor
 
                                                                     }
                                                                 }
-                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7370)))
+                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7370)))
                                                                 {
                                                                     try
                                                                     {
@@ -369,7 +369,7 @@ namespace SyreNor
                                                                                 msg.Save(tmpFile);
                                                                                 if (System.IO.File.Exists(tmpFile))
                                                                                 {
-                                                                                    ph.convertToPST(tmpFile, _initialText, newPST);
+                                                                                    ph.convertToPST(tmpFile, saveAsType, newPST);
 
                                                                                 }
                                                                             }
@@ -564,13 +564,13 @@ namespace SyreNor
                                                                                     MapiContact contact = (MapiContact)mapiMessage.ToMapiMessageItem();
                                                                                     if ((contact != null))
                                                                                     {
-                                                                                        if (_initialText == (CommonMethods.GetValueFromKey(41976)))
+                                                                                        if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
                                                                                         {
                                                                                             finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
                                                                                             contact.Save(finalFilePath, ContactSaveFormat.MsgUnicode);
 
                                                                                         }
-                                                                                        else if (_initialText == (CommonMethods.GetValueFromKey(41998)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
+                                                                                        else if (saveAsType == (CommonMethods.GetValueFromKey(41998)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
                                                                                         {
                                                                                             finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42018)));
                                                                                             contact.Save(finalFilePath, ContactSaveFormat.VCard);
@@ -589,13 +589,13 @@ namespace SyreNor
                                                                                     {
 
 
-                                                                                        if (_initialText == (CommonMethods.GetValueFromKey(41976)))
+                                                                                        if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
                                                                                         {
                                                                                             finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
                                                                                             appointment.Save(finalFilePath, Aspose.Email.Calendar.AppointmentSaveFormat.Msg);
 
                                                                                         }
-                                                                                        else if (_initialText == (CommonMethods.GetValueFromKey(42030)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
+                                                                                        else if (saveAsType == (CommonMethods.GetValueFromKey(42030)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
                                                                                         {
                                                                                             finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42040)));
                                                                                             appointment.Save(finalFilePath, Aspose.Email.Calendar.AppointmentSaveFormat.Ics);
@@ -615,37 +615,37 @@ namespace SyreNor
                                                                                     }
 
                                                                                 }
-                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(41976)))
+                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(41976)))
                                                                                 {
                                                                                     finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(41986)));
 
                                                                                     mapiMessage.Save(finalFilePath);
                                                                                 }
-                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42052)) || _initialText == (CommonMethods.GetValueFromKey(42008)))
+                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42052)) || saveAsType == (CommonMethods.GetValueFromKey(42008)))
                                                                                 {
                                                                                     finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(11542)));
 
                                                                                     mapiMessage.Save(finalFilePath, Aspose.Email.SaveOptions.DefaultEml);
                                                                                 }
-                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42062)))
+                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42062)))
                                                                                 {
                                                                                     finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42074)));
 
                                                                                     mapiMessage.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
                                                                                 }
-                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7328)))
+                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7328)))
                                                                                 {
                                                                                     finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(38550)));
 
                                                                                     mapiMessage.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
                                                                                 }
-                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42088)))
+                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42088)))
                                                                                 {
                                                                                     finalFilePath = CrateFolderHirarchyFromPath(outPutFolderPath, savedCount.ToString() + (CommonMethods.GetValueFromKey(42102)));
 
                                                                                     mapiMessage.Save(finalFilePath, Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.MHtmlFormat));
                                                                                 }
-                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(42118)))
+                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(42118)))
                                                                                 {
                                                                                     try
                                                                                     {
@@ -659,7 +659,7 @@ namespace SyreNor
                                                                                         NoteNotExported(finalFilePath, ex);
                                                                                     }
                                                                                 }
-                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7340)))
+                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7340)))
                                                                                 {
                                                                                     try
                                                                                     {
@@ -673,7 +673,7 @@ namespace SyreNor
                                                                                                 mapiMessage.Save(tmpFile);
                                                                                                 if (System.IO.File.Exists(tmpFile))
                                                                                                 {
-                                                                                                    ph.convertToPST(tmpFile, _initialText, oldPST);
+                                                                                                    ph.convertToPST(tmpFile, saveAsType, oldPST);
 
                                                                                                 }
                                                                                             }
@@ -691,7 +691,7 @@ namespace SyreNor
 
                                                                                     }
                                                                                 }
-                                                                                else if (_initialText == (CommonMethods.GetValueFromKey(7370)))
+                                                                                else if (saveAsType == (CommonMethods.GetValueFromKey(7370)))
                                                                                 {
                                                                                     try
                                                                                     {
@@ -704,7 +704,7 @@ namespace SyreNor
                                                                                                 mapiMessage.Save(tmpFile);
                                                                                                 if (System.IO.File.Exists(tmpFile))
                                                                                                 {
-                                                                                                    ph.convertToPST(tmpFile, _initialText, newPST);
+                                                                                                    ph.convertToPST(tmpFile, saveAsType, newPST);
 
                                                                                                 }
                                                                                             }

@@ -23,11 +23,11 @@ namespace SyreNor
                 {
                     if (FileType == "OLM")
                     {
-                        _helper2.SetFolderInfo(mList.olmfolderInfo);
-                        _helper2.SetZipFile(mList.zipfile);
-                        _helper2.SetIgnoreMetafile(IgnoreMetafile);
-                        __store_data = mList;
-                        if (!__store_data.isFolderSelectionOption)
+                        olmConverter.SetFolderInfo(mList.olmfolderInfo);
+                        olmConverter.SetZipFile(mList.zipfile);
+                        olmConverter.SetIgnoreMetafile(IgnoreMetafile);
+                        currentSource = mList;
+                        if (!currentSource.isFolderSelectionOption)
                         {
                             string IName = Path.GetFileName(mList.FilePath);
                             IName = IName.Replace(".olk14MsgSource", "");
@@ -45,9 +45,9 @@ namespace SyreNor
                         if (result)
                         {
                             objLib.destonationPath = _destinationPath;
-                            if (__store_data != null && objLib.BasicFirstTimeInit(DestinationStoreName))
+                            if (currentSource != null && objLib.BasicFirstTimeInit(DestinationStoreName))
                             {
-                                foreach (OLMFolderInfo single in __store_data.olmfolderInfo)
+                                foreach (OLMFolderInfo single in currentSource.olmfolderInfo)
                                 {
                                     if (dataExportCancelled)
                                     {
@@ -68,19 +68,19 @@ namespace SyreNor
                                             string mapifolderpath;
                                             mapifolderpath = "";
                                             mapifolderpath = single.FolderTreePath;
-                                            if (!__store_data.isFolderSelectionOption)
+                                            if (!currentSource.isFolderSelectionOption)
                                             {
-                                                mapifolderpath = mapifolderpath.Replace(__store_data.FilePath, "");
+                                                mapifolderpath = mapifolderpath.Replace(currentSource.FilePath, "");
                                             }
                                             else
                                             {
-                                                if (mapifolderpath == __store_data.FilePath)
+                                                if (mapifolderpath == currentSource.FilePath)
                                                 {
                                                     mapifolderpath = "\\InBox";
                                                 }
                                                 else
                                                 {
-                                                    mapifolderpath = mapifolderpath.Replace(__store_data.FilePath, "");
+                                                    mapifolderpath = mapifolderpath.Replace(currentSource.FilePath, "");
                                                 }
                                             }
 
@@ -111,11 +111,11 @@ namespace SyreNor
                                                         progressBar1.Value = 0;
                                                         label1.Refresh();
                                                     }
-                                                    sA7BnidvLm = single.FolderPath;
+                                                    selectedFolderPath = single.FolderPath;
                                                     List<xFileInfo> list = new List<xFileInfo>();
-                                                    list = _FindAllFilesInSelectedFolder(sA7BnidvLm);
-                                                    _helper2.SetTempPath(tempPath);
-                                                    if (!_helper2.IsExtracted())
+                                                    list = _FindAllFilesInSelectedFolder(selectedFolderPath);
+                                                    olmConverter.SetTempPath(tempPath);
+                                                    if (!olmConverter.IsExtracted())
                                                     {
                                                         string text2 = tempPath + "\\ExtractedOlmFolder";
 
@@ -124,14 +124,14 @@ namespace SyreNor
                                                             try
                                                             {
                                                                 var di = new System.IO.DirectoryInfo(text2);
-                                                                _helper2.DeleteDirectory(di);
+                                                                olmConverter.DeleteDirectory(di);
                                                             }
                                                             catch
                                                             {
 
                                                             }
                                                         }
-                                                        _helper2.ExtractSelectedEntries(list);
+                                                        olmConverter.ExtractSelectedEntries(list);
                                                     }
                                                     int totalItems = 0;
                                                     int currentItem = 0;
@@ -161,15 +161,15 @@ namespace SyreNor
 
 
                                                         MapiMessage msg2 = null;
-                                                        if (__store_data.isFolderSelectionOption)
+                                                        if (currentSource.isFolderSelectionOption)
                                                         {
-                                                            msg2 = _helper2.LoadItemAsMapiMessage(xfileinfo.FilePath);
+                                                            msg2 = olmConverter.LoadItemAsMapiMessage(xfileinfo.FilePath);
                                                             FilePath = xfileinfo.FilePath;
                                                         }
 
                                                         else
                                                         {
-                                                            msg2 = _helper2.ReadMessageFromArchive(entry, entry.FileName, out FilePath);
+                                                            msg2 = olmConverter.ReadMessageFromArchive(entry, entry.FileName, out FilePath);
                                                         }
 
 

@@ -24,12 +24,12 @@ namespace SyreNor
                     //////////////////////////////////
                     if (FileType == "OLM")
                     {
-                        _helper2.SetFolderInfo(filelist.olmfolderInfo);
-                        _helper2.SetZipFile(filelist.zipfile);
-                        _helper2.SetIgnoreMetafile(IgnoreMetafile);
-                        __store_data = filelist;
+                        olmConverter.SetFolderInfo(filelist.olmfolderInfo);
+                        olmConverter.SetZipFile(filelist.zipfile);
+                        olmConverter.SetIgnoreMetafile(IgnoreMetafile);
+                        currentSource = filelist;
 
-                        if (!__store_data.isFolderSelectionOption)
+                        if (!currentSource.isFolderSelectionOption)
                         {
                             string _destinationPath = Path.GetFileName(filelist.FilePath);
                             _destinationPath = _destinationPath.Replace(".olmx", "");
@@ -41,9 +41,9 @@ namespace SyreNor
                             DestinationStoreName = "Olm-Folder";
                         }
 
-                        if (__store_data != null)
+                        if (currentSource != null)
                         {
-                            foreach (OLMFolderInfo folder in __store_data.olmfolderInfo)
+                            foreach (OLMFolderInfo folder in currentSource.olmfolderInfo)
                             {
                                 if (dataExportCancelled)
                                 {
@@ -60,17 +60,17 @@ namespace SyreNor
                                     try
                                     {
                                         string folderPath = folder.FolderTreePath;
-                                        if (!__store_data.isFolderSelectionOption)
+                                        if (!currentSource.isFolderSelectionOption)
                                         {
-                                            folderPath = folderPath.Replace(__store_data.FilePath, "");
+                                            folderPath = folderPath.Replace(currentSource.FilePath, "");
                                         }
-                                        else if (folderPath == __store_data.FilePath)
+                                        else if (folderPath == currentSource.FilePath)
                                         {
                                             folderPath = "Root";
                                         }
                                         else
                                         {
-                                            folderPath = folderPath.Replace(__store_data.FilePath, "");
+                                            folderPath = folderPath.Replace(currentSource.FilePath, "");
                                         }
                                         if (folderPath.Contains(":"))
                                         {
@@ -94,10 +94,10 @@ namespace SyreNor
                                                 progressBar1.Value = 0;
                                                 label1.Refresh();
                                             }
-                                            sA7BnidvLm = folder.FolderPath;
-                                            List<xFileInfo> fileList = _FindAllFilesInSelectedFolder(sA7BnidvLm);
-                                            _helper2.SetTempPath(tempPath);
-                                            if (!_helper2.IsExtracted())
+                                            selectedFolderPath = folder.FolderPath;
+                                            List<xFileInfo> fileList = _FindAllFilesInSelectedFolder(selectedFolderPath);
+                                            olmConverter.SetTempPath(tempPath);
+                                            if (!olmConverter.IsExtracted())
                                             {
                                                 string extractPath = tempPath + "\\Extract";
                                                 if (Directory.Exists(extractPath))
@@ -105,11 +105,11 @@ namespace SyreNor
                                                     try
                                                     {
                                                         DirectoryInfo extractDirectory = new DirectoryInfo(extractPath);
-                                                        _helper2.DeleteDirectory(extractDirectory);
+                                                        olmConverter.DeleteDirectory(extractDirectory);
                                                     }
                                                     catch { }
                                                 }
-                                                _helper2.ExtractSelectedEntries(fileList);
+                                                olmConverter.ExtractSelectedEntries(fileList);
                                             }
                                             int emailRecordIndex = 0;
                                             int totalCountInFolder = fileList.Count;
@@ -149,14 +149,14 @@ namespace SyreNor
                                                         ArchiveFileInfo entry = fileInfo.entry;
                                                         string messagePath = "";
                                                         MapiMessage mapiMessage = null;
-                                                        if (__store_data.isFolderSelectionOption)
+                                                        if (currentSource.isFolderSelectionOption)
                                                         {
-                                                            mapiMessage = _helper2.LoadItemAsMapiMessage(fileInfo.FilePath);
+                                                            mapiMessage = olmConverter.LoadItemAsMapiMessage(fileInfo.FilePath);
                                                             messagePath = fileInfo.FilePath;
                                                         }
                                                         else
                                                         {
-                                                            mapiMessage = _helper2.ReadMessageFromArchive(entry, entry.FileName, out messagePath);
+                                                            mapiMessage = olmConverter.ReadMessageFromArchive(entry, entry.FileName, out messagePath);
                                                         }
                                                         if (mapiMessage != null)
                                                         {

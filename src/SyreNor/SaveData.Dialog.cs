@@ -13,10 +13,10 @@ namespace SyreNor
     public partial class SaveData : Form
     {
         #region "// Variable //"
-        string _initialText;
+        string saveAsType;
         private string _destinationPath;
         Mime _mime;
-        System.Threading.Thread ActiveThread_star;
+        System.Threading.Thread activeThread;
         System.Threading.ThreadStart ActiveThread_PROC;
         Aspose.Email.Storage.Pst.PersonalStorage pst;
         Aspose.Email.Storage.Pst.PersonalStorage pst1;
@@ -29,8 +29,8 @@ namespace SyreNor
         int Count;
         int iTotalMessages;
         private string _extraText;
-        private sourceFileList __store_data;
-        private int __store_count;
+        private sourceFileList currentSource;
+        private int storeCount;
         private bool blnIgnoreMetafile;
         string _fileType;
         StreamWriter _writer;
@@ -60,7 +60,7 @@ namespace SyreNor
         private string _tempPath;
         private PbDPJUIZDPGirL0LEp.i0jHj1XNK3aet4xltP _helper1;
         private bool _busy;
-        private Converters.OlmConverter _helper2;
+        private Converters.OlmConverter olmConverter;
         private Aspose.Email.Clients.Imap.ImapClient _source_imap_client;
 
         #endregion "// Variable //"
@@ -278,10 +278,10 @@ namespace SyreNor
         }
         public SaveData()
         {
-            _initialText = CommonMethods.GetValueFromKey(25480);
+            saveAsType = CommonMethods.GetValueFromKey(25480);
 
             _statusText = "";
-            __store_count = 1;
+            storeCount = 1;
             StartPoint = new Point(0, 0);
             NodesList = new List<TreeNode>();
             _exportOptions = new List<ExportDataOption>();
@@ -290,28 +290,28 @@ namespace SyreNor
         }
 
         #region"MOUSE EVENTS"
-        private void Panel_MouseDown(object e, MouseEventArgs mouseArgs)
+        private void Panel_MouseDown(object sender, MouseEventArgs e)
         {
             //Setting the _valid flag value to true, in order to start the dragging process.
             _valid = true;
 
             //Setting the values of StartPoint.
-            StartPoint = new Point(mouseArgs.X, mouseArgs.Y);
+            StartPoint = new Point(e.X, e.Y);
         }
 
         //Occurs when the user releases a mouse button 
-        private void EMS_File_Open_MouseUp(object e, MouseEventArgs mouseArgs)
+        private void EMS_File_Open_MouseUp(object sender, MouseEventArgs e)
         {
             //Here, the user has already released the mouse button, so it is not possible for him to continue dragging so we are terminating the _valid flag process.
             _valid = false;
         }
 
         //Occurs when the user moves the mouse 
-        private void Panel_MouseMove(object e, MouseEventArgs mouseArgs)
+        private void Panel_MouseMove(object sender, MouseEventArgs e)
         {
             if (_valid)
             {
-                Point temp = PointToScreen(mouseArgs.Location);
+                Point temp = PointToScreen(e.Location);
                 Location = new Point(temp.X - StartPoint.X, temp.Y - StartPoint.Y);
             }
         }
@@ -367,7 +367,7 @@ namespace SyreNor
         #endregion
         #region "Button Event"
 
-        private void BrowseButton_Click(object e, EventArgs o)
+        private void BrowseButton_Click(object sender, EventArgs e)
         {
             try
             {
@@ -474,19 +474,19 @@ namespace SyreNor
             return false;
         }
 
-        private void tvwFolders_AfterCheck(object e, TreeViewEventArgs o)
+        private void tvwFolders_AfterCheck(object sender, TreeViewEventArgs e)
         {
             treeView2.Invoke(new
 
             MethodInvoker(treeView2.BeginUpdate));
             //Get the selected parent node.
-            if (o.Node.Checked)
+            if (e.Node.Checked)
             {
-                _ButtonUnSubscribeChildNodes(o.Node, true);
+                _ButtonUnSubscribeChildNodes(e.Node, true);
             }
             else
             {
-                _ButtonUnSubscribeChildNodes(o.Node, false);
+                _ButtonUnSubscribeChildNodes(e.Node, false);
             }
             treeView2.Invoke(new MethodInvoker(treeView2.EndUpdate));
 
@@ -495,10 +495,10 @@ namespace SyreNor
         private List<xFileInfo> _FindAllFilesInSelectedFolder(string FullPath)
         {
             List<xFileInfo> _fileList = new List<xFileInfo>();
-            foreach (OLMFileInfo item in __store_data.olmfileInfo)
+            foreach (OLMFileInfo item in currentSource.olmfileInfo)
             {
                 xFileInfo _file = new xFileInfo();
-                if (__store_data.isFolderSelectionOption == true)
+                if (currentSource.isFolderSelectionOption == true)
                 {
                     if (FullPath == item.FolderPath)
                     {
@@ -523,7 +523,7 @@ namespace SyreNor
 
                     }
                 }
-                else if (__store_data.isFolderSelectionOption == false)
+                else if (currentSource.isFolderSelectionOption == false)
                 {
                     if (FullPath == item.FolderPath)
                     {

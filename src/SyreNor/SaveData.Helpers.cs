@@ -261,17 +261,17 @@ namespace SyreNor
 		{
 			if (checkBox2.Checked)
 			{
-				uWHBFPf0pq = DestinationStoreName;
-				uWHBFPf0pq = uWHBFPf0pq.Replace(".msg", "");
-				uWHBFPf0pq = uWHBFPf0pq.Replace(".eml", "");
-				uWHBFPf0pq = uWHBFPf0pq + "_" + __store_count;
-				__store_count++;
+				pstStoreName = DestinationStoreName;
+				pstStoreName = pstStoreName.Replace(".msg", "");
+				pstStoreName = pstStoreName.Replace(".eml", "");
+				pstStoreName = pstStoreName + "_" + storeCount;
+				storeCount++;
 			}
 			else
 			{
-				uWHBFPf0pq = DestinationStoreName;
+				pstStoreName = DestinationStoreName;
 			}
-			string text = Path.Combine(_destinationPath, uWHBFPf0pq + ".pst");
+			string text = Path.Combine(_destinationPath, pstStoreName + ".pst");
 			if (File.Exists(text))
 			{
 				string text2 = DateTime.Now.ToString();
@@ -279,9 +279,9 @@ namespace SyreNor
 				text2 = text2.Replace("\\", "");
 				text2 = text2.Replace("/", "");
 				text2 = text2.Replace(" ", "");
-				text = Path.Combine(_destinationPath, uWHBFPf0pq + text2 + ".pst");
+				text = Path.Combine(_destinationPath, pstStoreName + text2 + ".pst");
 			}
-			yuHB6GrkOL = text;
+			pstFilePath = text;
 			return text;
 		}
 
@@ -293,13 +293,13 @@ namespace SyreNor
 				dataExportCancelled = true;
 				try
 				{
-					if (ActiveThread_star != null)
+					if (activeThread != null)
 					{
-						_ = ActiveThread_star.ThreadState;
-						if (ActiveThread_star.ThreadState.ToString() == ThreadState.Running.ToString() && ActiveThread_star != null)
+						_ = activeThread.ThreadState;
+						if (activeThread.ThreadState.ToString() == ThreadState.Running.ToString() && activeThread != null)
 						{
-							ActiveThread_star.Abort();
-							ActiveThread_star = null;
+							activeThread.Abort();
+							activeThread = null;
 						}
 					}
 				}
@@ -314,13 +314,13 @@ namespace SyreNor
 		{
 			try
 			{
-				if (ActiveThread_star != null)
+				if (activeThread != null)
 				{
-					_ = ActiveThread_star.ThreadState;
-					if (ActiveThread_star.ThreadState.ToString() == ThreadState.Running.ToString() && ActiveThread_star != null)
+					_ = activeThread.ThreadState;
+					if (activeThread.ThreadState.ToString() == ThreadState.Running.ToString() && activeThread != null)
 					{
-						ActiveThread_star.Abort();
-						ActiveThread_star = null;
+						activeThread.Abort();
+						activeThread = null;
 					}
 				}
 			}

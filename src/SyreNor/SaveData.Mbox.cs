@@ -33,11 +33,11 @@ namespace SyreNor
                     }
                     if (FileType == StringConstants.MailBoxOLM)
                     {
-                        _helper2.SetFolderInfo(Item.olmfolderInfo);
-                        _helper2.SetZipFile(Item.zipfile);
-                        _helper2.SetIgnoreMetafile(IgnoreMetafile);
-                        __store_data = Item;
-                        if (!__store_data.isFolderSelectionOption)
+                        olmConverter.SetFolderInfo(Item.olmfolderInfo);
+                        olmConverter.SetZipFile(Item.zipfile);
+                        olmConverter.SetIgnoreMetafile(IgnoreMetafile);
+                        currentSource = Item;
+                        if (!currentSource.isFolderSelectionOption)
                         {
                             String fn = Path.GetFileName(Item.FilePath);
                             fn = fn.Replace(".up", "");
@@ -48,9 +48,9 @@ namespace SyreNor
                         {
                             DestinationStoreName = StringConstants.strMigratedMailFolder;
                         }
-                        if (__store_data != null)
+                        if (currentSource != null)
                         {
-                            foreach (OLMFolderInfo folder in __store_data.olmfolderInfo)
+                            foreach (OLMFolderInfo folder in currentSource.olmfolderInfo)
                             {
                                 if (dataExportCancelled)
                                 {
@@ -70,19 +70,19 @@ namespace SyreNor
                                     {
                                         string sfolderName = "";
                                         sfolderName = folder.FolderTreePath;
-                                        if (!__store_data.isFolderSelectionOption)
+                                        if (!currentSource.isFolderSelectionOption)
                                         {
-                                            sfolderName = sfolderName.Replace(__store_data.FilePath, "");
+                                            sfolderName = sfolderName.Replace(currentSource.FilePath, "");
                                         }
                                         else
                                         {
-                                            if (sfolderName == __store_data.FilePath)
+                                            if (sfolderName == currentSource.FilePath)
                                             {
                                                 sfolderName = StringConstants.strRoot;
                                             }
                                             else
                                             {
-                                                sfolderName = sfolderName.Replace(__store_data.FilePath, "");
+                                                sfolderName = sfolderName.Replace(currentSource.FilePath, "");
                                             }
                                         }
                                         if (sfolderName.Contains(":"))
@@ -107,12 +107,12 @@ namespace SyreNor
                                                 this.progressBar1.Value = 0;
                                                 this.label1.Refresh();
                                             }
-                                            sA7BnidvLm = folder.FolderPath;
+                                            selectedFolderPath = folder.FolderPath;
                                             List<xFileInfo> fileList = new List<xFileInfo>();
-                                            fileList = _FindAllFilesInSelectedFolder(sA7BnidvLm);
+                                            fileList = _FindAllFilesInSelectedFolder(selectedFolderPath);
 
-                                            _helper2.SetTempPath(tempPath);
-                                            if (!_helper2.IsExtracted())
+                                            olmConverter.SetTempPath(tempPath);
+                                            if (!olmConverter.IsExtracted())
                                             {
                                                 string tempEmlFolder = tempPath + CommonMethods.GetValueFromKey(11740);
                                                 if (Directory.Exists(tempEmlFolder))
@@ -120,13 +120,13 @@ namespace SyreNor
                                                     try
                                                     {
                                                         DirectoryInfo baseDir1 = new DirectoryInfo(tempEmlFolder);
-                                                        _helper2.DeleteDirectory(baseDir1);
+                                                        olmConverter.DeleteDirectory(baseDir1);
                                                     }
                                                     catch
                                                     {
                                                     }
                                                 }
-                                                _helper2.ExtractSelectedEntries(fileList);
+                                                olmConverter.ExtractSelectedEntries(fileList);
                                             }
 
                                             int itemCount = 0;
@@ -164,14 +164,14 @@ namespace SyreNor
 
                                                 string exportEMLFile = "";
                                                 MapiMessage dmsg = null;
-                                                if (__store_data.isFolderSelectionOption)
+                                                if (currentSource.isFolderSelectionOption)
                                                 {
-                                                    dmsg = _helper2.LoadItemAsMapiMessage(flist.FilePath);
+                                                    dmsg = olmConverter.LoadItemAsMapiMessage(flist.FilePath);
                                                     exportEMLFile = flist.FilePath;
                                                 }
                                                 else
                                                 {
-                                                    dmsg = _helper2.ReadMessageFromArchive(astr, astr.FileName, out exportEMLFile);
+                                                    dmsg = olmConverter.ReadMessageFromArchive(astr, astr.FileName, out exportEMLFile);
                                                 }
                                                 if (dmsg != null)
                                                 {
@@ -437,7 +437,7 @@ namespace SyreNor
             }
         }
 
-        public void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
+        public void LoadData(object sender, DoWorkEventArgs e)
         {
             if (this.sourceFileListData != null)
             {
@@ -454,7 +454,7 @@ namespace SyreNor
                             this.treeView2.Enabled = false;
                             this.fastObjectListView1.Enabled = false;
 
-                            iKKs8YV7Ae = Convert.ToInt32(comboBox1.Text);
+                            splitSize = Convert.ToInt32(comboBox1.Text);
                             panel1.Visible = true;
                             loadingCircle1.Active = true;
                         }));
@@ -467,45 +467,45 @@ namespace SyreNor
                         this.treeView2.Enabled = false;
                         this.fastObjectListView1.Enabled = false;
 
-                        iKKs8YV7Ae = Convert.ToInt32(comboBox1.Text);
+                        splitSize = Convert.ToInt32(comboBox1.Text);
                         panel1.Visible = true;
                         loadingCircle1.Active = true;
                     }
 
-                    if (_helper2 == null)
+                    if (olmConverter == null)
                     {
-                        _helper2 = new Converters.OlmConverter();
+                        olmConverter = new Converters.OlmConverter();
                     }
 
-                    if (_initialText == StringConstants.fileProtocolOLM)
+                    if (saveAsType == StringConstants.fileProtocolOLM)
                     {
-                        NtNBKfiaAd();
+                        ConvertToPST();
                     }
-                    else if (_initialText == StringConstants.formatMSG)
-                    {
-                        SaveAllMessage();
-                    }
-                    else if (_initialText == StringConstants.formatEML)
+                    else if (saveAsType == StringConstants.formatMSG)
                     {
                         SaveAllMessage();
                     }
-                    else if (_initialText == StringConstants.formatMBOX)
+                    else if (saveAsType == StringConstants.formatEML)
+                    {
+                        SaveAllMessage();
+                    }
+                    else if (saveAsType == StringConstants.formatMBOX)
                     {
                         MBOXToMBOX();
                     }
-                    else if (_initialText == StringConstants.formatHTML || _initialText == StringConstants.formatMHTML || _initialText == StringConstants.formatPDF || _initialText == StringConstants.formatDOC || _initialText == StringConstants.formatDOCX || _initialText == StringConstants.formatRTF || _initialText == StringConstants.formatTXT || _initialText == StringConstants.formatXPS || _initialText == StringConstants.formatTIFF || _initialText == StringConstants.formatPNG || _initialText == StringConstants.formatJPG)
+                    else if (saveAsType == StringConstants.formatHTML || saveAsType == StringConstants.formatMHTML || saveAsType == StringConstants.formatPDF || saveAsType == StringConstants.formatDOC || saveAsType == StringConstants.formatDOCX || saveAsType == StringConstants.formatRTF || saveAsType == StringConstants.formatTXT || saveAsType == StringConstants.formatXPS || saveAsType == StringConstants.formatTIFF || saveAsType == StringConstants.formatPNG || saveAsType == StringConstants.formatJPG)
                     {
                         SaveAllMessage();
                     }
-                    else if (_initialText == StringConstants.formatEMLX || _initialText == StringConstants.formatVCF || _initialText == StringConstants.formatICS || _initialText == StringConstants.formatALL)
+                    else if (saveAsType == StringConstants.formatEMLX || saveAsType == StringConstants.formatVCF || saveAsType == StringConstants.formatICS || saveAsType == StringConstants.formatALL)
                     {
                         SaveAllMessage();
                     }
-                    else if (_initialText == StringConstants.formatCSV)
+                    else if (saveAsType == StringConstants.formatCSV)
                     {
                         ExportFolder();
                     }
-                    else if (_initialText == StringConstants.formatNSF)
+                    else if (saveAsType == StringConstants.formatNSF)
                     {
                         Convertertask();
                     }
@@ -674,11 +674,11 @@ namespace SyreNor
             ReleaseStore();
             if (checkBox2.Checked)
             {
-                PSTStoreName = uWHBFPf0pq;
+                PSTStoreName = pstStoreName;
             }
             else
             {
-                PSTStoreName = uWHBFPf0pq;
+                PSTStoreName = pstStoreName;
             }
 
             if (!System.IO.File.Exists(Path))

@@ -25,7 +25,7 @@ namespace SyreNor
             button1.Enabled = false;
             groupBox3.Enabled = false;
             fastObjectListView1.Enabled= false;
-            iKKs8YV7Ae = Convert.ToInt32(comboBox1.Text);
+            splitSize = Convert.ToInt32(comboBox1.Text);
             panel1.Visible = true;
             loadingCircle1.Active = true;
         }

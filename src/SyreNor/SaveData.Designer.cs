@@ -8,12 +8,12 @@ namespace SyreNor
 {
     public partial class SaveData
     {
-        private string sA7BnidvLm;
+        private string selectedFolderPath;
         private bool dataExportCancelled;
-        private int iKKs8YV7Ae;
-        private long Io6BzyfCTd;
-        private string uWHBFPf0pq;
-        private string yuHB6GrkOL;
+        private int splitSize;
+        private long pstSplitBytes;
+        private string pstStoreName;
+        private string pstFilePath;
         private ProHandleMethods ph;
 
         // A folder path made of names a file name can hold: the separators stay, other invalid characters go.

@@ -10,7 +10,7 @@ namespace SyreNor
 
     public partial class SaveData : System.Windows.Forms.Form
     {
-        private void NtNBKfiaAd()
+        private void ConvertToPST()
         {
             try
             {
@@ -20,23 +20,23 @@ namespace SyreNor
                     //# Check if PST Split Size option has been enabled
                     if (checkBox2.Checked)
                     {
-                        Io6BzyfCTd = iKKs8YV7Ae;
-                        Io6BzyfCTd = Io6BzyfCTd * 1024 * 1024 * 1024 * 1024;
+                        pstSplitBytes = splitSize;
+                        pstSplitBytes = pstSplitBytes * 1024 * 1024 * 1024 * 1024;
                     }
 
                     if (FileType == Miscellaneous.ConvertUnicodeToASCII("v04dd7029"))
                     {
                         //# Set OLM file properties
-                        _helper2.SetFolderInfo(olm.olmfolderInfo);
-                        _helper2.SetZipFile(olm.zipfile);
-                        _helper2.SetIgnoreMetafile(IgnoreMetafile);
+                        olmConverter.SetFolderInfo(olm.olmfolderInfo);
+                        olmConverter.SetZipFile(olm.zipfile);
+                        olmConverter.SetIgnoreMetafile(IgnoreMetafile);
 
-                        __store_data = olm;
+                        currentSource = olm;
 
                         //# Check if the source is Folderpath option (e.g., \\Outlook Data\Inbox) 
                         //isFolderSelectionOption: 
                         //true: It determines whether the source file is folder selection rather than file selection
-                        if (!__store_data.isFolderSelectionOption)
+                        if (!currentSource.isFolderSelectionOption)
                         {
                             DestinationStoreName = Path.GetFileNameWithoutExtension(olm.FilePath);
                             DestinationStoreName = DestinationStoreName.Replace(ConfigurationManager.ApplicationName, "");
@@ -52,9 +52,9 @@ namespace SyreNor
                         CreatePST(getPSTPath(_destinationPath), DestinationStoreName);
 
                         //# Iterate each selected folder
-                        if (__store_data != null)
+                        if (currentSource != null)
                         {
-                            foreach (var ff in __store_data.olmfolderInfo)
+                            foreach (var ff in currentSource.olmfolderInfo)
                             {
                                 if (dataExportCancelled)
                                 {
@@ -75,19 +75,19 @@ namespace SyreNor
                                         string FolderPath = "";
                                         FolderPath = ff.FolderTreePath;
 
-                                        if (!__store_data.isFolderSelectionOption)
+                                        if (!currentSource.isFolderSelectionOption)
                                         {
-                                            FolderPath = FolderPath.Replace(__store_data.FilePath, "");
+                                            FolderPath = FolderPath.Replace(currentSource.FilePath, "");
                                         }
                                         else
                                         {
-                                            if (FolderPath == __store_data.FilePath)
+                                            if (FolderPath == currentSource.FilePath)
                                             {
                                                 FolderPath = "All Folders";
                                             }
                                             else
                                             {
-                                                FolderPath = FolderPath.Replace(__store_data.FilePath, "");
+                                                FolderPath = FolderPath.Replace(currentSource.FilePath, "");
                                             }
                                         }
 
@@ -120,16 +120,16 @@ namespace SyreNor
                                                 label1.Refresh();
                                             }
 
-                                            sA7BnidvLm = ff.FolderPath;
+                                            selectedFolderPath = ff.FolderPath;
 
 
                                             //# Get email/message with attachments from OLM file
                                             List<xFileInfo> olmFilePathInfo = new List<xFileInfo>();
-                                            olmFilePathInfo = _FindAllFilesInSelectedFolder(sA7BnidvLm);// we using folderpath from our creating tree structure
+                                            olmFilePathInfo = _FindAllFilesInSelectedFolder(selectedFolderPath);// we using folderpath from our creating tree structure
 
-                                            _helper2.SetTempPath(tempPath);
+                                            olmConverter.SetTempPath(tempPath);
 
-                                            if (!_helper2.IsExtracted())
+                                            if (!olmConverter.IsExtracted())
                                             {
                                                 string tmpPath = tempPath + @"\FLP_Data\Data\TempAtt";
                                                 //# Delete existing files from temp folder
@@ -138,14 +138,14 @@ namespace SyreNor
                                                     try
                                                     {
                                                         var directory = new DirectoryInfo(tmpPath);
-                                                        _helper2.DeleteDirectory(directory);
+                                                        olmConverter.DeleteDirectory(directory);
                                                     }
                                                     catch { }
                                                 }
 
                                                 //# Insert path info of email/messages with attachments 
                                                 //# in workspace to orginize/categories each email in folder
-                                                _helper2.ExtractSelectedEntries(olmFilePathInfo);
+                                                olmConverter.ExtractSelectedEntries(olmFilePathInfo);
                                             }
 
                                             //# Start message grabbing and adding to PST folder
@@ -177,14 +177,14 @@ namespace SyreNor
                                                 var path = item.entry;
                                                 string ss = "";
                                                 message = null;
-                                                if (__store_data.isFolderSelectionOption)
+                                                if (currentSource.isFolderSelectionOption)
                                                 {
-                                                    message = _helper2.LoadItemAsMapiMessage(item.FilePath);
+                                                    message = olmConverter.LoadItemAsMapiMessage(item.FilePath);
                                                     ss = item.FilePath;
                                                 }
                                                 else
                                                 {
-                                                    message = _helper2.ReadMessageFromArchive(path, path.FileName, out ss);
+                                                    message = olmConverter.ReadMessageFromArchive(path, path.FileName, out ss);
                                                 }
 
                                                 if (message != null)
@@ -194,16 +194,16 @@ namespace SyreNor
                                                     {
                                                         metadaata++;
 
-                                                        if (iKKs8YV7Ae != 0)
+                                                        if (splitSize != 0)
                                                         {
                                                             if (metadaata > 50)
                                                             {
-                                                                Io6BzyfCTd = iKKs8YV7Ae;
-                                                                Io6BzyfCTd = Io6BzyfCTd * 1024 * 1024 * 1024;
-                                                                long splitSizeBytes = (long)iKKs8YV7Ae * 1024 * 1024 * 1024;
+                                                                pstSplitBytes = splitSize;
+                                                                pstSplitBytes = pstSplitBytes * 1024 * 1024 * 1024;
+                                                                long splitSizeBytes = (long)splitSize * 1024 * 1024 * 1024;
                                                                 if (splitSizeBytes > 0)
                                                                 {
-                                                                    FileInfo ppstsz = new FileInfo(yuHB6GrkOL);
+                                                                    FileInfo ppstsz = new FileInfo(pstFilePath);
                                                                     if (ppstsz.Length >= splitSizeBytes)
                                                                     {
                                                                         //Default PST Creation
@@ -365,16 +365,16 @@ namespace SyreNor
                                                                 if (checkBox2.Checked)
                                                                 {
                                                                     metadaata++;
-                                                                    if (iKKs8YV7Ae != 0)
+                                                                    if (splitSize != 0)
                                                                     {
                                                                         if (metadaata > 50)
                                                                         {
-                                                                            Io6BzyfCTd = iKKs8YV7Ae;
-                                                                            Io6BzyfCTd = Io6BzyfCTd * 1024 * 1024 * 1024;
-                                                                            long splitSizeBytes = (long)iKKs8YV7Ae * 1024 * 1024 * 1024;
+                                                                            pstSplitBytes = splitSize;
+                                                                            pstSplitBytes = pstSplitBytes * 1024 * 1024 * 1024;
+                                                                            long splitSizeBytes = (long)splitSize * 1024 * 1024 * 1024;
                                                                             if (splitSizeBytes > 0)
                                                                             {
-                                                                                FileInfo ppstsz = new FileInfo(yuHB6GrkOL);
+                                                                                FileInfo ppstsz = new FileInfo(pstFilePath);
                                                                                 if (ppstsz.Length >= splitSizeBytes)
                                                                                 {
                                                                                     //Default PST Creation

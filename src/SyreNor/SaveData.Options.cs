@@ -12,8 +12,8 @@ namespace SyreNor
 
     partial class SaveData
     {        
-        private void SaveData_Load(object obj, System.EventArgs sender) {
-            this._initialText                 = CommonMethods.GetValueFromKey(25480);
+        private void SaveData_Load(object sender, System.EventArgs args) {
+            this.saveAsType                 = CommonMethods.GetValueFromKey(25480);
             this.checkBox1.Enabled         = false;
             int timeZoneIndex               = this.comboBox1.FindString(CommonMethods.GetValueFromKey(7108));
             this.comboBox1.SelectedIndex   = timeZoneIndex;
@@ -91,7 +91,7 @@ namespace SyreNor
                 this.fastObjectListView1.AddObjects(this._exportOptions);
                 this.fastObjectListView1.SelectedIndex = 0;
 
-                this._initialText                     = CommonMethods.GetValueFromKey(25480);
+                this.saveAsType                     = CommonMethods.GetValueFromKey(25480);
 
                 this.FolderTreeNodeSelect(CommonMethods.GetValueFromKey(9854));
 
@@ -355,11 +355,11 @@ namespace SyreNor
             this.treeView2.ExpandAll();
         }
 
-        private void CloseButton_Click(object obj, System.EventArgs sender) {
+        private void CloseButton_Click(object sender, System.EventArgs e) {
             Close();
         }
-        private void CustomOption_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = CommonMethods.GetValueFromKey(42262);
+        private void CustomOption_CheckedChanged(object sender, System.EventArgs e) {
+            this.saveAsType             = CommonMethods.GetValueFromKey(42262);
             this.groupBox3.Enabled     = false;
 
             if (this.radioButton9.Checked)
@@ -370,7 +370,7 @@ namespace SyreNor
                 this.checkBox1.Enabled = false;
             }
         }
-        private void ExportOptionList_SelectedIndexChanged(object obj, System.EventArgs sender)
+        private void ExportOptionList_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             Paravit.OLVListItem selectedItem    = this.fastObjectListView1.SelectedItem;
             if (selectedItem != null) {
@@ -386,13 +386,13 @@ namespace SyreNor
                 return;
             }
             ExportDataOption eDataOption    = (ExportDataOption)selectResult;
-            this._initialText                 = eDataOption.ExportOption.ToLower();
+            this.saveAsType                 = eDataOption.ExportOption.ToLower();
 
-            if (this._initialText == CommonMethods.GetValueFromKey(25480)){
+            if (this.saveAsType == CommonMethods.GetValueFromKey(25480)){
                 this.groupBox3.Enabled     = true;
                 this.checkBox1.Enabled     = false;
             }
-            else if (this._initialText == CommonMethods.GetValueFromKey(42262)) {
+            else if (this.saveAsType == CommonMethods.GetValueFromKey(42262)) {
                 this.checkBox1.Enabled     = true;
                 this.groupBox3.Enabled     = false;
             }
@@ -401,48 +401,48 @@ namespace SyreNor
                 this.groupBox3.Enabled     = false;
             }
         }
-        private void OptionCheckBox1_CheckedChanged(object obj, System.EventArgs sender) {
+        private void OptionCheckBox1_CheckedChanged(object sender, System.EventArgs e) {
         }
-        private void OptionCheckBox2_CheckedChanged(object sender, System.EventArgs obj) {
+        private void OptionCheckBox2_CheckedChanged(object sender, System.EventArgs e) {
         }
-        private void FormatOptionF_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = CommonMethods.GetValueFromKey(41998);
+        private void FormatOptionF_CheckedChanged(object sender, System.EventArgs e) {
+            this.saveAsType             = CommonMethods.GetValueFromKey(41998);
             this.groupBox3.Enabled     = false;
         }
-        private void FormatOptionG_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = CommonMethods.GetValueFromKey(42030);
+        private void FormatOptionG_CheckedChanged(object sender, System.EventArgs e) {
+            this.saveAsType             = CommonMethods.GetValueFromKey(42030);
             this.groupBox3.Enabled     = false;
         }
-        private void FormatOptionD_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = CommonMethods.GetValueFromKey(7328);
+        private void FormatOptionD_CheckedChanged(object sender, System.EventArgs e) {
+            this.saveAsType             = CommonMethods.GetValueFromKey(7328);
             this.groupBox3.Enabled     = false;
         }
-        private void FormatOptionC_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = CommonMethods.GetValueFromKey(41976);
+        private void FormatOptionC_CheckedChanged(object sender, System.EventArgs e) {
+            this.saveAsType             = CommonMethods.GetValueFromKey(41976);
             this.groupBox3.Enabled     = false;
         }
-        private void FormatOptionH_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = CommonMethods.GetValueFromKey(41976);
+        private void FormatOptionH_CheckedChanged(object sender, System.EventArgs e) {
+            this.saveAsType             = CommonMethods.GetValueFromKey(41976);
             this.groupBox3.Enabled     = false;
         }
-        private void FormatOptionB_CheckedChanged(object obj, System.EventArgs sender)
+        private void FormatOptionB_CheckedChanged(object sender, System.EventArgs e)
         {
-            this._initialText             = CommonMethods.GetValueFromKey(42062);
+            this.saveAsType             = CommonMethods.GetValueFromKey(42062);
             this.groupBox3.Enabled     = false;
         }
-        private void FormatOptionA_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = CommonMethods.GetValueFromKey(42052);
+        private void FormatOptionA_CheckedChanged(object sender, System.EventArgs e) {
+            this.saveAsType             = CommonMethods.GetValueFromKey(42052);
             this.groupBox3.Enabled     = false;
         }
 
-        private void FullOption_CheckedChanged(object obj, System.EventArgs sender) {
-            this._initialText             = CommonMethods.GetValueFromKey(25480);
+        private void FullOption_CheckedChanged(object sender, System.EventArgs e) {
+            this.saveAsType             = CommonMethods.GetValueFromKey(25480);
             this.groupBox3.Enabled     = true;
         }
 
-        private void ExportOptionList_ItemChecked(object obj, System.Windows.Forms.ItemCheckedEventArgs sender) {
-            Paravit.OLVListItem item = sender.Item as Paravit.OLVListItem;
-            if (item != null && sender.Item.Checked) {
+        private void ExportOptionList_ItemChecked(object sender, System.Windows.Forms.ItemCheckedEventArgs e) {
+            Paravit.OLVListItem item = e.Item as Paravit.OLVListItem;
+            if (item != null && e.Item.Checked) {
                 this.fastObjectListView1.SelectedItem    = item;
                 ArrayList items                 = ObjectListView.EnumerableToArray(this.fastObjectListView1.Objects, true);
                 items.Remove(item.RowObject);
@@ -455,7 +455,7 @@ namespace SyreNor
 
         }
 
-        private void TimeZoneCombo_Changed(object obj, System.EventArgs sender)
+        private void TimeZoneCombo_Changed(object sender, System.EventArgs e)
         {
             try {
                 if (this.comboBox1.Text != "" && Convert.ToInt32(this.comboBox1.Text) < 0) {
