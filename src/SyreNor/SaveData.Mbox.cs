@@ -507,7 +507,7 @@ namespace SyreNor
                     }
                     else if (saveAsType == StringConstants.formatNSF)
                     {
-                        Convertertask();
+                        ConvertToNSF();
                     }
 
                     if (BrowseButton.InvokeRequired)

@@ -15,7 +15,7 @@ namespace SyreNor
 {
     public partial class SaveData : Form
     {
-        private void Convertertask()
+        private void ConvertToNSF()
         {
             try
             {
