@@ -64,7 +64,7 @@ namespace SyreNor
         
         Boolean cancelProcess;
 
-        private Converters.OlmConverter xCollections;
+        private Converters.OlmConverter olmConverter;
 
         public String FileType { get; set; }
 
@@ -850,18 +850,18 @@ namespace SyreNor
         {
             try
             {
-                if (xCollections == null)
+                if (olmConverter == null)
                 {
-                    xCollections = new Converters.OlmConverter();
+                    olmConverter = new Converters.OlmConverter();
                 }
                 foreach (var item in sourceFileListData)
                 {                  
 
                     if (FileType == "OLM")
                     {
-                        xCollections.SetFolderInfo(item.olmfolderInfo);
-                        xCollections.SetZipFile(item.zipfile);
-                        xCollections.SetIgnoreMetafile(IgnoreMetafile);
+                        olmConverter.SetFolderInfo(item.olmfolderInfo);
+                        olmConverter.SetZipFile(item.zipfile);
+                        olmConverter.SetIgnoreMetafile(IgnoreMetafile);
                         sourceFileListData_Item = item;
 
                         if (sourceFileListData_Item.isFolderSelectionOption == false)
@@ -883,7 +883,7 @@ namespace SyreNor
 
                                 try
                                 {
-                                    Boolean checkedvalue = CheckLoadingCircle(folder.TreeNode.FullPath);
+                                    Boolean checkedvalue = IsFolderSelected(folder.TreeNode.FullPath);
                                     folder.TreeNode.Checked = checkedvalue;
                                 }
                                 catch
@@ -951,9 +951,9 @@ namespace SyreNor
                                             tempFolder = folder.FolderPath;
                                             List<xFileInfo> itemList = new List<xFileInfo>();
                                             itemList = getFolderListItems(tempFolder);
-                                            xCollections.SetTempPath(tempPath);
+                                            olmConverter.SetTempPath(tempPath);
 
-                                            if (!xCollections.IsExtracted())
+                                            if (!olmConverter.IsExtracted())
                                             {
                                                 string tempfolder = tempPath + @"\ec2c8aa8-7cc1-4f0e-9b6c-7415172a8839";
                                                 if (Directory.Exists(tempfolder) == true)
@@ -961,14 +961,14 @@ namespace SyreNor
                                                     try
                                                     {
                                                         DirectoryInfo di = new DirectoryInfo(tempfolder);
-                                                        xCollections.DeleteDirectory(di);
+                                                        olmConverter.DeleteDirectory(di);
                                                     }
                                                     catch
                                                     {
                                                     }
 
                                                 }
-                                                xCollections.ExtractSelectedEntries(itemList);
+                                                olmConverter.ExtractSelectedEntries(itemList);
                                             }
 
                                             int sumCount = 0;
@@ -1025,12 +1025,12 @@ namespace SyreNor
 
                                                 if (sourceFileListData_Item.isFolderSelectionOption == true)
                                                 {
-                                                    mapiMessage = xCollections.LoadItemAsMapiMessage(olmfile.FilePath);
+                                                    mapiMessage = olmConverter.LoadItemAsMapiMessage(olmfile.FilePath);
                                                     tempfile = olmfile.FilePath;
                                                 }
                                                 else
                                                 {
-                                                    mapiMessage = xCollections.ReadMessageFromArchive(entry, entry.FileName, out tempfile);
+                                                    mapiMessage = olmConverter.ReadMessageFromArchive(entry, entry.FileName, out tempfile);
                                                 }
                                                 if (mapiMessage != null)
                                                 {
@@ -1562,9 +1562,9 @@ namespace SyreNor
             return allnodeinfo;
         }
        
-        private Boolean CheckLoadingCircle(string FolderName)
+        private Boolean IsFolderSelected(string FolderName)
         {
-            xLoadingCircle clsData = new xLoadingCircle();
+            FolderSelection clsData = new FolderSelection();
             clsData.FormMigration = this;
             clsData.FolderName = FolderName;
             clsData.Status = false;
@@ -1602,7 +1602,7 @@ namespace SyreNor
             return clsData.Status;
         }
 
-        public void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
+        public void LoadData(object sender, DoWorkEventArgs e)
         {
 
             if (sourceFileListData != null)
@@ -2174,7 +2174,7 @@ namespace SyreNor
 
         }
 
-        private class xLoadingCircle
+        private class FolderSelection
         {
             public bool Status;
 

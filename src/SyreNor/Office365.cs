@@ -119,7 +119,7 @@ namespace SyreNor
         private string re_checknode;
         private string sourceFolder;
         private string sourceMailBox;
-        private Converters.OlmConverter OLM;
+        private Converters.OlmConverter olmConverter;
         private Aspose.Email.Storage.Pst.PersonalStorage pstStore;
         private Folder targetFolder;
 
@@ -587,7 +587,7 @@ namespace SyreNor
             treeView1.ExpandAll();
         }
 
-        private void ancelbutton2_Click(object sender, EventArgs e)
+        private void btn_mapping_Click(object sender, EventArgs e)
         {
             if (exservices != null)
             {
@@ -1743,7 +1743,7 @@ namespace SyreNor
                             Form1.NodeData = nl;
                             Form1.exchange_client = exservices;
                             Form1.StartPosition = FormStartPosition.CenterParent;
-                            Form1.FormClosed += new System.Windows.Forms.FormClosedEventHandler((object Sender, FormClosedEventArgs arg) =>
+                            Form1.FormClosed += new System.Windows.Forms.FormClosedEventHandler((object sender, FormClosedEventArgs e) =>
                             {
                                 if (Form1 != null && Form1.changeAction)
                                 {
@@ -1909,7 +1909,7 @@ namespace SyreNor
             this.btn_mapping.TabIndex = 0;
             this.btn_mapping.Text = "Start Migration";
             this.btn_mapping.UseVisualStyleBackColor = false;
-            this.btn_mapping.Click += new System.EventHandler(this.ancelbutton2_Click);
+            this.btn_mapping.Click += new System.EventHandler(this.btn_mapping_Click);
             // 
             // treeView1
             // 
@@ -2192,9 +2192,9 @@ namespace SyreNor
                     migrationList.Enabled = false;
                 }
 
-                if (OLM == null)
+                if (olmConverter == null)
                 {
-                    OLM = new Converters.OlmConverter();
+                    olmConverter = new Converters.OlmConverter();
                 }
 
                 StartingMigrator();
@@ -2249,9 +2249,9 @@ namespace SyreNor
                     }
                     if (FileType == SoftwareConstants.Blaze_Apps_Others_String_Olm)
                     {
-                        OLM.SetFolderInfo(Primarynode.olmfolderInfo);
-                        OLM.SetZipFile(Primarynode.zipfile);
-                        OLM.SetIgnoreMetafile(IgnoreMetafile);
+                        olmConverter.SetFolderInfo(Primarynode.olmfolderInfo);
+                        olmConverter.SetZipFile(Primarynode.zipfile);
+                        olmConverter.SetIgnoreMetafile(IgnoreMetafile);
 
                         currentRunningPrimaryNode = Primarynode;
 
@@ -2331,9 +2331,9 @@ namespace SyreNor
                                             List<xFileInfo> zipItems = new List<xFileInfo>();
 
                                             zipItems = GetzipItems(currentrunning_folder);
-                                            OLM.SetTempPath(tempPath);
+                                            olmConverter.SetTempPath(tempPath);
 
-                                            if (!OLM.IsExtracted())
+                                            if (!olmConverter.IsExtracted())
                                             {
                                                 string zipfolder = tempPath + "\\zipOutput";
 
@@ -2342,12 +2342,12 @@ namespace SyreNor
                                                     try
                                                     {
                                                         DirectoryInfo di = new DirectoryInfo(zipfolder);
-                                                        OLM.DeleteDirectory(di);
+                                                        olmConverter.DeleteDirectory(di);
                                                     }
                                                     catch { }
                                                 }
 
-                                                OLM.ExtractSelectedEntries(zipItems);
+                                                olmConverter.ExtractSelectedEntries(zipItems);
                                             }
                                             int MigrateIndex = 0;
                                             int MigrateTotal = zipItems.Count;
@@ -2371,12 +2371,12 @@ namespace SyreNor
 
                                                 if (currentRunningPrimaryNode.isFolderSelectionOption)
                                                 {
-                                                    MesssageItem = OLM.LoadItemAsMapiMessage(z.FilePath);
+                                                    MesssageItem = olmConverter.LoadItemAsMapiMessage(z.FilePath);
                                                     SubPath = z.FilePath;
                                                 }
                                                 else
                                                 {
-                                                    MesssageItem = OLM.ReadMessageFromArchive(message, message.FileName, out SubPath);
+                                                    MesssageItem = olmConverter.ReadMessageFromArchive(message, message.FileName, out SubPath);
                                                 }
 
                                                 if (MesssageItem != null)
