@@ -21,7 +21,7 @@ namespace SyreNor.Conversion
             return Path.Combine(Path.GetTempPath(), core.GenerateUniqueId());
         }
 
-        public MapiMessage ConvertToMapiMessage(string e, out string o)
+        public MapiMessage ConvertToMapiMessage(string path, out string outputPath)
         {
             string itemClass = "IPM.Contact";
             string endValue;
@@ -54,30 +54,29 @@ namespace SyreNor.Conversion
             string workState;
             string workStreet;
             string senderName = "";
-            o = "";
+            outputPath = "";
             string subject;
             string middleName;
             string email;
             DateTime deliveryTime = DateTime.Now;
             MapiMessage result = new MapiMessage();
-            if (e != null)
+            if (path != null)
             {
                 try
                 {
-                    string filePath = e;
-                    if (File.Exists(filePath))
+                    if (File.Exists(path))
                     {
                         try
                         {
-                            if (Path.GetExtension(e.ToLower()) != ".msg")
+                            if (Path.GetExtension(path.ToLower()) != ".msg")
                             {
-                                if (Path.GetExtension(e.ToLower()) == ".eml" || Path.GetExtension(e.ToLower()) == ".html")
+                                if (Path.GetExtension(path.ToLower()) == ".eml" || Path.GetExtension(path.ToLower()) == ".html")
                                 {
-                                    result = MapiMessage.FromMailMessage(MailMessage.Load(filePath));
+                                    result = MapiMessage.FromMailMessage(MailMessage.Load(path));
                                 }
                                 else
                                 {
-                                    MetaParentNode metadata = core.ParseMetadataFile(filePath);
+                                    MetaParentNode metadata = core.ParseMetadataFile(path);
                                     core.SetCalendar(new MapiCalendar());
                                     core.SetTask(new MapiTask());
                                     core.SetContact(new MapiContact());
@@ -552,19 +551,19 @@ namespace SyreNor.Conversion
             }
             return result;
         }
-        private string CombinePath(string e, string o)
+        private string CombinePath(string basePath, string relativePath)
         {
-            if (!string.IsNullOrEmpty(o))
+            if (!string.IsNullOrEmpty(relativePath))
             {
-                foreach (string part in o.Split(new char[] { '\\' }))
+                foreach (string part in relativePath.Split(new char[] { '\\' }))
                 {
                     if (!string.IsNullOrEmpty(part))
                     {
-                        e = Path.Combine(e, part);
+                        basePath = Path.Combine(basePath, part);
                     }
                 }
             }
-            return e;
+            return basePath;
         }
     }
 }
