@@ -45,7 +45,7 @@ namespace SyreNor.Tests
                 Assert.Equal("Projects", Ui.FindNode(tree, "Old (1)").Parent.Text);
 
                 tree.SelectedNode = Ui.FindNode(tree, "INBOX (2)");
-                var list = Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList");
+                var list = Ui.Get<BrightIdeasSoftware.FastObjectListView>(form, "listViewMessageList");
                 Ui.WaitFor(() => list.Items.Count == 2 && tree.Enabled);
 
                 var first = (clsMessageHeader)list.Objects.Cast<object>().First();
@@ -84,7 +84,7 @@ namespace SyreNor.Tests
                 var tree = Ui.Get<TreeView>(form, "folderTreeView");
                 Ui.WaitFor(() => Ui.Get<bool>(form, "isTreeLoaded") && Ui.FindNode(tree, "INBOX (2)") != null);
                 tree.SelectedNode = Ui.FindNode(tree, "INBOX (2)");
-                var list = Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList");
+                var list = Ui.Get<BrightIdeasSoftware.FastObjectListView>(form, "listViewMessageList");
                 Ui.WaitFor(() => list.Items.Count == 2 && tree.Enabled);
                 list.Items[0].Selected = true;
 

@@ -50,7 +50,7 @@ namespace SyreNor.Tests
                 Ui.OpenSource(form, TestData.MakeOlm(), false);
                 Ui.Answer<Office365>(dialog =>
                 {
-                    var row = (sourceFileList)Ui.Get<Paravit.FastObjectListView>(dialog, "migrationList").Objects.Cast<object>().Single();
+                    var row = (sourceFileList)Ui.Get<BrightIdeasSoftware.FastObjectListView>(dialog, "migrationList").Objects.Cast<object>().Single();
                     Assert.Equal("admin@example.com", row.Mailbox);
                     Assert.Equal("Migration completed.", StartMigration(dialog));
                     Assert.Equal("Completed", row.Status);
@@ -80,7 +80,7 @@ namespace SyreNor.Tests
                 Ui.OpenSource(form, TestData.MakeOlm(), false);
                 Ui.Answer<Office365>(dialog =>
                 {
-                    var list = Ui.Get<Paravit.FastObjectListView>(dialog, "migrationList");
+                    var list = Ui.Get<BrightIdeasSoftware.FastObjectListView>(dialog, "migrationList");
                     var row = (sourceFileList)list.Objects.Cast<object>().Single();
                     Ui.Answer<Mapping>(mapping =>
                     {
@@ -130,7 +130,7 @@ namespace SyreNor.Tests
                 Form1 form = ImapSourceTests.WindowWithAccount();
                 Ui.Answer<Office365>(dialog =>
                 {
-                    var row = (sourceFileList)Ui.Get<Paravit.FastObjectListView>(dialog, "migrationList").Objects.Cast<object>().Single();
+                    var row = (sourceFileList)Ui.Get<BrightIdeasSoftware.FastObjectListView>(dialog, "migrationList").Objects.Cast<object>().Single();
                     Assert.Equal("source@example.com", row.Mailbox);
                     StartMigration(dialog);
                     dialog.Close();

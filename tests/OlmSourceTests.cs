@@ -11,7 +11,7 @@ namespace SyreNor.Tests
         {
             var tree = Ui.Get<TreeView>(form, "folderTreeView");
             tree.SelectedNode = Ui.FindNode(tree, name);
-            Ui.WaitFor(() => Ui.Get<TreeView>(form, "folderTreeView").Enabled && Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList").Items.Count > 0);
+            Ui.WaitFor(() => Ui.Get<TreeView>(form, "folderTreeView").Enabled && Ui.Get<BrightIdeasSoftware.FastObjectListView>(form, "listViewMessageList").Items.Count > 0);
         }
 
         [Fact]
@@ -28,7 +28,7 @@ namespace SyreNor.Tests
 
                 SelectFolder(form, "Projects");
 
-                var list = Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList");
+                var list = Ui.Get<BrightIdeasSoftware.FastObjectListView>(form, "listViewMessageList");
                 var header = (clsMessageHeader)Assert.Single(list.Objects.Cast<object>());
                 Assert.Equal("Old project notes", header.szSubject);
                 Assert.Equal("Dave Old <dave@example.com>", header.szFrom);
@@ -45,7 +45,7 @@ namespace SyreNor.Tests
                 Form1 form = Ui.OpenMainWindow();
                 Ui.OpenSource(form, TestData.MakeOlm(), false);
                 SelectFolder(form, "Inbox");
-                var list = Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList");
+                var list = Ui.Get<BrightIdeasSoftware.FastObjectListView>(form, "listViewMessageList");
                 list.Items[0].Selected = true;
 
                 Ui.CallHandler(form, "listViewMessageList_DoubleClick");
@@ -88,7 +88,7 @@ namespace SyreNor.Tests
 
                 SelectFolder(form, "Projects");
 
-                var header = (clsMessageHeader)Assert.Single(Ui.Get<Paravit.FastObjectListView>(form, "listViewMessageList").Objects.Cast<object>());
+                var header = (clsMessageHeader)Assert.Single(Ui.Get<BrightIdeasSoftware.FastObjectListView>(form, "listViewMessageList").Objects.Cast<object>());
                 Assert.Equal("Old project notes", header.szSubject);
                 Ui.Dispose(form);
             });

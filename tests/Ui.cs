@@ -141,8 +141,8 @@ namespace SyreNor.Tests
             string finished = null;
             Answer<SaveData>(dialog =>
             {
-                var formats = Get<Paravit.FastObjectListView>(dialog, "fastObjectListView1");
-                formats.Items.Cast<Paravit.OLVListItem>().Single(i => ((ExportDataOption)i.RowObject).ExportOption == format).Selected = true;
+                var formats = Get<BrightIdeasSoftware.FastObjectListView>(dialog, "fastObjectListView1");
+                formats.Items.Cast<BrightIdeasSoftware.OLVListItem>().Single(i => ((ExportDataOption)i.RowObject).ExportOption == format).Selected = true;
                 if (destination != null)
                 {
                     Set(dialog, "_destinationPath", destination);

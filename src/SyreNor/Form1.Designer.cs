@@ -8,7 +8,7 @@ using Aspose.Email.Mapi;
 using MRG.Controls.UI;
 using Microsoft.Exchange.WebServices.Data;
 using OutlookStyleControls;
-using Paravit;
+using BrightIdeasSoftware;
 using SevenZip;
 
 namespace SyreNor

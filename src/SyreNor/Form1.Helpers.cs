@@ -15,7 +15,7 @@ using System.IO.MemoryMappedFiles;
 using Aspose.Email.Clients.Imap;
 using Aspose.Email.Clients;
 using Aspose.Email.Clients.Exchange;
-using Paravit;
+using BrightIdeasSoftware;
 using Aspose.Email.Options;
 
 namespace SyreNor

@@ -31,9 +31,9 @@ namespace SyreNor
             this.pictureBox2 = new PictureBox();
             this.linkLabel1 = new LinkLabel();
             this.groupBox1 = new GroupBox();
-            this.fastObjectListView1 = new Paravit.FastObjectListView();
-            this.olvColumn1 = new Paravit.OLVColumn();
-            this.olvColumn2 = new Paravit.OLVColumn();
+            this.fastObjectListView1 = new BrightIdeasSoftware.FastObjectListView();
+            this.olvColumn1 = new BrightIdeasSoftware.OLVColumn();
+            this.olvColumn2 = new BrightIdeasSoftware.OLVColumn();
             this.groupBox4 = new GroupBox();
             this.radioButton1 = new RadioButton();
             this.radioButton2 = new RadioButton();

@@ -5,7 +5,7 @@ namespace SyreNor
     using System.Linq;
     using System.Windows.Forms;
     using System.IO;
-    using Paravit;
+    using BrightIdeasSoftware;
 
     using MRG.Controls.UI;
     using System.Collections;
@@ -372,7 +372,7 @@ namespace SyreNor
         }
         private void ExportOptionList_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            Paravit.OLVListItem selectedItem    = this.fastObjectListView1.SelectedItem;
+            BrightIdeasSoftware.OLVListItem selectedItem    = this.fastObjectListView1.SelectedItem;
             if (selectedItem != null) {
                 selectedItem.Checked            = true;
                 ArrayList items                 = ObjectListView.EnumerableToArray(this.fastObjectListView1.Objects, true);
@@ -441,7 +441,7 @@ namespace SyreNor
         }
 
         private void ExportOptionList_ItemChecked(object sender, System.Windows.Forms.ItemCheckedEventArgs e) {
-            Paravit.OLVListItem item = e.Item as Paravit.OLVListItem;
+            BrightIdeasSoftware.OLVListItem item = e.Item as BrightIdeasSoftware.OLVListItem;
             if (item != null && e.Item.Checked) {
                 this.fastObjectListView1.SelectedItem    = item;
                 ArrayList items                 = ObjectListView.EnumerableToArray(this.fastObjectListView1.Objects, true);

@@ -107,9 +107,9 @@ namespace SyreNor
         private Label label6;
         private DateTimePicker dateTimePicker1;
         private DateTimePicker dateTimePicker2;
-        private Paravit.FastObjectListView fastObjectListView1;
-        private Paravit.OLVColumn olvColumn1;
-        private Paravit.OLVColumn olvColumn2;
+        private BrightIdeasSoftware.FastObjectListView fastObjectListView1;
+        private BrightIdeasSoftware.OLVColumn olvColumn1;
+        private BrightIdeasSoftware.OLVColumn olvColumn2;
         private Panel panel3;
         private PictureBox pictureBox1;
         private PictureBox pictureBox2;

@@ -1,4 +1,4 @@
-// Replacement for ObjectListView (published here under the namespace Paravit), which no registry serves.
+// Replacement for ObjectListView (namespace BrightIdeasSoftware), which no registry serves.
 // A plain WinForms ListView that shows objects: one row per object, each column's text read from the
 // object's property named by the column's AspectName. Only the members SyreNor calls.
 using System;
@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Paravit
+namespace BrightIdeasSoftware
 {
     public class OLVColumn : ColumnHeader
     {
