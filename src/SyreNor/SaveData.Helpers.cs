@@ -40,7 +40,7 @@ namespace SyreNor
 			{
 				folderPath = folderPath.Replace("&AO8-", "");
 			}
-			string[] array = folderPath.Split(new string[2] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
+			string[] folderNames = folderPath.Split(new string[2] { "\\", "/" }, StringSplitOptions.RemoveEmptyEntries);
 			if (FolderType == "Sent Items" || FolderType.ToLower().Contains("sent") || FolderType.ToLower().Contains("gesendet"))
 			{
 				FolderType = "IPF.Note";
@@ -62,8 +62,7 @@ namespace SyreNor
 				FolderType = "IPF.Task";
 			}
 			FolderInfo folderInfo = pst.RootFolder;
-			string[] array2 = array;
-			foreach (string text in array2)
+			foreach (string folderName in folderNames)
 			{
 				if (pst == null)
 				{
@@ -71,27 +70,26 @@ namespace SyreNor
 				}
 				try
 				{
-					bool flag = false;
-					IEnumerable<FolderInfo> enumerable = folderInfo.EnumerateFolders();
-					foreach (FolderInfo item in enumerable)
+					bool found = false;
+					foreach (FolderInfo item in folderInfo.EnumerateFolders())
 					{
-						if (item.DisplayName == text)
+						if (item.DisplayName == folderName)
 						{
-							flag = true;
+							found = true;
 							folderInfo = item;
 						}
 					}
-					if (flag)
+					if (found)
 					{
 						continue;
 					}
-					if (text == "Archive")
+					if (folderName == "Archive")
 					{
 						FolderType = "IPF.Note";
 					}
 					else if (FolderType == "")
 					{
-						switch (text)
+						switch (folderName)
 						{
 						case "Inbox":
 							FolderType = "IPF.Note";
@@ -116,7 +114,7 @@ namespace SyreNor
 							break;
 						}
 					}
-					folderInfo = folderInfo.AddSubFolder(text, FolderType);
+					folderInfo = folderInfo.AddSubFolder(folderName, FolderType);
 				}
 				catch
 				{
@@ -128,7 +126,6 @@ namespace SyreNor
 		private static string GetContent(string f)
 		{
 			string text = "";
-			int num = 0;
 			StreamReader streamReader = new StreamReader(f, Encoding.UTF8, detectEncodingFromByteOrderMarks: true);
 			char c;
 			do
@@ -138,7 +135,6 @@ namespace SyreNor
 				{
 					text += c;
 				}
-				num++;
 			}
 			while (!streamReader.EndOfStream);
 			streamReader.Close();
@@ -271,18 +267,18 @@ namespace SyreNor
 			{
 				pstStoreName = DestinationStoreName;
 			}
-			string text = Path.Combine(_destinationPath, pstStoreName + ".pst");
-			if (File.Exists(text))
+			string path = Path.Combine(_destinationPath, pstStoreName + ".pst");
+			if (File.Exists(path))
 			{
-				string text2 = DateTime.Now.ToString();
-				text2 = text2.Replace(":", "");
-				text2 = text2.Replace("\\", "");
-				text2 = text2.Replace("/", "");
-				text2 = text2.Replace(" ", "");
-				text = Path.Combine(_destinationPath, pstStoreName + text2 + ".pst");
+				string timeStamp = DateTime.Now.ToString();
+				timeStamp = timeStamp.Replace(":", "");
+				timeStamp = timeStamp.Replace("\\", "");
+				timeStamp = timeStamp.Replace("/", "");
+				timeStamp = timeStamp.Replace(" ", "");
+				path = Path.Combine(_destinationPath, pstStoreName + timeStamp + ".pst");
 			}
-			pstFilePath = text;
-			return text;
+			pstFilePath = path;
+			return path;
 		}
 
 		private void start_convert_btn_Click(object sender, EventArgs e)
